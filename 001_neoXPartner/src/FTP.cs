@@ -1,0 +1,12 @@
+namespace neoXPartner
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class FTP
+    {
+        public FTP()
+        {
+        }
+    }
+}

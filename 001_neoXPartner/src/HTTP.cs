@@ -1,0 +1,11 @@
+namespace neoXPartner
+{
+    /// <summary>
+    /// Holds no members.
+    /// </summary>
+    public class HTTP
+    {
+        public HTTP()
+        { }
+    }
+}

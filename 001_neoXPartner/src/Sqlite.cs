@@ -1,0 +1,13 @@
+using System.Data.Common;
+
+
+namespace neoXPartner
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public  class Sqlite
+    {
+
+    }
+}

@@ -1,0 +1,9 @@
+using neo10PartnerServer;
+
+namespace neoXPartner
+{
+    //印字面積自動調整用
+    public class neo7AutoFont
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using neo10PartnerServer;
+
+namespace neoXPartner
+{
+    //FA4 Dataレイアウト
+    public class neo7FA4Data
+    {
+    }
+}

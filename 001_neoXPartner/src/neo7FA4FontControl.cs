@@ -1,0 +1,9 @@
+using neo10PartnerServer;
+
+namespace neoXPartner
+{
+    //FA4 FAフォント管理
+    public class neo7FA4FontControl
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using neo10PartnerServer;
+
+namespace neoXPartner
+{
+    //FA4 Item定義
+    public class neo7FA4Item
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using neo10PartnerServer;
+
+namespace neoXPartner
+{
+    //FA4 ログ設定
+    public class neo7FA4Log
+    {
+    }
+}

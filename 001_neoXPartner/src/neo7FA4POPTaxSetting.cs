@@ -1,0 +1,9 @@
+using neo10PartnerServer;
+
+namespace neoXPartner
+{
+    //FA4 POP税込税抜管理
+    public class neo7FA4POPTaxSetting
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace midaTra
+{
+    static class PrinterSetting
+    {
+        public static void Read()
+        {
+  
+        }
+
+    }
+}
