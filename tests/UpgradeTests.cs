@@ -1,0 +1,69 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // 003: the upgrader waits while neo10Partner runs, then starts the downloaded setup.
+    public class UpgradeTests : IDisposable
+    {
+        readonly string dir = Path.Combine(Path.GetTempPath(), "upgradeTest" + Guid.NewGuid().ToString("N"));
+        readonly string upgradeExe = typeof(Upgrade.UpgradeControl).Assembly.Location;
+        Process partner;
+
+        public UpgradeTests()
+        {
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            if (partner != null && !partner.HasExited)
+                partner.Kill();
+            Directory.Delete(dir, true);
+        }
+
+        // A process whose main assembly is neo10Partner.exe: a copy of the upgrader that waits on itself until killed.
+        void StartPartner()
+        {
+            string partnerExe = Path.Combine(dir, "neo10Partner.exe");
+            File.Copy(upgradeExe, partnerExe);
+            partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
+        }
+
+        static bool WaitFor(Func<bool> done, int ms)
+        {
+            for (int i = 0; i < ms / 100 && !done(); i++)
+                Thread.Sleep(100);
+            return done();
+        }
+
+        [Fact]
+        public void StartsTheSetupOnceNeo10PartnerHasExited()
+        {
+            string marker = Path.Combine(dir, "started");
+            string setup = Path.Combine(dir, "setup.sh");
+            File.WriteAllText(setup, "#!/bin/sh\ntouch '" + marker + "'\n");
+            Process.Start("chmod", "+x \"" + setup + "\"").WaitForExit();
+            StartPartner();
+
+            Upgrade.UpgradeControl.Start("\"" + setup + "\"");
+
+            Assert.False(WaitFor(() => File.Exists(marker), 3000));
+            partner.Kill();
+            Assert.True(WaitFor(() => File.Exists(marker), 15000));
+        }
+
+        [Fact]
+        public void WithoutArgumentStartsNothingAndDoesNotWait()
+        {
+            StartPartner();
+            Process upgrade = Process.Start(new ProcessStartInfo(upgradeExe) { UseShellExecute = false });
+            Assert.True(upgrade.WaitForExit(10000));
+            Assert.Empty(Directory.GetFiles(dir, "*", SearchOption.TopDirectoryOnly).Where(f => !f.EndsWith(".exe")));
+        }
+    }
+}
