@@ -165,7 +165,7 @@ namespace neoXPartner
                 {
                     // When the IP is not set directly, the address of the printer the server
                     // currently holds is used, or empty when there is none.
-                    neoXPrinter printer = neoXServer.GetServer().GetAPrinter();
+                    midaTra.neoXPrinter printer = neoXServer.GetServer().GetAPrinter();
                     if (printer != null)
                     {
                         ip = printer.address;

@@ -1,8 +1,5 @@
 using Newtonsoft.Json;
 using neoXPartner;
-using neoXPartner.FormParse;
-using neoXPartner.JsonClass;
-using neoXPartner.util;
 using System.Windows.Forms;
 
 namespace neoXPartner

@@ -5,8 +5,7 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
 using Infragistics.Win.UltraWinTree;
-using neoXPartner.UIUtilities;
-using neoLayout;
+using neoXPartner.UI.PartnerControl.Ribbon;
 
 namespace neoXPartner
 {

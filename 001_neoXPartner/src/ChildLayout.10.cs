@@ -1,11 +1,6 @@
-using neoXPartner.NeoXInputData;
-using neoXPartner.NeoXLayoutItem;
-using neoXPartner.service;
-using neoXPartner.Utility;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using static neoXPartner.NeoXLayoutItem.LayoutItem;
 
 namespace neoXPartner
 {

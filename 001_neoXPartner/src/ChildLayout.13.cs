@@ -1,11 +1,3 @@
-using neoXPartner.Control;
-using neoXPartner.PrintButtonBase;
-using neoXPartner.lib;
-using neoXPartner.Param;
-using neoXPartner.print_button;
-using neoXPartner.Utility;
-using neoXPartner.Printer_AE.warekan;
-using DalvenexDotNetLib;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -2,10 +2,8 @@ namespace neoXPartner
 {
     using System;
     using System.Collections.Generic;
-    using DtoPartner;
     using Infragistics.Win.UltraWinGrid;
     using Infragistics.Win.UltraWinTree;
-    using Neo10CommonLibrary;
     public partial class ChildLayout : IDisposable, IUndoWrite, IWriteTail
     {
         /// <summary>

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using neo10PartnerServer;
 using SkiaSharp;
 
 namespace neoXPartner

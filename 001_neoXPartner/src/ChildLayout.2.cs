@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using neoXConst;
+using static neoXPartner.neoXConst;
 
 namespace neoXPartner
 {

@@ -3,10 +3,7 @@ using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.Linq;
 using System.Data;
-using neo10PartnerServer;
 using System.Windows.Forms;
-using neoXPartner.Properties;
-using FastReportPartner;
 using SkiaSharp;
 using Newtonsoft.Json;
 

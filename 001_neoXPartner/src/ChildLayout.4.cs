@@ -3,7 +3,6 @@ using System.Drawing.Imaging;
 using midaTra;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using neo10PartnerServer;
 using System.Collections.Generic;
 using System.Windows.Forms;
 

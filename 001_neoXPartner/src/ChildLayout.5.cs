@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
-using ExtendPluginModule;
 using System.Text.RegularExpressions;
 using Newtonsoft.Json;
-using neoXDataSetting;
 
 namespace neoXPartner
 {

@@ -5,7 +5,6 @@ namespace neoXPartner
     using System.Windows.Forms;
     using System.Drawing;
     using System.Drawing.Imaging;
-    using neoXPartner.MyTypeSupport;
 
 
     public partial class ChildLayout : IDisposable, IUndoWrite, IWriteTail

@@ -6,9 +6,7 @@ using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
 using Ionic.Zip;
 
-using Partner;
 
-using Partner.Factory;
 using System.Linq;
 
 namespace neoXPartner

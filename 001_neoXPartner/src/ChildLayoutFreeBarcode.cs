@@ -1,14 +1,5 @@
 using Ionic.Zip;
 using Microsoft.Win32;
-using neo10PartnerServer;
-using neo10PartnerUpgrade;
-using neoXPartner.Common;
-using neoXPartner.DBAccess;
-using neoXPartner.Layout;
-using neoXPartner.NeoPrj;
-using neoXPartner.Properties;
-using neoXPartner.View;
-using neoXPartnerCommon;
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;

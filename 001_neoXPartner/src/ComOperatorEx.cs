@@ -47,16 +47,16 @@ namespace neoXPartner
         /// Overwritten by every public call, so it holds whichever printer the most recent
         /// operation resolved.
         /// </summary>
-        private neoXPrinter printer;
+        private midaTra.neoXPrinter printer;
         private byte[] sendAllData;
 
         /// <summary>
         /// In Socket mode with IP selection the server's printer is returned as is, even when it is
         /// null, because the address comes from ComSetting.ip rather than from discovery.
         /// </summary>
-        private neoXPrinter GetAPrinter(Form ownerForm)
+        private midaTra.neoXPrinter GetAPrinter(Form ownerForm)
         {
-            neoXPrinter printer = neoXServer.GetServer().GetAPrinter();
+            midaTra.neoXPrinter printer = neoXServer.GetServer().GetAPrinter();
             if (ComSetting.comType == PrinterComTypeEnum.Socket &&
                 ComSetting.socketSelect == ComSetting.SocketSelectEnum.IP)
             {

@@ -1,4 +1,3 @@
-using neoXServer;
 using System;
 using System.Collections.Generic;
 using System.Collections;

@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinGrid;
-using neo10PartnerServer;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;

@@ -1,7 +1,5 @@
 namespace neoXPartner
 {
-    using Partner;
-    using Purchase;
     using System;
     using System.Drawing;
 

@@ -1,5 +1,4 @@
 using Microsoft.VisualBasic.CompilerServices;
-using neoXDiscountItem;
 using System.ComponentModel.Design;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;

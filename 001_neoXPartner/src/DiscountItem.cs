@@ -1,5 +1,3 @@
-using IctBase;
-using LightJson;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -1,4 +1,3 @@
-using neoXPartnerResource.Resources;
 using midaTra;
 using System;
 using System.Drawing;

@@ -1,7 +1,6 @@
 using System;
 using Drawing = System.Drawing;
 using Newtonsoft.Json;
-using neo10PartnerServer;
 
 
 namespace neoXPartner

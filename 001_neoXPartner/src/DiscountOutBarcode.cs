@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Drawing;
-using neoXDiscountItem;
+using static neoXPartner.neoXDiscountItem;
 
 namespace neoXPartner
 {

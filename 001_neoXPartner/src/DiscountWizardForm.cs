@@ -3,13 +3,7 @@ using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
 
-using neoP = neoPartnerDalvenex;
-using neoPto;
-using neoPn = neoPrint;
-using neo10PartnerServer;
 
-using Csw = ControlUtil.CommonServerWrapper;
-using static neoXPartner.neoMisc;
 
 namespace neoXPartner
 {

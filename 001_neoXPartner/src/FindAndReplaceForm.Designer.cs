@@ -3,11 +3,8 @@ namespace neoXPartner
     using System;
     using System.Windows.Forms;
     using System.ComponentModel;
-    using Common;
-    using Log;
     using Infragistics.Win.UltraWinTree;
     using System.Drawing;
-    using Control;
 
     partial class FindAndReplaceForm
     {

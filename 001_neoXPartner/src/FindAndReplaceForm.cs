@@ -2,10 +2,7 @@ namespace neoXPartner
 {
     using System;
     using System.Windows.Forms;
-    using Common;
-    using Log;
     using Infragistics.Win.UltraWinTree;
-    using Control;
 
     public partial class FindAndReplaceForm : CommonDialog, IUIAppColorSet
 

@@ -7,7 +7,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinGrid;
 using System.Windows.Forms;
-using Neo10;
 
 namespace neoXPartner
 {

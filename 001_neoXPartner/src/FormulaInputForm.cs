@@ -16,7 +16,7 @@ namespace neoXPartner
     /// Valid text typed into the box is parsed and loaded back into the controls by
     /// RefreshFormulaUI. refreshUI and makeString stop each direction from setting off the other.
     /// </summary>
-    public class FormulaInputForm : CommonDialog, UIAppColorSet.IUIAppColorSet
+    public class FormulaInputForm : CommonDialog, IUIAppColorSet
     {
         // 文字列修飾子
         public const Char US = '\x1F';

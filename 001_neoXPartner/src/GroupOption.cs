@@ -32,7 +32,7 @@ namespace neoXPartner
         /// <summary>
         /// Nothing to load: the panel has no inputs.
         /// </summary>
-        public void SetItem(neo10PartnerServer.neoX_Option option)
+        public void SetItem(neoX_Option option)
         {
         }
     }

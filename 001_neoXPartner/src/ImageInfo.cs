@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 using System.Drawing.Imaging;
 
-using neolabel;
 
 namespace neoXPartner
 {

@@ -1,4 +1,3 @@
-using neoXCommon;
 using System;
 using System.Collections.Generic;
 using System.Data;

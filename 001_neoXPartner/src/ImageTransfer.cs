@@ -1,4 +1,3 @@
-using neoXPartner.Utility;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

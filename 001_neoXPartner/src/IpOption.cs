@@ -1,4 +1,3 @@
-using neo10PartnerServer;
 using System;
 using System.Linq;
 using System.Windows.Forms;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using neoXPartner.PartnerException;
 
 namespace neoXPartner
 {

@@ -2,13 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Linq;
-using neoXPartner.Constant;
-using neoXPartner.Core;
-using neoXPartner.Base.Layout.Item;
-using neoXPartner.Properties;
-using neo10PartnerServer;
-using Formula;
-using neoXPartner.Design;
 
 namespace neoXPartner
 {

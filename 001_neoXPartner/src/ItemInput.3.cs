@@ -5,16 +5,11 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Newtonsoft.Json;
-using neo10PartnerServer;
-using neoXPartner.printerDocFunc;
 using SkiaSharp;
 using System.Security.Cryptography;
-using neo10Partner;
 using Microsoft.Win32;
 using Infragistics.Win.UltraWinTree;
-using neo10PartnerUpgrade;
 using System.Linq;
-using neoXPartner.printerDocFunc.sendQueueClasses;
 using Newtonsoft.Json.Linq;
 using System.Runtime.CompilerServices;
 

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
 using neoXPartner;
-using neo10PartnerServer;
-using neoXPartnerWindow;
 
 namespace neoXPartner
 {

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using System.IO.Ports;
 
 using Newtonsoft.Json;
-using neoLayout;
 
 namespace neoXPartner
 {

@@ -1,5 +1,4 @@
 using neoXPartner;
-using PartnerObject;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

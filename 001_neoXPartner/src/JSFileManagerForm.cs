@@ -1,4 +1,3 @@
-using neoXPartner.Properties;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -282,21 +282,6 @@ namespace neoXPartner
     }
 
 
-    /// <summary>
-    /// 資料端序
-    /// </summary>
-    public enum DataEndian
-    {
-        /// <summary>
-        /// 小端序
-        /// </summary>
-        LittleEndian = 0,
-
-        /// <summary>
-        /// 大端序
-        /// </summary>
-        BigEndian
-    }
 
     /// <summary>
     /// 連結類型(服保密標籤功能)

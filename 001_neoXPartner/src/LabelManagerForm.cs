@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.IO;
 using System.Drawing;
-using neoXConst;
+using static neoXPartner.neoXConst;
 
 namespace neoXPartner
 {

@@ -1,5 +1,3 @@
-using neoXLib;
-using neoXLib.Utility;
 using System;
 using System.Collections.Generic;
 using Infragistics.Win;
@@ -8,7 +6,6 @@ using System.Data;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
 using System.Linq;
-using neoX10SkiaLib;
 using Infragistics.Win.UltraWinTabControl;
 
 namespace neoXPartner

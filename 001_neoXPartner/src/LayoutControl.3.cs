@@ -4,9 +4,6 @@ using System.Data;
 using System.Drawing.Drawing2D;
 using System.Collections.Generic;
 using System.Drawing.Printing;
-using neo10Partner.Resource;
-using neo10Partner.Data;
-using neo10Partner.Command;
 
 namespace neoXPartner
 {
@@ -732,15 +729,6 @@ namespace neoXPartner
         public void RefreshLytProperty()
         {
             childLytProperty.SetTaxGroupBoxEnable();
-        }
-
-        protected override void Dispose(bool disposing)
-        {
-            if (disposing && components != null)
-            {
-                components.Dispose();
-            }
-            base.Dispose(disposing);
         }
 
     }

@@ -1,10 +1,6 @@
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTabControl;
-using neo10Partner;
-using neo10PartnerUpgrade;
-using neo10PartnerUpgrade.DB0209;
-using neo10PartnerUpgrade.DB0506;
 using System;
 using System.Diagnostics;
 using System.Drawing;

@@ -5,7 +5,6 @@ using System.Data;
 using System.Windows.Forms;
 
 
-using NeoXPlatform;
 using Microsoft.VisualBasic;
 using System.Linq;
 using Newtonsoft.Json;
@@ -13,7 +12,6 @@ using Newtonsoft.Json.Linq;
 
 using neoXPartner;
 using neoXPartner.UI.PartnerControl.Layout;
-using PartnerControl;
 
 namespace neoXPartner
 {

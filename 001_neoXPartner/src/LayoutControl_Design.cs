@@ -831,15 +831,7 @@ namespace neoXPartner
 
         public event EventHandler<ShiftLayoutEventArgs> ShiftLayoutChanged;
 
-        public class ShiftLayoutEventArgs : EventArgs
-        {
-        }
-
         public event EventHandler<ShiftChildLayoutEventArgs> ShiftChildLayoutChanged;
-
-        public class ShiftChildLayoutEventArgs : EventArgs
-        {
-        }
 
         /// <summary>
         /// Closes every layout selection view and the preview, then restores the panel for the

@@ -1,4 +1,3 @@
-using neoXUpgrade;
 using System;
 using System.Collections.Generic;
 using System.Drawing;

@@ -110,7 +110,7 @@ namespace neoXPartner {
             // 
             // itemPropertyToolStripMenuItem
             // 
-            this.itemPropertyToolStripMenuItem.Image = global::UIImageRes.ui_option;
+            this.itemPropertyToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_option;
             this.itemPropertyToolStripMenuItem.Name = "itemPropertyToolStripMenuItem";
             this.itemPropertyToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.itemPropertyToolStripMenuItem.Text = "項目プロパティ";
@@ -123,7 +123,7 @@ namespace neoXPartner {
             // 
             // copyToolStripMenuItem
             // 
-            this.copyToolStripMenuItem.Image = global::UIImageRes.ui_copy;
+            this.copyToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_copy;
             this.copyToolStripMenuItem.Name = "copyToolStripMenuItem";
             this.copyToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.copyToolStripMenuItem.Text = "項目コピー";
@@ -131,7 +131,7 @@ namespace neoXPartner {
             // 
             // cutToolStripMenuItem
             // 
-            this.cutToolStripMenuItem.Image = global::UIImageRes.ui_cut;
+            this.cutToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_cut;
             this.cutToolStripMenuItem.Name = "cutToolStripMenuItem";
             this.cutToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.cutToolStripMenuItem.Text = "項目切り取り";
@@ -139,7 +139,7 @@ namespace neoXPartner {
             // 
             // pasteToolStripMenuItem
             // 
-            this.pasteToolStripMenuItem.Image = global::UIImageRes.ui_paste;
+            this.pasteToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_paste;
             this.pasteToolStripMenuItem.Name = "pasteToolStripMenuItem";
             this.pasteToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.pasteToolStripMenuItem.Text = "貼り付け";
@@ -147,7 +147,7 @@ namespace neoXPartner {
             // 
             // deleteToolStripMenuItem
             // 
-            this.deleteToolStripMenuItem.Image = global::UIImageRes.ui_close_ex;
+            this.deleteToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_close_ex;
             this.deleteToolStripMenuItem.Name = "deleteToolStripMenuItem";
             this.deleteToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.deleteToolStripMenuItem.Text = "削除";
@@ -174,7 +174,7 @@ namespace neoXPartner {
             // 
             // selAllToolStripMenuItem
             // 
-            this.selAllToolStripMenuItem.Image = global::UIImageRes.ui_selAll;
+            this.selAllToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_selAll;
             this.selAllToolStripMenuItem.Name = "selAllToolStripMenuItem";
             this.selAllToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.selAllToolStripMenuItem.Text = "全項目を選択";
@@ -182,7 +182,7 @@ namespace neoXPartner {
             // 
             // delAllToolStripMenuItem
             // 
-            this.delAllToolStripMenuItem.Image = global::UIImageRes.ui_deleteAll;
+            this.delAllToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_deleteAll;
             this.delAllToolStripMenuItem.Name = "delAllToolStripMenuItem";
             this.delAllToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.delAllToolStripMenuItem.Text = "全項目を削除";
@@ -210,7 +210,7 @@ namespace neoXPartner {
             // 
             // alignLeftToolStripMenuItem
             // 
-            this.alignLeftToolStripMenuItem.Image = global::UIImageRes.ui_alignLeft;
+            this.alignLeftToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_alignLeft;
             this.alignLeftToolStripMenuItem.Name = "alignLeftToolStripMenuItem";
             this.alignLeftToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignLeftToolStripMenuItem.Text = "左揃え";
@@ -218,7 +218,7 @@ namespace neoXPartner {
             // 
             // alignCenterToolStripMenuItem
             // 
-            this.alignCenterToolStripMenuItem.Image = global::UIImageRes.ui_alignCenter;
+            this.alignCenterToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_alignCenter;
             this.alignCenterToolStripMenuItem.Name = "alignCenterToolStripMenuItem";
             this.alignCenterToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignCenterToolStripMenuItem.Text = "縦軸中央揃え";
@@ -226,7 +226,7 @@ namespace neoXPartner {
             // 
             // alignRightToolStripMenuItem
             // 
-            this.alignRightToolStripMenuItem.Image = global::UIImageRes.ui_alignRight;
+            this.alignRightToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_alignRight;
             this.alignRightToolStripMenuItem.Name = "alignRightToolStripMenuItem";
             this.alignRightToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignRightToolStripMenuItem.Text = "右揃え";
@@ -234,7 +234,7 @@ namespace neoXPartner {
             // 
             // alignTopToolStripMenuItem
             // 
-            this.alignTopToolStripMenuItem.Image = global::UIImageRes.ui_alignTop;
+            this.alignTopToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_alignTop;
             this.alignTopToolStripMenuItem.Name = "alignTopToolStripMenuItem";
             this.alignTopToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignTopToolStripMenuItem.Text = "上端揃え";
@@ -242,7 +242,7 @@ namespace neoXPartner {
             // 
             // alignMiddleToolStripMenuItem
             // 
-            this.alignMiddleToolStripMenuItem.Image = global::UIImageRes.ui_alignMiddle;
+            this.alignMiddleToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_alignMiddle;
             this.alignMiddleToolStripMenuItem.Name = "alignMiddleToolStripMenuItem";
             this.alignMiddleToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignMiddleToolStripMenuItem.Text = "横軸中央揃え";
@@ -250,7 +250,7 @@ namespace neoXPartner {
             // 
             // alignBottomToolStripMenuItem
             // 
-            this.alignBottomToolStripMenuItem.Image = global::UIImageRes.ui_alignBottom;
+            this.alignBottomToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_alignBottom;
             this.alignBottomToolStripMenuItem.Name = "alignBottomToolStripMenuItem";
             this.alignBottomToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignBottomToolStripMenuItem.Text = "下端揃え";
@@ -258,7 +258,7 @@ namespace neoXPartner {
             // 
             // alignHorEqualToolStripMenuItem
             // 
-            this.alignHorEqualToolStripMenuItem.Image = global::UIImageRes.ui_align_x;
+            this.alignHorEqualToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_align_x;
             this.alignHorEqualToolStripMenuItem.Name = "alignHorEqualToolStripMenuItem";
             this.alignHorEqualToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignHorEqualToolStripMenuItem.Text = "横項目間隔均等";
@@ -266,7 +266,7 @@ namespace neoXPartner {
             // 
             // alignVerEqualToolStripMenuItem
             // 
-            this.alignVerEqualToolStripMenuItem.Image = global::UIImageRes.ui_align_y;
+            this.alignVerEqualToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_align_y;
             this.alignVerEqualToolStripMenuItem.Name = "alignVerEqualToolStripMenuItem";
             this.alignVerEqualToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
             this.alignVerEqualToolStripMenuItem.Text = "縦項目間隔均等";
@@ -324,7 +324,7 @@ namespace neoXPartner {
             // 
             // bringToFrontToolStripMenuItem
             // 
-            this.bringToFrontToolStripMenuItem.Image = global::UIImageRes.ui_bringFront;
+            this.bringToFrontToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_bringFront;
             this.bringToFrontToolStripMenuItem.Name = "bringToFrontToolStripMenuItem";
             this.bringToFrontToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.bringToFrontToolStripMenuItem.Text = "最前面へ移動";
@@ -332,7 +332,7 @@ namespace neoXPartner {
             // 
             // sendToBackToolStripMenuItem
             // 
-            this.sendToBackToolStripMenuItem.Image = global::UIImageRes.ui_sendBack;
+            this.sendToBackToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_sendBack;
             this.sendToBackToolStripMenuItem.Name = "sendToBackToolStripMenuItem";
             this.sendToBackToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.sendToBackToolStripMenuItem.Text = "最背面へ移動";
@@ -340,7 +340,7 @@ namespace neoXPartner {
             // 
             // bringForwardToolStripMenuItem
             // 
-            this.bringForwardToolStripMenuItem.Image = global::UIImageRes.ui_bringForward;
+            this.bringForwardToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_bringForward;
             this.bringForwardToolStripMenuItem.Name = "bringForwardToolStripMenuItem";
             this.bringForwardToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.bringForwardToolStripMenuItem.Text = "前面へ移動";
@@ -349,7 +349,7 @@ namespace neoXPartner {
             // 
             // sendTowardToolStripMenuItem
             // 
-            this.sendTowardToolStripMenuItem.Image = global::UIImageRes.ui_sendToward;
+            this.sendTowardToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_sendToward;
             this.sendTowardToolStripMenuItem.Name = "sendTowardToolStripMenuItem";
             this.sendTowardToolStripMenuItem.Size = new System.Drawing.Size(180, 22);
             this.sendTowardToolStripMenuItem.Text = "背面へ移動";
@@ -368,7 +368,7 @@ namespace neoXPartner {
             // 
             // makeGroupToolStripMenuItem
             // 
-            this.makeGroupToolStripMenuItem.Image = global::UIImageRes.ui_group;
+            this.makeGroupToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_group;
             this.makeGroupToolStripMenuItem.Name = "makeGroupToolStripMenuItem";
             this.makeGroupToolStripMenuItem.Size = new System.Drawing.Size(196, 22);
             this.makeGroupToolStripMenuItem.Text = "グループ項目";
@@ -376,7 +376,7 @@ namespace neoXPartner {
             // 
             // disGroupToolStripMenuItem
             // 
-            this.disGroupToolStripMenuItem.Image = global::UIImageRes.ui_ungroup;
+            this.disGroupToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_ungroup;
             this.disGroupToolStripMenuItem.Name = "disGroupToolStripMenuItem";
             this.disGroupToolStripMenuItem.Size = new System.Drawing.Size(196, 22);
             this.disGroupToolStripMenuItem.Text = "グループを解除";
@@ -396,7 +396,7 @@ namespace neoXPartner {
             // 
             // lockToolStripMenuItem
             // 
-            this.lockToolStripMenuItem.Image = global::UIImageRes.ui_lock;
+            this.lockToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_lock;
             this.lockToolStripMenuItem.Name = "lockToolStripMenuItem";
             this.lockToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.lockToolStripMenuItem.Text = "ロック";
@@ -404,7 +404,7 @@ namespace neoXPartner {
             // 
             // lockAllToolStripMenuItem
             // 
-            this.lockAllToolStripMenuItem.Image = global::UIImageRes.ui_lockAll;
+            this.lockAllToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_lockAll;
             this.lockAllToolStripMenuItem.Name = "lockAllToolStripMenuItem";
             this.lockAllToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.lockAllToolStripMenuItem.Text = "全項目をロック";
@@ -417,7 +417,7 @@ namespace neoXPartner {
             // 
             // keyToolStripMenuItem
             // 
-            this.keyToolStripMenuItem.Image = global::UIImageRes.ui_key;
+            this.keyToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_key;
             this.keyToolStripMenuItem.Name = "keyToolStripMenuItem";
             this.keyToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.keyToolStripMenuItem.Text = "キー項目";
@@ -425,7 +425,7 @@ namespace neoXPartner {
             // 
             // keyBarcodeToolStripMenuItem
             // 
-            this.keyBarcodeToolStripMenuItem.Image = global::UIImageRes.ui_searchBarcode_set;
+            this.keyBarcodeToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_searchBarcode_set;
             this.keyBarcodeToolStripMenuItem.Name = "keyBarcodeToolStripMenuItem";
             this.keyBarcodeToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.keyBarcodeToolStripMenuItem.Text = "検索用バーコード項目の指定";
@@ -433,7 +433,7 @@ namespace neoXPartner {
             // 
             // keyTextToolStripMenuItem
             // 
-            this.keyTextToolStripMenuItem.Image = global::UIImageRes.ui_searchItem_set;
+            this.keyTextToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_searchItem_set;
             this.keyTextToolStripMenuItem.Name = "keyTextToolStripMenuItem";
             this.keyTextToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.keyTextToolStripMenuItem.Text = "検索用項目に指定";
@@ -441,7 +441,7 @@ namespace neoXPartner {
             // 
             // imageOrgSizeToolStripMenuItem
             // 
-            this.imageOrgSizeToolStripMenuItem.Image = global::UIImageRes.ui_imageRealSize;
+            this.imageOrgSizeToolStripMenuItem.Image = global::neoXPartner.UIImageRes.ui_imageRealSize;
             this.imageOrgSizeToolStripMenuItem.Name = "imageOrgSizeToolStripMenuItem";
             this.imageOrgSizeToolStripMenuItem.Size = new System.Drawing.Size(256, 22);
             this.imageOrgSizeToolStripMenuItem.Text = "画像の元サイズに戻す";

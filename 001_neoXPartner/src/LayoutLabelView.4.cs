@@ -407,7 +407,7 @@ namespace neoXPartner
                                 bool isFontItem = true;
 
                                 //フォントのチェックが必要なアイテムかどうかを判定する
-                                if (!(actived.item is Neolabel.ui.CounterItem))
+                                if (!(actived.item is CounterItem))
                                 {
                                         if (
                                                 !(actived.item is TextItem)
@@ -417,8 +417,8 @@ namespace neoXPartner
                                                 if (
                                                         !(actived.item is PriceItem)
                                                         && !(actived.item is DateTimeItem)
-                                                        && !(actived.item is Neolabel.ui.PresetNoItem)
-                                                        && !(actived.item is Neolabel.ui.CounterItem)
+                                                        && !(actived.item is PresetNoItem)
+                                                        && !(actived.item is CounterItem)
                                                 )
                                                 {
                                                         DiscountItem discount = actived.item as DiscountItem;
@@ -447,10 +447,10 @@ namespace neoXPartner
                                         {
                                                 //ビットマップフォントで出来ているカウンタ、テキスト、金額、特殊（消費税など）項目、金額などオブジェクトのサイズ変更はしない方向
                                                 //カウンタやテキスト、金額などターゲット物についてのサイズ調整 かつスペシャルアイテムはチェックを付けないのにリサイズ可能です。
-                                                if ((actived.item is Neolabel.ui.CounterItem)
+                                                if ((actived.item is CounterItem)
                                                         || (actived.item is TextItem)
                                                         || (actived.item is PriceItem)
-                                                        || (actived.item is Neolabel.ui.PresetNoItem)
+                                                        || (actived.item is PresetNoItem)
                                                         || (actived.item is DiscountItem && ((DiscountItem)actived.item).item.type != DiscountItemType.Barcode)
                                                         || (actived.item is SpecialItem && ((SpecialItem)actived.item).item.specialType == SpecialItemTypeEnum.Tax)
                                                         || (actived.item is SpecialItem && ((SpecialItem)actived.item).item.specialType == SpecialItemTypeEnum.PrintPage))

@@ -9,7 +9,6 @@ using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Infragistics.Win.UltraWinEditors;
 using neoXPartner;
-using static neoXPartner.WinApi;
 
 namespace neoXPartner
 {
@@ -183,12 +182,12 @@ namespace neoXPartner
 				#region 追加
 				// newItems is rebuilt on every add, so it holds only the elements created by this
 				// click, including companion items such as tax parts or the counter pair.
-				this.AddItemBar.addItem.newItems.Clear();
+				AddItemBar.addItem.newItems.Clear();
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddText || AddItemBar.addItem.addItemString == AddItemStatus.AddTextNumber
 					|| AddItemBar.addItem.addItemString == AddItemStatus.AddTextAscii)
 				{
 					TextItem textItem = new TextItem();
-					this.AddItemBar.addItem.newItems.Add(textItem);
+					AddItemBar.addItem.newItems.Add(textItem);
 					textItem.itemBase.x = (Int16)x;
 					textItem.itemBase.y = (Int16)y;
 
@@ -279,7 +278,7 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
@@ -289,7 +288,7 @@ namespace neoXPartner
 					|| AddItemBar.addItem.addItemString == AddItemStatus.AddBarcodeNw7 || AddItemBar.addItem.addItemString == AddItemStatus.AddBarcodeQr)
 				{
 					BarcodeItem barcodeItem = new BarcodeItem();
-					this.AddItemBar.addItem.newItems.Add(barcodeItem);
+					AddItemBar.addItem.newItems.Add(barcodeItem);
 					barcodeItem.item.x = (Int16)x;
 					barcodeItem.item.y = (Int16)y;
 
@@ -386,14 +385,14 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddPrice)
 				{
 					PriceItem priceItem = new PriceItem();
-					this.AddItemBar.addItem.newItems.Add(priceItem);
+					AddItemBar.addItem.newItems.Add(priceItem);
 					priceItem.itemBase.x = (Int16)x;
 					priceItem.itemBase.y = (Int16)y;
 
@@ -446,14 +445,14 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddPriceTax)
 				{
 					PriceItem priceItem = new PriceItem();
-					this.AddItemBar.addItem.newItems.Add(priceItem);
+					AddItemBar.addItem.newItems.Add(priceItem);
 					priceItem.itemBase.x = (Int16)x;
 					priceItem.itemBase.y = (Int16)y;
 
@@ -512,14 +511,14 @@ namespace neoXPartner
 					// true, all five companions are registered as new items.
 					priceItem.MakePriceTax(PriceType.WithoutTax, out taxItem, out taxPriceItem, out textItem, out priceText, out lineFeed, et, true);
 
-					this.AddItemBar.addItem.newItems.Add(taxItem);
-					this.AddItemBar.addItem.newItems.Add(textItem);
-					this.AddItemBar.addItem.newItems.Add(lineFeed);
-					this.AddItemBar.addItem.newItems.Add(taxPriceItem);
-					this.AddItemBar.addItem.newItems.Add(priceText);
+					AddItemBar.addItem.newItems.Add(taxItem);
+					AddItemBar.addItem.newItems.Add(textItem);
+					AddItemBar.addItem.newItems.Add(lineFeed);
+					AddItemBar.addItem.newItems.Add(taxPriceItem);
+					AddItemBar.addItem.newItems.Add(priceText);
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
@@ -527,7 +526,7 @@ namespace neoXPartner
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddPriceTax1)
 				{
 					PriceItem priceItem = new PriceItem();
-					this.AddItemBar.addItem.newItems.Add(priceItem);
+					AddItemBar.addItem.newItems.Add(priceItem);
 					priceItem.itemBase.x = (Int16)x;
 					priceItem.itemBase.y = (Int16)y;
 
@@ -583,19 +582,19 @@ namespace neoXPartner
 					// registered here. priceText and lineFeed are not added to newItems.
 					priceItem.MakePriceTax(PriceType.WithoutTax, out taxItem, out taxPriceItem, out textItem, out priceText, out lineFeed, et, false);
 
-					this.AddItemBar.addItem.newItems.Add(taxItem);
-					this.AddItemBar.addItem.newItems.Add(textItem);
-					this.AddItemBar.addItem.newItems.Add(taxPriceItem);
+					AddItemBar.addItem.newItems.Add(taxItem);
+					AddItemBar.addItem.newItems.Add(textItem);
+					AddItemBar.addItem.newItems.Add(taxPriceItem);
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddDateTime)
 				{
 					DateTimeItem hourItem = new DateTimeItem();
-					this.AddItemBar.addItem.newItems.Add(hourItem);
+					AddItemBar.addItem.newItems.Add(hourItem);
 					hourItem.itemBase.x = (Int16)x;
 					hourItem.itemBase.y = (Int16)y;
 
@@ -633,13 +632,13 @@ namespace neoXPartner
 					timeItem.textColor = hourItem.textColor;
 
 					this.adding = true;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddDate)
 				{
 					DateTimeItem dateTimeItem = new DateTimeItem();
-					this.AddItemBar.addItem.newItems.Add(dateTimeItem);
+					AddItemBar.addItem.newItems.Add(dateTimeItem);
 					dateTimeItem.itemBase.x = (Int16)x;
 					dateTimeItem.itemBase.y = (Int16)y;
 
@@ -656,14 +655,14 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddTime)
 				{
 					DateTimeItem dateTimeItem = new DateTimeItem();
-					this.AddItemBar.addItem.newItems.Add(dateTimeItem);
+					AddItemBar.addItem.newItems.Add(dateTimeItem);
 					dateTimeItem.itemBase.x = (Int16)x;
 					dateTimeItem.itemBase.y = (Int16)y;
 
@@ -680,14 +679,14 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddLine)
 				{
 					LineItem newItem = new LineItem();
-					this.AddItemBar.addItem.newItems.Add(newItem);
+					AddItemBar.addItem.newItems.Add(newItem);
 					newItem.isOpliqe = false;
 					newItem.item.x = (Int16)x;
 					newItem.item.y = (Int16)y;
@@ -705,13 +704,13 @@ namespace neoXPartner
 					this.ownerChildLayout.AddItem(newItem, false);
 
 					this.adding = true;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddLine2)
 				{
 					LineItem newItem = new LineItem();
-					this.AddItemBar.addItem.newItems.Add(newItem);
+					AddItemBar.addItem.newItems.Add(newItem);
 
 					// AddLine2 differs from AddLine only in the isOpliqe flag and its caption;
 					// both use LineItemType.Line.
@@ -731,13 +730,13 @@ namespace neoXPartner
 					this.ownerChildLayout.AddItem(newItem, false);
 
 					this.adding = true;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddRec)
 				{
 					LineItem newItem = new LineItem();
-					this.AddItemBar.addItem.newItems.Add(newItem);
+					AddItemBar.addItem.newItems.Add(newItem);
 
 					newItem.item.lineItemType = LineItemType.Rectangle;
 					newItem.item.x = (Int16)x;
@@ -753,13 +752,13 @@ namespace neoXPartner
 					this.ownerChildLayout.AddItem(newItem, false);
 
 					this.adding = true;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddImage)
 				{
 					ImageItem imageItem = new ImageItem();
-					this.AddItemBar.addItem.newItems.Add(imageItem);
+					AddItemBar.addItem.newItems.Add(imageItem);
 					imageItem.item.x = (Int16)x;
 					imageItem.item.y = (Int16)y;
 
@@ -819,7 +818,7 @@ namespace neoXPartner
 					drawImage = false;
 					// newImage is cleared before the item is added, so a later click cannot reuse
 					// the same image.
-					this.AddItemBar.addItem.newImage = null;
+					AddItemBar.addItem.newImage = null;
 					this.ownerChildLayout.AddItem(imageItem, false);
 
 					if (imageItem.IsDataSource(DataSource.Input) && !this.ownerChildLayout.owner.IsPrintLayout())
@@ -845,7 +844,7 @@ namespace neoXPartner
 					isModifyImageMng = data.imageManager.InitMark();
 
 					ImageItem imageItem = new ImageItem();
-					this.AddItemBar.addItem.newItems.Add(imageItem);
+					AddItemBar.addItem.newItems.Add(imageItem);
 					imageItem.item.x = (Int16)x;
 					imageItem.item.y = (Int16)y;
 
@@ -892,14 +891,14 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddImageDalvenexImage)
 				{
 					ImageItem imageItem = new ImageItem();
-					this.AddItemBar.addItem.newItems.Add(imageItem);
+					AddItemBar.addItem.newItems.Add(imageItem);
 					imageItem.item.x = (Int16)x;
 					imageItem.item.y = (Int16)y;
 
@@ -949,7 +948,7 @@ namespace neoXPartner
 					}
 
 					drawImage = false;
-					this.AddItemBar.addItem.newImage = null;
+					AddItemBar.addItem.newImage = null;
 					this.ownerChildLayout.AddItem(imageItem, false);
 					imageItem.MakeSize(et);
 					imageItem.Make(et);
@@ -971,7 +970,7 @@ namespace neoXPartner
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddPresetNo)
 				{
 					PresetNoItem presetNoItem = new PresetNoItem();
-					this.AddItemBar.addItem.newItems.Add(presetNoItem);
+					AddItemBar.addItem.newItems.Add(presetNoItem);
 					presetNoItem.item.x = (Int16)x;
 					presetNoItem.item.y = (Int16)y;
 
@@ -989,14 +988,14 @@ namespace neoXPartner
 					this.ownerChildLayout.AddItem(presetNoItem, false);
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddCounter)
 				{
 					CounterItem counterItem = new CounterItem();
-					this.AddItemBar.addItem.newItems.Add(counterItem);
+					AddItemBar.addItem.newItems.Add(counterItem);
 					counterItem.item.x = (Int16)x;
 					counterItem.item.y = (Int16)y;
 
@@ -1014,8 +1013,8 @@ namespace neoXPartner
 					// get an owner, caption, id and sizing here before they are added.
 					counterItem.MakeLinkCoutner(out counterItem1, out textItem);
 
-					this.AddItemBar.addItem.newItems.Add(counterItem1);
-					this.AddItemBar.addItem.newItems.Add(textItem);
+					AddItemBar.addItem.newItems.Add(counterItem1);
+					AddItemBar.addItem.newItems.Add(textItem);
 
 					textItem.owner = this.ownerChildLayout;
 
@@ -1053,14 +1052,14 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
 				if (AddItemBar.addItem.addItemString == AddItemStatus.AddTax)
 				{
 					SpecialItem specialItem = new SpecialItem(SpecialItemTypeEnum.Tax);
-					this.AddItemBar.addItem.newItems.Add(specialItem);
+					AddItemBar.addItem.newItems.Add(specialItem);
 					specialItem.item.x = (Int16)x;
 					specialItem.item.y = (Int16)y;
 
@@ -1094,7 +1093,7 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
@@ -1137,7 +1136,7 @@ namespace neoXPartner
 					DiscountItem discItem = new DiscountItem();
 					discItem.item.type = DiscountItemType.NewPrice;
 					discItem.Init();
-					this.AddItemBar.addItem.newItems.Add(discItem);
+					AddItemBar.addItem.newItems.Add(discItem);
 					discItem.item.x = (Int16)x;
 					discItem.item.y = (Int16)y;
 
@@ -1169,7 +1168,7 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
@@ -1179,7 +1178,7 @@ namespace neoXPartner
 					DiscountItem discItem = new DiscountItem();
 					discItem.item.type = DiscountItemType.OldPrice;
 					discItem.Init();
-					this.AddItemBar.addItem.newItems.Add(discItem);
+					AddItemBar.addItem.newItems.Add(discItem);
 					discItem.item.x = (Int16)x;
 					discItem.item.y = (Int16)y;
 
@@ -1209,7 +1208,7 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
@@ -1219,7 +1218,7 @@ namespace neoXPartner
 					DiscountItem discItem = new DiscountItem();
 					discItem.item.type = DiscountItemType.PercentDisc;
 					discItem.Init();
-					this.AddItemBar.addItem.newItems.Add(discItem);
+					AddItemBar.addItem.newItems.Add(discItem);
 					discItem.item.x = (Int16)x;
 					discItem.item.y = (Int16)y;
 
@@ -1251,7 +1250,7 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 
@@ -1261,7 +1260,7 @@ namespace neoXPartner
 					DiscountItem discItem = new DiscountItem();
 					discItem.item.type = DiscountItemType.PriceDisc;
 					discItem.Init();
-					this.AddItemBar.addItem.newItems.Add(discItem);
+					AddItemBar.addItem.newItems.Add(discItem);
 					discItem.item.x = (Int16)x;
 					discItem.item.y = (Int16)y;
 
@@ -1291,7 +1290,7 @@ namespace neoXPartner
 
 					SelfControl.Cursor = Cursors.Arrow;
 					this.Cursor = SelfControl.Cursor;
-					this.AddItemBar.addItem.curseBmp = null;
+					AddItemBar.addItem.curseBmp = null;
 					this.adding = true;
 				}
 				#endregion

@@ -1,11 +1,9 @@
 using Infragistics.Win.UltraWinTree;
-using neo10PartnerServer;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
 using neoXPartner;
 using System.Windows.Forms;
-using neo10PartnerUpgrade;
 using Ionic.Zip;
 
 namespace neoXPartner

@@ -6,7 +6,6 @@ using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTree;
-using NextLabelData.Template;
 
 namespace neoXPartner {
     public partial class LayoutLabelView : ItemView, ILayoutCheckView, IUIAppColorSet {

@@ -1288,6 +1288,16 @@ namespace neoXPartner
             this.lytList = null;
         }
 
+        /// <summary>
+        /// ndata の指定レイアウト（とその参照データ）を取り込む。取り込んだオブジェクトは undoObjs に返す
+        /// </summary>
+        public void ImportLayouts(PartnerData ndata, List<int> importLayoutIds, EncodeTransfer et, out List<IUndoData> undoObjs, int insertPosId = -1, List<string> infoMsgs = null)
+        {
+            MainFormNeoXMethod.FileEdit.ImportContext ctx = new MainFormNeoXMethod.FileEdit.ImportContext(ndata, owner, et, insertPosId, infoMsgs);
+            undoObjs = ctx.undoObjs;
+            ctx.Import(importLayoutIds);
+        }
+
         //移動し損ねてしまった移動アイテムを強制的に移動させる処理
         public void MoveNoPrintItemOutLabel()
         {

@@ -2,7 +2,6 @@ using System.Windows.Forms;
 using System.IO;
 using Ionic.Zip;
 
-using neo10PartnerUpgrade;
 
 namespace neoXPartner {
 	public partial class MainFormNeoXMethod {

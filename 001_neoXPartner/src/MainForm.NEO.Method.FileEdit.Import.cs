@@ -7,7 +7,6 @@ using System.Drawing;
 using System.IO;
 using Ionic.Zip;
 
-using neo10PartnerServer;
 namespace neoXPartner {
 	public partial class MainFormNeoXMethod {
 		public partial class FileEdit {

@@ -4,8 +4,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using neoXPartner.UI.MainForm.Others;
 using System.IO;
-using neoXPartner.common.language;
-using neoXPartner.servers;
 
 namespace neoXPartner
 {

@@ -1,6 +1,4 @@
 using Newtonsoft.Json;
-using neo10PartnerServer;
-using neoXPartner.apis;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.CodeAnalysis;

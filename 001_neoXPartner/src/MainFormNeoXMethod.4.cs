@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using neoXPartner.UI;
-using neoXPartner.Utils;
 
 namespace neoXPartner
 {

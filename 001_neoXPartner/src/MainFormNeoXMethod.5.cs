@@ -15,7 +15,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabControl;
-using neo10PartnerServer;
 using System.Threading;
 using SkiaSharp;
 using System.Linq;

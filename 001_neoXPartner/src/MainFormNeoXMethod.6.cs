@@ -5,7 +5,6 @@ using System.Linq;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using neo10PartnerServer;
 using neoXPartner;
 using SkiaSharp;
 using System.IO;
@@ -24,12 +23,9 @@ using System.Windows.Forms;
 
 
 using Infragistics.Win.UltraWinTree;
-using neo10PartnerUpgrade;
 using Infragistics.Win.UltraWinGrid;
 using Microsoft.VisualBasic;
 
-using MenuGroupManagerSpace;
-using DebugSpace;
 #endregion
 namespace neoXPartner
 {

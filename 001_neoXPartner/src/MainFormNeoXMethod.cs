@@ -1,4 +1,3 @@
-using neo10Partner;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -1,4 +1,3 @@
-using neo10Partner;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -13,8 +12,6 @@ namespace neoXPartner
     {
         public partial class FileEdit
         {
-            UndoMethod undo;
-
             /// <summary>
             /// Runs the CSV wizard and, only when its result table differs from the current preset
             /// data, swaps it in and refreshes the grid, views and undo state. The wizard may

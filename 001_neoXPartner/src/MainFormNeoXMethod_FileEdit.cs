@@ -1,4 +1,3 @@
-using neo10PartnerServer;
 using System;
 using System.Collections.Generic;
 using System.IO;

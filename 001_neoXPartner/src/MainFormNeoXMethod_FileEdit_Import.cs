@@ -1,4 +1,3 @@
-using neo10Partner;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -13,17 +12,60 @@ namespace neoXPartner
     {
         public partial class FileEdit
         {
-            /// <param name="ndata">読込む内容</param>
-            /// <param name="pdata">現在表示している内容</param>
-            /// <param name="et"></param>
-            private void AppendReadFile(PartnerData ndata, PartnerData pdata, EncodeTransfer et, List<int> importLayoutIds)
+          internal sealed partial class ImportContext
+          {
+            /// <summary>読込む内容</summary>
+            internal PartnerData ndata;
+            /// <summary>現在表示している内容</summary>
+            internal PartnerData pdata;
+            internal EncodeTransfer et;
+            /// <summary>挿入位置のレイアウトID（-1:末尾）</summary>
+            internal int insertPosId;
+            internal List<IUndoData> undoObjs = new List<IUndoData>();
+            internal List<string> infoMsgs;
+
+            internal ImportContext(PartnerData ndata, PartnerData pdata, EncodeTransfer et, int insertPosId, List<string> infoMsgs)
+            {
+                this.ndata = ndata;
+                this.pdata = pdata;
+                this.et = et;
+                this.insertPosId = insertPosId;
+                this.infoMsgs = infoMsgs ?? new List<string>();
+            }
+
+            /// <summary>
+            /// ndata を pdata に取り込む。importLayoutIds が null ならファイル全体のマージ
+            /// （フォントは呼び出し側で複製済み、プリセットグループは強制取込）
+            /// </summary>
+            internal void Import(List<int> importLayoutIds)
+            {
+                bool isAll = importLayoutIds == null;
+                AppendReadFile(importLayoutIds);
+                AdaptTables();
+                AdaptImages();
+                if (!isAll) AdaptFonts();
+                AdaptComNumberRings();
+                AdaptJsFiles();
+                AdaptPrinterLogs();
+                AdaptLabels();
+                ImportTables();
+                ImportImages();
+                if (!isAll) ImportFonts();
+                ImportComNumberRings();
+                ImportJsFiles();
+                ImportPrinterLogs();
+                ImportLabels();
+                if (!isAll) ImportPresetGroup();
+                ImportPresetGroupForce();
+                AdapterImportLayout();
+            }
+
+            /// <param name="importLayoutIds">取り込むレイアウトID（null:全て）</param>
+            private void AppendReadFile(List<int> importLayoutIds)
             {
                 // Prepares an imported document for appending: drops layouts that were not
                 // selected, orders them as chosen, checks the layout limits, and gives each layout
                 // a free id and a caption distinct from the current document's captions.
-                int insertPosId = 0;
-                List<IUndoData> undoObjs = new List<IUndoData>();
-                List<string> infoMsgs = new List<string>();
 
                 // Iterates backwards so RemoveAt does not shift indices that have not been visited
                 // yet. A null importLayoutIds keeps every layout.
@@ -129,6 +171,7 @@ namespace neoXPartner
                     }
                 }
             }
+          }
         }
     }
 }

@@ -1,5 +1,4 @@
 using Infragistics.Win.UltraWinGrid;
-using neo10Partner;
 using System.Windows.Forms;
 
 namespace neoXPartner

@@ -6,10 +6,6 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win.UltraWinTree;
 
 // 分析和编码设置
-using Analytics;
-using Analytics.Code;
-using ChangeCode;
-using NX;
 
 namespace neoXPartner
 {

@@ -1,5 +1,4 @@
 using neoXPartner;
-using neo10PartnerServer;
 using System;
 using System.IO;
 

@@ -2,8 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using neoXPartner.Utility;
-using neoXPartner.ElementImpl;
 using Infragistics.Win.UltraWinTree;
 using System.Xml.Serialization;
 using Infragistics.Win.UltraWinGrid;

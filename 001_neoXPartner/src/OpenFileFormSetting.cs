@@ -1,7 +1,5 @@
 using System;
 using System.IO;
-using bubi;
-using Welrefen_neo10_UI;
 
 namespace neoXPartner
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.IO;
 using neoXPartner.UI.PartnerControl;
-using MessageRes = neoXPartner.neo10PartnerResourcesNeoX.MessageRes;
+using MessageRes = neoXPartner.MessageRes;
 
 namespace neoXPartner
 {

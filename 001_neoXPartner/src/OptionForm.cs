@@ -128,8 +128,8 @@ namespace neoXPartner
             {
                 // The 60 passed here is the upper limit shown to the user. Keep it in step with
                 // the control's Maximum.
-                string message = string.Format(neoXPartner.Resources.Windows.Message.MessageRes.AutoSaveTimeRangeError, 60);
-                MessageBox.Show(message, Resources.Windows.File.PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                string message = string.Format(neoXPartner.MessageRes.AutoSaveTimeRangeError, 60);
+                MessageBox.Show(message, PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
             } 
             else 
             {
@@ -177,12 +177,12 @@ namespace neoXPartner
         private void clearRecentFilesButton_Click(object sender, EventArgs e)
         {
             //メッセージ
-            if (MessageBox.Show(neoXPartner.Resources.Windows.Message.MessageRes.ClearRecentFileAffirm, neoXPartner.Resources.Windows.File.PartnerRes.MessageBoxAffirm, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
+            if (MessageBox.Show(neoXPartner.MessageRes.ClearRecentFileAffirm, neoXPartner.PartnerRes.MessageBoxAffirm, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No) return;
             // The history is cleared and saved at once, whether the dialog later ends with OK or
             // Cancel.
             RecentFileList.Clear(); //履歴クリア
             RecentFileListSetting.Write(); //記録
-            MessageBox.Show(neoXPartner.Resources.Windows.Message.MessageRes.ClearRecentFileEnd, neoXPartner.Resources.Windows.File.PartnerRes.MessageBoxNotice, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            MessageBox.Show(neoXPartner.MessageRes.ClearRecentFileEnd, neoXPartner.PartnerRes.MessageBoxNotice, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
 
         /// <summary>
@@ -191,7 +191,7 @@ namespace neoXPartner
         private void setDefaultButton_Click(object sender, EventArgs e)
         {
             // ※ 簡易表現のみ固定で置いとく
-            if (MessageBox.Show("全設定値をデフォルト値に戻しますか？", Resources.Windows.File.PartnerRes.MessageBoxAffirm, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) return;
+            if (MessageBox.Show("全設定値をデフォルト値に戻しますか？", PartnerRes.MessageBoxAffirm, MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.No) return;
 
             // Only the controls change here. Nothing is stored until OK, and Cancel discards the
             // defaults.
@@ -222,7 +222,7 @@ namespace neoXPartner
             }
             catch (Exception ex)
             {
-                MessageBox.Show(this, ex.Message, Resources.Windows.File.PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, ex.Message, PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
             }
             // Any exception is caught above, so the flag is always cleared even when the upgrade
             // fails.

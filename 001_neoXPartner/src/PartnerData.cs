@@ -2140,5 +2140,56 @@ namespace neoXPartner
 
             return true;
         }
+
+        /// <summary>
+        /// マスタデータ（同じデータシステム）にある指定タイプのレイアウトを、まだ無ければプリセットと共に追加する
+        /// </summary>
+        public void AddLayoutFromMasterLayout(LayoutType type)
+        {
+            PartnerData master = DataCenter.GetData().GetMasterData(currentSystemId);
+            if (master == null || master == this) return;
+            foreach (Layout mlyt in master.layoutManager.layouts)
+            {
+                if (mlyt.header.type != type) continue;
+                if (layoutManager.layouts.Exists(l => l.guid.Equals(mlyt.guid))) continue;
+                Layout lyt;
+                Preset pst;
+                ClipboardData.CloneLayout(mlyt, master.GetPreset(mlyt.header.id), out lyt, out pst, true);
+                lyt.header.id = layoutManager.GetAFreeLayoutNo(currentSystemId, null, false);
+                lyt.owner = layoutManager;
+                GetLayoutList().AddLayout(lyt);
+                if (pst == null)
+                {
+                    pst = new Preset();
+                    pst.InitRowCount(1);
+                }
+                pst.layoutid = lyt.header.id;
+                pst.owner = presetManager;
+                presetManager.presets.Add(pst);
+            }
+        }
+
+        /// <summary>
+        /// 取込データのユーザー外字・カスタムフォントをこのデータに複製する
+        /// </summary>
+        public void MergeFontList(PartnerData data)
+        {
+            fontManager.CloneUserCustomFont(data.fontManager.GetAllUserFontFileInfo(false));
+            fontManager.CloneUserCustomFont(data.fontManager.GetAllCustomFontFileInfo(false));
+        }
+
+        /// <summary>
+        /// 取込データのラベル（用紙）のうち、このデータに無いものを追加する
+        /// </summary>
+        public void MergeLabelList(PartnerData data)
+        {
+            foreach (PartnerLabel label in data.labelManager.labels)
+            {
+                if (!labelManager.ContainsLabel(label.label.gid))
+                {
+                    labelManager.labels.Add(label.Copy());
+                }
+            }
+        }
     }
 }

@@ -1,13 +1,11 @@
 using System;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win;
-using neo10PartnerServer;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
-using neoXPartner.Interface;
 using Appearance = Infragistics.Win.Appearance;
 using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 

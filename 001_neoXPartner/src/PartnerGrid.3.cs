@@ -2,9 +2,9 @@ using System;
 using System.Data;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using neoXPartner.Properties;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using System.Text;
 using neoXPartner;
 

@@ -4,9 +4,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win.UltraWinGrid;
-using neo10Partner.Tools;
 using Infragistics.Win;
-using neo10Partner.Tools.report.Upgrades;
 
 namespace neoXPartner
 {

@@ -1,6 +1,5 @@
 namespace neoXPartner
 {
-    using neoLib;
     using Infragistics;
     using Infragistics.Shared;
     using Infragistics.Win;

@@ -11,7 +11,6 @@ using System.Windows.Forms;
 using Infragistics.Shared;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using neoXServer.Properties;
 
 namespace neoXPartner
 {
@@ -102,8 +101,6 @@ namespace neoXPartner
 		private Infragistics.Win.Appearance whiteAppearence;
 		private Infragistics.Win.Appearance whiteSmokeAppearence;
 		private bool autoSize;
-
-		public bool IsCustomLayout { get; set; }
 
 		public bool EnableAddRow
 		{

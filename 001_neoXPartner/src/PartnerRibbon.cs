@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using System.IO;
 using Newtonsoft.Json;
+using neoXPartner.UI.PartnerControl.Ribbon;
 
 namespace neoXPartner
 {

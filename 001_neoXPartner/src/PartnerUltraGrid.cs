@@ -6,6 +6,7 @@ using System.Text;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 using ColumnHeader = Infragistics.Win.UltraWinGrid.ColumnHeader;
 
 namespace neoXPartner

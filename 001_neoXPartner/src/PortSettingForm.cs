@@ -1,13 +1,10 @@
 using System;
 using System.Windows.Forms;
-using Sharp.SelectTarget;
 using System.IO.Ports;
 using System.Threading;
 using midaTra;
 using static midaTra.neoXMySharp;
-using Partner.JLine;
 using Infragistics.Win.UltraWinTree;
-using Partner.Sections;
 using System.Threading.Tasks;
 
 namespace neoXPartner
@@ -32,7 +29,7 @@ namespace neoXPartner
         private Label label2;
         private Label label3;
         private Label label4;
-        private neoXPrinter selPrinter = null;
+        private midaTra.neoXPrinter selPrinter = null;
         private string mac = "";
         private string ip = "";
 
@@ -159,7 +156,7 @@ namespace neoXPartner
             // the fields keep their values.
             string ip = this.ip;
             string mac = this.mac;
-            neoXPrinter printer = GetPrinter(ref ip, ref mac);
+            midaTra.neoXPrinter printer = GetPrinter(ref ip, ref mac);
             lock (lockObj)
             {
                 selPrinter = printer;
@@ -173,7 +170,7 @@ namespace neoXPartner
         /// dialog's values even when no printer was picked and null is returned. selForm is cleared
         /// on every exit. Errors go to a message box and return null.
         /// </summary>
-        private neoXPrinter GetPrinter(ref string ip, ref string mac)
+        private midaTra.neoXPrinter GetPrinter(ref string ip, ref string mac)
         {
             try
             {
@@ -185,7 +182,7 @@ namespace neoXPartner
                 {
                     if (form2.printer != null)
                     {
-                        neoXPrinter printer = form2.printer.Copy();
+                        midaTra.neoXPrinter printer = form2.printer.Copy();
                         ip = form2.ip;
                         mac = form2.mac;
                         this.selForm = null;
@@ -216,7 +213,7 @@ namespace neoXPartner
                 {
                     string ip = this.ip;
                     string mac = this.mac;
-                    neoXPrinter printer = GetPrinter(ref ip, ref mac);
+                    midaTra.neoXPrinter printer = GetPrinter(ref ip, ref mac);
                     lock (lockObj)
                     {
                         selPrinter = printer;
@@ -243,7 +240,7 @@ namespace neoXPartner
                             if (ip == "")
                             {
                                 //MACから検索
-                                neoXPrinter p = neoXServer.GetServer().GetAPrinter(neoXPrinterType.MDH, "", mac);
+                                midaTra.neoXPrinter p = neoXServer.GetServer().GetAPrinter(neoXPrinterType.MDH, "", mac);
                                 // Only a result with flag 1 counts as found. Anything else clears
                                 // selPrinter and blanks the address, ID and name labels.
                                 if (p != null && p.flag == 1)
@@ -274,7 +271,7 @@ namespace neoXPartner
                             else
                             {
                                 //IPから検索
-                                neoXPrinter p = neoXServer.GetServer().GetAPrinter(neoXPrinterType.MDH, ip, "");
+                                midaTra.neoXPrinter p = neoXServer.GetServer().GetAPrinter(neoXPrinterType.MDH, ip, "");
                                 if (p != null && p.flag == 1)
                                 {
                                     lock (lockObj)

@@ -3,14 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using neoXPartner.UI.MainForm;
 using neoXPartner.UI.MainForm.Others;
 using Infragistics.Win.UltraWinGrid;
 using Newtonsoft.Json;
-using neoXPartner.Modules;
 using System.Threading.Tasks;
-using neoXPartner.utils;
-using neoXPartner.UI.TablePropertyForm;
 
 namespace neoXPartner
 {

@@ -1,7 +1,4 @@
 using Infragistics.Win.UltraWinGrid;
-using neoXPartner.Manager;
-using neoXPartner.PresetDesign;
-using neoXPartner.Win;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -7,9 +7,6 @@ using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using neo10PartnerServer;
-using neoXPartner.util;
-using neoXPartner.XService.Func;
 
 namespace neoXPartner {
 

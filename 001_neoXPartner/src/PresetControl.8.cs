@@ -11,8 +11,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.IO.Compression;
 using System.Windows.Forms;
-using static neoXPartner.LayoutComposerControl;
-using static neoXPartner.MyLib;
 using static neoXPartner.PresetControl;
 namespace neoXPartner
 {

@@ -6,7 +6,6 @@ using System.Drawing;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using neo10PartnerServer;
 using SkiaSharp;
 
 namespace neoXPartner

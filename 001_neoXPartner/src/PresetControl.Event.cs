@@ -1,8 +1,6 @@
 namespace neoXPartner
 {
-    using neoXPartner.UI.LeftPanel.PresetPartnerGrid;
     using neoXPartner.UI.MainForm.Others;
-    using neoXPartner.UI.Ribbon;
     using neoXPartner.UI;
     using Infragistics.Win.UltraWinGrid;
     using System;

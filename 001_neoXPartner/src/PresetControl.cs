@@ -11,7 +11,6 @@ using System.Drawing.Drawing2D;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinTree;
-using neoXPartner.UI.PartnerControl.Preset;
 
 namespace neoXPartner
 {
@@ -28,65 +27,6 @@ namespace neoXPartner
         Infragistics.Win.UltraWinTree.UltraTree groupTree = null;
         ContextMenuStrip presetGroupMenu = null;
         ToolStripMenuItem menuShiftLayout = null;
-
-        private System.Windows.Forms.Panel groupPanel;
-        private System.Windows.Forms.Splitter splitter1;
-        private System.Windows.Forms.Panel presetPanel;
-        private System.Windows.Forms.Panel gridPanel;
-        private System.Windows.Forms.Panel toolPanel;
-        private System.Windows.Forms.Label rstLabel;
-        private System.Windows.Forms.TextBox findTextBox;
-        private System.Windows.Forms.Button findButton;
-        private System.Windows.Forms.Button prevButton;
-        private System.Windows.Forms.Button nextButton;
-        private System.Windows.Forms.Panel buttonPanel1;
-        private System.Windows.Forms.Button nextMarkbutton;
-        private System.Windows.Forms.Button prevMarkButton;
-        private System.Windows.Forms.Button markButton;
-        private System.Windows.Forms.Button deleteMarkButton;
-        private System.Windows.Forms.ContextMenuStrip presetContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem copyPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem cutPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem deletePToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem pastePToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator28;
-        private System.Windows.Forms.ToolStripMenuItem insertRowPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem deleteRowPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem newPresetRowsPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem insertInTableHeadPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem insertInTableTailPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem insertInCurrencyPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem enterChangeToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem enterRightToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem enterDownToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem ascSortPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem ascTextToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem ascNumberToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem decSortPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem dscTextToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem dscNumberToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem custSortPresetPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem setSortToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem hideColumnToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem showColumnToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator29;
-        private System.Windows.Forms.ToolStripMenuItem previewPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripSeparator toolStripSeparator30;
-        private System.Windows.Forms.ToolStripMenuItem autoMakePresetNoPToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem setGroupToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem removeGroupToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem allPresetToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem masterPresetToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem setPrintLayoutNameColumnToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem inputDataToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem cellDefaultHeightToolStripMenuItem;
-        private System.Windows.Forms.ContextMenuStrip onlinePrintContextMenuStrip;
-        private System.Windows.Forms.ToolStripMenuItem onlinePresetMenu;
-        private System.Windows.Forms.Panel buttonPanel2;
-        private System.Windows.Forms.Panel groupViewPanel;
-        private System.Windows.Forms.Panel groupHeadPanel;
-        private System.Windows.Forms.Label label1;
-        private System.ComponentModel.IContainer components = null;
 
         /// <summary>初期化</summary>
         public PresetControl()

@@ -1,8 +1,6 @@
 using Infragistics.Win;
 using Infragistics.Win.UltraWinEditors;
 using Infragistics.Win.UltraWinGrid;
-using neoXPartner.Mail;
-using neoXPartnerUpgrade.Upgrade;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -5,11 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinGrid;
-using neo10Partner.Communication;
-using neo10Partner.DataCenter;
-using neo10PartnerEdit.Res;
-using neo10PartnerUpgrade.Utils;
-using neo10PartnerUpgrade.Data;
+using ColumnStyle = Infragistics.Win.UltraWinGrid.ColumnStyle;
 
 namespace neoXPartner
 {
@@ -25,7 +21,7 @@ namespace neoXPartner
         /// <param name="e"></param>
         private void presetPartnerGrid_CellEndEdit(object sender, CellEditEventArgs e)
         {
-            PartnerData pd = DataCenter.DataCenter.GetData().GetCurrentPartnerData();
+            PartnerData pd = DataCenter.GetData().GetCurrentPartnerData();
             toolStripStatusLabel1.Text = "";
             Layout lyt = this.curLyt;
             ChildLayout cl = lyt.GetCurrentChildLayout();
@@ -150,7 +146,7 @@ namespace neoXPartner
                     // data keeps the blank-stripped text.
                     if (!flg)
                     {
-                        ((BarcodeItem)item).SetRightData(ret, out ret, DataCenter.DataCenter.GetET());
+                        ((BarcodeItem)item).SetRightData(ret, out ret, DataCenter.GetET());
                         if (bi.item.barType == BarcodeType.RSS)
                         {
                             if (bi.item.rss.type != RssType.RssExpandedStacked
@@ -200,7 +196,7 @@ namespace neoXPartner
                         RefreshCurrentRowData();
                     }
 
-                    if (!item.CheckData(ret, out error, DataCenter.DataCenter.GetET()))
+                    if (!item.CheckData(ret, out error, DataCenter.GetET()))
                     {
                         // Errors here only count while CellDropDownOpen is set. CellBeginEdit sets
                         // it for every column that is not a drop-down list.
@@ -227,7 +223,7 @@ namespace neoXPartner
                             // headerColumnCount 2, the first input is at column 3.
                             AllData[InputOrder[j].id] = Row[1 + headerColumnCount + j].ToString();
                         }
-                        if (!cl.CheckItemPrintSize(item, AllData, DataCenter.DataCenter.GetET()))
+                        if (!cl.CheckItemPrintSize(item, AllData, DataCenter.GetET()))
                         {
                             if (presetPartnerGrid.CellDropDownOpen)
                             {
@@ -329,7 +325,7 @@ namespace neoXPartner
         private bool CheckPresetNo(long data, out string ret)
         {
             ret = "";
-            double presetNoLength = DataCenter.DataCenter.GetData().GetCurrentPartnerData().GetCurrentPresetNoLength();
+            double presetNoLength = DataCenter.GetData().GetCurrentPartnerData().GetCurrentPresetNoLength();
             // The upper bound is all nines for the configured digit count. A length of 3 gives
             // 10^3 - 1 = 999, so the valid range is 1 to 999.
             presetNoLength = Math.Pow(10, presetNoLength) - 1;
@@ -383,7 +379,7 @@ namespace neoXPartner
         /// <param name="e"></param>
         private void presetPartnerGrid_CellBeginEdit(object sender, CellEditEventArgs e)
         {
-            PartnerData pd = DataCenter.DataCenter.GetData().GetCurrentPartnerData();
+            PartnerData pd = DataCenter.GetData().GetCurrentPartnerData();
             bool ipWidth = false;
             if (!presetPartnerGrid.IsColumnDropDownList(e.Cell.ColumnName))
             {
@@ -1021,7 +1017,7 @@ namespace neoXPartner
             }
 
             // Editing permission comes from the password manager.
-            bool readOnly = DataCenter.DataCenter.GetData().GetCurrentPartnerData().passwordManager.IsEnableEditPreset() == false;
+            bool readOnly = DataCenter.GetData().GetCurrentPartnerData().passwordManager.IsEnableEditPreset() == false;
 
             for (int i = 0; i < preset.data.Rows.Count; i++)
             {
@@ -1076,7 +1072,7 @@ namespace neoXPartner
             // Sorting needs exactly one selected column. Otherwise nothing happens.
             if (cells.Count != 1)
                 return;
-            PartnerData pd = DataCenter.DataCenter.GetData().GetCurrentPartnerData();
+            PartnerData pd = DataCenter.GetData().GetCurrentPartnerData();
             string columnName = cells[0];
             bool bak = MainSetting.isPresetSortNumber;
 
@@ -1117,7 +1113,7 @@ namespace neoXPartner
             var cells = this.presetPartnerGrid.GetSelectedColumnKeys();
             if (cells.Count != 1)
                 return;
-            PartnerData pd = DataCenter.DataCenter.GetData().GetCurrentPartnerData();
+            PartnerData pd = DataCenter.GetData().GetCurrentPartnerData();
             string columnName = cells[0];
             bool bak = MainSetting.isPresetSortNumber;
 

@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Threading.Tasks;
 using Infragistics.Win.UltraWinGrid;
-using neo10PartnerServer;
 using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using System.Linq;

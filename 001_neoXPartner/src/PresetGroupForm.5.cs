@@ -9,18 +9,10 @@ using Infragistics.Win.UltraWinTabControl;
 using Infragistics.Win;
 
 using Newtonsoft.Json;
-using neoXPartner.Process;
-using neoXPartner.Schema;
 using System.Data.Common;
-using neoXPartner.Process.RequestHandlers;
-using neoXPartner.Filter;
 using System.Data;
 using System.Linq;
 
-using neoXPartnerUpgrade;
-using WindowsApplication1;
-using PrintCenter;
-using PrintK4_10X;
 
 #endregion
 

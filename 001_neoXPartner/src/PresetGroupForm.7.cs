@@ -8,7 +8,6 @@ using Infragistics.Win;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinTabs;
 using Infragistics.Win.UltraWinGrid;
-using neo10PartnerServer.App;
 
 using SkiaSharp;
 

@@ -8,7 +8,7 @@ using neoXPartner;
 
 namespace neoXPartner
 {
-	public class PrinterLogOptionForm : System.Windows.Forms.CommonDialog, IUIAppColorSet
+	public class PrinterLogOptionForm : CommonDialog, IUIAppColorSet
 	{
 		public PrinterLog log;
 		public PrinterLogManager logs=new PrinterLogManager();

@@ -617,7 +617,7 @@ namespace neoXPartner
                                     {
                                         nd.Nodes.Add(item.guid.guid, item.ToString());
                                         var ndc = nd.Nodes[item.guid.guid];
-                                        ndc.ToolTipText = PartnerLib.Json.Serialize<neoX_Option>(item.item.option);
+                                        ndc.ToolTipText = Json.Serialize<neoX_Option>(item.item.option);
                                         ndc.Tag = item.guid.guid;
                                         ItemNodeView.items.Add(item);
                                         ItemNodeView.nodes.Add(ndc);
@@ -636,7 +636,7 @@ namespace neoXPartner
                                             {
                                                 nd.Nodes.Insert(i + 1, item.guid.guid, item.ToString());
                                                 var ndc = nd.Nodes[item.guid.guid];
-                                                ndc.ToolTipText = PartnerLib.Json.Serialize<neoX_Option>(item.item.option);
+                                                ndc.ToolTipText = Json.Serialize<neoX_Option>(item.item.option);
                                                 ndc.Tag = item.guid.guid;
                                                 for (int a=0;a< ItemNodeView.items.Count; a++)
                                                 {
@@ -683,7 +683,7 @@ namespace neoXPartner
                             {
                                 optionTreeView.Nodes.Add(item.guid.guid, item.ToString());
                                 var node = optionTreeView.Nodes[item.guid.guid];
-                                node.ToolTipText = PartnerLib.Json.Serialize<neoX_Option>(item.item.option);
+                                node.ToolTipText = Json.Serialize<neoX_Option>(item.item.option);
                                 node.Tag = item.guid.guid;
                                 ItemNodeView.items.Add(item);
                                 ItemNodeView.nodes.Add(node);
@@ -699,7 +699,7 @@ namespace neoXPartner
                                     {
                                         optionTreeView.Nodes.Insert(i + 1, item.guid.guid, item.ToString());
                                         var ndc = optionTreeView.Nodes[item.guid.guid];
-                                        ndc.ToolTipText = PartnerLib.Json.Serialize<neoX_Option>(item.item.option);
+                                        ndc.ToolTipText = Json.Serialize<neoX_Option>(item.item.option);
                                         ndc.Tag = item.guid.guid;
                                         for (int a = 0; a < ItemNodeView.items.Count; a++)
                                         {
@@ -742,7 +742,7 @@ namespace neoXPartner
                         {
                             optionTreeView.Nodes.Add(item.guid.guid, item.ToString());
                             var node = optionTreeView.Nodes[item.guid.guid];
-                            node.ToolTipText = PartnerLib.Json.Serialize<neoX_Option>(item.item.option);
+                            node.ToolTipText = Json.Serialize<neoX_Option>(item.item.option);
                             node.Tag = item.guid.guid;
                             ItemNodeView.items.Add(item);
                             ItemNodeView.nodes.Add(node);
@@ -758,7 +758,7 @@ namespace neoXPartner
                                 {
                                     optionTreeView.Nodes.Insert(i + 1, item.guid.guid, item.ToString());
                                     var ndc = optionTreeView.Nodes[item.guid.guid];
-                                    ndc.ToolTipText = PartnerLib.Json.Serialize<neoX_Option>(item.item.option);
+                                    ndc.ToolTipText = Json.Serialize<neoX_Option>(item.item.option);
                                     ndc.Tag = item.guid.guid;
                                     for (int a = 0; a < ItemNodeView.items.Count; a++)
                                     {

@@ -1,54 +1,8 @@
 using System;
 using System.IO;
-using neo10PartnerServer;
 
 namespace neoXPartner
 {
-    /// <summary>
-    /// プログラム　バージョン
-    /// </summary>
-    public enum ProgramVer : byte
-    {
-        None = 0,
-        Std = 0x01,
-        Pro = 0x10
-    };
-
-    public enum ProgramAddVer : byte
-    {
-        None = 0x00,
-        Std = 0x01,
-        Business = 0x10,
-        Service = 0x20,
-        /// <summary>
-        /// 0x10 + 0x20 = 0x30, so Dev has both the Business and Service bits set.
-        /// </summary>
-        Dev = Business + Service
-    }
-
-    /// <summary>
-    /// プログラム　言語
-    /// </summary>
-    public enum Language : byte
-    {
-        Jp,
-        En,
-        Zh
-    };
-
-    public enum LayoutPresetStyle
-    {
-        None,
-        CopyLayout,
-        DiscountLayout,
-        BeefLayout,
-        CustomLayout,
-        LayoutAndPresetVer,
-        LayoutAndPresetHor,
-        NormalOnlyLayout,
-        NormalOnlyPreset,
-    }
-
     /// <summary>
     /// プログラムの基本設定
     /// </summary>
@@ -110,13 +64,10 @@ namespace neoXPartner
 
         public static bool IsAddVerBusiness()
         {
-            // Checks bit 0x01, which is set in Std. It does not compare against the Business value
-            // 0x10.
             return (ushort)(addVer) > 0 && ((ushort)(addVer) & 0x01) > 0;
         }
         public static bool IsAddVerService() 
         {
-            // Checks bit 0x02, which no ProgramAddVer member sets.
             return (ushort)addVer > 0 && ((ushort)addVer & 0x02) > 0;
         } 
 

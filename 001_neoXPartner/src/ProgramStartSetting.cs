@@ -109,7 +109,7 @@ namespace neoXPartner
                     // The current process shares its own name, so it is excluded by Id to avoid
                     // always finding a match.
                     if (process.Id != mainProcess.Id
-                        && process.ProcessName == mainProcess.ProcessName)
+                        && midaTra.ProcessNames.Of(process) == midaTra.ProcessNames.Of(mainProcess))
                     {
                         hasOther = true;
                         break;

@@ -1,4 +1,3 @@
-using neo10PartnerServer;
 using System;
 using System.Drawing;
 using System.Text;
@@ -6,17 +5,6 @@ using System.Windows.Forms;
 
 namespace neoXPartner
 {
-    /// <summary>
-    /// Numeric values are part of the contract. FontAttribute numbers the same encodings
-    /// differently, e.g. GB2312 is 1 here but 3 there, so never cast one enum to the other.
-    /// </summary>
-    public enum EncodeType
-    {
-        Ascii = 0,
-        Gb2312 = 1,
-        Shift_jis = 2,
-        Unicode = 3,
-    }
     /// <summary>
     /// Bit values match the Win32 FILE_ATTRIBUTE_* constants, so a native attribute word can be
     /// cast straight to this type and tested with bitwise AND.
@@ -451,11 +439,6 @@ namespace neoXPartner
         Table_Modify = 11000,
     }
 
-    public enum ManualTypeEnum
-    {
-        HTML = 0,
-        PDF = 1,
-    }
     public enum MathMethod : byte
     {
         Plus = 0,

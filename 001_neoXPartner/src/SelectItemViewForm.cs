@@ -1,4 +1,3 @@
-using neoMapping;
 using System;
 using System.Windows.Forms;
 

@@ -26,7 +26,7 @@ namespace neoXPartner {
 		private DataGridViewTextBoxColumn Column4;
 		private DataGridViewTextBoxColumn Column1;
 
-		public neoXPrinter printer = null;
+		public midaTra.neoXPrinter printer = null;
 		private bool isRefreshPrinters = true;
 		public string ip = "";
 		public string mac = "";
@@ -36,7 +36,7 @@ namespace neoXPartner {
 		/// Guards printList and the grid rows, which the refresh thread rebuilds every second.
 		/// </summary>
 		private Object lockDV = new Object();
-		private List<neoXPrinter> printList = new List<neoXPrinter>();
+		private List<midaTra.neoXPrinter> printList = new List<midaTra.neoXPrinter>();
 		/// <summary>
 		/// While true, the refresh thread skips its pass so the list cannot change under DoOk.
 		/// </summary>
@@ -115,13 +115,13 @@ namespace neoXPartner {
 				if ( this.isChecking == false) {
 					try {
 						lock ( this.lockDV) {
-							List<neoXPrinter> previousPrinters = neoXServer.GetServer().GetPrinterList(true);
+							List<midaTra.neoXPrinter> previousPrinters = neoXServer.GetServer().GetPrinterList(true);
 							//リストを更新
 							if ( previousPrinters != null) {
 								// A null result keeps the previous list; only entries with flag 1
 								// and type PRINTER are shown.
 								this.printList.Clear();
-								foreach(neoXPrinter printer in previousPrinters) {
+								foreach(midaTra.neoXPrinter printer in previousPrinters) {
 									if ( printer.flag == 1 && printer.type == neoXPrinterType.PRINTER) {
 										this.printList.Add(printer);
 									}
@@ -148,7 +148,7 @@ namespace neoXPartner {
 							}
 							for(int i=0;i<this.printList.Count;++i) {
 								DataGridViewRow row = this.printerdataGridView.Rows[i];
-								neoXPrinter printer = this.printList[i];
+								midaTra.neoXPrinter printer = this.printList[i];
 								row.Cells[0].Value = printer.printerId;
 								row.Cells[1].Value = printer.name;
 								row.Cells[2].Value = printer.address;
@@ -230,7 +230,7 @@ namespace neoXPartner {
 					this.printer = null;
 					// No break, so the last entry with this address wins; printer stays null when
 					// none matches.
-					foreach(neoXPrinter p in this.printList){
+					foreach(midaTra.neoXPrinter p in this.printList){
 						if ( p.address == ip) {
 							printer = p;
 						}

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Data;
 using System.Windows.Forms;
 
-using alvoDex.Neo.Server;
 
 namespace neoXPartner
 {

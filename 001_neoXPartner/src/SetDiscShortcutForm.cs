@@ -7,7 +7,6 @@ namespace neoXPartner
 	using System.Drawing;
 	using System.Windows.Forms;
 
-	using neo10PartnerServer.DataTransfers;
 
 	/// <summary>
 	/// 値下ボタン定義の表示

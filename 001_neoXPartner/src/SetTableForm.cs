@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.Data;
 using System.Drawing;
 using System.Linq;
-using neo10PartnerServer;
 using System.IO;
 using Infragistics.Win.UltraWinGrid;
 using System.Text.RegularExpressions;

@@ -6,7 +6,7 @@ using System.Drawing;
 using System.IO;
 using System.Text;
 using System.Globalization;
-using neoXConst;
+using static neoXPartner.neoXConst;
 
 namespace neoXPartner
 {

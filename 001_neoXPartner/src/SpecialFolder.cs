@@ -62,7 +62,7 @@ namespace neoXPartner
             System.Reflection.Assembly a = System.Reflection.Assembly.GetExecutingAssembly();
 
             // Folder of the executing assembly, without a trailing backslash.
-            string path = a.Location.Remove(a.Location.LastIndexOf("\\"));
+            string path = Path.GetDirectoryName(a.Location);
             return path;
         }
 

@@ -1,9 +1,6 @@
-using omniTrans;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using neoXServer;
-using neoXUpgrade;
 
 namespace neoXPartner
 {

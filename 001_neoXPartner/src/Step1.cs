@@ -1,4 +1,3 @@
-using omniTrans;
 using Ionic.Zip;
 using Infragistics.Win.UltraWinGrid;
 using System;
@@ -6,8 +5,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
-using neoXServer;
-using neoXUpgrade;
 
 namespace neoXPartner
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.IO;
-using neo10Partner;
 
 namespace neoXPartner{
     public class Step5Option {

@@ -1,6 +1,3 @@
-using NeoXPartnerUtil;
-using neoXPartner.Actions;
-using neoXPartner.Print;
 using System;
 using System.Collections.Generic;
 using System.Data;

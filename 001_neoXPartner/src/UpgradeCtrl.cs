@@ -1,4 +1,3 @@
-using neoPartnerServer;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -21,7 +20,7 @@ namespace neoXPartner
             Process[] ps = Process.GetProcesses();
             foreach (Process p in ps)
             {
-                if ("neo10PartnerUpgrade" == p.ProcessName)
+                if ("neo10PartnerUpgrade" == midaTra.ProcessNames.Of(p))
                 {
                     return true;
                 }

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 
 using neoXPartner;
-using neoXPartner.neoXMdi;
-using neoXPartner.neoXDesigner;
 
 namespace neoXPartner
 {

@@ -1,5 +1,4 @@
 using System.IO;
-using neo10PartnerServer;
 
 namespace neoXPartner
 {   

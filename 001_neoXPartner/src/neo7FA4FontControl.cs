@@ -1,4 +1,3 @@
-using neo10PartnerServer;
 
 namespace neoXPartner
 {

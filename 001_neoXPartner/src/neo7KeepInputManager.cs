@@ -1,4 +1,3 @@
-using neoSlateConvertCore;
 using System;
 using System.Collections.Generic;
 using System.Linq;

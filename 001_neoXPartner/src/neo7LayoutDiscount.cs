@@ -1,7 +1,5 @@
-using neoXPartner.model;
 using System;
 using System.Collections.Generic;
-using static neoXPartner.CrossPlatformService;
 
 namespace neoXPartner
 {

@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using Infragistics.Win.UltraWinGrid;
 using System.Drawing.Printing;
 
-using neo10PartnerServer;
 using Infragistics.Win;
 using System.Windows.Forms;
 using System.Drawing.Imaging;
 using Ionic.Zip;
 using Infragistics.Win.UltraWinTree;
-using neoXPartner.neoXResource;
 using Newtonsoft.Json;
 using System.Xml.Serialization;
 using System.Security.Policy;
-using neo10PartnerUpgrade;
 using SkiaSharp;
 using System.Runtime.Remoting.Channels;
 

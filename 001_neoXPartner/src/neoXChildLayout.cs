@@ -570,7 +570,7 @@ namespace neoXPartner
             {
                 if (item.dataSource == DataSource.Composite)
                 {
-                    Neo.ApplicationService.Enumerators.TimeCompositeMode tmode = item.comProperty.timeCompositeMode;
+                    TimeCompositeMode tmode = item.comProperty.timeCompositeMode;
                     neo7ItemBase fitem = null;
                     foreach (neo7ItemBase innerItem in clyt.items)
                     {

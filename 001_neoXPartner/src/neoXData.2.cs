@@ -1067,5 +1067,15 @@ namespace neoXPartner
         {
             return base.ToString();
         }
+
+        /// <summary>
+        /// ndata の内容を全て pdata にマージする。取り込んだオブジェクトは undoObjs に返す
+        /// </summary>
+        public static void MergPartnerbData(PartnerData pdata, PartnerData ndata, EncodeTransfer et, out List<IUndoData> undoObjs, List<string> infoMsgs = null)
+        {
+            MainFormNeoXMethod.FileEdit.ImportContext ctx = new MainFormNeoXMethod.FileEdit.ImportContext(ndata, pdata, et, -1, infoMsgs);
+            undoObjs = ctx.undoObjs;
+            ctx.Import(null);
+        }
     }
 }

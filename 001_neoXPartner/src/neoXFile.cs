@@ -1,4 +1,3 @@
-using PartnerServer;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,3 @@
-using PartnerServer;
 using System;
 
 namespace neoXPartner

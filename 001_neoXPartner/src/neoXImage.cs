@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using neoXPartner;
-using neo10PartnerServer;
 using SkiaSharp;
 
 namespace neoXPartner

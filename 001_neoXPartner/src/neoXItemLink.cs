@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using neoXPartner.Extensions;
 
 namespace neoXPartner
 {

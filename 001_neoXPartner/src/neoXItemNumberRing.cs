@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 
-using neoXPartner.Extensions;
 
 namespace neoXPartner
 {

@@ -1,4 +1,3 @@
-using Neo.IssueManager.PartnerStructure;
 using System;
 
 namespace neoXPartner

@@ -109,7 +109,7 @@ namespace neoXPartner
         public neo7LayoutPrintSetting ToNeo7LayoutPrintSetting()
         {
             neo7LayoutPrintSetting set = new neo7LayoutPrintSetting();
-            set.printMode = Neo.ApplicationService.Enumerators.PrintMode.TearOff;
+            set.printMode = PrintMode.TearOff;
             set.peelType = this.peelType;
             set.pageDir = this.pageDir;
             set.realTimer=this.realTimer;

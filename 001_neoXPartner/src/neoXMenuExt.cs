@@ -1,4 +1,3 @@
-using neoXPartner.ext;
 namespace neoXPartner;
 
 /// <summary>

@@ -1,6 +1,5 @@
 namespace neoXPartner
 {
-    using neo10PartnerServer;
     using System;
     using System.Collections.Generic;
 

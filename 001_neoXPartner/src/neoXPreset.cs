@@ -1,4 +1,3 @@
-using neo10PartnerServer;
 using neoXPartner;
 using System;
 using System.Collections.Generic;

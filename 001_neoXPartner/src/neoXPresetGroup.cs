@@ -1,7 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using neo10PartnerServer.ext;
-using neoXPartner.ext;
 
 namespace neoXPartner;
 

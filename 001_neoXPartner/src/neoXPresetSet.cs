@@ -1,5 +1,3 @@
-using neo10PartnerServer.ext;
-using neoXPartner.ext;
 
 namespace neoXPartner;
 

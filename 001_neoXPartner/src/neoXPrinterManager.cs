@@ -11,7 +11,7 @@ namespace neoXPartner
     /// </summary>
     public static class neoXPrinterManager
     {
-        public static List<neoXPrinter> printerList = new List<neoXPrinter>();
+        public static List<midaTra.neoXPrinter> printerList = new List<midaTra.neoXPrinter>();
         public static void RefreshPrinters()
         {
         }

@@ -55,7 +55,7 @@ namespace neoXPartner
             {
                 // Counts other running processes with this executable's name. If any exist, the
                 // server belongs to them and is left running.
-                if (item.ProcessName == pr.ProcessName && item.Id != pr.Id)
+                if (ProcessNames.Of(item) == ProcessNames.Of(pr) && item.Id != pr.Id)
                 {
                     num++;
                 }
@@ -66,7 +66,7 @@ namespace neoXPartner
 
             foreach (Process item in prs)
             {
-                if (item.ProcessName == "neo10PartnerServer")
+                if (ProcessNames.Of(item) == "neo10PartnerServer")
                 {
                     try
                     {

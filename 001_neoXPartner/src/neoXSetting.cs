@@ -1,5 +1,4 @@
 using System.Text;
-using neoXPartner.ext;
 namespace neoXPartner;
 
 public class neoXSetting

@@ -10,7 +10,7 @@ namespace neoXPartner
     /// Common fields for every setting entry, with JSON order 1–12. Subclasses continue the
     /// numbering at 13.
     /// </summary>
-    public class neoX_Option : neo10Partner.IUndoWrite, IDisposable
+    public class neoX_Option : IUndoWrite, IDisposable
     {
         [JsonProperty(Order = 1)]
         public string type { get; set; }
@@ -139,11 +139,11 @@ namespace neoXPartner
         /// the same fields in the same order and with the same widths, so any field added here
         /// needs a matching read at the same position.
         /// </summary>
-        public virtual void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public virtual void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
             // Fields go into a scratch buffer first so their total length is known before anything
             // is written to the caller's buffer.
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             pb.WriteString(this.type, et);
             pb.WriteInt(this.groupId);
             pb.WriteString(this.title, et);
@@ -168,12 +168,12 @@ namespace neoXPartner
         /// Reads one record written by UndoWrite. The fields are assigned in the order they were
         /// written, so the two methods have to change together.
         /// </summary>
-        public virtual void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public virtual void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
             // A sub-buffer of exactly size bytes is taken from read, so the fields below are read
             // only from this record's bytes.
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, size, false);
             this.type = pb.ReadString(et);
             this.groupId = pb.ReadInt();
             this.title = pb.ReadString(et);
@@ -328,9 +328,9 @@ namespace neoXPartner
         /// emphasis code, the choice count, and each choice's first and second. The whole body is
         /// length-prefixed again in write.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteBool(this.value);
             // The three-state emphasis is stored as a single int: 0 for null, 1 for true, -1 for
@@ -362,10 +362,10 @@ namespace neoXPartner
         /// The order must mirror UndoWrite: outer length, base record, value, emphasis code, count,
         /// then the pairs.
         /// </summary>
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadBool();
             var v2 = pb.ReadInt();
@@ -475,9 +475,9 @@ namespace neoXPartner
         /// Body layout: base record, value, isPassword, length, keyType. UndoRead reads them back
         /// in this same order.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteString(this.value, et);
             pb.WriteBool(this.isPassword);
@@ -491,10 +491,10 @@ namespace neoXPartner
         /// <summary>
         /// The reads mirror UndoWrite: base record, then value, isPassword, length, keyType.
         /// </summary>
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadString(et);
             this.isPassword = pb.ReadBool();
@@ -551,9 +551,9 @@ namespace neoXPartner
         /// <summary>
         /// Body layout: base record, then value as a string.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteString(this.value, et);
             write.WriteInt((int)pb.Length);
@@ -561,10 +561,10 @@ namespace neoXPartner
             pb.Dispose();
         }
 
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadString(et);
             pb.Dispose();
@@ -668,9 +668,9 @@ namespace neoXPartner
         /// isMinus, viewRange. The last two are written in the reverse of their JSON order, so keep
         /// UndoRead in step with this order and not with the JSON one.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteInt(this.value);
             pb.WriteInt(this.length);
@@ -689,10 +689,10 @@ namespace neoXPartner
         /// <summary>
         /// Reads in the UndoWrite order, with isMinus before viewRange.
         /// </summary>
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadInt();
             this.length = pb.ReadInt();
@@ -810,9 +810,9 @@ namespace neoXPartner
         /// digitLength is written right after max, ahead of the unit strings, which differs from
         /// its JSON position (Order 21). UndoRead follows this buffer order.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteDouble(this.value);
             pb.WriteInt(this.length);
@@ -831,10 +831,10 @@ namespace neoXPartner
         /// <summary>
         /// Must match UndoWrite: value, length, min, max, digitLength, units, isMinus, viewRange.
         /// </summary>
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadDouble();
             this.length = pb.ReadInt();
@@ -959,9 +959,9 @@ namespace neoXPartner
         /// Body layout: base record, value, a presence flag and an emphasis int, the choice count,
         /// then each first (string) and second (int).
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteInt(this.value);
             // Both ints are always written, so the record has the same layout whether or not
@@ -991,10 +991,10 @@ namespace neoXPartner
         /// <summary>
         /// Reads in the same order as UndoWrite.
         /// </summary>
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadInt();
             var v2 = pb.ReadInt();
@@ -1070,9 +1070,9 @@ namespace neoXPartner
         /// <summary>
         /// Body layout: base record, then value as an int.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteInt(this.value);
             write.WriteInt((int)pb.Length);
@@ -1080,10 +1080,10 @@ namespace neoXPartner
             pb.Dispose();
         }
 
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadInt();
             pb.Dispose();
@@ -1123,9 +1123,9 @@ namespace neoXPartner
         /// There are no fields of its own. The base record, which has its own length prefix, is
         /// wrapped in one more length prefix so every option type has the same outer shape.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             write.WriteInt((int)pb.Length);
             write.WritePartnerBuffer(pb);
@@ -1136,10 +1136,10 @@ namespace neoXPartner
         /// The outer length is read and the nested base record is then read from inside it. The two
         /// prefixes match the two written by UndoWrite.
         /// </summary>
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             pb.Dispose();
         }
@@ -1195,9 +1195,9 @@ namespace neoXPartner
         /// <summary>
         /// Body layout: base record, then value as a string.
         /// </summary>
-        public override void UndoWrite(neo10Partner.PartnerBuffer write, neo10Partner.EncodeTransfer et)
+        public override void UndoWrite(PartnerBuffer write, EncodeTransfer et)
         {
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer();
+            var pb = PartnerBuffer.MakeAPartnerBuffer();
             base.UndoWrite(pb, et);
             pb.WriteString(this.value, et);
             write.WriteInt((int)pb.Length);
@@ -1205,10 +1205,10 @@ namespace neoXPartner
             pb.Dispose();
         }
 
-        public override void UndoRead(neo10Partner.PartnerBuffer read, neo10Partner.EncodeTransfer et)
+        public override void UndoRead(PartnerBuffer read, EncodeTransfer et)
         {
             var size = read.ReadInt();
-            var pb = neo10Partner.PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
+            var pb = PartnerBuffer.MakeAPartnerBuffer(read, (long)size, false);
             base.UndoRead(pb, et);
             this.value = pb.ReadString(et);
             pb.Dispose();

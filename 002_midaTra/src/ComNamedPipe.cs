@@ -51,7 +51,13 @@ namespace midaTra
                             pb.Position = 0;
                             var trepair = pb.ReadByteArrayToTail();
                             if (ComPartnerData.IsReadComplete(trepair)) break;
-                        }                       
+                        }
+                        else
+                        {
+                            // The client has left: free the pipe for the next connection instead of reading 0 bytes forever.
+                            server.Disconnect();
+                            return null;
+                        }
                     }
                     LogManager.WriteLog("read data...end");
                     data = new ComPartnerData();

@@ -86,7 +86,7 @@ namespace midaTra
         static byte[] GetPrinterList_socket(params object[] args)
         {
             LogManager.WriteLog("get printer list...start");
-            List<cyvoTixPrinter> printers = new List<cyvoTixPrinter>();
+            List<neoXPrinter> printers = new List<neoXPrinter>();
             if (PartnerServer.useSocketPrinter)
             {
                 var socketPrinters = GetSocketPrinters();
@@ -123,7 +123,7 @@ namespace midaTra
         static byte[] GetPrinterList(params object[] args)
         {
             LogManager.WriteLog("get printer list...start");
-            List<cyvoTixPrinter> printers = new List<cyvoTixPrinter>();
+            List<neoXPrinter> printers = new List<neoXPrinter>();
             if (PartnerServer.useSocketPrinter)
             {
                 var socketPrinters = GetSocketPrinters();
@@ -163,7 +163,7 @@ namespace midaTra
             return new byte[0];
         }
 
-        public static List<cyvoTixPrinter> GetSocketPrinters()
+        public static List<neoXPrinter> GetSocketPrinters()
         {
             lock (refreshPrinters)
             {
@@ -171,12 +171,12 @@ namespace midaTra
             }
         }
 
-        public static List<cyvoTixPrinter> GetUSBPrinters()
+        public static List<neoXPrinter> GetUSBPrinters()
         {
             lock (refreshPrinters)
             {
                 LogManager.WriteLog("get printer list(USB)...start");
-                List<cyvoTixPrinter> printers = new List<cyvoTixPrinter>();
+                List<neoXPrinter> printers = new List<neoXPrinter>();
 
                 printers = USBCom.GetPrinterList();
                 LogManager.WriteLog("get printer list(USB)...start");
@@ -261,7 +261,7 @@ namespace midaTra
             LogManager.WriteLog("SendToPrinter...start");
             var dt = args[1] as byte[];
             PartnerBuffer pb = PartnerBuffer.MakeAPartnerBuffer(dt);
-            cyvoTixPrinter printer = new cyvoTixPrinter();
+            neoXPrinter printer = new neoXPrinter();
             printer.ReadFromBuffer(pb, PartnerServer.et);
             int timeout = pb.ReadInt();
             int sendlen = pb.ReadInt();

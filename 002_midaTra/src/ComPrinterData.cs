@@ -13,13 +13,13 @@ namespace midaTra
         internal int timeout = 0;
         internal string rstPipeName = "";
         internal bool isNeedRst = false;
-        internal cyvoTixPrinterType printerType = cyvoTixPrinterType.None;
+        internal neoXPrinterType printerType = neoXPrinterType.None;
 
     }
 
     static class PrinterManager
     {
-        static Dictionary<string, cyvoTixPrinter> printerDic = new Dictionary<string, cyvoTixPrinter>();
+        static Dictionary<string, neoXPrinter> printerDic = new Dictionary<string, neoXPrinter>();
         static Dictionary<string, cyvoTixPrinterSendManager> printerTs = new Dictionary<string, cyvoTixPrinterSendManager>();
         static object lockTs = new object();
 
@@ -79,7 +79,7 @@ namespace midaTra
 
         class cyvoTixPrinterSendManager
         {
-            public cyvoTixPrinter printer = null;
+            public neoXPrinter printer = null;
 
             List<cyvoTixPrinterThread> threads = new List<cyvoTixPrinterThread>();
             object lockThreads = new object();
@@ -129,12 +129,12 @@ namespace midaTra
         }
 
 
-        private static cyvoTixPrinter GetPrinter(ComPrinterData printerData)
+        private static neoXPrinter GetPrinter(ComPrinterData printerData)
         {
             string key = printerData.printerAddress;
             if (!printerDic.ContainsKey(key))
             {
-                List<cyvoTixPrinter> printers = new List<cyvoTixPrinter>();
+                List<neoXPrinter> printers = new List<neoXPrinter>();
                 if (PartnerServer.useSocketPrinter)
                 {
                     var socketPrinters = ComPartnerData.GetSocketPrinters();
@@ -156,12 +156,12 @@ namespace midaTra
             }
             else
             {
-                if (printerData.printerType == cyvoTixPrinterType.Socket)
+                if (printerData.printerType == neoXPrinterType.Socket)
                 {
-                    cyvoTixPrinter printer = new cyvoTixPrinter();
+                    neoXPrinter printer = new neoXPrinter();
                     printer.address = printerData.printerAddress;
                     printer.port = 10088;
-                    printer.type = cyvoTixPrinterType.Socket;
+                    printer.type = neoXPrinterType.Socket;
                     return printer;
                 }
                 else
@@ -170,7 +170,7 @@ namespace midaTra
                 }
             }
         }
-        public static void AddPrinter(string address, cyvoTixPrinter printer)
+        public static void AddPrinter(string address, neoXPrinter printer)
         {
             printerDic[address] = printer;
         }
@@ -178,7 +178,7 @@ namespace midaTra
         class cyvoTixPrinterThread
         {
             bool isRunning = false;
-            public cyvoTixPrinter printer = null;
+            public neoXPrinter printer = null;
             public ComPrinterData printerData = null;
             public event EventHandler Finish;
             public void Run()

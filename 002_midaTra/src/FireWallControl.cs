@@ -34,10 +34,19 @@ namespace midaTra
             return true;
         }
 
+        /// <summary>
+        /// Mono has no COM; there the stand-in of stubs/firewall (compiled in off Windows) has the ProgID's name.
+        /// </summary>
+        private static Type ComType(string progId)
+        {
+            try { return Type.GetTypeFromProgID(progId); }
+            catch (NotImplementedException) { return Type.GetType(progId); }
+        }
+
         private static void NetFwAddPorts(string name, int port, string protocol, NET_FW_PROFILE_TYPE_ profileType)
         {
-            NetFwTypeLib.INetFwMgr fwMgr = (NetFwTypeLib.INetFwMgr)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwMgr"));
-            NetFwTypeLib.INetFwOpenPort openPort = (NetFwTypeLib.INetFwOpenPort)Activator.CreateInstance(Type.GetTypeFromProgID("HNetCfg.FwOpenPort"));
+            NetFwTypeLib.INetFwMgr fwMgr = (NetFwTypeLib.INetFwMgr)Activator.CreateInstance(ComType("HNetCfg.FwMgr"));
+            NetFwTypeLib.INetFwOpenPort openPort = (NetFwTypeLib.INetFwOpenPort)Activator.CreateInstance(ComType("HNetCfg.FwOpenPort"));
 
             openPort.Name = name;
             openPort.Port = port;

@@ -119,7 +119,7 @@ namespace midaTra
         {
             while (true)
             {
-                Process[] ps = Process.GetProcessesByName("neo10Partner");
+                Process[] ps = ProcessNames.ByName("neo10Partner");
                 if (ps.Length == 0)
                 {
                     Stop();

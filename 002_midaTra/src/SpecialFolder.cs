@@ -48,7 +48,7 @@ namespace midaTra
             Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
             // Cuts the path at the last backslash, leaving the assembly's directory without a
             // trailing separator.
-            string path = myAssembly.Location.Remove(myAssembly.Location.LastIndexOf("\\"));
+            string path = Path.GetDirectoryName(myAssembly.Location);
             return path;
         }
 

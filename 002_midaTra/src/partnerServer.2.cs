@@ -106,7 +106,7 @@ namespace midaTra
 
         private bool IsRunning()
         {
-            Process[] ps = Process.GetProcessesByName("neo10PartnerServer");
+            Process[] ps = ProcessNames.ByName("neo10PartnerServer");
             if (ps.Length == 0)
             {
                 return false;

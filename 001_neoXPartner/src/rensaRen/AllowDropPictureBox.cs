@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace rensaRen
+namespace neoXPartner
 {
     public class AllowDropPictureBox : PictureBox
     {

@@ -1,7 +1,6 @@
 using System;
-using cyvoTix.Layout;
 
-namespace rensaRen {
+namespace neoXPartner {
 	public class BeefInputData {
 		public string Ai01Text {
 			get => this.ai01Text;
@@ -104,7 +103,7 @@ namespace rensaRen {
 		private string log3Text = "";
 	}
 	public class BeefOption {
-		public cyvoTixLayoutBeef beef = new cyvoTixLayoutBeef();
+		public neoXLayoutBeef beef = new neoXLayoutBeef();
 
 		/// <summary>
 		/// Allowed range is 8 to 32, defaulting to 20.

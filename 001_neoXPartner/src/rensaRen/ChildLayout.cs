@@ -3,11 +3,10 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using dorroZaServer;
 using System.Drawing.Printing;
 using System.Drawing;
 
-namespace rensaRen
+namespace neoXPartner
 {
     /// <summary>
     /// 子标签类

@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 
-namespace rensaRen
+namespace neoXPartner
 {
 	/// <summary>
 	/// LabelView grid.

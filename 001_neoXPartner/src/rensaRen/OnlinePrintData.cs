@@ -1,7 +1,6 @@
-using Core;
 using System.Collections.Generic;
 
-namespace rensaRen
+namespace neoXPartner
 {
     /// <summary>
     /// PDF在线打印的补充信息

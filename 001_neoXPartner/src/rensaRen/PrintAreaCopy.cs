@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Drawing;
-using Core;
-using cyvoTixLayoutPrintAreaCopy;
 
-namespace rensaRen
+namespace neoXPartner
 {
     /// <summary>
     /// Holds one copy region: a source rectangle (xStart..xEnd, yStart..yEnd) on the label and a
@@ -13,7 +11,7 @@ namespace rensaRen
     /// </summary>
     public class PrintAreaCopy : IUndoWrite, IDisposable
     {
-        public cyvoTixLayoutPrintAreaCopy.cyvoTixPrintArea area=new cyvoTixLayoutPrintAreaCopy.cyvoTixPrintArea();
+        public neoXLayoutPrintAreaCopy.neoXPrintArea area=new neoXLayoutPrintAreaCopy.neoXPrintArea();
 
         public bool isAdding = false;
         public bool isActivedArea = false;

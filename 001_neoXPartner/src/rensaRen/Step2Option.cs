@@ -1,17 +1,9 @@
-using dorroZaServer.Baseinfo.GoodsInfo;
-using dorroZaServer.Baseinfo.SaleInfo;
-using dorroZaServer.Client;
-using dorroZaServer.NeoSysConst;
-using dorroZaServer.NeoUtil;
-using dorroZaUpgrade;
-using rensaRen.DiscountPlanForm;
-using rensaRen.GoodsCardData;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System.Windows.Forms;
 
 
-namespace rensaRen
+namespace neoXPartner
 {
     /// <summary>
     /// 商品選項(舊折扣塞選單)

@@ -1,4 +1,4 @@
-namespace rensaRen
+namespace neoXPartner
 {
     public class Step3Option
     {

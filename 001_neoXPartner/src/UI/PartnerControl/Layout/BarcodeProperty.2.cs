@@ -4,11 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Xml.Serialization;
 using Infragistics.Win.UltraWinTabControl;
-using NukeLibrary;
-using neoXPartner.Table;
-using neoXPartner.UI.PartnerControl.Formula;
 using Infragistics.Win.UltraWinTree;
-using neoXPartner.UI.PartnerControl.KeepInput;
 
 namespace neoXPartner.UI.PartnerControl.Layout
 {
@@ -75,12 +71,6 @@ namespace neoXPartner.UI.PartnerControl.Layout
                 this.barRatioComboBox.SelectedIndex = 0;
             }
         }
-
-        private static List<string> sortedRatioString;
-        public static List<string> nonpluItems = null;
-        public static bool clearNonplu = false;
-        public static bool changeNonpluLength = false;
-        public static bool makeNonpluF = false;
 
         /// <summary>
         /// モジュール幅の値から使用可能な比を作る

@@ -3,13 +3,8 @@ using System.Collections.Generic;
 using System.Data;
 using System.Windows.Forms;
 using System.Linq;
-using neoXPartner.Properties;
 
-using neoXPartner.UI.PartnerControl.Barcode;
 
-using neoXPartner.Utility;
-using neoXPartner.UI.Properties;
-using neoXPartner.ExtensionClass;
 
 namespace neoXPartner.UI.PartnerControl.Layout
 {

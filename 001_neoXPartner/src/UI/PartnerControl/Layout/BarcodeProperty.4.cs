@@ -1,15 +1,6 @@
-using neo10PartnerServer;
-using neoXPartner.PartnerControl;
-using neoXPartner.UI.View.Layout;
-using neoXPartner.Utils;
-using neoXPartner.Utils.File;
-using neoXPartner.UI.PartnerControl.General.Shape;
 using SkiaSharp;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using static neoXPartner.UI.PartnerControl.Layout.BarcodeOption;
-using static neoXPartner.UI.PartnerControl.ChartProperty;
-using static neoXPartner.UI.PartnerControl.Layout.ImageOption;
 
 namespace neoXPartner.UI.PartnerControl.Layout
 {

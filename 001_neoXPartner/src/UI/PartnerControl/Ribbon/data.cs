@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using neoXPartner.Common;
 using neoXPartner.UI.MainForm.Others;
 using System.Linq;
 using System.IO;

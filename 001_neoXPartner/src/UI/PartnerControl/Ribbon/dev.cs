@@ -6,8 +6,6 @@ using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using neoXPartner.UI;
-using neoXPartner.Resize;
-using neoXPartner.Win32;
 using Infragistics.Win.UltraWinTree;
 using Infragistics.Win.UltraWinGrid;
 using Infragistics.Win.UltraWinEditors;
@@ -319,7 +317,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             // special tax voice, standard tax voice). Only items with at least one voice appear,
             // so items without voices are never written back.
             Dictionary<int, Dictionary<int, Dictionary<string,Tuple<short,short,short,short>>>> voices = new Dictionary<int, Dictionary<int, Dictionary<string, Tuple<short, short, short, short>>>>();
-            foreach (Layout lyt in data.layoutManager.layouts) {
+            foreach (neoXPartner.Layout lyt in data.layoutManager.layouts) {
                 foreach(ChildLayout cl in lyt.childLayouts) {
                     // Iterate a snapshot list of the child layout's items.
                     var items = cl.items.ToList();
@@ -368,7 +366,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
                     List<int> lids = new List<int>();
                     foreach (var lyt in voices) {
-                        Layout layout = data.GetLayout(lyt.Key);
+                        neoXPartner.Layout layout = data.GetLayout(lyt.Key);
                         foreach (var cl in lyt.Value) {
                             ChildLayout child = layout.GetChildLayout(cl.Key);
                             foreach(var item in cl.Value) {
@@ -402,7 +400,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                         }
                     }
 
-                    List<Layout> lyts = new List<Layout>();
+                    List<neoXPartner.Layout> lyts = new List<neoXPartner.Layout>();
                     lids.ForEach(id => {
                         lyts.Add(data.GetLayout(id));
                     });
@@ -469,7 +467,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                     ring.ring.numberRing.comNumberRingId = (byte)ring.ring.id;
                    
 
-                    foreach (Layout lyt in list.layouts) {
+                    foreach (neoXPartner.Layout lyt in list.layouts) {
                         foreach (ChildLayout cl in lyt.childLayouts) {
                             var items = cl.items.ToList();
                             foreach (LayoutItemBase item in items) {

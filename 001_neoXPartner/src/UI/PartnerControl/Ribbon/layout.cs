@@ -1,6 +1,5 @@
 using Infragistics.Win.UltraWinGrid;
 using neoXPartner.UI.PartnerControl;
-using neoXPartner.UI.PartnerControl.Grid;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -217,7 +216,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PresetControl presetCon = form.GetPresetControl();
             LayoutControl layCon = form.GetLayoutControl();
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            Layout lyt = pdata.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = pdata.layoutManager.GetCurrentLayout();
             ChildLayout clyt = lyt.GetCurrentChildLayout();
             neoXPartner.Preset pst = pdata.GetPreset(lyt.header.id);
             EncodeTransfer et = DataCenter.GetET();
@@ -227,7 +226,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
             // 保存済みレイアウトの設定リストを作成
             List<string> infos = new List<string>();
-            foreach (Layout l in pdata.layoutManager.layouts)
+            foreach (neoXPartner.Layout l in pdata.layoutManager.layouts)
             {
                 // 色々考慮して判断材料を取得
                 infos.AddRange(l.GetFormulaPrinterSettingAndInfo(et));
@@ -263,7 +262,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                         List<IUndoData> undoItems = new List<IUndoData>();
                         // Every layout is handed to undo because the clear below touches items in
                         // all layouts and their child layouts, not only the current one.
-                        foreach (Layout l in pdata.layoutManager.layouts)
+                        foreach (neoXPartner.Layout l in pdata.layoutManager.layouts)
                         {
                             undoItems.Add(l);
                             foreach(ChildLayout child in l.childLayouts)
@@ -312,7 +311,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PresetControl presetCon = form.GetPresetControl();
             LayoutControl layCon = form.GetLayoutControl();
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            Layout lyt = pdata.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = pdata.layoutManager.GetCurrentLayout();
             ChildLayout clyt = lyt.GetCurrentChildLayout();
             neoXPartner.Preset pst = pdata.GetPreset(lyt.header.id);
             EncodeTransfer et = DataCenter.GetET();
@@ -465,7 +464,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
             //データ作成
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            Layout lyt = pdata.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = pdata.layoutManager.GetCurrentLayout();
 
             var clyt = lyt.GetCurrentChildLayout();
 
@@ -671,7 +670,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PresetControl presetCon = form.GetPresetControl();
             LayoutControl layCon = form.GetLayoutControl();
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            Layout lyt = pdata.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = pdata.layoutManager.GetCurrentLayout();
             ChildLayout clyt = lyt.GetCurrentChildLayout();
             neoXPartner.Preset pst = pdata.GetPreset(lyt.header.id);
             EncodeTransfer et = DataCenter.GetET();
@@ -833,7 +832,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PresetControl presetCon = form.GetPresetControl();
             LayoutControl layCon = form.GetLayoutControl();
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            Layout lyt = pdata.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = pdata.layoutManager.GetCurrentLayout();
             ChildLayout clyt = lyt.GetCurrentChildLayout();
             neoXPartner.Preset pst = pdata.GetPreset(lyt.header.id);
             EncodeTransfer et = DataCenter.GetET();

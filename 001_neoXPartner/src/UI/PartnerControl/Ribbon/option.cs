@@ -173,7 +173,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PresetControl presetControl = form.GetPresetControl();
             LayoutControl layoutControl = form.GetLayoutControl();
             PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
-            Layout layout = data.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout layout = data.layoutManager.GetCurrentLayout();
             ChildLayout childLayout = layout.GetCurrentChildLayout();
             Preset preset = data.GetPreset(layout.header.id);
             EncodeTransfer et = DataCenter.GetET();
@@ -214,7 +214,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PresetControl presetControl = form.GetPresetControl();
             LayoutControl layoutControl = form.GetLayoutControl();
             PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
-            Layout layout = data.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout layout = data.layoutManager.GetCurrentLayout();
             ChildLayout childLayout = layout.GetCurrentChildLayout();
             Preset preset = data.GetPreset(layout.header.id);
             EncodeTransfer et = DataCenter.GetET();
@@ -282,7 +282,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             MainFormNeoX formNeoX = MainFormNeoX.GetForm();
             formNeoX.GetLayoutControl().HideAllSelectLayout();
             PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
-            Layout layout = data.layoutManager.GetCurrentLayout();
+            neoXPartner.Layout layout = data.layoutManager.GetCurrentLayout();
             ChildLayout childLayout = layout.GetCurrentChildLayout();
             BlackPixelForm blackPixelForm = new BlackPixelForm();
             blackPixelForm.lyt = childLayout.Copy();

@@ -1,4 +1,4 @@
-namespace rensaRen.UI.PartnerControl.Ribbon
+namespace neoXPartner.UI.PartnerControl.Ribbon
 {
     partial class preset
     {

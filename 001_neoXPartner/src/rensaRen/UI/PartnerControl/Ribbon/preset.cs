@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 
-namespace rensaRen.UI.PartnerControl.Ribbon
+namespace neoXPartner.UI.PartnerControl.Ribbon
 {
     public partial class preset : UserControl,IUIAppColorSet,IShowMenuRibbonButton
     {

@@ -1,0 +1,10 @@
+using System;
+using System.Collections.Generic;
+
+namespace neoXPartner
+{
+    public class StockParam
+    {
+        public enum ChildLayoutStockType { Normal }
+    }
+}

@@ -1,0 +1,4 @@
+global using neoXPartner;
+global using CommonDialog = neoXPartner.CommonDialog;
+
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("neo10Partner.Tests")]

@@ -1,0 +1,34 @@
+using System.Windows.Forms;
+
+namespace neoXPartner
+{
+    /// <summary>
+    /// Base of the modal dialogs (the server's SendDataForm and 001's dialogs): Enter runs DoOk, Esc closes
+    /// with Cancel, each while its flag is on. DoOk is the OK step the dialogs override; a dialog sets
+    /// DialogResult.OK itself once its input is accepted (see OptionForm), so the base step does not close.
+    /// </summary>
+    public class CommonDialog : Form
+    {
+        public bool isKeyEsc = true;
+        public bool isKeyEnter = true;
+
+        protected virtual void DoOk()
+        {
+        }
+
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData == Keys.Escape && isKeyEsc)
+            {
+                DialogResult = DialogResult.Cancel;
+                return true;
+            }
+            if (keyData == Keys.Enter && isKeyEnter)
+            {
+                DoOk();
+                return true;
+            }
+            return base.ProcessDialogKey(keyData);
+        }
+    }
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+
+namespace midaTra
+{
+    /// <summary>
+    /// Process names for the name checks of the programs. Under Mono other managed processes are named after
+    /// the runtime ("mono-sgen"); their name is then the first .exe of their command line.
+    /// </summary>
+    public static class ProcessNames
+    {
+        public static string Of(Process p)
+        {
+            string name = p.ProcessName;
+            if (!name.StartsWith("mono")) return name;
+            try
+            {
+                foreach (string arg in File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'))
+                {
+                    if (arg.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)) return Path.GetFileNameWithoutExtension(arg);
+                }
+            }
+            catch
+            {
+            }
+            return name;
+        }
+
+        public static Process[] ByName(string name)
+        {
+            List<Process> ps = new List<Process>();
+            foreach (Process p in Process.GetProcesses())
+            {
+                try
+                {
+                    if (Of(p) == name) ps.Add(p);
+                }
+                catch
+                {
+                }
+            }
+            return ps.ToArray();
+        }
+    }
+}

@@ -1,0 +1,774 @@
+// Stand-in for the Infragistics WinForms controls: UltraGrid built on DataGridView (selection, editing, events, painting).
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+    public class UltraGridBase : DataGridView
+    {
+        // Commits pending edits to the data source.
+        public virtual void UpdateData()
+        {
+            EndEdit();
+            BindingSource bs = DataSource as BindingSource;
+            if (bs != null) bs.EndEdit();
+            else if (DataSource != null && BindingContext != null) BindingContext[DataSource, DataMember].EndCurrentEdit();
+        }
+    }
+
+    public class UltraGrid : UltraGridBase
+    {
+        private readonly UltraGridLayout layout;
+        private readonly Selected selected;
+        private readonly RowsCollection rows;
+        private readonly EmbeddableEditorBase editor;
+        private readonly HashSet<Appearance> watched = new HashSet<Appearance>();
+        private TextBox editText;
+        private ComboBox editCombo;
+        private Control editCtl;
+        private UltraGridCell editCell;
+        private object editOriginal;
+        private bool syncingEditor;
+        private int selectionBatch;
+        private bool selectionDirty, raisingSelect;
+        private bool keyNav, settingCurrent, colMoved, mouseDownLeft;
+        private UltraGridCell anchorCell;
+        private UltraGridRow anchorRow;
+        private ColumnHeader anchorCol;
+
+        public UltraGrid()
+        {
+            layout = new UltraGridLayout(this);
+            selected = new Selected(this);
+            rows = new RowsCollection(this);
+            editor = new EmbeddableEditorBase(() => editCtl);
+            AllowUserToAddRows = false;
+            AllowUserToDeleteRows = false;
+            AllowUserToResizeRows = false;
+            EditMode = DataGridViewEditMode.EditProgrammatically;
+            SelectionMode = DataGridViewSelectionMode.CellSelect;
+            MultiSelect = true;
+            EnableHeadersVisualStyles = false;
+            BackgroundColor = SystemColors.Window;
+            float dpi = 96f;
+            try { using (Graphics g = Graphics.FromHwnd(IntPtr.Zero)) dpi = g.DpiX; } catch (Exception) { }
+            RowTemplate.Height = dpi == 96f ? 21 : (int)(21f * dpi / 96f);
+        }
+
+        internal DataGridViewRowCollection BaseRows { get { return base.Rows; } }
+        internal EmbeddableEditorBase Editor { get { return editor; } }
+        internal UltraGridCell EditCell { get { return editCell; } }
+        internal string EditorText { get { return editCtl == null ? "" : editCtl.Text; } }
+
+        public UltraGridLayout DisplayLayout { get { return layout; } }
+        public new RowsCollection Rows { get { return rows; } }
+        public Selected Selected { get { return selected; } }
+        public UpdateMode UpdateMode { get; set; }
+        public ColScrollRegion ActiveColScrollRegion { get { return layout.ColScrollRegions[0]; } }
+        public RowScrollRegion ActiveRowScrollRegion { get { return layout.RowScrollRegions[0]; } }
+
+        public event InitializeLayoutEventHandler InitializeLayout;
+        public event AfterSelectChangeEventHandler AfterSelectChange;
+        public event DoubleClickCellEventHandler DoubleClickCell;
+        public event DoubleClickHeaderEventHandler DoubleClickHeader;
+        public event CellEventHandler AfterCellListCloseUp;
+        public event CancelableCellEventHandler BeforeCellListDropDown;
+        public event AfterColPosChangedEventHandler AfterColPosChanged;
+        public event EventHandler AfterEnterEditMode;
+        public event EventHandler AfterExitEditMode;
+        public event RowEventHandler AfterRowResize;
+        public event ColScrollRegionEventHandler AfterColRegionScroll;
+        public event ColScrollRegionEventHandler AfterColRegionSize;
+
+        protected virtual void OnBeforeCellListDropDown(CancelableCellEventArgs e) { BeforeCellListDropDown?.Invoke(this, e); }
+        protected virtual void OnAfterCellListCloseUp(CellEventArgs e) { AfterCellListCloseUp?.Invoke(this, e); }
+
+        #region active cell and row
+        public UltraGridCell ActiveCell
+        {
+            get
+            {
+                DataGridViewCell c = CurrentCell;
+                return c == null || c.RowIndex < 0 ? null : UltraGridRow.Of(this, base.Rows[c.RowIndex]).CellOf(Columns[c.ColumnIndex]);
+            }
+            set
+            {
+                if (value != null && editCell == value) return;
+                ExitEditMode(true);
+                SetCurrent(value == null ? null : value.Row.R.Cells[value.Column.Index]);
+            }
+        }
+
+        public UltraGridRow ActiveRow
+        {
+            get { DataGridViewRow r = CurrentRow; return r == null || r.Index < 0 ? null : UltraGridRow.Of(this, r); }
+            set
+            {
+                ExitEditMode(true);
+                if (value == null) { SetCurrent(null); return; }
+                DataGridViewColumn c = CurrentCell != null ? Columns[CurrentCell.ColumnIndex] : Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                if (c != null) SetCurrent(value.R.Cells[c.Index]);
+            }
+        }
+
+        private void SetCurrent(DataGridViewCell c)
+        {
+            if (c != null && (!c.Visible || c.RowIndex < 0)) return;
+            settingCurrent = true;
+            try { CurrentCell = c; } catch (InvalidOperationException) { } finally { settingCurrent = false; }
+        }
+        #endregion
+
+        #region actions
+        public bool PerformAction(UltraGridAction action) { return PerformAction(action, false, false); }
+
+        public bool PerformAction(UltraGridAction action, bool shift, bool control)
+        {
+            switch (action)
+            {
+                case UltraGridAction.EnterEditMode: return EnterEditMode();
+                case UltraGridAction.ExitEditMode: return ExitEditMode(true);
+                case UltraGridAction.NextCellByTab: return MoveTo(NextCellByTab());
+                case UltraGridAction.BelowCell: return MoveTo(BelowCell());
+            }
+            return false;
+        }
+
+        private DataGridViewCell NextCellByTab()
+        {
+            DataGridViewCell c = CurrentCell;
+            if (c == null) return null;
+            DataGridViewColumn next = Columns.GetNextColumn(Columns[c.ColumnIndex], DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            if (next != null) return base.Rows[c.RowIndex].Cells[next.Index];
+            if (c.RowIndex + 1 >= base.Rows.Count) return null;
+            DataGridViewColumn first = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            return first == null ? null : base.Rows[c.RowIndex + 1].Cells[first.Index];
+        }
+
+        private DataGridViewCell BelowCell()
+        {
+            DataGridViewCell c = CurrentCell;
+            if (c == null || c.RowIndex + 1 >= base.Rows.Count) return null;
+            return base.Rows[c.RowIndex + 1].Cells[c.ColumnIndex];
+        }
+
+        // Keyboard-style move: the new cell becomes the active and only selected cell.
+        private bool MoveTo(DataGridViewCell c)
+        {
+            if (c == null) return false;
+            ExitEditMode(true);
+            SetCurrent(c);
+            UltraGridCell cell = ActiveCell;
+            if (cell == null) return false;
+            BeginSelection();
+            ClearSelection3();
+            cell.Selected = true;
+            anchorCell = cell;
+            EndSelection();
+            return true;
+        }
+        #endregion
+
+        #region editing
+        private bool EnterEditMode()
+        {
+            UltraGridCell cell = ActiveCell;
+            if (cell == null || editCell != null) return false;
+            if (cell.Activation != Activation.AllowEdit || cell.Column.Hidden || cell.Column.Style == ColumnStyle.CheckBox) return false;
+            UltraGridColumn col = cell.Column;
+            editOriginal = cell.Value;
+            Control ctl;
+            syncingEditor = true;
+            if (col.IsDropDown)
+            {
+                if (editCombo == null)
+                {
+                    editCombo = new ComboBox { Visible = false, IntegralHeight = false };
+                    editCombo.TextChanged += (s, e) => EditorTextChanged();
+                    editCombo.SelectedIndexChanged += (s, e) => EditorTextChanged();
+                    editCombo.DropDown += EditCombo_DropDown;
+                    editCombo.DropDownClosed += EditCombo_DropDownClosed;
+                    Controls.Add(editCombo);
+                }
+                editCombo.DropDownStyle = col.Style == ColumnStyle.DropDownList ? ComboBoxStyle.DropDownList : ComboBoxStyle.DropDown;
+                editCombo.Items.Clear();
+                ValueList vl = col.ValueList as ValueList;
+                if (vl != null) for (int i = 0; i < vl.ItemCount; i++) editCombo.Items.Add(vl.GetText(i));
+                int idx = vl == null ? -1 : vl.IndexOfValue(editOriginal);
+                editCombo.SelectedIndex = idx;
+                if (idx < 0 && editCombo.DropDownStyle == ComboBoxStyle.DropDown) editCombo.Text = DisplayText(col, editOriginal);
+                ctl = editCombo;
+            }
+            else
+            {
+                if (editText == null)
+                {
+                    editText = new TextBox { Visible = false, Multiline = true, BorderStyle = BorderStyle.None, AcceptsReturn = false };
+                    editText.TextChanged += (s, e) => EditorTextChanged();
+                    Controls.Add(editText);
+                }
+                editText.WordWrap = col.CellMultiLine == DefaultableBoolean.True;
+                editText.Text = DisplayText(col, editOriginal);
+                ctl = editText;
+            }
+            syncingEditor = false;
+            ctl.Font = CellFont(cell);
+            editCell = cell;
+            editCtl = ctl;
+            PlaceEditor();
+            ctl.Visible = true;
+            ctl.BringToFront();
+            ctl.Focus();
+            if (ctl == editText) { editText.SelectionStart = editText.Text.Length; editText.SelectionLength = 0; }
+            InvalidateCellOf(cell);
+            AfterEnterEditMode?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        // Ends editing; with commit the editor's value is written to the cell, otherwise the old value is put back.
+        internal bool ExitEditMode(bool commit)
+        {
+            if (editCell == null) return false;
+            UltraGridCell cell = editCell;
+            Control ctl = editCtl;
+            if (commit) CommitEditor();
+            else SetCellValue(cell, editOriginal);
+            bool hadFocus = ctl.ContainsFocus;
+            editCell = null;
+            editCtl = null;
+            ctl.Visible = false;
+            if (hadFocus && CanFocus) Focus();
+            InvalidateCellOf(cell);
+            AfterExitEditMode?.Invoke(this, EventArgs.Empty);
+            return true;
+        }
+
+        private void CommitEditor()
+        {
+            UltraGridCell cell = editCell;
+            object v = EditorValue();
+            object cur = cell.Value;
+            if (DisplayText(cell.Column, v) == DisplayText(cell.Column, cur) && (v is string || v == null || v == DBNull.Value)) return;
+            if (Equals(v, cur)) return;
+            SetCellValue(cell, v);
+        }
+
+        private object EditorValue()
+        {
+            if (editCtl == editCombo)
+            {
+                ValueList vl = editCell.Column.ValueList as ValueList;
+                int idx = editCombo.SelectedIndex;
+                if (vl != null && idx >= 0 && idx < vl.ItemCount && (editCombo.DropDownStyle == ComboBoxStyle.DropDownList || editCombo.Text == vl.GetText(idx))) return vl.GetValue(idx);
+                if (editCombo.DropDownStyle == ComboBoxStyle.DropDownList) return editCell.Value;
+                if (vl != null)
+                {
+                    int i = -1;
+                    object byText = vl.GetValue(editCombo.Text, ref i);
+                    if (i >= 0 && vl.GetText(i) == editCombo.Text) return byText;
+                }
+            }
+            return editCtl.Text;
+        }
+
+        public override void UpdateData()
+        {
+            if (editCell != null) CommitEditor();
+            base.UpdateData();
+        }
+
+        private void EditorTextChanged()
+        {
+            if (syncingEditor || editCell == null) return;
+            editor.RaiseValueChanged();
+        }
+
+        private void EditCombo_DropDown(object sender, EventArgs e)
+        {
+            if (editCell == null) return;
+            CancelableCellEventArgs a = new CancelableCellEventArgs(editCell);
+            OnBeforeCellListDropDown(a);
+            if (a.Cancel) BeginInvoke((MethodInvoker)(() => { if (editCombo.DroppedDown) editCombo.DroppedDown = false; }));
+        }
+
+        private void EditCombo_DropDownClosed(object sender, EventArgs e)
+        {
+            if (editCell == null) return;
+            UltraGridCell cell = editCell;
+            ValueList vl = cell.Column.ValueList as ValueList;
+            if (vl != null) vl.SelectedItemIndex = editCombo.SelectedIndex;
+            CommitEditor();
+            OnAfterCellListCloseUp(new CellEventArgs(cell));
+        }
+
+        private void PlaceEditor()
+        {
+            if (editCell == null || editCell.Row.Index < 0) return;
+            Rectangle r = GetCellDisplayRectangle(editCell.Column.Index, editCell.Row.Index, false);
+            if (r.Width <= 0 || r.Height <= 0) { editCtl.Bounds = new Rectangle(-1000, -1000, 10, 10); return; }
+            editCtl.Bounds = new Rectangle(r.X + 1, r.Y + 1, Math.Max(4, r.Width - 2), Math.Max(4, r.Height - 2));
+        }
+
+        internal object GetCellValue(UltraGridCell cell)
+        {
+            DataGridViewRow r = cell.Row.R;
+            DataRowView drv = r.DataGridView == null ? null : r.DataBoundItem as DataRowView;
+            string name = cell.Column.C.DataPropertyName;
+            if (drv != null && !string.IsNullOrEmpty(name) && drv.Row.Table.Columns.Contains(name)) return drv.Row[name];
+            return r.Cells[cell.Column.Index].Value ?? DBNull.Value;
+        }
+
+        internal void SetCellValue(UltraGridCell cell, object value)
+        {
+            DataGridViewRow r = cell.Row.R;
+            DataRowView drv = r.DataGridView == null ? null : r.DataBoundItem as DataRowView;
+            string name = cell.Column.C.DataPropertyName;
+            if (drv != null && !string.IsNullOrEmpty(name) && drv.Row.Table.Columns.Contains(name)) drv.Row[name] = value ?? DBNull.Value;
+            else r.Cells[cell.Column.Index].Value = value;
+            if (cell == editCell) SyncEditor(value);
+            InvalidateCellOf(cell);
+        }
+
+        private void SyncEditor(object value)
+        {
+            if (editCtl == editCombo)
+            {
+                ValueList vl = editCell.Column.ValueList as ValueList;
+                int idx = vl == null ? -1 : vl.IndexOfValue(value);
+                if (idx >= 0) { if (editCombo.SelectedIndex != idx) editCombo.SelectedIndex = idx; }
+                else if (editCombo.DropDownStyle == ComboBoxStyle.DropDown) { string t = DisplayText(editCell.Column, value); if (editCombo.Text != t) editCombo.Text = t; }
+                else editCombo.SelectedIndex = -1;
+            }
+            else
+            {
+                string t = DisplayText(editCell.Column, value);
+                if (editCtl.Text != t) editCtl.Text = t;
+            }
+        }
+
+        internal string DisplayText(UltraGridColumn col, object value)
+        {
+            if (value == null || value == DBNull.Value) return "";
+            ValueList vl = col.ValueList as ValueList;
+            if (vl != null && col.IsDropDown)
+            {
+                int i = vl.IndexOfValue(value);
+                if (i >= 0) return vl.GetText(i);
+            }
+            return Convert.ToString(value);
+        }
+        #endregion
+
+        #region selection
+        internal void BeginSelection() { selectionBatch++; }
+
+        internal void EndSelection()
+        {
+            if (--selectionBatch == 0 && selectionDirty) SelectionChanged();
+        }
+
+        internal void SelectionChanged()
+        {
+            Invalidate();
+            if (selectionBatch > 0) { selectionDirty = true; return; }
+            selectionDirty = false;
+            if (raisingSelect) return;
+            raisingSelect = true;
+            try { AfterSelectChange?.Invoke(this, new AfterSelectChangeEventArgs()); }
+            finally { raisingSelect = false; }
+        }
+
+        private void ClearSelection3()
+        {
+            selected.Cells.Clear();
+            selected.Rows.Clear();
+            selected.Columns.Clear();
+        }
+
+        private void SelectCellRange(UltraGridCell from, UltraGridCell to)
+        {
+            int r0 = Math.Min(from.Row.Index, to.Row.Index), r1 = Math.Max(from.Row.Index, to.Row.Index);
+            int d0 = Math.Min(from.Column.C.DisplayIndex, to.Column.C.DisplayIndex), d1 = Math.Max(from.Column.C.DisplayIndex, to.Column.C.DisplayIndex);
+            selected.Cells.Clear();
+            for (int r = r0; r <= r1; r++)
+            {
+                foreach (DataGridViewColumn c in Columns)
+                {
+                    if (c.Visible && c.DisplayIndex >= d0 && c.DisplayIndex <= d1) rows[r].CellOf(c).Selected = true;
+                }
+            }
+        }
+
+        private void SelectRowRange(int a, int b)
+        {
+            selected.Rows.Clear();
+            for (int r = Math.Min(a, b); r <= Math.Max(a, b); r++) rows[r].Selected = true;
+        }
+
+        private void SelectColumnRange(ColumnHeader a, ColumnHeader b)
+        {
+            int d0 = Math.Min(a.VisiblePosition, b.VisiblePosition), d1 = Math.Max(a.VisiblePosition, b.VisiblePosition);
+            selected.Columns.Clear();
+            foreach (DataGridViewColumn c in Columns)
+            {
+                if (c.Visible && c.DisplayIndex >= d0 && c.DisplayIndex <= d1) UltraGridColumn.Of(this, c).Header.Selected = true;
+            }
+        }
+
+        private void PruneSelection()
+        {
+            selected.Cells.RemoveWhere(c => c.Row.Index < 0 || c.Column.Index < 0);
+            selected.Rows.RemoveWhere(r => r.Index < 0);
+            selected.Columns.RemoveWhere(h => h.Column.Index < 0);
+        }
+
+        private bool IsSelectedCell(int row, int col)
+        {
+            if (selected.Columns.Count > 0 && selected.Columns.Contains(UltraGridColumn.Of(this, Columns[col]).Header)) return true;
+            UltraGridRow w = base.Rows.SharedRow(row).Tag as UltraGridRow;
+            if (w == null) return false;
+            if (selected.Rows.Contains(w)) return true;
+            UltraGridCell cell;
+            return w.cells.TryGetValue(Columns[col], out cell) && selected.Cells.Contains(cell);
+        }
+        #endregion
+
+        #region mouse and keys
+        protected override void OnMouseDown(MouseEventArgs e)
+        {
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            ExitEditMode(true);
+            bool onBorder = Cursor == Cursors.SizeWE || Cursor == Cursors.SizeNS;
+            mouseDownLeft = e.Button == MouseButtons.Left;
+            if (mouseDownLeft && !onBorder)
+            {
+                bool ctrl = (ModifierKeys & Keys.Control) != 0, shift = (ModifierKeys & Keys.Shift) != 0;
+                BeginSelection();
+                if (hit.Type == DataGridViewHitTestType.Cell && hit.RowIndex >= 0 && hit.ColumnIndex >= 0)
+                {
+                    UltraGridCell cell = rows[hit.RowIndex].CellOf(Columns[hit.ColumnIndex]);
+                    if (shift && anchorCell != null && anchorCell.Row.Index >= 0) { selected.Rows.Clear(); selected.Columns.Clear(); SelectCellRange(anchorCell, cell); }
+                    else if (ctrl) { cell.Selected = !cell.Selected; anchorCell = cell; }
+                    else { ClearSelection3(); cell.Selected = true; anchorCell = cell; }
+                }
+                else if (hit.Type == DataGridViewHitTestType.RowHeader && hit.RowIndex >= 0)
+                {
+                    UltraGridRow row = rows[hit.RowIndex];
+                    if (shift && anchorRow != null && anchorRow.Index >= 0) { selected.Cells.Clear(); selected.Columns.Clear(); SelectRowRange(anchorRow.Index, row.Index); }
+                    else if (ctrl) { selected.Cells.Clear(); selected.Columns.Clear(); row.Selected = !row.Selected; anchorRow = row; }
+                    else { ClearSelection3(); row.Selected = true; anchorRow = row; }
+                }
+                else if (hit.Type == DataGridViewHitTestType.ColumnHeader && hit.ColumnIndex >= 0 && HeaderClickAction() == Infragistics.Win.UltraWinGrid.HeaderClickAction.Select)
+                {
+                    ColumnHeader h = UltraGridColumn.Of(this, Columns[hit.ColumnIndex]).Header;
+                    if (shift && anchorCol != null && anchorCol.Column.Index >= 0) { selected.Cells.Clear(); selected.Rows.Clear(); SelectColumnRange(anchorCol, h); }
+                    else if (ctrl) { selected.Cells.Clear(); selected.Rows.Clear(); h.Selected = !h.Selected; anchorCol = h; }
+                    else { ClearSelection3(); h.Selected = true; anchorCol = h; }
+                }
+                settingCurrent = true;
+                try { base.OnMouseDown(e); } finally { settingCurrent = false; }
+                EndSelection();
+            }
+            else
+            {
+                settingCurrent = true;
+                try { base.OnMouseDown(e); } finally { settingCurrent = false; }
+            }
+            if (mouseDownLeft && !onBorder && hit.Type == DataGridViewHitTestType.Cell && hit.RowIndex >= 0 && hit.ColumnIndex >= 0)
+            {
+                UltraGridCell cell = ActiveCell;
+                Rectangle r = GetCellDisplayRectangle(hit.ColumnIndex, hit.RowIndex, false);
+                if (cell != null && cell.Row.Index == hit.RowIndex && cell.Column.Index == hit.ColumnIndex && cell.Column.IsDropDown && e.X >= r.Right - 18)
+                {
+                    if (EnterEditMode() && editCtl == editCombo) editCombo.DroppedDown = true;
+                }
+            }
+        }
+
+        protected override void OnMouseMove(MouseEventArgs e)
+        {
+            base.OnMouseMove(e);
+            if (!mouseDownLeft || e.Button != MouseButtons.Left || editCell != null) return;
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            if (hit.RowIndex < 0 && hit.Type != DataGridViewHitTestType.ColumnHeader) return;
+            BeginSelection();
+            if (hit.Type == DataGridViewHitTestType.Cell && anchorCell != null && anchorCell.Row.Index >= 0 && selected.Cells.Count > 0 && hit.ColumnIndex >= 0)
+                SelectCellRange(anchorCell, rows[hit.RowIndex].CellOf(Columns[hit.ColumnIndex]));
+            else if (hit.Type == DataGridViewHitTestType.RowHeader && anchorRow != null && anchorRow.Index >= 0 && selected.Rows.Count > 0)
+                SelectRowRange(anchorRow.Index, hit.RowIndex);
+            else if (hit.Type == DataGridViewHitTestType.ColumnHeader && !AllowUserToOrderColumns && anchorCol != null && selected.Columns.Count > 0 && hit.ColumnIndex >= 0)
+                SelectColumnRange(anchorCol, UltraGridColumn.Of(this, Columns[hit.ColumnIndex]).Header);
+            EndSelection();
+        }
+
+        protected override void OnMouseUp(MouseEventArgs e)
+        {
+            mouseDownLeft = false;
+            base.OnMouseUp(e);
+            if (colMoved)
+            {
+                colMoved = false;
+                AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.Moved));
+            }
+        }
+
+        protected override void OnMouseDoubleClick(MouseEventArgs e)
+        {
+            base.OnMouseDoubleClick(e);
+            if (e.Button != MouseButtons.Left) return;
+            HitTestInfo hit = HitTest(e.X, e.Y);
+            if (hit.Type == DataGridViewHitTestType.Cell && hit.RowIndex >= 0 && hit.ColumnIndex >= 0)
+                DoubleClickCell?.Invoke(this, new DoubleClickCellEventArgs(rows[hit.RowIndex].CellOf(Columns[hit.ColumnIndex])));
+            else if (hit.Type == DataGridViewHitTestType.ColumnHeader && hit.ColumnIndex >= 0)
+                DoubleClickHeader?.Invoke(this, new DoubleClickHeaderEventArgs(UltraGridColumn.Of(this, Columns[hit.ColumnIndex]).Header));
+        }
+
+        protected override void OnKeyDown(KeyEventArgs e)
+        {
+            keyNav = true;
+            try { base.OnKeyDown(e); } finally { keyNav = false; }
+        }
+
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (editCell != null && keyData == Keys.Escape) { ExitEditMode(false); return true; }
+            keyNav = true;
+            try { return base.ProcessDialogKey(keyData); } finally { keyNav = false; }
+        }
+
+        protected override void OnCurrentCellChanged(EventArgs e)
+        {
+            base.OnCurrentCellChanged(e);
+            if (editCell != null && (CurrentCell == null || CurrentCell.RowIndex != editCell.Row.Index || CurrentCell.ColumnIndex != editCell.Column.Index)) ExitEditMode(true);
+            if (!keyNav || settingCurrent) return;
+            UltraGridCell cell = ActiveCell;
+            if (cell == null) return;
+            BeginSelection();
+            if ((ModifierKeys & Keys.Shift) != 0 && anchorCell != null && anchorCell.Row.Index >= 0) { selected.Rows.Clear(); selected.Columns.Clear(); SelectCellRange(anchorCell, cell); }
+            else { ClearSelection3(); cell.Selected = true; anchorCell = cell; }
+            EndSelection();
+        }
+
+        protected override void OnLeave(EventArgs e)
+        {
+            ExitEditMode(true);
+            base.OnLeave(e);
+        }
+
+        private HeaderClickAction HeaderClickAction()
+        {
+            HeaderClickAction a = layout.Bands[0].Override.HeaderClickAction;
+            return a != Infragistics.Win.UltraWinGrid.HeaderClickAction.Default ? a : layout.Override.HeaderClickAction;
+        }
+        #endregion
+
+        #region grid events
+        protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
+        {
+            base.OnDataBindingComplete(e);
+            PruneSelection();
+            if (e.ListChangedType == ListChangedType.Reset) InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(layout));
+        }
+
+        protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
+        {
+            base.OnColumnAdded(e);
+            e.Column.SortMode = DataGridViewColumnSortMode.NotSortable;
+        }
+
+        protected override void OnColumnRemoved(DataGridViewColumnEventArgs e)
+        {
+            if (editCell != null && editCell.Column.C == e.Column) ExitEditMode(false);
+            base.OnColumnRemoved(e);
+            PruneSelection();
+        }
+
+        protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
+        {
+            if (editCell != null && editCell.Row.Index < 0) { editCell = null; editCtl.Visible = false; editCtl = null; AfterExitEditMode?.Invoke(this, EventArgs.Empty); }
+            base.OnRowsRemoved(e);
+            PruneSelection();
+        }
+
+        protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
+        {
+            base.OnColumnDisplayIndexChanged(e);
+            if (mouseDownLeft) colMoved = true;
+            PlaceEditor();
+        }
+
+        protected override void OnRowHeightChanged(DataGridViewRowEventArgs e)
+        {
+            base.OnRowHeightChanged(e);
+            PlaceEditor();
+            AfterRowResize?.Invoke(this, new RowEventArgs(UltraGridRow.Of(this, e.Row)));
+        }
+
+        protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
+        {
+            base.OnColumnWidthChanged(e);
+            PlaceEditor();
+        }
+
+        protected override void OnScroll(ScrollEventArgs e)
+        {
+            base.OnScroll(e);
+            PlaceEditor();
+            if (e.ScrollOrientation == ScrollOrientation.HorizontalScroll) AfterColRegionScroll?.Invoke(this, new ColScrollRegionEventArgs());
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            PlaceEditor();
+            AfterColRegionSize?.Invoke(this, new ColScrollRegionEventArgs());
+        }
+
+        protected override void OnDataError(bool displayErrorDialogIfNoHandler, DataGridViewDataErrorEventArgs e)
+        {
+            e.ThrowException = false;
+        }
+        #endregion
+
+        #region painting
+        internal void Watch(Appearance a)
+        {
+            if (a != null && watched.Add(a)) a.Changed += (s, e) => { if (s == layout.AppearanceOrNull) ApplyLayoutAppearance(); Invalidate(); };
+        }
+
+        internal void ApplyLayoutAppearance()
+        {
+            Appearance a = layout.AppearanceOrNull;
+            if (a != null && !a.BackColor.IsEmpty && BackgroundColor != a.BackColor) BackgroundColor = a.BackColor;
+        }
+
+        internal void InvalidateColumn(int index) { if (index >= 0) base.InvalidateColumn(index); }
+
+        internal void InvalidateCellOf(UltraGridCell cell)
+        {
+            if (cell.Row.Index >= 0 && cell.Column.Index >= 0) InvalidateCell(cell.Column.Index, cell.Row.Index);
+        }
+
+        private Font CellFont(UltraGridCell cell)
+        {
+            Font f = Font;
+            foreach (Appearance a in new[] { layout.Override.CellOrNull, layout.Bands[0].Override.CellOrNull, cell.Column.CellAppearanceOrNull, cell.AppearanceOrNull })
+            {
+                Font r = a == null ? null : a.FontData.Resolve(f);
+                if (r != null) f = r;
+            }
+            return f;
+        }
+
+        private static void Apply(Appearance a, DataGridViewCellStyle s, Font baseFont)
+        {
+            if (a == null) return;
+            if (!a.BackColor.IsEmpty) s.BackColor = a.BackColor;
+            if (!a.ForeColor.IsEmpty) s.ForeColor = a.ForeColor;
+            Font f = a.FontData.Resolve(s.Font ?? baseFont);
+            if (f != null) s.Font = f;
+            if (a.TextHAlign != HAlign.Default || a.TextVAlign != VAlign.Default)
+            {
+                bool top = a.TextVAlign == VAlign.Top, center = a.TextHAlign == HAlign.Center;
+                s.Alignment = top ? (center ? DataGridViewContentAlignment.TopCenter : DataGridViewContentAlignment.TopLeft)
+                                  : (center ? DataGridViewContentAlignment.MiddleCenter : DataGridViewContentAlignment.MiddleLeft);
+            }
+        }
+
+        protected override void OnCellFormatting(DataGridViewCellFormattingEventArgs e)
+        {
+            base.OnCellFormatting(e);
+            if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= base.Rows.Count) return;
+            DataGridViewColumn dc = Columns[e.ColumnIndex];
+            UltraGridColumn col = UltraGridColumn.Of(this, dc);
+            UltraGridRow row = base.Rows.SharedRow(e.RowIndex).Tag as UltraGridRow;
+            UltraGridCell cell = null;
+            if (row != null) row.cells.TryGetValue(dc, out cell);
+            DataGridViewCellStyle s = e.CellStyle;
+            Apply(layout.Override.CellOrNull, s, Font);
+            Apply(layout.Bands[0].Override.CellOrNull, s, Font);
+            Apply(col.CellAppearanceOrNull, s, Font);
+            if (cell != null) Apply(cell.AppearanceOrNull, s, Font);
+            bool isCurrent = CurrentCell != null && CurrentCell.RowIndex == e.RowIndex && CurrentCell.ColumnIndex == e.ColumnIndex;
+            if (IsSelectedCell(e.RowIndex, e.ColumnIndex))
+            {
+                Appearance sel = layout.Override.SelectedCellOrNull;
+                s.BackColor = sel != null && !sel.BackColor.IsEmpty ? sel.BackColor : SystemColors.Highlight;
+                s.ForeColor = sel != null && !sel.ForeColor.IsEmpty ? sel.ForeColor : SystemColors.HighlightText;
+            }
+            if (isCurrent && Focused) Apply(layout.Override.ActiveCellOrNull, s, Font);
+            s.SelectionBackColor = s.BackColor;
+            s.SelectionForeColor = s.ForeColor;
+            if (col.IsDropDown && col.ValueList != null) { e.Value = DisplayText(col, e.Value); e.FormattingApplied = true; }
+            else if (col.Style == ColumnStyle.CheckBox) { e.Value = ""; e.FormattingApplied = true; }
+        }
+
+        protected override void OnCellPainting(DataGridViewCellPaintingEventArgs e)
+        {
+            base.OnCellPainting(e);
+            if (e.Handled) return;
+            if (e.RowIndex >= 0 && e.ColumnIndex < 0) { PaintRowSelector(e); return; }
+            if (e.RowIndex < 0 && e.ColumnIndex >= 0)
+            {
+                UltraGridColumn col = UltraGridColumn.Of(this, Columns[e.ColumnIndex]);
+                Apply(layout.Override.HeaderOrNull, e.CellStyle, Font);
+                Apply(col.Header.AppearanceOrNull, e.CellStyle, Font);
+                if (selected.Columns.Contains(col.Header)) { e.CellStyle.BackColor = SystemColors.Highlight; e.CellStyle.ForeColor = SystemColors.HighlightText; }
+                e.CellStyle.SelectionBackColor = e.CellStyle.BackColor;
+                return;
+            }
+            if (e.RowIndex < 0 || e.ColumnIndex < 0) return;
+            UltraGridColumn c = UltraGridColumn.Of(this, Columns[e.ColumnIndex]);
+            if (c.Style == ColumnStyle.CheckBox)
+            {
+                e.PaintBackground(e.ClipBounds, false);
+                object v = GetCellValue(rows[e.RowIndex].CellOf(c.C));
+                bool check;
+                bool.TryParse(Convert.ToString(v), out check);
+                Rectangle b = e.CellBounds;
+                ControlPaint.DrawCheckBox(e.Graphics, b.X + (b.Width - 13) / 2, b.Y + (b.Height - 13) / 2, 13, 13, check ? ButtonState.Checked : ButtonState.Normal);
+                e.Handled = true;
+            }
+            else if (c.IsDropDown && CurrentCell != null && CurrentCell.RowIndex == e.RowIndex && CurrentCell.ColumnIndex == e.ColumnIndex && editCell == null)
+            {
+                e.Paint(e.ClipBounds, DataGridViewPaintParts.All);
+                Rectangle b = e.CellBounds;
+                ControlPaint.DrawComboButton(e.Graphics, new Rectangle(b.Right - 18, b.Y + 1, 17, b.Height - 3), ButtonState.Normal);
+                e.Handled = true;
+            }
+        }
+
+        private void PaintRowSelector(DataGridViewCellPaintingEventArgs e)
+        {
+            UltraGridRow row = base.Rows.SharedRow(e.RowIndex).Tag as UltraGridRow;
+            Appearance ov = layout.Override.RowSelectorOrNull, band = layout.Bands[0].Override.RowSelectorOrNull;
+            Appearance own = row == null ? null : row.RowSelectorAppearanceOrNull;
+            Color back = SystemColors.Control, fore = SystemColors.ControlText;
+            Font font = Font;
+            Image image = null;
+            foreach (Appearance a in new[] { ov, band, own })
+            {
+                if (a == null) continue;
+                if (!a.BackColor.IsEmpty) back = a.BackColor;
+                if (!a.ForeColor.IsEmpty) fore = a.ForeColor;
+                font = a.FontData.Resolve(font) ?? font;
+                if (a == own) image = a.ImageBackground;
+            }
+            if (row != null && selected.Rows.Contains(row)) { back = SystemColors.Highlight; fore = SystemColors.HighlightText; }
+            Rectangle b = e.CellBounds;
+            using (SolidBrush br = new SolidBrush(back)) e.Graphics.FillRectangle(br, b);
+            if (image != null) e.Graphics.DrawImage(image, b);
+            e.Graphics.DrawLine(SystemPens.ControlDark, b.Left, b.Bottom - 1, b.Right - 1, b.Bottom - 1);
+            e.Graphics.DrawLine(SystemPens.ControlDark, b.Right - 1, b.Top, b.Right - 1, b.Bottom - 1);
+            RowSelectorNumberStyle ns = layout.Bands[0].Override.RowSelectorNumberStyle != RowSelectorNumberStyle.Default ? layout.Bands[0].Override.RowSelectorNumberStyle : layout.Override.RowSelectorNumberStyle;
+            if (ns == RowSelectorNumberStyle.RowIndex)
+                TextRenderer.DrawText(e.Graphics, (e.RowIndex + 1).ToString(), font, b, fore, TextFormatFlags.HorizontalCenter | TextFormatFlags.VerticalCenter | TextFormatFlags.SingleLine);
+            e.Handled = true;
+        }
+        #endregion
+    }
+}

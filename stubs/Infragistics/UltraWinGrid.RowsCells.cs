@@ -1,0 +1,239 @@
+// Stand-in for the Infragistics WinForms controls: grid rows, cells and selection, wrapping DataGridView rows.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace Infragistics.Win.UltraWinGrid
+{
+    public class RowsCollection : IEnumerable<UltraGridRow>
+    {
+        private readonly UltraGrid grid;
+        internal RowsCollection(UltraGrid grid) { this.grid = grid; }
+
+        public int Count { get { return grid.BaseRows.Count; } }
+        public UltraGridRow this[int index] { get { return UltraGridRow.Of(grid, grid.BaseRows[index]); } }
+
+        public IEnumerator<UltraGridRow> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++) yield return this[i];
+        }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    // Lives in the DataGridViewRow's Tag, so a row keeps one wrapper and its cells keep their settings.
+    public class UltraGridRow
+    {
+        internal readonly DataGridViewRow R;
+        internal readonly UltraGrid G;
+        internal readonly Dictionary<DataGridViewColumn, UltraGridCell> cells = new Dictionary<DataGridViewColumn, UltraGridCell>();
+        private Appearance rowSelectorAppearance;
+        private CellsCollection cellsCollection;
+
+        private UltraGridRow(UltraGrid g, DataGridViewRow r) { G = g; R = r; }
+
+        internal static UltraGridRow Of(UltraGrid g, DataGridViewRow r)
+        {
+            UltraGridRow w = r.Tag as UltraGridRow;
+            if (w == null) { w = new UltraGridRow(g, r); r.Tag = w; }
+            return w;
+        }
+
+        internal UltraGridCell CellOf(DataGridViewColumn c)
+        {
+            UltraGridCell cell;
+            if (!cells.TryGetValue(c, out cell)) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c] = cell; }
+            return cell;
+        }
+
+        public int Index { get { return R.DataGridView == null ? -1 : R.Index; } }
+        public CellsCollection Cells { get { return cellsCollection ?? (cellsCollection = new CellsCollection(this)); } }
+
+        public int Height
+        {
+            get { return R.Height; }
+            set { R.Height = Math.Min(65536, Math.Max(value, R.MinimumHeight)); }
+        }
+
+        public bool Selected
+        {
+            get { return G.Selected.Rows.Contains(this); }
+            set { G.Selected.Rows.Set(this, value); }
+        }
+
+        public void PerformAutoSize()
+        {
+            if (Index >= 0) G.AutoResizeRow(Index, DataGridViewAutoSizeRowMode.AllCells);
+        }
+
+        public Appearance RowSelectorAppearance
+        {
+            get
+            {
+                if (rowSelectorAppearance == null) { rowSelectorAppearance = new Appearance(); G.Watch(rowSelectorAppearance); }
+                return rowSelectorAppearance;
+            }
+        }
+        internal Appearance RowSelectorAppearanceOrNull { get { return rowSelectorAppearance; } }
+    }
+
+    public class CellsCollection : IEnumerable<UltraGridCell>
+    {
+        private readonly UltraGridRow row;
+        internal CellsCollection(UltraGridRow row) { this.row = row; }
+
+        public int Count { get { return row.G.Columns.Count; } }
+        public UltraGridCell this[int index] { get { return row.CellOf(row.G.Columns[index]); } }
+        public UltraGridCell this[UltraGridColumn column] { get { return row.CellOf(column.C); } }
+
+        public UltraGridCell this[string key]
+        {
+            get
+            {
+                DataGridViewColumn c = key == null ? null : row.G.Columns[key];
+                if (c == null) throw new ArgumentException("Key not found: " + key, "key");
+                return row.CellOf(c);
+            }
+        }
+
+        public IEnumerator<UltraGridCell> GetEnumerator()
+        {
+            for (int i = 0; i < Count; i++) yield return this[i];
+        }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class UltraGridCell
+    {
+        private readonly UltraGridRow row;
+        private readonly UltraGridColumn column;
+        private Activation? activation;
+        private Appearance appearance;
+
+        internal UltraGridCell(UltraGridRow row, UltraGridColumn column) { this.row = row; this.column = column; }
+
+        public UltraGridRow Row { get { return row; } }
+        public UltraGridColumn Column { get { return column; } }
+        internal UltraGrid G { get { return row.G; } }
+
+        public object Value
+        {
+            get { return G.GetCellValue(this); }
+            set { G.SetCellValue(this, value); }
+        }
+
+        // The shown text: the editor's text while editing, else the value or its value-list text.
+        public string Text { get { return IsInEditMode ? G.EditorText : G.DisplayText(column, Value); } }
+
+        public Activation Activation
+        {
+            get { return activation ?? column.CellActivation; }
+            set { activation = value; }
+        }
+
+        public Appearance Appearance
+        {
+            get
+            {
+                if (appearance == null) Appearance = new Appearance();
+                return appearance;
+            }
+            set { appearance = value; G.Watch(value); G.InvalidateCellOf(this); }
+        }
+        internal Appearance AppearanceOrNull { get { return appearance; } }
+
+        public bool Selected
+        {
+            get { return G.Selected.Cells.Contains(this); }
+            set { G.Selected.Cells.Set(this, value); }
+        }
+
+        public bool IsInEditMode { get { return G.EditCell == this; } }
+        public void Activate() { G.ActiveCell = this; }
+        public int Height { get { return row.Height; } }
+        public int Width { get { return column.Width; } }
+        public EmbeddableEditorBase EditorResolved { get { return G.Editor; } }
+
+        public int SelStart
+        {
+            get { return IsInEditMode ? G.Editor.SelectionStart : 0; }
+            set { if (IsInEditMode) G.Editor.SelectionStart = value; }
+        }
+
+        public int SelLength { get { return IsInEditMode ? G.Editor.SelectionLength : 0; } }
+    }
+
+    public class Selected
+    {
+        internal Selected(UltraGrid grid)
+        {
+            Cells = new SelectedCellsCollection(grid);
+            Rows = new SelectedRowsCollection(grid);
+            Columns = new SelectedColsCollection(grid);
+        }
+
+        public SelectedCellsCollection Cells { get; }
+        public SelectedRowsCollection Rows { get; }
+        public SelectedColsCollection Columns { get; }
+    }
+
+    // An ordered set; every change repaints the grid and raises AfterSelectChange.
+    public abstract class SelectedItems<T> : IEnumerable<T> where T : class
+    {
+        internal readonly UltraGrid grid;
+        private readonly List<T> list = new List<T>();
+        private readonly HashSet<T> set = new HashSet<T>();
+
+        internal SelectedItems(UltraGrid grid) { this.grid = grid; }
+
+        public int Count { get { return list.Count; } }
+        public T this[int index] { get { return list[index]; } }
+        internal bool Contains(T item) { return set.Contains(item); }
+
+        public void Clear()
+        {
+            if (list.Count == 0) return;
+            list.Clear();
+            set.Clear();
+            grid.SelectionChanged();
+        }
+
+        internal void Set(T item, bool selected)
+        {
+            if (selected == set.Contains(item)) return;
+            if (selected) { set.Add(item); list.Add(item); } else { set.Remove(item); list.Remove(item); }
+            grid.SelectionChanged();
+        }
+
+        internal void RemoveWhere(Predicate<T> stale)
+        {
+            if (list.RemoveAll(stale) > 0) { set.RemoveWhere(stale); grid.SelectionChanged(); }
+        }
+
+        public IEnumerator<T> GetEnumerator() { return ((IEnumerable<T>)list.ToArray()).GetEnumerator(); }
+        IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
+    }
+
+    public class SelectedCellsCollection : SelectedItems<UltraGridCell>
+    {
+        internal SelectedCellsCollection(UltraGrid grid) : base(grid) { }
+
+        public void AddRange(UltraGridCell[] cells)
+        {
+            grid.BeginSelection();
+            foreach (UltraGridCell c in cells) Set(c, true);
+            grid.EndSelection();
+        }
+    }
+
+    public class SelectedRowsCollection : SelectedItems<UltraGridRow>
+    {
+        internal SelectedRowsCollection(UltraGrid grid) : base(grid) { }
+    }
+
+    public class SelectedColsCollection : SelectedItems<ColumnHeader>
+    {
+        internal SelectedColsCollection(UltraGrid grid) : base(grid) { }
+        public void Add(ColumnHeader header) { Set(header, true); }
+    }
+}
