@@ -248,6 +248,8 @@ namespace neoXPartner.Tests
         [Fact]
         public void TrayMenuStartsStopsRestartsOpensTheWindowsAndExits()
         {
+            // As ReadArgsRun leaves them without -h and without printer flags.
+            ProgramStart.isShowMainForm = true;
             PartnerServer.useUsbPrinter = true;
             PartnerServer.useSocketPrinter = true;
             var form = new MainForm();

@@ -1289,7 +1289,7 @@ namespace neoXPartner
             // width never changes and the loop would only stop at module width 2.
             while (discResult.itemBase.x + discResult.width > width - issueLabel.rightMarginD && discResult.item.barcode.moduleWidth > 2)
             {
-                discResult.item.barcode.moduleWidth = (short)(discResult.item.barcode.moduleWidth - 1);
+                discResult.item.barcode.moduleWidth = (byte)(discResult.item.barcode.moduleWidth - 1);
                 // Remaking here updates width, which the loop condition reads.
                 discResult.Make(et);
             }
@@ -1500,7 +1500,7 @@ namespace neoXPartner
                 // overflows.
                 while (jan2BarcodeItem1.itemBase.x + jan2BarcodeItem1.width > width - issueLabel.rightMarginD && jan2BarcodeItem1.item.barcode.moduleWidth > 2)
                 {
-                    jan2BarcodeItem1.item.barcode.moduleWidth = (short)(jan2BarcodeItem1.item.barcode.moduleWidth - 1);
+                    jan2BarcodeItem1.item.barcode.moduleWidth = (byte)(jan2BarcodeItem1.item.barcode.moduleWidth - 1);
                     jan2BarcodeItem1.Make(et);
                 }
 

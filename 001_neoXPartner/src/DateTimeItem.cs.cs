@@ -407,7 +407,7 @@ namespace neoXPartner
             string[] delimitor = new string[3];
             // A delimiter code not listed leaves the array entries null. Concatenating null adds
             // nothing, so such a code behaves like no separator.
-            switch (item.hour.delimiter)
+            switch ((byte)item.hour.delimiter)
             {
                 case (byte)':':
                     delimitor[0] = ":";
@@ -775,7 +775,7 @@ namespace neoXPartner
 
             //delimmiter
             string[] delimitor = new string[3];
-            switch (item.date.delimiter)
+            switch ((byte)item.date.delimiter)
             {
                 case (byte)'.':
                     delimitor[0] = ".";

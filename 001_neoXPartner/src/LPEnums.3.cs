@@ -7,7 +7,6 @@ namespace neoXPartner
     public enum SystemSettingItems { JpnYear, Gengo, TaxRate, TaxRate1, TaxRate2 }
     public enum NeoLabelCountChangeType { NoUse }
     public enum TableSettingState { InputWithDefaultDataSetting }
-    public enum WINMessage { WM_LBUTTONDOWN, WM_RBUTTONDOWN }
     public enum KeepFieldIOType { ItemKey }
     public enum SFGAO { }
     public enum NeoStorageType { NeoStorageList }

@@ -101,8 +101,8 @@ namespace neoXPartner
                                                         // is whatever area1.Resize left in it.
                                                         PrintAreaCopy printArea1Copy = ownerChildLayout.area1.Copy();
                                                         PrintAreaCopy printArea2Copy = ownerChildLayout.area2.Copy();
-                                                        ownerChildLayout.area1.Resize(x, y, ref rsztoward, (float)ownerChildLayout.rotation);
-                                                        ownerChildLayout.area2.Resize(x, y, ref rsztoward, (float)ownerChildLayout.rotation);
+                                                        ownerChildLayout.area1.Resize(x, y, ref rsztoward, ownerChildLayout.rotation);
+                                                        ownerChildLayout.area2.Resize(x, y, ref rsztoward, ownerChildLayout.rotation);
                                                         // isItemResized is set only when the resize actually
                                                         // changed area1 or area2, not merely because a drag
                                                         // took place.

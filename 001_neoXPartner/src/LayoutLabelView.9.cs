@@ -20,14 +20,14 @@ namespace neoXPartner
             scale = ownerChildLayout.vop.scalePercent;
 
             var printLabel = ownerChildLayout.GetLabel();
-            if(ownerChildLayout.rotation == ChildLayout.LabelRotation.R90)
+            if(ownerChildLayout.rotation == LabelRotation.R90)
             {
                 // The rotation is applied to a copy, so the label that GetLabel returned is not
                 // the one turned here.
                 printLabel = printLabel.Copy();
                 printLabel.RotationLabel();
             }
-            if (ownerChildLayout.rotation == ChildLayout.LabelRotation.R270)
+            if (ownerChildLayout.rotation == LabelRotation.R270)
             {
                 printLabel = printLabel.Copy();
                 // Three quarter turns give the R270 orientation. The turns are applied to a copy,
@@ -41,8 +41,8 @@ namespace neoXPartner
             var widthD = (int)printLabel.widthD;
             var heightD = (int)ownerChildLayout.GetHeightD();
             
-            if (ownerChildLayout.rotation == ChildLayout.LabelRotation.R90 ||
-                ownerChildLayout.rotation == ChildLayout.LabelRotation.R270)
+            if (ownerChildLayout.rotation == LabelRotation.R90 ||
+                ownerChildLayout.rotation == LabelRotation.R270)
             {
                 // At 90 or 270 degrees width and height swap. The drawn width comes from the
                 // layout height, and the drawn height from the rotated label.
@@ -1432,8 +1432,8 @@ namespace neoXPartner
 
                     rec = new Rectangle((int)printLabel.leftMarginD, (int)printLabel.bottomMarginD, widthD - (int)printLabel.rightMarginD, heightD - (int)printLabel.topMarginD);
                 }
-                if(ownerChildLayout.rotation == ChildLayout.LabelRotation.R90 ||
-                ownerChildLayout.rotation == ChildLayout.LabelRotation.R270)
+                if(ownerChildLayout.rotation == LabelRotation.R90 ||
+                ownerChildLayout.rotation == LabelRotation.R270)
                 {
                     if (ownerChildLayout.printSetting.pageDir == PageDir.Dir180)
                     {

@@ -1,8 +1,10 @@
 using System;
-using System.Collections.Generic;
 
 namespace neoXPartner
 {
+    /// <summary>
+    /// メイン画面の動作種別。bJavaModKind は Java 版パートナーとの互換動作（このプログラムは C# 版なので false）
+    /// </summary>
     public static class MainForm
     {
         public static bool bJavaModKind = false;

@@ -200,7 +200,7 @@ namespace neoXPartner
                             //入力順
                             List<LayoutInputStruct> inputOrder = cl.GetInputOrder();
                             //csv->dataTableに変換します
-                            string[][] dataRowList = CSVUtil.SplitCSV(csvString);
+                            string[][] dataRowList = CSVUtil.SplitCSV(csvString, 1000);
 
                             PartnerTrace.PrintMessageLine(" --- split csv end: " + (DateTime.Now - timeSplitCSV).TotalSeconds.ToString("0.###"), TraceType.NormalCommand, true);
 

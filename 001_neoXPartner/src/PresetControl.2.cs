@@ -1201,7 +1201,7 @@ namespace neoXPartner
         /// <param name="rowIndex">预设grid里的row索引id</param>
         /// <param name="columnName">预设grid里的列name</param>
         /// <param name="ret">错误提示，null时不显示</param>
-        public void SetCellErrorStart(int layoutId, int rowIndex, string columnName, string ret)
+        public void SetCellErrorStart(int layoutId, int rowIndex, string columnName, string ret = null)
         {
             SetCellErrorStart(layoutId, 0, rowIndex, columnName, ret);
         }

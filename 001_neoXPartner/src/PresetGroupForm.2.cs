@@ -506,14 +506,14 @@ namespace neoXPartner
                         string inputv = val[j];
 
                         //入力が改行は不完全な状態の場合には落ちる 連続スペースを保持する場合は改行表現を削除しない
-                        if (!IsKeepSAkey(lay, itemid))
+                        if (!IsTextBoxOrQrItem(lay, itemid))
                         {
                             inputv = inputv.Replace("\r", "").Replace("\n", "");
                         }
 
                         //半角カタカナがアンチエイリアスで変形するので、半角カタカナを含んでいれば、実際の
                         //半角、元の文字列から取得する
-                        if (IsCheckChrNa(lay, itemid))
+                        if (NotOnlinePrintItem(lay, itemid))
                         {
                             // The string gets a narrow conversion only when the encoded length
                             // exceeds the character count, which signals wide characters.
@@ -934,7 +934,7 @@ namespace neoXPartner
                     }
                 }
             }
-            UpdateEditedCell(e, clyt);
+            ValidateEditedCell(e, clyt);
             RefreshCurrentRowData();
         }
 

@@ -385,32 +385,7 @@ namespace neoXPartner
 
             if (frm.ShowDialog() == DialogResult.OK)
             {
-
-                int num = frm.startId;
-
-                // Numbering walks the selected cells in the order the grid returns them, not the
-                // sorted row list. A row with several selected cells is therefore numbered more
-                // than once, and its counter value goes up for each cell.
-                foreach (PartnerGridCell item in cells)
-                {
-                    this.preset.SetPresetNo(presetPartnerGrid.GetDataRowIndex(item.Row), num);
-                    num++;
-                }
-
-
-
-                // Column 18 is refreshed from the data in both value and back colour, so the
-                // edited numbers and their error colouring show up without a full reload.
-                this.presetPartnerGrid.SetColumnValues(18, this.preset.GetColumnValues(18));
-                this.presetPartnerGrid.SetColumnBackColors(18, preset.GetColumnBackColors(18));
-                ShowPresetNoCell();
-
-
-
-                undo.ModifyPreset();
-                ResetUndoRedoButton();
-                InitAllCell();
-
+                ApplyAutoPresetIds(frm, presetCount);
             }
         }
 

@@ -502,7 +502,7 @@ namespace neoXPartner
                         string errMsg = "";
                         if (!item.CheckData(replaceDic[item.itemBase.id], out errMsg, DataCenter.GetET()))
                         {
-                            int i2 = ut(inputs, item.itemBase.id);
+                            int i2 = GetInputItemId(inputs, item.itemBase.id);
                             // A value that fails its check stops the print only when ut returns an
                             // index of 0 or more. Otherwise the loop moves on and the print can
                             // still go ahead.

@@ -13,6 +13,8 @@ namespace neoXPartner
         public ushort Jan2SecondFlag { get; set; } = 0;
         public bool EnableModifyPriceLen { get; set; } = true;
         public OutputBarTypeEnum BarType { get; set; } = OutputBarTypeEnum.Custom;
+        /// <summary>出力バーコード定義の名称</summary>
+        public string BarCaption { get; set; } = "";
 
         public override bool Equals(object obj)
         {
@@ -20,7 +22,7 @@ namespace neoXPartner
             if (o == null) return false;
             return o.Cd == Cd && o.BarLength == BarLength && o.PriceLength == PriceLength && o.IsJan2 == IsJan2
                 && o.Jan2FirstFlag == Jan2FirstFlag && o.Jan2SecondFlag == Jan2SecondFlag
-                && o.EnableModifyPriceLen == EnableModifyPriceLen && o.BarType == BarType;
+                && o.EnableModifyPriceLen == EnableModifyPriceLen && o.BarType == BarType && o.BarCaption == BarCaption;
         }
 
         public override int GetHashCode()

@@ -1,10 +1,18 @@
 using System;
-using System.Collections.Generic;
 
 namespace neoXPartner
 {
-    public class StockParam
+    /// <summary>
+    /// 保存データ（StockData）で使う定数
+    /// </summary>
+    public static class StockParam
     {
-        public enum ChildLayoutStockType { Normal }
+        /// <summary>
+        /// 子レイアウトの cid（通常の子レイアウトは 100）
+        /// </summary>
+        public static class ChildLayoutStockType
+        {
+            public const int Normal = 100;
+        }
     }
 }

@@ -1519,7 +1519,7 @@ namespace neoXPartner {
                 t.width = t.item.textBox.width;
                 t.item.textBox.height = (short)itemHeight;
                 t.height = t.item.textBox.height;
-                t.item.comProperty.fillChar = (byte)'0';
+                t.item.comProperty.fillChar = (sbyte)'0';
                 t.item.comProperty.fillMode = CompositeFillMode.FillLeft;
                 t.MakeSize(et);
                 t.Make(et);

@@ -46,8 +46,7 @@ namespace midaTra
         public static string GetExeFolder()
         {
             Assembly myAssembly = System.Reflection.Assembly.GetExecutingAssembly();
-            // Cuts the path at the last backslash, leaving the assembly's directory without a
-            // trailing separator.
+            // The assembly's directory without a trailing separator.
             string path = Path.GetDirectoryName(myAssembly.Location);
             return path;
         }

@@ -32,59 +32,78 @@ namespace Infragistics.Win.UltraWinGrid
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    // Keeps the column's grid settings; it lives in the DataGridViewColumn's Tag, so each column has one.
+    // Keeps the column's grid settings by key, so they outlive the DataGridView regenerating its bound columns.
     public class UltraGridColumn
     {
-        internal readonly DataGridViewColumn C;
+        internal DataGridViewColumn C;
         internal readonly UltraGrid G;
         private ColumnHeader header;
         private ColumnStyle style;
         private DefaultableBoolean cellMultiLine;
         private IValueList valueList;
         private Appearance cellAppearance;
+        private int? width, minWidth;
+        private bool? hidden, frozen;
+        private string caption;
 
-        private UltraGridColumn(UltraGrid g, DataGridViewColumn c) { G = g; C = c; }
+        internal UltraGridColumn(UltraGrid g, DataGridViewColumn c) { G = g; C = c; }
 
-        internal static UltraGridColumn Of(UltraGrid g, DataGridViewColumn c)
+        internal static UltraGridColumn Of(UltraGrid g, DataGridViewColumn c) { return g.ColumnOf(c); }
+
+        // Moves the settings made so far onto a regenerated DataGridView column of the same key.
+        internal void Attach(DataGridViewColumn c)
         {
-            UltraGridColumn w = c.Tag as UltraGridColumn;
-            if (w == null) { w = new UltraGridColumn(g, c); c.Tag = w; }
-            return w;
+            C = c;
+            c.Tag = this;
+            if (minWidth.HasValue) c.MinimumWidth = minWidth.Value;
+            if (width.HasValue) c.Width = Math.Max(width.Value, c.MinimumWidth);
+            if (hidden.HasValue) Hidden = hidden.Value;
+            if (frozen.HasValue) Header.Fixed = frozen.Value;
+            if (caption != null) c.HeaderText = caption;
+            if (cellMultiLine != DefaultableBoolean.Default) CellMultiLine = cellMultiLine;
         }
 
         public string Key { get { return C.Name; } }
-        public int Index { get { return C.Index; } }
+        public int Index { get { return G.Has(C) ? C.Index : -1; } }
         public bool IsReadOnly { get { return C.ReadOnly; } }
         public ColumnHeader Header { get { return header ?? (header = new ColumnHeader(this)); } }
 
         public int Width
         {
             get { return C.Width; }
-            set { C.Width = Math.Max(value, C.MinimumWidth); }
+            set { width = value; C.Width = Math.Max(value, C.MinimumWidth); }
         }
 
         public int MinWidth
         {
             get { return C.MinimumWidth; }
-            set { C.MinimumWidth = Math.Max(2, value); }
+            set { minWidth = Math.Max(2, value); C.MinimumWidth = minWidth.Value; }
         }
 
         public bool Hidden
         {
             get { return !C.Visible; }
-            set { try { C.Visible = !value; } catch (InvalidOperationException) { } }
+            set
+            {
+                hidden = value;
+                if (value && G.CurrentCell != null && G.CurrentCell.ColumnIndex == C.Index && G.Has(C)) G.LeaveColumn(C);
+                try { C.Visible = !value; } catch (InvalidOperationException) { }
+            }
         }
+
+        internal bool? FrozenSetting { set { frozen = value; } }
+        internal string CaptionSetting { set { caption = value; } }
 
         public ColumnStyle Style
         {
             get { return style; }
-            set { if (style != value) { G.ExitEditMode(true); style = value; G.InvalidateColumn(C.Index); } }
+            set { if (style != value) { G.ExitEditMode(true); style = value; G.InvalidateColumn(Index); } }
         }
 
         public IValueList ValueList
         {
             get { return valueList; }
-            set { valueList = value; G.InvalidateColumn(C.Index); }
+            set { valueList = value; G.InvalidateColumn(Index); }
         }
 
         public Activation CellActivation { get; set; }
@@ -104,7 +123,7 @@ namespace Infragistics.Win.UltraWinGrid
         public Appearance CellAppearance
         {
             get { if (cellAppearance == null) CellAppearance = new Appearance(); return cellAppearance; }
-            set { cellAppearance = value; G.Watch(value); G.InvalidateColumn(C.Index); }
+            set { cellAppearance = value; G.Watch(value); G.InvalidateColumn(Index); }
         }
         internal Appearance CellAppearanceOrNull { get { return cellAppearance; } }
 
@@ -123,13 +142,13 @@ namespace Infragistics.Win.UltraWinGrid
         public string Caption
         {
             get { return column.C.HeaderText; }
-            set { column.C.HeaderText = value; }
+            set { column.CaptionSetting = value; column.C.HeaderText = value; }
         }
 
         public bool Fixed
         {
             get { return column.C.Frozen; }
-            set { try { column.C.Frozen = value; } catch (InvalidOperationException) { } }
+            set { column.FrozenSetting = value; try { column.C.Frozen = value; } catch (InvalidOperationException) { } }
         }
 
         public FixedHeaderIndicator FixedHeaderIndicator { get; set; }
@@ -138,12 +157,7 @@ namespace Infragistics.Win.UltraWinGrid
         public int VisiblePosition
         {
             get { return column.C.DisplayIndex; }
-            set
-            {
-                DataGridView g = column.C.DataGridView;
-                int v = Math.Max(0, g == null ? value : Math.Min(value, g.Columns.Count - 1));
-                try { column.C.DisplayIndex = v; } catch (InvalidOperationException) { }
-            }
+            set { column.G.SetVisiblePosition(column, value); }
         }
 
         public int VisiblePositionWithinBand { get { return column.C.DisplayIndex; } }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
@@ -39,6 +40,17 @@ namespace Infragistics.Win.UltraWinGrid
         private UltraGridCell anchorCell;
         private UltraGridRow anchorRow;
         private ColumnHeader anchorCol;
+        private object stateSource;
+        private readonly Dictionary<string, UltraGridColumn> columnState = new Dictionary<string, UltraGridColumn>();
+        private readonly Dictionary<DataRow, UltraGridRow> rowState = new Dictionary<DataRow, UltraGridRow>();
+        private List<string> savedOrder;
+        private int rowsVersion, mapVersion = -1, quiet;
+        private Dictionary<DataRow, int> rowIndexMap;
+        private static readonly bool onMono = Type.GetType("Mono.Runtime") != null;
+        private const BindingFlags Priv = BindingFlags.NonPublic | BindingFlags.Instance;
+        private static readonly FieldInfo monoFirstRow = onMono ? typeof(DataGridView).GetField("first_row_index", Priv) : null;
+        private static readonly MethodInfo monoHScroll = onMono ? typeof(DataGridView).GetMethod("OnHScrollBarScroll", Priv) : null;
+        private static readonly MethodInfo monoVScroll = onMono ? typeof(DataGridView).GetMethod("OnVScrollBarScroll", Priv) : null;
 
         public UltraGrid()
         {
@@ -87,13 +99,191 @@ namespace Infragistics.Win.UltraWinGrid
         protected virtual void OnBeforeCellListDropDown(CancelableCellEventArgs e) { BeforeCellListDropDown?.Invoke(this, e); }
         protected virtual void OnAfterCellListCloseUp(CellEventArgs e) { AfterCellListCloseUp?.Invoke(this, e); }
 
+        #region wrappers and their state
+        // Settings belong to one data source; binding another one starts afresh.
+        private void EnsureState()
+        {
+            if (ReferenceEquals(DataSource, stateSource)) return;
+            stateSource = DataSource;
+            columnState.Clear();
+            rowState.Clear();
+            savedOrder = null;
+        }
+
+        internal UltraGridColumn ColumnOf(DataGridViewColumn c)
+        {
+            UltraGridColumn w = c.Tag as UltraGridColumn;
+            if (w != null && w.C == c) return w;
+            EnsureState();
+            if (!string.IsNullOrEmpty(c.Name) && columnState.TryGetValue(c.Name, out w) && (w.C == c || !Has(w.C))) { w.Attach(c); return w; }
+            w = new UltraGridColumn(this, c);
+            c.Tag = w;
+            if (!string.IsNullOrEmpty(c.Name)) columnState[c.Name] = w;
+            return w;
+        }
+
+        // Whether the column or row is still one of this grid's (a removed one may keep its grid and index).
+        internal bool Has(DataGridViewColumn c) { int i = c.Index; return c.DataGridView == this && i >= 0 && i < Columns.Count && Columns[i] == c; }
+        internal bool Has(DataGridViewRow r) { int i = r.Index; return r.DataGridView == this && i >= 0 && i < base.Rows.Count && base.Rows.SharedRow(i) == r; }
+
+        internal UltraGridRow RowOf(DataGridViewRow r)
+        {
+            UltraGridRow w = r.Tag as UltraGridRow;
+            if (w != null && w.Current == r) return w;
+            EnsureState();
+            DataRowView drv = r.DataBoundItem as DataRowView;
+            DataRow key = drv == null ? null : drv.Row;
+            if (key != null && rowState.TryGetValue(key, out w)) { w.Attach(r); return w; }
+            w = new UltraGridRow(this, r, key);
+            r.Tag = w;
+            if (key != null) rowState[key] = w;
+            return w;
+        }
+
+        private CurrencyManager Manager
+        {
+            get { try { return DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager; } catch (ArgumentException) { return null; } }
+        }
+
+        internal int IndexOfDataRow(DataRow key)
+        {
+            if (mapVersion != rowsVersion || rowIndexMap == null)
+            {
+                rowIndexMap = new Dictionary<DataRow, int>();
+                CurrencyManager cm = Manager;
+                if (cm != null)
+                    for (int i = 0; i < cm.List.Count && i < base.Rows.Count; i++) { DataRowView v = cm.List[i] as DataRowView; if (v != null) rowIndexMap[v.Row] = i; }
+                mapVersion = rowsVersion;
+            }
+            int idx;
+            return rowIndexMap.TryGetValue(key, out idx) ? idx : -1;
+        }
+
+        // The wrapper of a shown row if one was made, without making one (used while painting).
+        private UltraGridRow PeekRow(int index)
+        {
+            UltraGridRow w = base.Rows.SharedRow(index).Tag as UltraGridRow;
+            if (w != null || rowState.Count == 0) return w;
+            CurrencyManager cm = Manager;
+            DataRowView v = cm != null && index < cm.List.Count ? cm.List[index] as DataRowView : null;
+            return v != null && rowState.TryGetValue(v.Row, out w) ? w : null;
+        }
+
+        private UltraGridCell PeekCell(int row, int col)
+        {
+            UltraGridRow w = PeekRow(row);
+            UltraGridCell c;
+            return w != null && w.cells.TryGetValue(Columns[col].Name, out c) ? c : null;
+        }
+
+        internal void Quiet(Action a)
+        {
+            quiet++;
+            try { a(); } finally { quiet--; }
+        }
+
+        private List<DataGridViewColumn> ColumnsInOrder()
+        {
+            List<DataGridViewColumn> l = new List<DataGridViewColumn>();
+            foreach (DataGridViewColumn c in Columns) l.Add(c);
+            l.Sort((a, b) => a.DisplayIndex != b.DisplayIndex ? a.DisplayIndex.CompareTo(b.DisplayIndex) : a.Index.CompareTo(b.Index));
+            return l;
+        }
+
+        internal void SetVisiblePosition(UltraGridColumn col, int pos)
+        {
+            List<DataGridViewColumn> order = ColumnsInOrder();
+            order.Remove(col.C);
+            order.Insert(Math.Max(0, Math.Min(pos, order.Count)), col.C);
+            ApplyOrder(order);
+        }
+
+        // Gives the columns display indexes 0..n-1 in the given order; saved so a rebuild of the columns keeps it.
+        private void ApplyOrder(List<DataGridViewColumn> order)
+        {
+            Quiet(() =>
+            {
+                for (int i = 0; i < order.Count; i++)
+                {
+                    try { order[i].DisplayIndex = onMono ? order.Count : i; } catch (InvalidOperationException) { } catch (ArgumentOutOfRangeException) { }
+                }
+            });
+            savedOrder = ColumnsInOrder().ConvertAll(c => c.Name);
+        }
+
+        private void RestoreOrder()
+        {
+            if (savedOrder == null) return;
+            List<DataGridViewColumn> now = ColumnsInOrder(), want = new List<DataGridViewColumn>();
+            foreach (string n in savedOrder) { DataGridViewColumn c = Columns[n]; if (c != null) want.Add(c); }
+            foreach (DataGridViewColumn c in now) if (!want.Contains(c)) want.Add(c);
+            for (int i = 0; i < now.Count; i++) if (now[i] != want[i]) { ApplyOrder(want); return; }
+        }
+
+        // Moves the current cell off a column about to be hidden.
+        internal void LeaveColumn(DataGridViewColumn c)
+        {
+            ExitEditMode(true);
+            DataGridViewColumn next = NextVisibleColumn(c);
+            if (next == null) foreach (DataGridViewColumn x in ColumnsInOrder()) if (x != c && x.Visible) { next = x; break; }
+            int row = CurrentCell.RowIndex;
+            SetCurrent(next == null ? null : base.Rows[row].Cells[next.Index]);
+            if (CurrentCell != null && CurrentCell.ColumnIndex == c.Index) SetCurrent(null);
+        }
+
+        private DataGridViewColumn NextVisibleColumn(DataGridViewColumn after)
+        {
+            bool found = after == null;
+            foreach (DataGridViewColumn c in ColumnsInOrder())
+            {
+                if (found && c.Visible) return c;
+                if (c == after) found = true;
+            }
+            return null;
+        }
+        #endregion
+
+        #region scrolling
+        // Mono's DataGridView keeps its scroll state in fields of its own and scrolls only from its scroll bars.
+        internal int FirstShownRow
+        {
+            get { return base.Rows.Count == 0 ? -1 : monoFirstRow != null ? (int)monoFirstRow.GetValue(this) : FirstDisplayedScrollingRowIndex; }
+            set
+            {
+                if (value < 0 || value >= base.Rows.Count) return;
+                if (monoVScroll == null) { try { FirstDisplayedScrollingRowIndex = value; } catch (InvalidOperationException) { } return; }
+                int off = 0;
+                for (int i = 0; i < value; i++) if (base.Rows.SharedRow(i).Visible) off += base.Rows.SharedRow(i).Height;
+                ScrollBarTo(VerticalScrollBar, monoVScroll, off, ScrollOrientation.VerticalScroll);
+            }
+        }
+
+        internal int HorizontalOffset
+        {
+            get { return HorizontalScrollingOffset; }
+            set
+            {
+                if (monoHScroll == null) { try { HorizontalScrollingOffset = Math.Max(0, value); } catch (ArgumentException) { } return; }
+                ScrollBarTo(HorizontalScrollBar, monoHScroll, value, ScrollOrientation.HorizontalScroll);
+            }
+        }
+
+        private void ScrollBarTo(ScrollBar bar, MethodInfo handler, int value, ScrollOrientation o)
+        {
+            int v = Math.Max(bar.Minimum, Math.Min(value, Math.Max(bar.Minimum, bar.Maximum - bar.LargeChange + 1)));
+            if (!bar.Visible) v = 0;
+            bar.Value = v;
+            handler.Invoke(this, new object[] { bar, new ScrollEventArgs(ScrollEventType.ThumbPosition, v, o) });
+        }
+        #endregion
+
         #region active cell and row
         public UltraGridCell ActiveCell
         {
             get
             {
                 DataGridViewCell c = CurrentCell;
-                return c == null || c.RowIndex < 0 ? null : UltraGridRow.Of(this, base.Rows[c.RowIndex]).CellOf(Columns[c.ColumnIndex]);
+                return c == null || c.RowIndex < 0 ? null : RowOf(base.Rows[c.RowIndex]).CellOf(Columns[c.ColumnIndex]);
             }
             set
             {
@@ -105,12 +295,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         public UltraGridRow ActiveRow
         {
-            get { DataGridViewRow r = CurrentRow; return r == null || r.Index < 0 ? null : UltraGridRow.Of(this, r); }
+            get { DataGridViewRow r = CurrentRow; return r == null || r.Index < 0 ? null : RowOf(r); }
             set
             {
                 ExitEditMode(true);
                 if (value == null) { SetCurrent(null); return; }
-                DataGridViewColumn c = CurrentCell != null ? Columns[CurrentCell.ColumnIndex] : Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+                DataGridViewColumn c = CurrentCell != null ? Columns[CurrentCell.ColumnIndex] : NextVisibleColumn(null);
                 if (c != null) SetCurrent(value.R.Cells[c.Index]);
             }
         }
@@ -142,10 +332,10 @@ namespace Infragistics.Win.UltraWinGrid
         {
             DataGridViewCell c = CurrentCell;
             if (c == null) return null;
-            DataGridViewColumn next = Columns.GetNextColumn(Columns[c.ColumnIndex], DataGridViewElementStates.Visible, DataGridViewElementStates.None);
+            DataGridViewColumn next = NextVisibleColumn(Columns[c.ColumnIndex]);
             if (next != null) return base.Rows[c.RowIndex].Cells[next.Index];
             if (c.RowIndex + 1 >= base.Rows.Count) return null;
-            DataGridViewColumn first = Columns.GetFirstColumn(DataGridViewElementStates.Visible);
+            DataGridViewColumn first = NextVisibleColumn(null);
             return first == null ? null : base.Rows[c.RowIndex + 1].Cells[first.Index];
         }
 
@@ -240,6 +430,7 @@ namespace Infragistics.Win.UltraWinGrid
             bool hadFocus = ctl.ContainsFocus;
             editCell = null;
             editCtl = null;
+            if (ctl == editCombo && editCombo.DroppedDown) editCombo.DroppedDown = false;
             ctl.Visible = false;
             if (hadFocus && CanFocus) Focus();
             InvalidateCellOf(cell);
@@ -313,22 +504,28 @@ namespace Infragistics.Win.UltraWinGrid
             editCtl.Bounds = new Rectangle(r.X + 1, r.Y + 1, Math.Max(4, r.Width - 2), Math.Max(4, r.Height - 2));
         }
 
+        // Bound rows read and write their DataRow; other rows their DataGridView cell.
+        private DataRow BoundRow(UltraGridCell cell, out string name)
+        {
+            name = cell.Column.C.DataPropertyName;
+            DataRow dr = cell.Row.Key;
+            return dr != null && !string.IsNullOrEmpty(name) && dr.Table.Columns.Contains(name) ? dr : null;
+        }
+
         internal object GetCellValue(UltraGridCell cell)
         {
-            DataGridViewRow r = cell.Row.R;
-            DataRowView drv = r.DataGridView == null ? null : r.DataBoundItem as DataRowView;
-            string name = cell.Column.C.DataPropertyName;
-            if (drv != null && !string.IsNullOrEmpty(name) && drv.Row.Table.Columns.Contains(name)) return drv.Row[name];
-            return r.Cells[cell.Column.Index].Value ?? DBNull.Value;
+            string name;
+            DataRow dr = BoundRow(cell, out name);
+            if (dr != null) return dr[name];
+            return cell.Row.R.Cells[cell.Column.Index].Value ?? DBNull.Value;
         }
 
         internal void SetCellValue(UltraGridCell cell, object value)
         {
-            DataGridViewRow r = cell.Row.R;
-            DataRowView drv = r.DataGridView == null ? null : r.DataBoundItem as DataRowView;
-            string name = cell.Column.C.DataPropertyName;
-            if (drv != null && !string.IsNullOrEmpty(name) && drv.Row.Table.Columns.Contains(name)) drv.Row[name] = value ?? DBNull.Value;
-            else r.Cells[cell.Column.Index].Value = value;
+            string name;
+            DataRow dr = BoundRow(cell, out name);
+            if (dr != null) dr[name] = value ?? DBNull.Value;
+            else cell.Row.R.Cells[cell.Column.Index].Value = value;
             if (cell == editCell) SyncEditor(value);
             InvalidateCellOf(cell);
         }
@@ -429,11 +626,11 @@ namespace Infragistics.Win.UltraWinGrid
         private bool IsSelectedCell(int row, int col)
         {
             if (selected.Columns.Count > 0 && selected.Columns.Contains(UltraGridColumn.Of(this, Columns[col]).Header)) return true;
-            UltraGridRow w = base.Rows.SharedRow(row).Tag as UltraGridRow;
+            UltraGridRow w = PeekRow(row);
             if (w == null) return false;
             if (selected.Rows.Contains(w)) return true;
             UltraGridCell cell;
-            return w.cells.TryGetValue(Columns[col], out cell) && selected.Cells.Contains(cell);
+            return w.cells.TryGetValue(Columns[col].Name, out cell) && selected.Cells.Contains(cell);
         }
         #endregion
 
@@ -512,6 +709,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (colMoved)
             {
                 colMoved = false;
+                savedOrder = ColumnsInOrder().ConvertAll(c => c.Name);
                 AfterColPosChanged?.Invoke(this, new AfterColPosChangedEventArgs(PosChanged.Moved));
             }
         }
@@ -570,6 +768,8 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnDataBindingComplete(DataGridViewBindingCompleteEventArgs e)
         {
             base.OnDataBindingComplete(e);
+            rowsVersion++;
+            RestoreOrder();
             PruneSelection();
             if (e.ListChangedType == ListChangedType.Reset) InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(layout));
         }
@@ -578,6 +778,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             base.OnColumnAdded(e);
             e.Column.SortMode = DataGridViewColumnSortMode.NotSortable;
+            EnsureState();
+            if (!string.IsNullOrEmpty(e.Column.Name) && columnState.ContainsKey(e.Column.Name)) ColumnOf(e.Column);
         }
 
         protected override void OnColumnRemoved(DataGridViewColumnEventArgs e)
@@ -589,15 +791,22 @@ namespace Infragistics.Win.UltraWinGrid
 
         protected override void OnRowsRemoved(DataGridViewRowsRemovedEventArgs e)
         {
+            rowsVersion++;
             if (editCell != null && editCell.Row.Index < 0) { editCell = null; editCtl.Visible = false; editCtl = null; AfterExitEditMode?.Invoke(this, EventArgs.Empty); }
             base.OnRowsRemoved(e);
             PruneSelection();
         }
 
+        protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
+        {
+            base.OnRowsAdded(e);
+            rowsVersion++;
+        }
+
         protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
         {
             base.OnColumnDisplayIndexChanged(e);
-            if (mouseDownLeft) colMoved = true;
+            if (mouseDownLeft && quiet == 0) colMoved = true;
             PlaceEditor();
         }
 
@@ -605,7 +814,10 @@ namespace Infragistics.Win.UltraWinGrid
         {
             base.OnRowHeightChanged(e);
             PlaceEditor();
-            AfterRowResize?.Invoke(this, new RowEventArgs(UltraGridRow.Of(this, e.Row)));
+            if (quiet > 0 || e.Row.Index < 0) return;
+            UltraGridRow row = RowOf(e.Row);
+            row.KeepHeight(e.Row.Height);
+            AfterRowResize?.Invoke(this, new RowEventArgs(row));
         }
 
         protected override void OnColumnWidthChanged(DataGridViewColumnEventArgs e)
@@ -685,9 +897,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (e.RowIndex < 0 || e.ColumnIndex < 0 || e.RowIndex >= base.Rows.Count) return;
             DataGridViewColumn dc = Columns[e.ColumnIndex];
             UltraGridColumn col = UltraGridColumn.Of(this, dc);
-            UltraGridRow row = base.Rows.SharedRow(e.RowIndex).Tag as UltraGridRow;
-            UltraGridCell cell = null;
-            if (row != null) row.cells.TryGetValue(dc, out cell);
+            UltraGridCell cell = PeekCell(e.RowIndex, e.ColumnIndex);
             DataGridViewCellStyle s = e.CellStyle;
             Apply(layout.Override.CellOrNull, s, Font);
             Apply(layout.Bands[0].Override.CellOrNull, s, Font);
@@ -744,7 +954,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void PaintRowSelector(DataGridViewCellPaintingEventArgs e)
         {
-            UltraGridRow row = base.Rows.SharedRow(e.RowIndex).Tag as UltraGridRow;
+            UltraGridRow row = PeekRow(e.RowIndex);
             Appearance ov = layout.Override.RowSelectorOrNull, band = layout.Bands[0].Override.RowSelectorOrNull;
             Appearance own = row == null ? null : row.RowSelectorAppearanceOrNull;
             Color back = SystemColors.Control, fore = SystemColors.ControlText;

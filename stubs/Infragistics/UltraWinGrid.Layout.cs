@@ -218,15 +218,17 @@ namespace Infragistics.Win.UltraWinGrid
 
         public int Position
         {
-            get { return grid.HorizontalScrollingOffset; }
-            set { try { grid.HorizontalScrollingOffset = Math.Max(0, value); } catch (ArgumentException) { } }
+            get { return grid.HorizontalOffset; }
+            set { grid.HorizontalOffset = value; }
         }
 
         public void ScrollColIntoView(UltraGridColumn column)
         {
             DataGridViewColumn c = column.C;
             if (!c.Visible || c.Frozen || c.Displayed) return;
-            try { grid.FirstDisplayedScrollingColumnIndex = c.Index; } catch (InvalidOperationException) { }
+            int x = 0;
+            foreach (DataGridViewColumn o in grid.Columns) if (o.Visible && !o.Frozen && o.DisplayIndex < c.DisplayIndex) x += o.Width;
+            grid.HorizontalOffset = x;
         }
     }
 
@@ -243,12 +245,12 @@ namespace Infragistics.Win.UltraWinGrid
         private readonly UltraGrid grid;
         internal RowScrollRegion(UltraGrid grid) { this.grid = grid; VisibleRows = new VisibleRowsCollection(grid); }
 
-        public int ScrollPosition { get { return Math.Max(0, grid.FirstDisplayedScrollingRowIndex); } }
+        public int ScrollPosition { get { return Math.Max(0, grid.FirstShownRow); } }
 
         public UltraGridRow FirstRow
         {
-            get { int i = grid.FirstDisplayedScrollingRowIndex; return i < 0 ? null : grid.Rows[i]; }
-            set { if (value != null && value.Index >= 0) { try { grid.FirstDisplayedScrollingRowIndex = value.Index; } catch (InvalidOperationException) { } } }
+            get { int i = grid.FirstShownRow; return i < 0 ? null : grid.Rows[i]; }
+            set { if (value != null) grid.FirstShownRow = value.Index; }
         }
 
         public VisibleRowsCollection VisibleRows { get; }
@@ -272,8 +274,8 @@ namespace Infragistics.Win.UltraWinGrid
     {
         private readonly UltraGrid grid;
         internal VisibleRowsCollection(UltraGrid grid) { this.grid = grid; }
-        private int First { get { return grid.FirstDisplayedScrollingRowIndex; } }
-        public int Count { get { return First < 0 ? 0 : grid.DisplayedRowCount(true); } }
+        private int First { get { return grid.FirstShownRow; } }
+        public int Count { get { return First < 0 ? 0 : Math.Min(grid.DisplayedRowCount(true), grid.Rows.Count - First); } }
         public VisibleRow this[int index] { get { return new VisibleRow(grid.Rows[First + index]); } }
     }
 }

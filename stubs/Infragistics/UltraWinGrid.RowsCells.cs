@@ -2,6 +2,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Data;
 using System.Windows.Forms;
 
 namespace Infragistics.Win.UltraWinGrid
@@ -12,7 +13,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal RowsCollection(UltraGrid grid) { this.grid = grid; }
 
         public int Count { get { return grid.BaseRows.Count; } }
-        public UltraGridRow this[int index] { get { return UltraGridRow.Of(grid, grid.BaseRows[index]); } }
+        public UltraGridRow this[int index] { get { return grid.RowOf(grid.BaseRows[index]); } }
 
         public IEnumerator<UltraGridRow> GetEnumerator()
         {
@@ -21,39 +22,59 @@ namespace Infragistics.Win.UltraWinGrid
         IEnumerator IEnumerable.GetEnumerator() { return GetEnumerator(); }
     }
 
-    // Lives in the DataGridViewRow's Tag, so a row keeps one wrapper and its cells keep their settings.
+    // One per data row: bound rows are keyed by their DataRow, so a row keeps its settings when the
+    // DataGridView rebuilds its rows from the data source.
     public class UltraGridRow
     {
-        internal readonly DataGridViewRow R;
+        private DataGridViewRow r;
         internal readonly UltraGrid G;
-        internal readonly Dictionary<DataGridViewColumn, UltraGridCell> cells = new Dictionary<DataGridViewColumn, UltraGridCell>();
+        internal readonly DataRow Key;
+        internal readonly Dictionary<string, UltraGridCell> cells = new Dictionary<string, UltraGridCell>();
         private Appearance rowSelectorAppearance;
         private CellsCollection cellsCollection;
+        private int? height;
 
-        private UltraGridRow(UltraGrid g, DataGridViewRow r) { G = g; R = r; }
+        internal UltraGridRow(UltraGrid g, DataGridViewRow r, DataRow key) { G = g; this.r = r; Key = key; }
 
-        internal static UltraGridRow Of(UltraGrid g, DataGridViewRow r)
+        internal static UltraGridRow Of(UltraGrid g, DataGridViewRow r) { return g.RowOf(r); }
+
+        internal DataGridViewRow R
         {
-            UltraGridRow w = r.Tag as UltraGridRow;
-            if (w == null) { w = new UltraGridRow(g, r); r.Tag = w; }
-            return w;
+            get
+            {
+                if (Key == null || G.Has(r)) return r;
+                int i = G.IndexOfDataRow(Key);
+                if (i >= 0) Attach(G.BaseRows[i]);
+                return r;
+            }
+        }
+
+        internal DataGridViewRow Current { get { return r; } }
+
+        internal void Attach(DataGridViewRow row)
+        {
+            r = row;
+            row.Tag = this;
+            if (height.HasValue && row.Height != height.Value) G.Quiet(() => row.Height = Math.Min(65536, Math.Max(height.Value, row.MinimumHeight)));
         }
 
         internal UltraGridCell CellOf(DataGridViewColumn c)
         {
             UltraGridCell cell;
-            if (!cells.TryGetValue(c, out cell)) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c] = cell; }
+            if (!cells.TryGetValue(c.Name, out cell)) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c.Name] = cell; }
             return cell;
         }
 
-        public int Index { get { return R.DataGridView == null ? -1 : R.Index; } }
+        public int Index { get { DataGridViewRow x = R; return G.Has(x) ? x.Index : -1; } }
         public CellsCollection Cells { get { return cellsCollection ?? (cellsCollection = new CellsCollection(this)); } }
 
         public int Height
         {
             get { return R.Height; }
-            set { R.Height = Math.Min(65536, Math.Max(value, R.MinimumHeight)); }
+            set { height = value; R.Height = Math.Min(65536, Math.Max(value, R.MinimumHeight)); }
         }
+
+        internal void KeepHeight(int h) { height = h; }
 
         public bool Selected
         {
@@ -63,7 +84,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         public void PerformAutoSize()
         {
-            if (Index >= 0) G.AutoResizeRow(Index, DataGridViewAutoSizeRowMode.AllCells);
+            int i = Index;
+            if (i >= 0) G.AutoResizeRow(i, DataGridViewAutoSizeRowMode.AllCells);
         }
 
         public Appearance RowSelectorAppearance

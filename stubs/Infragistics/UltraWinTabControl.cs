@@ -137,6 +137,12 @@ namespace Infragistics.Win.UltraWinTabControl
 
         public UltraTabsCollection Tabs { get { return tabs; } }
         public UltraTabSharedControlsPage SharedControlsPage { get; set; }
+
+        public new UltraTab SelectedTab
+        {
+            get { return TabOf(base.SelectedTab); }
+            set { if (value != null && value.TabPage != null && TabPages.Contains(value.TabPage)) base.SelectedTab = value.TabPage; }
+        }
         public bool AllowTabMoving { get; set; }
         public ViewStyle ViewStyle { get; set; }
         public DefaultableBoolean ShowTabListButton { get; set; }
@@ -163,11 +169,11 @@ namespace Infragistics.Win.UltraWinTabControl
 
         internal void Quietly(Action a)
         {
-            UltraTab sel = TabOf(SelectedTab);
+            UltraTab sel = TabOf(base.SelectedTab);
             quiet++;
             try { a(); }
             finally { quiet--; }
-            if (sel != null && sel.Visible && TabPages.Contains(sel.TabPage) && SelectedTab != sel.TabPage) { quiet++; try { SelectedTab = sel.TabPage; } finally { quiet--; } }
+            if (sel != null && sel.Visible && TabPages.Contains(sel.TabPage) && base.SelectedTab != sel.TabPage) { quiet++; try { base.SelectedTab = sel.TabPage; } finally { quiet--; } }
         }
 
         private static UltraTab TabOf(TabPage page) { return (page as UltraTabPageControl)?.Tab; }
@@ -217,7 +223,7 @@ namespace Infragistics.Win.UltraWinTabControl
         {
             base.OnSelectedIndexChanged(e);
             if (quiet > 0) return;
-            SelectedTabChanged?.Invoke(this, new SelectedTabChangedEventArgs(TabOf(SelectedTab)));
+            SelectedTabChanged?.Invoke(this, new SelectedTabChangedEventArgs(TabOf(base.SelectedTab)));
         }
 
         private int TabAt(Point p)
@@ -243,7 +249,7 @@ namespace Infragistics.Win.UltraWinTabControl
             UltraTab t = TabOf(TabPages[from]);
             if (t == null) return;
             MoveTab(t, to);
-            SelectedTab = t.TabPage;
+            base.SelectedTab = t.TabPage;
             TabMoved?.Invoke(this, new TabMovedEventArgs(t));
         }
 

@@ -1089,7 +1089,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
                 }
                 for (int i = 0; i < nonplus.Count; i++)
                 {
-                    nonplus[i].itemBase.comProperty.fillChar = (byte)'0';
+                    nonplus[i].itemBase.comProperty.fillChar = (sbyte)'0';
                     nonplus[i].itemBase.comProperty.fillMode = CompositeFillMode.FillLeft;
                 }
                 childrenKey.Add(nonplus[nonplus.Count - 1].itemBase.id);

@@ -513,7 +513,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                 frmt.imageMng.CopyTo(imgMng);
                 form.GetMainStatusBar().SetImageStatusBarLabel();
                 form.GetPresetControl().SetImagePresetColumn();
-                form.PresetRefreshCurrentLayoutView(isInPrintRegionUseLocColumn: false);
+                form.PresetRefreshCurrentLayoutView(false);
                 form.GetLayoutControl().RefreshImagePropertyImageList();
                 if (flag)
                 {

@@ -113,7 +113,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
         private static bool IsPlainLayout()
         {
-            Layout lyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
             return lyt != null && lyt.IsNoneLayout();
         }
 
@@ -126,7 +126,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             MainFormNeoX frm = MainFormNeoX.GetForm();
             if (!frm.CheckLayoutOrItemProperty(true)) return;
             MainViewStyleSetting.onlyStyle = MainViewStyleSetting.onlyStyle == style ? LayoutPresetStyle.None : style;
-            Layout lyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
+            neoXPartner.Layout lyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
             frm.ResetMainUIViewStyle(lyt.header.id);
             MainViewStyleSetting.Write();
             frm.ResetRibbonToolBarButton();
@@ -205,7 +205,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             if (form.viewStyle != LayoutPresetStyle.None && form.viewStyle != MainViewStyleSetting.normalStyle)
             {
                 MainViewStyleSetting.normalStyle = form.viewStyle;
-                Layout lyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
+                neoXPartner.Layout lyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
                 frm.ResetMainUIViewStyle(lyt.header.id);
                 MainViewStyleSetting.Write();
             }
