@@ -333,11 +333,11 @@ namespace neoXPartner
                         {
                             // The WebP is encoded at quality 75 from the resized PNG and saved
                             // next to it under the same timestamp.
-                            using (SKData data = image.Encode(SKEncodedImageFormat.Webp, 75))
+                            using (SKData webpData = image.Encode(SKEncodedImageFormat.Webp, 75))
                             {
                                 using (var stream = new MemoryStream())
                                 {
-                                    data.SaveTo(stream);
+                                    webpData.SaveTo(stream);
                                     stream.Position = 0;
                                     targetfilepath = path + now + ".webp";
                                     File.WriteAllBytes(targetfilepath, stream.ToArray());

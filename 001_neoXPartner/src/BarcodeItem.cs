@@ -435,8 +435,8 @@ namespace neoXPartner
                 case BarcodeType.GS1QR:
                     switch (item.qr.type)
                     {
-                        case QrType.ModuleN1:
-                        case QrType.ModuleN2:
+                        case QrType.Module1:
+                        case QrType.Module2:
                             if (owner != null && owner.owner.IsCopyLayout() && item.userDefineValue == 2 && defaultText == "0000")
                             {
                                 m_data = defaultText;

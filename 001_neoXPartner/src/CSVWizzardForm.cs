@@ -663,7 +663,7 @@ namespace neoXPartner
                 tbl = tmg.GetTable(tableId);
             }
             //分類などの入力必須項目。リストからしか受け付けない
-            if (tbl != null && (tbl.header.type == NeoXTableType.Single || tbl.header.type == NeoXTableType.Multi))
+            if (tbl != null && (tbl.header.type == NeoXTableType.Code || tbl.header.type == NeoXTableType.Multi))
             {
                 DataGridViewComboBoxColumn col = new DataGridViewComboBoxColumn();
                 col.Name = item.itemBase.id;

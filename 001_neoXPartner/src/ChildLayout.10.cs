@@ -129,7 +129,7 @@ namespace neoXPartner
                     TextItem textItem = findItem as TextItem;
                     // Number-ring formulas only count while the ring is in use; a NoUse ring keeps
                     // its formula number but is ignored here.
-                    if (textItem.item.numberRing.type != NeoLabelCountChangeType.NoUse)
+                    if (textItem.item.numberRing.type != NumberRingType.None)
                     {
                         if (this.formulas.ContainsKey(textItem.item.numberRing.numberRingFormulaNo))
                         {
@@ -144,7 +144,7 @@ namespace neoXPartner
                 if (findItem is BarcodeItem)
                 {
                     BarcodeItem barcodeItem = findItem as BarcodeItem;
-                    if (barcodeItem.item.numberRing.type != NeoLabelCountChangeType.NoUse)
+                    if (barcodeItem.item.numberRing.type != NumberRingType.None)
                     {
                         if (this.formulas.ContainsKey(barcodeItem.item.numberRing.numberRingFormulaNo))
                         {
@@ -273,7 +273,7 @@ namespace neoXPartner
                 TextItem textItem = find as TextItem;
                 if (textItem != null)
                 {
-                    if (textItem.item.numberRing.type != NeoLabelCountChangeType.NoUse)
+                    if (textItem.item.numberRing.type != NumberRingType.None)
                     {
                         if (this.formulas.ContainsKey(textItem.item.numberRing.numberRingFormulaNo))
                         {
@@ -284,7 +284,7 @@ namespace neoXPartner
                 BarcodeItem barcodeItem = find as BarcodeItem;
                 if (barcodeItem != null)
                 {
-                    if (barcodeItem.item.numberRing.type != NeoLabelCountChangeType.NoUse)
+                    if (barcodeItem.item.numberRing.type != NumberRingType.None)
                     {
                         if (this.formulas.ContainsKey(barcodeItem.item.numberRing.numberRingFormulaNo))
                         {
@@ -878,7 +878,7 @@ namespace neoXPartner
                         List<LayoutItemBase> allItems = itemGroup.GetAllItems();
                         allItems.ForEach(delegate (LayoutItemBase a)
                         {
-                            if (a.itemBase.discountGroup != DiscountGroupsEnum.None &&
+                            if (a.itemBase.discountGroup != DiscountGroupsEnum.DISCOUNT_GROUP_NONE &&
                             a.itemBase.discountGroup != currentDiscount)
                             {
                                 isActived = false;

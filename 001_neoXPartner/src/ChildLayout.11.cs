@@ -70,7 +70,7 @@ namespace neoXPartner
                     {
                         // For a group holding an item rotated 90 or 270, width and height swap, so
                         // the drawn height is the stored width.
-                        h = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
+                        h = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
                     }
                     int margin = (int)label.bottomMarginD;
                     if (printSetting.pageDir == PageDir.Dir180)
@@ -145,7 +145,7 @@ namespace neoXPartner
                     int w = group.width;
                     if (group.item != null)
                     {
-                        w = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
+                        w = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
                     }
                     // Integer halves drop the remainder, so odd sizes can end up one unit off from
                     // the exact centre.
@@ -210,7 +210,7 @@ namespace neoXPartner
                     int h = group.height;
                     if (group.item != null)
                     {
-                        h = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
+                        h = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
                     }
                     // Example: height 1000, bottom margin 40, top margin 20 gives 980, so the
                     // group's centre goes to 490.
@@ -551,13 +551,13 @@ namespace neoXPartner
                     refWidth = refGroup.width; //仕様見直しのため、回転内容反映しない
                     if (refGroup.item != null)
                     {
-                        refWidth = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.None || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.width : refGroup.height);
+                        refWidth = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.width : refGroup.height);
                     }
 
                     width = group.width; //仕様見直しのため、回転内容反映しない
                     if (group.item != null)
                     {
-                        width = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
+                        width = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
                     }
                     if (width > refWidth)
                     {
@@ -580,12 +580,12 @@ namespace neoXPartner
                     refw = refGroup.width; //仕様見直しのため、回転内容反映しない
                     if (refGroup.item != null)
                     {
-                        refw = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.None || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.width : refGroup.height);
+                        refw = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.width : refGroup.height);
                     }
                     w = group.width; //仕様見直しのため、回転内容反映しない
                     if (group.item != null)
                     {
-                        w = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
+                        w = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
                     }
                     group.Move(refx + refw / 2 - x - w / 2, 0, false);
                     if (refx + refw / 2 - x - w / 2 != 0)
@@ -615,7 +615,7 @@ namespace neoXPartner
 
                     if (group.item != null)
                     {
-                        right = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
+                        right = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
                     }
                     if (x + right > left)
                     {
@@ -633,7 +633,7 @@ namespace neoXPartner
                     int right = group.width;
                     if (group.item != null)
                     {
-                        right = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
+                        right = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.width : group.height);
                     }
                     group.Move(left - right - x, 0, false);
                     if (left - right - x != 0)
@@ -699,13 +699,13 @@ namespace neoXPartner
                     refHeight = refGroup.height; //仕様見直しのため、回転内容反映しない
                     if (refGroup.item != null)
                     {
-                        refHeight = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.None || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.height : refGroup.width);
+                        refHeight = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.height : refGroup.width);
                     }
 
                     height = group.height; //仕様見直しのため、回転内容反映しない
                     if (group.item != null)
                     {
-                        height = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
+                        height = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
                     }
                     if (height > refHeight)
                     {
@@ -730,12 +730,12 @@ namespace neoXPartner
                     refh = refGroup.height; //仕様見直しのため、回転内容反映しない
                     if (refGroup.item != null)
                     {
-                        refh = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.None || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.height : refGroup.width);
+                        refh = ((refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || refGroup.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? refGroup.height : refGroup.width);
                     }
                     h = group.height; //仕様見直しのため、回転内容反映しない
                     if (group.item != null)
                     {
-                        h = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
+                        h = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
                     }
                     group.Move(0, y + refh / 2 - hto - h / 2, false);
                     if (y + refh / 2 - hto - h / 2 != 0)
@@ -764,7 +764,7 @@ namespace neoXPartner
                     int down = group.height;
                     if (group.item != null)
                     {
-                        down = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
+                        down = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
                     }
                     if (y + down > bottom)
                     {
@@ -782,7 +782,7 @@ namespace neoXPartner
                     int down = group.height;
                     if (group.item != null)
                     {
-                        down = ((group.item.itemBase.printProperty.rotate == ItemRotate.None || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
+                        down = ((group.item.itemBase.printProperty.rotate == ItemRotate.Rotate0 || group.item.itemBase.printProperty.rotate == ItemRotate.Rotate180) ? group.height : group.width);
                     }
                     group.Move(0, bottom - down - y, false);
                     if (bottom - down - y != 0)

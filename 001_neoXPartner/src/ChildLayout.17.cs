@@ -627,7 +627,7 @@ namespace neoXPartner
                     {
                         textItem.item.fixCDBarId = newId;
                     }
-                    if (textItem.item.numberRing.type != NumberRingTypeEnum.NOT_USE)
+                    if (textItem.item.numberRing.type != NumberRingType.None)
                     {
                         // A formula number of 0 or less means no formula. A number with no entry
                         // in formulas is skipped as well.
@@ -646,7 +646,7 @@ namespace neoXPartner
                 BarcodeItem barcodeItem = item as BarcodeItem;
                 if (barcodeItem != null)
                 {
-                    if (barcodeItem.item.numberRing.type != NumberRingTypeEnum.NOT_USE)
+                    if (barcodeItem.item.numberRing.type != NumberRingType.None)
                     {
                         if (barcodeItem.item.numberRing.numberRingFormulaNo > 0)
                         {

@@ -271,7 +271,7 @@ namespace neoXPartner
                 PriceItem pItem = (PriceItem)item;
                 // A non-empty tax result replaces the base price; an empty one keeps the earlier
                 // value.
-                if (pItem.item.tax.type != PriceType.NoTax)
+                if (pItem.item.tax.type != PriceType.None)
                 {
                     string strData = GetTaxData(pItem, presetData, tmg, et);
                     if (strData != "")

@@ -116,7 +116,7 @@ namespace neoXPartner {
             //価格の場合
             if (item is PriceItem) {
                 PriceItem price = (PriceItem)item;
-                if (price.item.tax.type != PriceType.Ordinary) { //通常以外の場合
+                if (price.item.tax.type != PriceType.None) { //通常以外の場合
                     string rets = GetTaxData(price, presetData, tmg, et);
                     if (rets != "") {
                         ret = rets;
@@ -200,7 +200,7 @@ namespace neoXPartner {
             if (lib.GetType() != typeof(PriceItem)) return "";
             PriceItem pi = (PriceItem)lib;
             // A source that is itself ordinary or tax-only cannot produce a converted price.
-            if (pi.item.tax.type == PriceType.Ordinary || pi.item.tax.type == PriceType.Tax) return "";
+            if (pi.item.tax.type == PriceType.None || pi.item.tax.type == PriceType.Tax) return "";
             string rets = "";
             string pv = GetItemData(pi, presetData, tmg, et, true, false, null, true);
             // An empty base price turns off the print-width check for this item.
@@ -333,7 +333,7 @@ namespace neoXPartner {
             if (lib != null) return "";
             float tax = GetTaxRate(data, tmg);
             PriceItem pi = price;
-            if (pi.item.tax.type == PriceType.Ordinary || pi.item.tax.type == PriceType.Tax) return "";
+            if (pi.item.tax.type == PriceType.None || pi.item.tax.type == PriceType.Tax) return "";
             if (!price.item.tax.isInputOtherPrice) return "";
             string rets2 = "";
 

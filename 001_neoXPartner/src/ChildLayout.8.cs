@@ -60,7 +60,7 @@ namespace neoXPartner
                     PriceItem pri = item as PriceItem;
                     if (pri != null)
                     {
-                        if (pri.item.tax.type != TaxTypeEnum.TaxNon)
+                        if (pri.item.tax.type != PriceType.None)
                         {
                             if (!ContainsItem(srcItems, pri.item.tax.inputPriceId))
                             {
@@ -82,7 +82,7 @@ namespace neoXPartner
                     BarcodeItem bar = item as BarcodeItem;
                     if (bar != null)
                     {
-                        if (bar.item.barType == BarcodeType.JAN8 || bar.item.barType == BarcodeType.EAN8)
+                        if (bar.item.barType == BarcodeType.EAN8 || bar.item.barType == BarcodeType.EAN8)
                         {
                             if (bar.item.barcode.isNonplu)
                             {

@@ -662,7 +662,7 @@ namespace neoXPartner
                 if (item is BarcodeItem b2)
                 {
                     //非標準バーコードの場合、依存関係を再帰的に調べないといけない
-                    if ((b2.item.barType == BarcodeType.Ean13 || b2.item.barType == BarcodeType.EAN8)
+                    if ((b2.item.barType == BarcodeType.EAN13 || b2.item.barType == BarcodeType.EAN8)
                         && b2.item.barcode.isNonplu)
                     {
                         //値域アイテム

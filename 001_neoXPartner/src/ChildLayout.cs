@@ -469,7 +469,7 @@ namespace neoXPartner
                     if (iNumberRing != null && item.IsDataSourceInput() )
                     {
                         if ((iNumberRing.numberRing.comNumberRingId <= 0) &&
-                            (iNumberRing.numberRing.type != NumberRingType.Non))
+                            (iNumberRing.numberRing.type != NumberRingType.None))
                         {
                             string itemData = GetItemData(item, presetData, tmg, et, true, false, null, false);
                             itemData = NumberRing.GetNumberRingText(itemData, pageIndex + 1, 

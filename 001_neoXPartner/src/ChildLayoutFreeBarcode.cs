@@ -256,7 +256,7 @@ namespace neoXPartner
             // The undo record is the anchor data, the edit flag, then the four pools, each written
             // as a count followed by 4-byte ASCII ids. UndoRead must read in exactly this order.
             // barY, barHeight, barId, maked and tmpLabelHeight are not part of the record.
-            freeBarcode.Write(write, et);
+            freeBarcode.Write(write, et, 0);
             write.WriteBool(isEdit);
             write.WriteInt(fIds.Count);
             fIds.ForEach((s) =>
@@ -3023,7 +3023,7 @@ namespace neoXPartner
                     if (bi == null) continue;
                     // A barcode not in a group is placed here only when its alignment is None. A
                     // both-side barcode outside a group is not placed by this loop.
-                    if (fi.align != FreeBarcodeAlignType.None) continue;
+                    if (fi.align != FreeBarcodeAlignType.BothSide) continue;
 
                     int baseT = fi.upDiscance;
                     int baseB = (int)owner.GetHeightD() - fi.downDistance;
@@ -3554,7 +3554,7 @@ namespace neoXPartner
                     if (item == null) continue;
                     BarcodeItem bi = item as BarcodeItem;
                     if (bi == null) continue;
-                    if (fi.align != FreeBarcodeAlignType.None) continue;
+                    if (fi.align != FreeBarcodeAlignType.BothSide) continue;
 
                     int baseT = fi.upDiscance;
                     int baseB = (int)owner.GetHeightD() - fi.downDistance;
@@ -3871,7 +3871,7 @@ namespace neoXPartner
                         bool calRes;
 
                         // result = 0:失敗、1:成功、-1:判定式以下のエラー
-                        int result = owner.GetItemFormulaData(formulaPrintString, presetData, tmg, et, item.isFormulaInput, out calRes);
+                        string result = owner.GetItemFormulaData(formulaPrintString, presetData, tmg, et, item.isFormulaInput, out calRes);
 
                         if (calRes)
                         {
@@ -4587,14 +4587,14 @@ namespace neoXPartner
             }
             foreach (var fi in freeBarcode.items)
             {
-                if (fi.align == FreeBarcodeAlignType.None || fi.align == FreeBarcodeAlignType.Top)
+                if (fi.align == FreeBarcodeAlignType.BothSide || fi.align == FreeBarcodeAlignType.Top)
                 {
                     if (fi.upItem == "")
                     {
                         fi.upDiscance += (short)updistance;
                     }
                 }
-                if (fi.align == FreeBarcodeAlignType.None || fi.align == FreeBarcodeAlignType.Bottom)
+                if (fi.align == FreeBarcodeAlignType.BothSide || fi.align == FreeBarcodeAlignType.Bottom)
                 {
                     if (fi.downItem == "")
                     {

@@ -972,7 +972,7 @@ namespace neoXPartner
                 // characters such as the day suffix stay at the end on purpose.
                 str = str.Substring(0, str.Length - 1); //末尾の区切り文字を除去する
             }
-            if (item.date.weekFormat != WeekFormat.NotUse)
+            if (item.date.weekFormat != WeekFormat.None)
             {
                 // The weekday uses the Gregorian year. An era year here would point to the wrong
                 // year.

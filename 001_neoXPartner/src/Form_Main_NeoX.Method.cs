@@ -112,7 +112,7 @@ namespace neoXPartner
 
                 DateTime dt = PartnerTrace.PrintMessageLine(" Undo --- undo start...", TraceType.Undo, true, false);
 
-                MainUndoOperationEnum operation = MainUndoOperationEnum.Empty;
+                MainUndoOperationEnum operation = MainUndoOperationEnum.None;
                 List<IUndoData> undoDatas;
                 // The history returns the operation type together with the snapshots taken for it.
                 // The branches below pick snapshots out by their runtime type, so the order of

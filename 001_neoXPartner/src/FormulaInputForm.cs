@@ -139,7 +139,7 @@ namespace neoXPartner
                 // 値引項目条件
                 if (ownerLayout.owner.IsDiscLayout())
                 {
-                    if (item.itemBase.discountGroup != DiscountGroupEnum.None)
+                    if (item.itemBase.discountGroup != DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
                     {
                         if (selfItem != null)
                         {
@@ -537,7 +537,7 @@ namespace neoXPartner
                             // In a discount layout, an item from a different discount group than
                             // this one is hidden. Items without a group stay listed, and so do all
                             // items when this item is not found.
-                            if (item.itemBase.discountGroup != DiscountGroupEnum.None)
+                            if (item.itemBase.discountGroup != DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
                             {
                                 if (selfItem != null)
                                 {

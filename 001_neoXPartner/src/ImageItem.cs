@@ -695,25 +695,25 @@ namespace neoXPartner
         #region "#imageType"
         public bool IsMark()
         {
-            return item.imageType == (int)ItemImageType.Mark;
+            return item.imageType == (int)ImageType.Mark;
         }
 
         public bool IsImage()
 		{
-            return item.imageType == (int)ItemImageType.Image;
+            return item.imageType == (int)ImageType.Image;
         }
 
 		public bool IsTeltavikImage()
 		{
-			return item.imageType == (int)ItemImageType.TeltavikImage;			
+			return item.imageType == (int)ImageType.TeltavikImage;			
 		}
 		public bool IsTeltavikMark()
         {
-			return item.imageType == (int)ItemImageType.TeltavikMark;
+			return item.imageType == (int)ImageType.TeltavikMark;
         }
 		public bool IsTeltavikPop()
 		{
-			return item.imageType == (int)ItemImageType.TeltavikPop;
+			return item.imageType == (int)ImageType.TeltavikPop;
 		}
         #endregion "#imageType"
 

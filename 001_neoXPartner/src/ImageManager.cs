@@ -221,7 +221,7 @@ namespace neoXPartner
         /// <returns></returns>
         public int GetImageId(int imageType = 0, List<int> exceptIds = null)
         {
-            var t = (neoXImageType)imageType;
+            var t = imageType;
 
             if (imageType == (int)neoXImageType.Mark)
             {

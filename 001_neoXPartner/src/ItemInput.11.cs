@@ -27,8 +27,8 @@ namespace neoXPartner
                     // Discount groups are bit flags. An item with group None is offered to every
                     // item; otherwise the two must share a bit. For example, 1 & 2 is None, so it
                     // is skipped, while 3 & 2 is kept.
-                    if (lib.itemBase.discountGroup!=DiscountGroup.None &&
-                            (lib.itemBase.discountGroup & this.item.itemBase.discountGroup)==DiscountGroup.None )
+                    if (lib.itemBase.discountGroup!=DiscountGroupsEnum.DISCOUNT_GROUP_NONE &&
+                            (lib.itemBase.discountGroup & this.item.itemBase.discountGroup)==DiscountGroupsEnum.DISCOUNT_GROUP_NONE )
                     {
                         continue;
                     }
@@ -147,8 +147,8 @@ namespace neoXPartner
             foreach(LayoutItemBase lib in item.owner.items)
             {
                 if(item.owner.owner.IsDiscLayout()) {
-                    if (lib.itemBase.discountGroup!=DiscountGroup.None  &&
-                            (lib.itemBase.discountGroup & item.itemBase.discountGroup)==DiscountGroup.None)
+                    if (lib.itemBase.discountGroup!=DiscountGroupsEnum.DISCOUNT_GROUP_NONE  &&
+                            (lib.itemBase.discountGroup & item.itemBase.discountGroup)==DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
                     {
                         continue;
                     }
@@ -279,8 +279,8 @@ namespace neoXPartner
             foreach(LayoutItemBase lib in item.owner.items)
             {
                 if(item.owner.owner.IsDiscLayout()) {
-                    if (lib.itemBase.discountGroup!=DiscountGroup.None &&
-                                (lib.itemBase.discountGroup & item.itemBase.discountGroup)==DiscountGroup.None )
+                    if (lib.itemBase.discountGroup!=DiscountGroupsEnum.DISCOUNT_GROUP_NONE &&
+                                (lib.itemBase.discountGroup & item.itemBase.discountGroup)==DiscountGroupsEnum.DISCOUNT_GROUP_NONE )
                     {
                         continue;
                     }
@@ -334,7 +334,7 @@ namespace neoXPartner
                     // Text and other targets accept text, price and discount items of type
                     // NorDiscPrice or NewPrice in both operand lists. A text target also accepts
                     // date items.
-                    if(lib is TextItem || ((lib is PriceItem) || (lib is DiscountItem && (((DiscountItem)lib).item.type==DiscountItemType.NorDiscPrice || ((DiscountItem)lib).item.type==DiscountItemType.NewPrice)))) {
+                    if(lib is TextItem || ((lib is PriceItem) || (lib is DiscountItem && (((DiscountItem)lib).item.type==DiscountItemType.PriceDisc || ((DiscountItem)lib).item.type==DiscountItemType.NewPrice)))) {
                         ItemKeyProperty ikp = new ItemKeyProperty();
                         ikp.Key = lib.itemBase.id;
                         ikp.Caption = lib.itemBase.caption;
@@ -354,7 +354,7 @@ namespace neoXPartner
                     }
                 }
                 else {
-                    if(lib is TextItem || ((lib is PriceItem) || (lib is DiscountItem && (((DiscountItem)lib).item.type==DiscountItemType.NorDiscPrice || ((DiscountItem)lib).item.type==DiscountItemType.NewPrice)))) {
+                    if(lib is TextItem || ((lib is PriceItem) || (lib is DiscountItem && (((DiscountItem)lib).item.type==DiscountItemType.PriceDisc || ((DiscountItem)lib).item.type==DiscountItemType.NewPrice)))) {
                         ItemKeyProperty ikp = new ItemKeyProperty();
                         ikp.Key = lib.itemBase.id;
                         ikp.Caption = lib.itemBase.caption;

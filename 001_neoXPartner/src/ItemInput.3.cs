@@ -227,7 +227,7 @@ namespace neoXPartner {
                         }
                     }
                 } else if (this.item is TextItem) {
-                    if (li is TextItem || li is PriceItem || (li is DiscountItem && (((DiscountItem)li).item.type == DiscountItemType.Rate || ((DiscountItem)li).item.type == DiscountItemType.NewPrice))) {
+                    if (li is TextItem || li is PriceItem || (li is DiscountItem && (((DiscountItem)li).item.type == DiscountItemType.PercentDisc || ((DiscountItem)li).item.type == DiscountItemType.NewPrice))) {
                         ItemKeyProperty ikp = new ItemKeyProperty();
                         ikp.Key = li.itemBase.id;
                         ikp.Caption = li.itemBase.caption;
@@ -246,7 +246,7 @@ namespace neoXPartner {
                         }
                     }
                 } else {
-                    if (li is TextItem || li is PriceItem || (li is DiscountItem && (((DiscountItem)li).item.type == DiscountItemType.Rate || ((DiscountItem)li).item.type == DiscountItemType.NewPrice))) {
+                    if (li is TextItem || li is PriceItem || (li is DiscountItem && (((DiscountItem)li).item.type == DiscountItemType.PercentDisc || ((DiscountItem)li).item.type == DiscountItemType.NewPrice))) {
                         ItemKeyProperty ikp = new ItemKeyProperty();
                         ikp.Key = li.itemBase.id;
                         ikp.Caption = li.itemBase.caption;

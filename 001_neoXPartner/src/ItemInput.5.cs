@@ -350,12 +350,12 @@ namespace neoXPartner
                     if ((LayoutItemBase)clyt.items[key] is PriceItem)
                     {
                         PriceItem curPriceItem = (PriceItem)clyt.items[key] as PriceItem;
-                        if (curPriceItem.item.tax.type != PriceItemTaxType.None)
+                        if (curPriceItem.item.tax.type != PriceType.None)
                         {
                             if (parent is PriceItem)
                             {
                                 PriceItem parentPriceItem = (PriceItem)parent as PriceItem;
-                                if (parentPriceItem.item.tax.type != PriceItemTaxType.None)
+                                if (parentPriceItem.item.tax.type != PriceType.None)
                                 {
                                     LayoutItemBase j = clyt.items[parentPriceItem.item.tax.inputPriceId];
                                     if (j != null)

@@ -528,7 +528,7 @@ namespace neoXPartner
 					if (il is PriceItem)
 					{
 						PriceItem pl = il as PriceItem;
-						if (pl.item.tax.type != TaxType.None)
+						if (pl.item.tax.type != PriceType.None)
 						{
 							if (pl.item.tax.inputPriceId == item.itemBase.id)
 							{

@@ -1113,7 +1113,7 @@ namespace neoXPartner
                     if (itemBase.owner.owner.IsDiscLayout())
                     {
                         //割引明細レイアウトを判定
-                        if (itemBase.itemBase.discountGroup != DiscountGroup.CommonItem)
+                        if (itemBase.itemBase.discountGroup != DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
                         {
                             if (itemBase.itemBase.discountGroup != item.itemBase.discountGroup)
                             {

@@ -78,7 +78,32 @@ namespace neoXPartner
 
         Ratio_21_8,
 
-        Ratio_23_8
+        Ratio_23_8,
+
+        // 同じ 23 個の値の、新しい版の名前（宣言順で同じ値）
+        Ratio1_0 = Ratio_2_1,
+        Ratio0_1 = Ratio_5_2,
+        Ratio1_1 = Ratio_3_1,
+        Ratio2_1 = Ratio_7_3,
+        Ratio1_2 = Ratio_8_3,
+        Ratio3_1 = Ratio_9_4,
+        Ratio1_3 = Ratio_11_4,
+        Ratio3_2 = Ratio_11_5,
+        Ratio2_3 = Ratio_12_5,
+        Ratio4_1 = Ratio_13_5,
+        Ratio1_4 = Ratio_14_5,
+        Ratio5_1 = Ratio_13_6,
+        Ratio1_5 = Ratio_17_6,
+        Ratio4_3 = Ratio_15_7,
+        Ratio3_4 = Ratio_16_7,
+        Ratio5_2 = Ratio_17_7,
+        Ratio2_5 = Ratio_18_7,
+        Ratio6_1 = Ratio_19_7,
+        Ratio1_6 = Ratio_20_7,
+        Ratio7_1 = Ratio_17_8,
+        Ratio1_7 = Ratio_19_8,
+        Ratio5_3 = Ratio_21_8,
+        Ratio3_5 = Ratio_23_8,
     }
 
     /// <summary>

@@ -716,7 +716,7 @@ namespace neoXPartner
             labelMarkNumericUpDown.Value = Convert.ToDecimal(label.label.markLocation);
             labelMarkNumericUpDown.Text = label.label.markLocation.ToString();
             labelMarkNumericUpDown.Minimum = 0;
-            labelMarkNumericUpDown.Maximum = LabelConst.MarkLocationMax;
+            labelMarkNumericUpDown.Maximum = (decimal)LabelConst.MarkLocationMax;
             captionTextBox.Text = label.label.caption;
 
             printDarkNumericUpDown.Value = label.label.printDark;

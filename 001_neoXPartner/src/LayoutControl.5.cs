@@ -80,7 +80,11 @@ namespace neoXPartner
                             RemoveLayoutView(v);
                         }
                     }
-                    tab.TabPage.Controls.Clear();
+                    foreach (Control c in tab.TabPage.Controls.Cast<Control>().ToList())
+                    {
+                        tab.TabPage.Controls.Remove(c);
+                        c.Dispose();
+                    }
                     tab.Text = layout.GetDevCaption();
                 }
                 else
@@ -271,7 +275,8 @@ namespace neoXPartner
                 layoutTabControl.SelectedTab = tab;
                 changed = true;
             }
-            else if (myPData.layoutManager.currentLayoutId != layoutId)
+            // タブの切替イベントが来なかった場合（画面の作成前など）も現在のレイアウトを切り替える
+            if (myPData.layoutManager.currentLayoutId != layoutId)
             {
                 ChangeCurrentLayout(lyt, cid);
                 changed = true;
@@ -288,7 +293,7 @@ namespace neoXPartner
                     changed = true;
                 }
             }
-            else if (cid >= 0 && cid != lyt.currentChildLayoutCid && lyt.GetChildLayout(cid) != null)
+            if (cid >= 0 && cid != lyt.currentChildLayoutCid && lyt.GetChildLayout(cid) != null)
             {
                 ChangeCurrentChildLayout(lyt, cid);
                 changed = true;

@@ -157,7 +157,7 @@ namespace neoXPartner
             {
                 // Non-PLU handling applies only to 8-digit barcode types. Other barcode types fall
                 // through to the general propagation further down.
-                if (bItem.item.barType == BarcodeType.JAN8 || bItem.item.barType == BarcodeType.EAN8)
+                if (bItem.item.barType == BarcodeType.EAN8 || bItem.item.barType == BarcodeType.EAN8)
                 {
                     if (bItem.item.barcode.isNonplu == true)
                     {
@@ -340,7 +340,7 @@ namespace neoXPartner
                                                         // Every price item that takes its input from this
                                                         // price, except a no-tax one, gets its print length
                                                         // set to the new data length.
-                                                        if (pBar2.item.tax.inputPriceId == pBar.itemBase.id && pBar2.item.tax.type != PriceType.NoTax)
+                                                        if (pBar2.item.tax.inputPriceId == pBar.itemBase.id && pBar2.item.tax.type != PriceType.None)
                                                         {
                                                             pBar2.itemBase.printLen = pBar.itemBase.dataLen;
                                                         }
@@ -714,7 +714,7 @@ namespace neoXPartner
             {
                 if (itemTree == null) return;
 
-                if (!itemTree.itemsInTree.Contains(item.key))
+                if (itemTree.GetItemNodes().Find(n => n.key == item.itemBase.id) == null)
                 {
                     if (itemTree.nodeDBClick)
                         itemTree.nodeDBClick = false;
@@ -754,7 +754,7 @@ namespace neoXPartner
                         }
                     }
 
-                    this.itemTree.AddItem(item.key, item.itemBase.caption, item.itemBase.type, item.itemBase.dataSource, item.itemBase.dataSource, item.itemBase.correctK);
+                    this.itemTree.SetItem(clyt, item);
                 }
             });
 
@@ -764,7 +764,7 @@ namespace neoXPartner
             for (int i = 0; i < nodes.Count; i++)
             {
                 ItemTreeNode node = nodes[i];
-                if (!clyt.items.Exists(item => item.key == node.key))
+                if (!clyt.items.Contains(node.key))
                 {
                     itemTree.DeleteNode(node.key);
                 }

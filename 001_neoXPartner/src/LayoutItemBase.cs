@@ -171,7 +171,7 @@ namespace neoXPartner
             {
                 if (owner.owner.IsDiscLayout())
                 {
-                    if (itemBase.discountGroup != Discount.None
+                    if (itemBase.discountGroup != DiscountGroupsEnum.DISCOUNT_GROUP_NONE
                         && itemBase.discountGroup != owner.currentDiscount)
                     {
                         return ItemPrintOutEnum.DiscGroupHide;

@@ -2170,12 +2170,11 @@ namespace neoXPartner
         }
 
         /// <summary>
-        /// 取込データのユーザー外字・カスタムフォントをこのデータに複製する
+        /// 取込データのユーザー外字・カスタムフォントを、新しいファイル名でこのデータに複製する
         /// </summary>
         public void MergeFontList(PartnerData data)
         {
-            fontManager.CloneUserCustomFont(data.fontManager.GetAllUserFontFileInfo(false));
-            fontManager.CloneUserCustomFont(data.fontManager.GetAllCustomFontFileInfo(false));
+            new MainFormNeoXMethod.LayoutEdit.FontCopyTask(this, data).CopyFonts();
         }
 
         /// <summary>

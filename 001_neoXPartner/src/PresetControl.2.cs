@@ -900,7 +900,7 @@ namespace neoXPartner
             }
 
             LayoutControl lycon = (MainFormNeoX.GetForm()).GetLayoutControl();
-            LayoutView lyview = lycon.GetLayoutView(clyt.header.id, clyt.cid);
+            LayoutView lyview = lycon.GetLayoutView(clyt.owner.header.id, clyt.cid);
             lyview.SetMouseEnable(false);
 
             // The value is saved so CellEndEdit can tell whether the edit changed it.
@@ -1209,7 +1209,7 @@ namespace neoXPartner
         /// Switches to the layout, selects the failing cell, and points the preview at that row.
         /// When ret is not null, the cell is opened for editing and the message is shown.
         /// </summary>
-        public void SetCellErrorStart(int layoutId, int cid, int rowIndex, string columnName, string ret)
+        public void SetCellErrorStart(int layoutId, int cid, int rowIndex, string columnName, string ret = null)
         {
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
             Preset pst = pdata.presetManager.GetPreset(layoutId);

@@ -695,7 +695,7 @@ namespace neoXPartner {
                 }
                 // For these barcode types with the check digit set to Add, every existing row
                 // value is rewritten through SetRightData, so stored data matches the new setting.
-                if ((bItem.item.barType == BarcodeType.Unspecified) ||
+                if ((bItem.item.barType == BarcodeType.EAN13) ||
                      (bItem.item.barType == BarcodeType.EAN8) ||
                      (bItem.item.barType == BarcodeType.UPCE) ||
                      (bItem.item.barType == BarcodeType.UPCA)) {

@@ -155,7 +155,9 @@ namespace neoXPartner
         Mark = 0x40,
         Letter = 0x20,
         Kana = 0x10,
-        All = 0xff
+        All = 0xff,
+        FixPrt = 0x01,
+        Ascii = Number | Mark | Letter,
     }
 
     public enum ItemLinkType : byte
@@ -350,6 +352,18 @@ namespace neoXPartner
         AllType = 102,
         MasterLayout = 200,
         PrintLayout = 201,
+        neo10Label = 300,
+        LabelWithBackgroundImage = 301,
+        Graph57 = 302,
+        Table57 = 303,
+        Template57 = 304,
+        neo10Preset = 305,
+        neo10StretchPreset = 306,
+        ReceipePreset = 307,
+        StretchReceipePreset = 308,
+        SealPreset = 309,
+        PriceListPreset = 310,
+        DiscountLabel = 311,
     }
     public enum LineItemType : byte
     {
@@ -816,6 +830,7 @@ namespace neoXPartner
         Scroll = 1,
         Code = 2,
         Multi = 3,
+        None = 0xFF,
     }
     [Flags]
     public enum TempTableMode
@@ -850,6 +865,7 @@ namespace neoXPartner
     {
         Date = 0,
         Hour = 1,
+        YMD = 2,
     }
 
     /// <summary>
@@ -1046,6 +1062,10 @@ namespace neoXPartner
         TeltavikImage = 2,
         TeltavikMark = 3,
         TeltavikPop = 4,
+        Pic = 5,
+        Person = 6,
+        DipCode = 7,
+        ImageJpg = 8,
     }
     public enum ImageUseType : byte
     {

@@ -2811,5 +2811,17 @@ namespace neoXPartner {
                 clyt.MakeVerTextItemFromFile();
             });
         }
+
+        /// <summary>
+        /// プリセットの列を現在の子レイアウトの入力項目に合わせ（足りない列を追加し、不要な列を削除）、データをチェックし直す
+        /// </summary>
+        public void CheckPresetList(Preset pst, EncodeTransfer et) {
+            if(pst == null) return;
+            foreach(LayoutInputStruct ip in GetCurrentChildLayout().GetInputOrder()) {
+                if(!pst.ContainsColumn(ip.id)) pst.AddColumn(ip.id, ip.caption);
+            }
+            DeletePresetColumnNotExist();
+            pst.CheckAllData();
+        }
     }
 }

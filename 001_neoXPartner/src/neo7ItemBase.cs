@@ -35,7 +35,7 @@ namespace neoXPartner
             this.printProperty = new neo7ItemProperty();
             this.tableFieldNo = 0;
             this.tableNo = 0;
-            this.type = ItemType.Character;
+            this.type = ItemType.Text;
             this.x = 0;
             this.y = 0;
             #endregion

@@ -41,8 +41,8 @@ namespace neoXPartner
 			this.isZeroAlignWhenNumber	= false;
 			this.isTextBox				= false;
 
-			this.type			= neo7ItemBase.ItemType.Text;
-			this.dataSource		= neo7ItemBase.DataSource.Input;
+			this.type			= ItemType.Text;
+			this.dataSource		= DataSource.Input;
 			this.dataLen		= 60;
 			this.printLen		= this.dataLen;
 			this.taxId			= "";

@@ -744,7 +744,7 @@ namespace neoXPartner
             public static readonly Dictionary<JSTypeEnum, string> jsTypeText = new Dictionary<JSTypeEnum, string>
             {
                 {JSTypeEnum.Message,"Message読み上げ"},
-                {JSTypeEnum.SYSTEM,"SYSTEM読み上げ"},
+                {JSTypeEnum.System,"SYSTEM読み上げ"},
                 {JSTypeEnum.DataSource,"データ元"},
                 {JSTypeEnum.Check,"各種類の判断用"},
                 {JSTypeEnum.Item,"呼出、入力発行項目の読み上げ"}

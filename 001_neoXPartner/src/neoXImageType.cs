@@ -23,6 +23,14 @@ namespace neoXPartner
         public const int tableMin = 10001;
         public const int tableMax = 20000;
 
+        /// <summary>画像の種類（PartnerImage.img.type の値）</summary>
+        public const int Normal = image;
+        public const int Mark = mark;
+        public const int TeltavikImage = teltavikImage;
+        public const int TeltavikMark = teltavikMark;
+        public const int TeltavikPop = teltavikPop;
+        public const int Menu = menu;
+
         /// <summary>
         /// The class is abstract with a protected constructor, so it serves only as a holder of
         /// these constants.

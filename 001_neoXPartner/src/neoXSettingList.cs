@@ -83,7 +83,7 @@ namespace neoXPartner
                     if (!ProgramSetting.IsSurportDataSystemTeltavik())
                     {
                         //石田のデータをサポートしない場合、石田のOPTはリストから除外
-                        if(item.option.systemId == (int)DataSystem.TeltavikCSV)
+                        if(item.option.systemId == (int)DataSystemEnum.Teltavik)
                         {
                             continue;
                         }
@@ -109,7 +109,7 @@ namespace neoXPartner
                     if (!ProgramSetting.IsSurportDataSystemTeltavik())
                     {
                         //石田のデータをサポートしない場合、石田のOPTはリストから除外
-                        if (item.option.systemId == (int)DataSystem.TeltavikCSV)
+                        if (item.option.systemId == (int)DataSystemEnum.Teltavik)
                         {
                             continue;
                         }

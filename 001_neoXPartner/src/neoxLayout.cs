@@ -684,7 +684,7 @@ namespace neoXPartner
 		public int id = 0;
 		public DataSystemEnum dataSystem = DataSystemEnum.None;
 		public string caption = "";
-		public LayoutType type = LayoutType.Base;
+		public LayoutType type = LayoutType.None;
 		public int presetSize = 0;
 		public int userPresetLen = 0;
 		public string keyItem = "", keyBarcodeItem = "", indexItemId = "";
@@ -876,7 +876,7 @@ namespace neoXPartner
 
 		public void FromNeo7LayoutHeader(neo7LayoutHeader header)
 		{
-			id = header.id;
+			id = (int)header.id;
 			// The older header has no data system, so it is reset to None. departmentItem and
 			// filterItem are not carried over either.
 			dataSystem = DataSystemEnum.None;

@@ -419,7 +419,7 @@ namespace neoXPartner
         {
             // Only a horizontal multi-child layout uses a child-level print formula, so every
             // other layout answers false before the formula is parsed.
-            if (!owner.HasMultiChildLayout() || owner.header.childLayoutType != childLayoutTypeEnum.MultiChildLayout_Horizontal)
+            if (!owner.HasMultiChildLayout() || owner.header.childLayoutType != ChildLayoutType.Formula)
                 return false;
             var data = this.owner.owner.owner;
 
@@ -480,7 +480,7 @@ namespace neoXPartner
                 PriceItem pi = a as PriceItem;
                 if (pi != null)
                 {
-                    if (pi.item.tax.type != TaxTypeEnum.TAX_NO)
+                    if (pi.item.tax.type != PriceType.None)
                     {
                         if (pi.item.tax.inputPriceId == price.item.id)
                         {
@@ -769,7 +769,7 @@ namespace neoXPartner
                 INumberRing nring = item as INumberRing;
                 if (nring != null)
                 {
-                    if (nring.numberRing.type != NumberRingEnum.NONE)
+                    if (nring.numberRing.type != NumberRingType.None)
                     {
                         return true;
                     }

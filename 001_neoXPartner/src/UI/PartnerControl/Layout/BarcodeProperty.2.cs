@@ -517,7 +517,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
             }
             // Any numbering type other than Normal always locks the input tab. Otherwise the lock
             // follows isFixDataLength.
-            if (itemNumberRing1.nring.type != NumberRingType.Normal)
+            if (itemNumberRing1.nring.type != NumberRingType.None)
             {
                 itemInput1.SetLock(true);
             }

@@ -997,8 +997,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
 
             switch (item.item.rss.type)
             {
-                case RssType.LimitedRF_CheckDigitOFF:
-                case RssType.W_LimitedRF_CheckDigitOFF:
+                case RssType.Rss14Limited:
                     {
                         // Only the Limited types with the check digit off let the combo choose
                         // whether the ring counts a check digit. Every other RSS type always

@@ -308,7 +308,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
             this.captionTextBox.Text = this.item.item.caption;
             // formulaNumberRing is only refreshed when the item uses numbering. Otherwise it keeps
             // the value left by the previous Init.
-            if (this.item.item.numberRing.type != ItemRingNoType.None)
+            if (this.item.item.numberRing.type != NumberRingType.None)
             {
                 this.formulaNumberRing = this.item.item.numberRing.numberRingFormulaNo;
             }
@@ -664,7 +664,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
             this.pdfErrorLvaNumericUpDown.Value = this.item.item.pdf.ecPersentage;
             this.pdfErrorLvaNumericUpDown.Minimum = decimal.Zero;
             this.pdfErrorLvaNumericUpDown.Maximum = 400;
-            this.pdfRatioPartnerNumericUpDown.Value = this.item.item.pdf.ratio;
+            this.pdfRatioPartnerNumericUpDown.Value = (decimal)this.item.item.pdf.ratio;
 
             this.rssModuleWidthNumericUpDown.Minimum = decimal.Zero;
             this.rssModuleWidthNumericUpDown.Maximum = 10000;
