@@ -112,8 +112,12 @@ namespace neoXPartner
         private void CreateMainFornControl_step()
         {
             LogManager.WriteLog("CreateMainFormControl...Start", LogType.ProStart, LogLevel.Nor);
-            CreateMainFormControl.CreateAllControl();
-            CreateItemPropertyControl.CreateAllControl();
+            // Mono's WinForms can't build controls on several threads at once: there the getters build them on first use.
+            if (System.Type.GetType("Mono.Runtime") == null)
+            {
+                CreateMainFormControl.CreateAllControl();
+                CreateItemPropertyControl.CreateAllControl();
+            }
             LogManager.WriteLog("CreateMainFormControl...End", LogType.ProStart, LogLevel.Nor);
 
         }
