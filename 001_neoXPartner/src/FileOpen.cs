@@ -25,10 +25,10 @@ namespace neoXPartner
                 return "このデータシステムのファイルには対応していません。";
             }
 
-            // ファイルが必要とするバージョンがこのプログラムより新しい（プログラムのバージョンが 0.0.0.0 の時は判定できない）
+            // ファイルが必要とするバージョンがこのプログラムより新しい
             Version need;
             Version own;
-            if (Version.TryParse(header.partnerDataVersion, out need) && Version.TryParse(MainConst.verString, out own) && own > new Version(0, 0, 0, 0))
+            if (Version.TryParse(header.partnerDataVersion, out need) && Version.TryParse(MainConst.verString, out own))
             {
                 if (need > own)
                 {
