@@ -80,10 +80,10 @@ namespace neoXPartner
 
         Ratio_23_8,
 
-        // 同じ 23 個の値の、新しい版の名前（宣言順で同じ値）
+        // 同じ 23 個の値の、新しい版の名前（GetRatioString が分母で選ぶ順：2:1 と 3:1、5:2、7:3 …）
         Ratio1_0 = Ratio_2_1,
-        Ratio0_1 = Ratio_5_2,
-        Ratio1_1 = Ratio_3_1,
+        Ratio0_1 = Ratio_3_1,
+        Ratio1_1 = Ratio_5_2,
         Ratio2_1 = Ratio_7_3,
         Ratio1_2 = Ratio_8_3,
         Ratio3_1 = Ratio_9_4,
