@@ -539,6 +539,8 @@ namespace neoXPartner
             Control c = null;
             if (items.Count == 1)
             {
+                // ItemInput.Init does nothing while isInitAll is set: each newly shown item initialises it again.
+                ItemInput.isInitAll = false;
                 c = GetItemPropertyControl(items[0]);
                 this.item = items[0];
             }
