@@ -226,6 +226,7 @@ namespace neoXPartner {
             timego.Tick += new EventHandler(Timego_Tick);
         }
         private void LayoutLabelView_Resize(object sender, EventArgs e) {
+            if (ownerChildLayout == null) return; // Mono auto-scales (resizes) in InitializeComponent's ResumeLayout, before the owner is set
             // Resizing is skipped while the main form is minimized, because the control's size is
             // then meaningless for laying out the canvas and the icon.
             if (MainFormNeoX.GetForm().WindowState == FormWindowState.Minimized) return;
