@@ -9,7 +9,7 @@ using Xunit;
 namespace neoXPartner.Tests
 {
     // 001 loaded into the test process, set up by the start steps the file and item code rest on
-    // (ProgramStart: read setting, init font).
+    // (ProgramStart: read setting, init font, the label list of init data).
     static class PartnerInit
     {
         static bool done;
@@ -23,13 +23,15 @@ namespace neoXPartner.Tests
                 ProgramStart start = ProgramStart.GetProgramStart();
                 foreach (string step in new[] { "ReadSettingStep_Step", "InitFontStep_Step" })
                     typeof(ProgramStart).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
+                DataCenter.GetData().labelManager.Init();
             }
             return DataCenter.GetET();
         }
 
-        internal static ChildLayout NewLabel(out PartnerData pdata)
+        // A new file's data (current: as the start's init data makes it, the one the item code draws with).
+        internal static ChildLayout NewLabel(out PartnerData pdata, bool current = false)
         {
-            pdata = DataCenter.GetData().NewPartnerData(false, DataSystemEnum.Std);
+            pdata = DataCenter.GetData().NewPartnerData(current, DataSystemEnum.Std);
             return pdata.layoutManager.layouts.Last().GetChildLayout(StockParam.ChildLayoutStockType.Normal);
         }
     }
@@ -76,9 +78,11 @@ namespace neoXPartner.Tests
             ChildLayout chl = PartnerInit.NewLabel(out PartnerData pdata);
             chl.owner.header.caption = "棚ラベル";
             TextItem text = new TextItem { owner = chl };
+            text.item.id = chl.keys.GetItemKey(ItemType.Text, null);
             text.item.caption = "品名";
             chl.AddItem(text);
             BarcodeItem bar = new BarcodeItem { owner = chl };
+            bar.item.id = chl.keys.GetItemKey(ItemType.Barcode, null);
             bar.item.barType = BarcodeType.CODE128;
             chl.AddItem(bar);
 
@@ -97,31 +101,31 @@ namespace neoXPartner.Tests
             for (int i = 0; i < written.dataSecs.Count; i++)
                 Assert.True(written.dataSecs[i].Equals(again.dataSecs[i]), "section " + written.dataSecs[i]);
         }
+
         // An .lp7 in the layout neo7File/neo7Data read (big-endian): the 512-byte file header, then sections of a
-        // 64-byte header and their data: a layout (header and one text item record), a table, a setting and the
-        // partner data (empty).
-        static void WriteLp7(string file, EncodeTransfer et)
+        // 64-byte header and their data: a layout (header and one text item record), its label, a table, a
+        // setting and the partner data (empty).
+        static PartnerBuffer Lp7(EncodeTransfer et)
         {
-            VarToByte.DataEndian = DataEndian.BigEndian;
             PartnerBuffer f = PartnerBuffer.MakeAPartnerBuffer();
             f.WriteString("Neo7Data", et, 8);
-            f.WriteReverse(20);
-            f.WriteUint(300);
-            f.WriteUint(4);
-            f.WriteUint(5);
+            f.WriteReverse(20);     // header id, versions, all-data flag
+            f.WriteUint(300);       // dpi
+            f.WriteUint(5);         // sections
+            f.WriteUint(5);         // preset number length
             f.WriteReverse(512 - f.Length);
 
             PartnerBuffer head = PartnerBuffer.MakeAPartnerBuffer();
-            head.WriteUint(101);
-            head.WriteUint(5);
+            head.WriteUint(1);      // child 0, its header
+            head.WriteUint(5);      // layout id
             head.WriteString("旧ラベル", et, 32);
-            head.WriteReverse(36);
+            head.WriteAsciiString("L1", 36);
             head.WriteUshort(300);
             head.WriteUshort(400);
             head.WriteUshort(1);
             head.WriteReverse(1024);
             PartnerBuffer items = PartnerBuffer.MakeAPartnerBuffer();
-            items.WriteUint(103);
+            items.WriteUint(3);     // child 0, its items
             items.WriteSbyte((sbyte)ItemType.Text);
             items.WriteAsciiString("T001", 4);
             items.WriteString("旧品名", et, 32);
@@ -136,13 +140,29 @@ namespace neoXPartner.Tests
             }
             Section(f, et, neo7FileDataSectionType.Layout, 2, layout);
 
+            PartnerBuffer label = PartnerBuffer.MakeAPartnerBuffer();
+            label.WriteUint(200);
+            label.WriteUint(0);
+            label.WriteAsciiString("L1", 36);
+            label.WriteString("40x30", et, 32);
+            label.WriteUshort(30);
+            label.WriteUshort(40);
+            label.WriteReverse(200 - 76);
+            Section(f, et, neo7FileDataSectionType.Label, 1, label);
+
             PartnerBuffer table = PartnerBuffer.MakeAPartnerBuffer();
-            table.WriteUint(256);
+            table.WriteUint(256 + 128 + 8);
             table.WriteUint(0);
             table.WriteUint(7);
             table.WriteString("産地", et, 32);
             table.WriteByte((byte)TableType.Code);
-            table.WriteReverse(256 - 41);
+            table.WriteByte(1);
+            table.WriteReverse(256 - 42);
+            table.WriteByte(0);
+            table.WriteString("産地名", et, 32);
+            table.WriteUshort(8);
+            table.WriteReverse(128 - 35);
+            table.WriteString("静岡", et, 8);
             Section(f, et, neo7FileDataSectionType.Table, 1, table);
 
             PartnerBuffer setting = PartnerBuffer.MakeAPartnerBuffer();
@@ -155,9 +175,7 @@ namespace neoXPartner.Tests
             setting.WriteString("2021", et, 120);
             Section(f, et, neo7FileDataSectionType.Setting, 1, setting);
             Section(f, et, neo7FileDataSectionType.PartnerData, 1, PartnerBuffer.MakeAPartnerBuffer(68));
-
-            f.SaveToFile(file);
-            VarToByte.DataEndian = DataEndian.LittleEndian;
+            return f;
         }
 
         static void Section(PartnerBuffer f, EncodeTransfer et, neo7FileDataSectionType type, uint count, PartnerBuffer data)
@@ -175,7 +193,9 @@ namespace neoXPartner.Tests
         {
             EncodeTransfer et = PartnerInit.Start();
             string file = Path.Combine(dir, "old.lp7");
-            WriteLp7(file, et); File.Copy(file, "/tmp/old.lp7", true);
+            VarToByte.DataEndian = DataEndian.BigEndian;
+            try { Lp7(et).SaveToFile(file); }
+            finally { VarToByte.DataEndian = DataEndian.LittleEndian; }
 
             neo7File xf = new neo7File();
             xf.Read(file, et);
@@ -190,7 +210,9 @@ namespace neoXPartner.Tests
             Layout lyt = pdata.layoutManager.layouts.Single(l => l.header.id == 5);
             Assert.Equal("旧ラベル", lyt.header.caption);
             Assert.Equal("旧品名", lyt.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.OfType<TextItem>().Single().item.caption);
-            Assert.Equal("産地", pdata.tableManager.tables.Single().header.caption);
+            Table tbl = pdata.tableManager.tables.Single();
+            Assert.Equal("産地", tbl.header.caption);
+            Assert.Equal("静岡", tbl.table.Rows[0]["産地名"]);
             Assert.Equal("20,21", pdata.commData.jan13_4);
         }
     }

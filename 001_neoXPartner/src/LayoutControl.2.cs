@@ -31,6 +31,7 @@ namespace neoXPartner
                     // 250 + 3 = 517.
                     viewPanel.Width = 32 + prSize.layoutItemViewSize + prSize.layoutPropertySize + 3;
                     splitter1.Dock = DockStyle.Right;
+                    splitter1.Width = 4; // Mono's Splitter keeps its old size when re-docked (.NET keeps the thickness)
                     layoutEditPanel.Dock = DockStyle.Fill;
                     Controls.AddRange(new Control[] { layoutEditPanel, splitter1, viewPanel });
 
@@ -49,6 +50,7 @@ namespace neoXPartner
                     // The property panel is hidden, so its width is left out: 32 + item view + 3.
                     viewPanel.Width = 32 + prSize.layoutItemViewSize + 3;
                     splitter1.Dock = DockStyle.Right;
+                    splitter1.Width = 4;
                     layoutEditPanel.Dock = DockStyle.Fill;
                     Controls.AddRange(new Control[] { layoutEditPanel, splitter1, viewPanel });
 
@@ -88,6 +90,7 @@ namespace neoXPartner
                 viewPanel.Dock = DockStyle.Bottom;
                 viewPanel.Height = 32 + prSize.layoutItemViewSize + 3;
                 splitter1.Dock = DockStyle.Bottom;
+                splitter1.Height = 4;
                 layoutEditPanel.Dock = DockStyle.Fill;
                 Controls.AddRange(new Control[] { layoutEditPanel, splitter1, viewPanel });
 

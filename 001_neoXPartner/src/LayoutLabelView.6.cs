@@ -546,6 +546,7 @@ namespace neoXPartner
 					this.owner.RefreshLayoutPreview();
 				}
 				this.owner.Refresh();
+				this.labelPic.Invalidate(); // Mono's Refresh repaints only the owner's direct children, not labelPic below them
 			}
 		}
 

@@ -435,6 +435,7 @@ namespace neoXPartner
 				}
 				layoutPanel.Height = viewStyle.layoutSize;
 				layoutAndPresetSplitter.Dock = DockStyle.Top;
+				layoutAndPresetSplitter.Height = 10; // Mono's Splitter keeps its old size when re-docked (.NET keeps the thickness)
 				layoutAndPresetSplitter.Enabled = true;
 				presetPanel.Dock = DockStyle.Fill;
 				// The controls are re-added with the Fill panel first and the Top or Left panel
@@ -469,6 +470,7 @@ namespace neoXPartner
 				layoutPanel.Dock = DockStyle.Left;
 				layoutPanel.Width = viewStyle.layoutSize;
 				layoutAndPresetSplitter.Dock = DockStyle.Left;
+				layoutAndPresetSplitter.Width = 10;
 				layoutAndPresetSplitter.Enabled = true;
 				presetPanel.Dock = DockStyle.Fill;
 				layoutAndPresetPanel.Controls.AddRange(new Control[]
@@ -538,6 +540,7 @@ namespace neoXPartner
 				}
 				layoutPanel.Height = viewStyle.layoutSize;
 				layoutAndPresetSplitter.Dock = DockStyle.Top;
+				layoutAndPresetSplitter.Height = 10;
 				layoutAndPresetSplitter.Enabled = true;
 				presetPanel.Dock = DockStyle.Fill;
 				layoutAndPresetPanel.Controls.AddRange(new Control[]
@@ -576,6 +579,7 @@ namespace neoXPartner
 				}
 				layoutPanel.Height = viewStyle.layoutSize;
 				layoutAndPresetSplitter.Dock = DockStyle.Top;
+				layoutAndPresetSplitter.Height = 10;
 				// The splitter stays docked but is disabled, so the layout height comes only from
 				// the saved layoutSize.
 				layoutAndPresetSplitter.Enabled = false;
@@ -782,6 +786,7 @@ namespace neoXPartner
 				ResetViewStyleSizeSetting();
 				ResetLayoutPresetStyle();
 			}
+			ResetAddItem(); // the add-item bar follows the layout kind; nothing else in the tree fills it
 		}
 
 		private void InitPresetControl()

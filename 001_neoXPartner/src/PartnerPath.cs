@@ -450,6 +450,14 @@ namespace neoXPartner {
         /// </summary>
         public static bool IsMutexLocked(string key)
         {
+            if (Type.GetType("Mono.Runtime") != null)
+            {
+                if (heldKeys.ContainsKey(key)) return true;
+                System.Net.Sockets.Socket s = BindKey(key);
+                if (s == null) return true;
+                s.Close();
+                return false;
+            }
             try
             {
                 System.Threading.Mutex testMutex = new System.Threading.Mutex(false, key);
@@ -465,6 +473,36 @@ namespace neoXPartner {
             }
 
             return false;
+        }
+
+        // Mono's named mutexes are seen only inside their own process: there a held key is also an abstract
+        // unix socket bound under its name, which other processes can test and the kernel frees when the process ends.
+        private static readonly System.Collections.Generic.Dictionary<string, System.Net.Sockets.Socket> heldKeys = new System.Collections.Generic.Dictionary<string, System.Net.Sockets.Socket>();
+
+        public static void HoldKey(string key)
+        {
+            if (Type.GetType("Mono.Runtime") != null) heldKeys[key] = BindKey(key);
+        }
+
+        private static System.Net.Sockets.Socket BindKey(string key)
+        {
+            System.Net.Sockets.Socket s = new System.Net.Sockets.Socket(System.Net.Sockets.AddressFamily.Unix, System.Net.Sockets.SocketType.Stream, System.Net.Sockets.ProtocolType.Unspecified);
+            try { s.Bind(new KeyEndPoint(key)); return s; }
+            catch (System.Net.Sockets.SocketException) { s.Close(); return null; }
+        }
+
+        private class KeyEndPoint : System.Net.EndPoint
+        {
+            private readonly string key;
+            public KeyEndPoint(string key) { this.key = key; }
+            public override System.Net.Sockets.AddressFamily AddressFamily { get { return System.Net.Sockets.AddressFamily.Unix; } }
+            public override System.Net.SocketAddress Serialize()
+            {
+                byte[] name = System.Text.Encoding.UTF8.GetBytes("neo10Partner." + key);
+                System.Net.SocketAddress sa = new System.Net.SocketAddress(System.Net.Sockets.AddressFamily.Unix, 3 + name.Length);
+                for (int i = 0; i < name.Length; i++) sa[3 + i] = name[i]; // sa[2] stays 0: an abstract name
+                return sa;
+            }
         }
     }
 }

@@ -97,6 +97,7 @@ namespace neoXPartner
             // This mutex is named by PartnerPath.guid, so WaitOne blocks until any other process
             // holding the same name releases it.
             Mutex mutex = new Mutex(false, PartnerPath.guid);
+            PartnerPath.HoldKey(PartnerPath.guid);
 
             if (mutex.WaitOne())
             {
@@ -129,6 +130,7 @@ namespace neoXPartner
                         // whole life of the main form, so the folder is not cleared while the form
                         // is using it.
                         Mutex mutex_file = new Mutex(false, dir1.Name);
+                        PartnerPath.HoldKey(dir1.Name);
 
                         if (mutex_file.WaitOne())
                         {

@@ -237,7 +237,7 @@ namespace neoXPartner
                 // strips the quotes again.
                 string arg = string.Format("{0} \"{1}\"",
                                             ProgramCommand.clearUDFontArg,
-                                            UDFontManager.udFontPath);
+                                            UDFontManager.udFontPath.TrimEnd('\\')); // a trailing '\' escapes the closing quote; Mono then refuses to start the child
 
                 Program.Restart(arg, true);
             }

@@ -774,6 +774,29 @@ namespace Infragistics.Win.UltraWinGrid
             if (e.ListChangedType == ListChangedType.Reset) InitializeLayout?.Invoke(this, new InitializeLayoutEventArgs(layout));
         }
 
+        // Mono's DataGridView adds or drops no column when the bound table gains or loses one (.NET's and the grid's do).
+        private IBindingList schemaList;
+        protected override void OnDataSourceChanged(EventArgs e)
+        {
+            base.OnDataSourceChanged(e);
+            if (schemaList != null) schemaList.ListChanged -= SchemaChanged;
+            schemaList = DataSource as IBindingList;
+            if (schemaList != null) schemaList.ListChanged += SchemaChanged;
+        }
+
+        private void SchemaChanged(object sender, ListChangedEventArgs e)
+        {
+            string name = e.PropertyDescriptor == null ? null : e.PropertyDescriptor.Name;
+            if (name == null) return;
+            if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded && Columns[name] == null)
+            {
+                DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
+                c.Name = c.DataPropertyName = c.HeaderText = name;
+                Columns.Add(c);
+            }
+            if (e.ListChangedType == ListChangedType.PropertyDescriptorDeleted && Columns[name] != null) Columns.Remove(name);
+        }
+
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
         {
             base.OnColumnAdded(e);
