@@ -7,19 +7,23 @@ namespace midaTra
 {
     /// <summary>
     /// Process names for the name checks of the programs. Under Mono other managed processes are named after
-    /// the runtime ("mono-sgen"); their name is then the first .exe of their command line.
+    /// the runtime ("mono-sgen"); their name is then the first .exe of their command line. A process that ends while it is read has
+    /// no name.
     /// </summary>
     public static class ProcessNames
     {
         public static string Of(Process p)
         {
-            string name = p.ProcessName;
-            if (!name.StartsWith("mono")) return name;
+            string name = "";
             try
             {
-                foreach (string arg in File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'))
+                name = p.ProcessName;
+                if (name.StartsWith("mono"))
                 {
-                    if (arg.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)) return Path.GetFileNameWithoutExtension(arg);
+                    foreach (string arg in File.ReadAllText("/proc/" + p.Id + "/cmdline").Split('\0'))
+                    {
+                        if (arg.EndsWith(".exe", StringComparison.OrdinalIgnoreCase)) return Path.GetFileNameWithoutExtension(arg);
+                    }
                 }
             }
             catch
@@ -33,13 +37,7 @@ namespace midaTra
             List<Process> ps = new List<Process>();
             foreach (Process p in Process.GetProcesses())
             {
-                try
-                {
-                    if (Of(p) == name) ps.Add(p);
-                }
-                catch
-                {
-                }
+                if (Of(p) == name) ps.Add(p);
             }
             return ps.ToArray();
         }
