@@ -32,7 +32,7 @@ namespace neoXPartner
                     layoutTabControl.Tabs.RemoveAt(i);
                 }
                 myPData = pdata;
-                foreach (Layout lyt in pdata.GetLayoutList().layouts)
+                foreach (Layout lyt in pdata.GetLayoutList().layouts.ToList())
                 {
                     LoadLayout(lyt, pdata.et);
                 }

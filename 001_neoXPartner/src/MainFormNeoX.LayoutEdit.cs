@@ -266,6 +266,9 @@ namespace neoXPartner
                         // 指定コントロール情報の設定（None)
                         layout.header.dataSystem = DataSystemEnum.None;
                         // 作成
+                        // ウィザードで作ったラベルを登録
+                        if (!pdata.labelManager.ContainsLabel(form_v.Option.Label.Label.label.gid))
+                            pdata.labelManager.labels.Add(form_v.Option.Label.Label);
                         Preset preset = layout.InitDiscountLayout(et, form_v.Option);
                         // 親オブジェクト追加
                         preset.owner = pdata.presetManager;
@@ -419,6 +422,9 @@ namespace neoXPartner
                         // 指定コントロール情報の設定（None)
                         layout.header.dataSystem = DataSystemEnum.None;
                         // 作成
+                        // ウィザードで作ったラベルを登録
+                        if (!pdata.labelManager.ContainsLabel(form_v.Option.Label.Label.label.gid))
+                            pdata.labelManager.labels.Add(form_v.Option.Label.Label);
                         Preset preset = layout.InitDiscountLayout(et, form_v.Option);
                         // 親オブジェクト追加
                         preset.owner = pdata.presetManager;

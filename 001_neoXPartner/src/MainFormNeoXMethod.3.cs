@@ -426,7 +426,7 @@ namespace neoXPartner
 								string fullName = System.IO.Path.GetFullPath(dirName + fileName);
 								// After GetFullPath resolves segments such as "..", any file that
 								// would land outside the chosen folder is skipped.
-								if (!fullName.StartsWith(dirName + "\\", StringComparison.OrdinalIgnoreCase))
+								if (!fullName.StartsWith(dirName + System.IO.Path.DirectorySeparatorChar, StringComparison.OrdinalIgnoreCase))
 								{
 									continue;
 								}

@@ -7,7 +7,7 @@ namespace neoXPartner
 {
     /// <summary>
     /// 新規作成時のラベル選択ダイアログ。起動時（isRunFirst）は最近使ったファイルも開ける。
-    /// OK でラベルを選んだときは label に設定し、isNewFile なら現在データのラベル一覧の先頭に入れる。
+    /// OK でラベルを選んだときは label に設定し、現在データのラベル一覧に入れる（isNewFile なら一覧を入れ替える）。
     /// ファイルを選んだときは openFileName にそのパスが入る。
     /// </summary>
     public class NewLabelForm : CommonDialog, IUIAppColorSet
@@ -94,12 +94,9 @@ namespace neoXPartner
             label.label.gid = Guid.NewGuid().ToString();
             if (label.label.gapF <= 0) label.label.isForbidCut = true;
             openFileName = "";
-            if (isNewFile)
-            {
-                PartnerLabelManager mng = DataCenter.GetData().GetCurrentPartnerData().labelManager;
-                mng.labels.Clear();
-                mng.labels.Add(label);
-            }
+            PartnerLabelManager mng = DataCenter.GetData().GetCurrentPartnerData().labelManager;
+            if (isNewFile) mng.labels.Clear();
+            mng.labels.Add(label);
             DialogResult = DialogResult.OK;
         }
 

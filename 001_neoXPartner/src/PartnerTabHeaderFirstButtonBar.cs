@@ -13,12 +13,18 @@ namespace neoXPartner
     public class PartnerTabHeaderFirstButtonBar : Button, IUIAppColorSet
     {
         private ContextMenuStrip menu = new ContextMenuStrip();
+        private UI.PartnerControl.Ribbon.FileMenuNewControl newControl = new UI.PartnerControl.Ribbon.FileMenuNewControl();
+        private FileMenuImportControl importControl = new FileMenuImportControl();
+        private FileMenuOutportControl outportControl = new FileMenuOutportControl();
 
         public PartnerTabHeaderFirstButtonBar()
         {
             FlatStyle = FlatStyle.Flat;
             FlatAppearance.BorderSize = 0;
             Text = "メニュー";
+            newControl.NewDataChanged += (s, e) => menu.Close();
+            importControl.ImportData += (s, e) => menu.Close();
+            outportControl.OutportData += (s, e) => menu.Close();
         }
 
         protected override void OnClick(EventArgs e)
@@ -28,6 +34,14 @@ namespace neoXPartner
             PartnerTab tab = header == null ? null : header.Parent as PartnerTab;
             if (tab == null) return;
             menu.Items.Clear();
+            // The file menu: new, import and export panels, each as a drop-down of its own.
+            newControl.SetButtomEnable();
+            importControl.SetButtomEnable();
+            outportControl.SetButtomEnable();
+            AddPanel("新規作成", newControl);
+            AddPanel("インポート", importControl);
+            AddPanel("エクスポート", outportControl);
+            menu.Items.Add(new ToolStripSeparator());
             foreach (PartnerTabHead h in header.headers)
             {
                 IShowMenuRibbonButton m = tab.GetPage(h.key) as IShowMenuRibbonButton;
@@ -37,6 +51,13 @@ namespace neoXPartner
                 menu.Items.Add(item);
             }
             menu.Show(this, 0, Height);
+        }
+
+        private void AddPanel(string text, Control panel)
+        {
+            ToolStripDropDown dd = new ToolStripDropDown();
+            dd.Items.Add(new ToolStripControlHost(panel) { AutoSize = false, Size = panel.Size });
+            menu.Items.Add(new ToolStripMenuItem(text) { DropDown = dd });
         }
 
         public void ResetUI(UIAPPSettingManager.UIAPPSetting setting)

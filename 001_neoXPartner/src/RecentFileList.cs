@@ -110,7 +110,7 @@ namespace neoXPartner
         {
             // Rejects names without a backslash or starting with one, so only full local paths are
             // stored.
-            if (file.IndexOf("\\") <= 0) return; // フルパスのみを受け入れる
+            if (file.IndexOf("\\") <= 0 && !file.StartsWith("/")) return; // フルパスのみを受け入れる
             //デフォルトフォルダは登録しない
             FileInfo fi = new FileInfo(file);
             if (fi.Directory.FullName == PartnerPath.GetExeSamplePath()) return;

@@ -54,6 +54,11 @@ namespace neoXPartner
 
         public void Init()
         {
+            if (option.Label.label.gid == "")
+            {
+                option.Label = DataCenter.GetData().GetCurrentPartnerData().labelManager.GetDefaultLabel().Copy();
+                option.Label.label.gid = Guid.NewGuid().ToString();
+            }
             neoXLabel l = option.Label.label;
             captionTextBox.Text = l.caption;
             widthNumericUpDown.Value = Math.Max(widthNumericUpDown.Minimum, Math.Min(widthNumericUpDown.Maximum, (decimal)l.widthF));
