@@ -22,9 +22,9 @@ namespace neoXPartner
             FlatStyle = FlatStyle.Flat;
             FlatAppearance.BorderSize = 0;
             Text = "メニュー";
-            newControl.NewDataChanged += (s, e) => menu.Close();
-            importControl.ImportData += (s, e) => menu.Close();
-            outportControl.OutportData += (s, e) => menu.Close();
+            // The menu is closed as a panel button is pressed, so that it holds no keyboard while the command's dialogs are open.
+            foreach (Control panel in new Control[] { newControl, importControl, outportControl })
+                foreach (Control c in panel.Controls) c.MouseDown += (s, e) => menu.Close();
         }
 
         protected override void OnClick(EventArgs e)

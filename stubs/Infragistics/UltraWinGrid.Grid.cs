@@ -278,17 +278,21 @@ namespace Infragistics.Win.UltraWinGrid
         #endregion
 
         #region active cell and row
+        private UltraGridCell hiddenActive;
         public UltraGridCell ActiveCell
         {
             get
             {
                 DataGridViewCell c = CurrentCell;
+                if (c == null && hiddenActive != null) return hiddenActive;
                 return c == null || c.RowIndex < 0 ? null : RowOf(base.Rows[c.RowIndex]).CellOf(Columns[c.ColumnIndex]);
             }
             set
             {
                 if (value != null && editCell == value) return;
                 ExitEditMode(true);
+                // a cell of a hidden column can be active too (DataGridView can't make it current)
+                hiddenActive = value != null && !value.Column.C.Visible ? value : null;
                 SetCurrent(value == null ? null : value.Row.R.Cells[value.Column.Index]);
             }
         }
@@ -350,8 +354,11 @@ namespace Infragistics.Win.UltraWinGrid
         private bool MoveTo(DataGridViewCell c)
         {
             if (c == null) return false;
+            int ri = c.RowIndex, ci = c.ColumnIndex;
             ExitEditMode(true);
-            SetCurrent(c);
+            // the edit's handlers may rebind the rows, so the target is looked up again by index
+            if (ri >= base.Rows.Count) return false;
+            SetCurrent(base.Rows[ri].Cells[ci]);
             UltraGridCell cell = ActiveCell;
             if (cell == null) return false;
             BeginSelection();
@@ -364,6 +371,9 @@ namespace Infragistics.Win.UltraWinGrid
         #endregion
 
         #region editing
+        // Mono's DataGridView begins its own edit on a key even in EditProgrammatically; this grid edits only with its own editor.
+        public override bool BeginEdit(bool selectAll) { return false; }
+
         private bool EnterEditMode()
         {
             UltraGridCell cell = ActiveCell;
@@ -778,10 +788,26 @@ namespace Infragistics.Win.UltraWinGrid
         private IBindingList schemaList;
         protected override void OnDataSourceChanged(EventArgs e)
         {
+            if (DataSource is BindingSource && !(DataSource is UiThreadSource)) { DataSource = new UiThreadSource(this, DataSource); return; }
             base.OnDataSourceChanged(e);
             if (schemaList != null) schemaList.ListChanged -= SchemaChanged;
             schemaList = DataSource as IBindingList;
             if (schemaList != null) schemaList.ListChanged += SchemaChanged;
+        }
+
+        // Mono's DataGridView rebuilds its rows on the thread a list change comes from (a table's AcceptChanges on a pool
+        // thread resets it): such changes reach the grid on its own thread, and a reset that keeps the row count is dropped.
+        private class UiThreadSource : BindingSource
+        {
+            private readonly UltraGrid owner;
+            internal UiThreadSource(UltraGrid owner, object source) { this.owner = owner; DataSource = source; }
+
+            protected override void OnListChanged(ListChangedEventArgs e)
+            {
+                if (owner == null || !owner.InvokeRequired) { base.OnListChanged(e); return; }
+                if (e.ListChangedType == ListChangedType.Reset && Count == owner.BaseRows.Count) return;
+                owner.BeginInvoke((MethodInvoker)(() => base.OnListChanged(new ListChangedEventArgs(ListChangedType.Reset, -1))));
+            }
         }
 
         private void SchemaChanged(object sender, ListChangedEventArgs e)

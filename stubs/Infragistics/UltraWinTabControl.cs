@@ -174,6 +174,8 @@ namespace Infragistics.Win.UltraWinTabControl
             try { a(); }
             finally { quiet--; }
             if (sel != null && sel.Visible && TabPages.Contains(sel.TabPage) && base.SelectedTab != sel.TabPage) { quiet++; try { base.SelectedTab = sel.TabPage; } finally { quiet--; } }
+            // Mono leaves the page hidden that comes to the selected place when the selected one is taken out.
+            if (base.SelectedTab != null && !base.SelectedTab.Visible) base.SelectedTab.Show();
         }
 
         private static UltraTab TabOf(TabPage page) { return (page as UltraTabPageControl)?.Tab; }
