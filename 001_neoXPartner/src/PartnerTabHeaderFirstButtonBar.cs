@@ -41,6 +41,8 @@ namespace neoXPartner
             AddPanel("新規作成", newControl);
             AddPanel("インポート", importControl);
             AddPanel("エクスポート", outportControl);
+            menu.Items.Add(new ToolStripMenuItem("文書保護", null, (s, ev) => MainFormNeoX.GetForm().method.fileEdit.SetPassword()));
+            menu.Items.Add(new ToolStripMenuItem("データ互換性情報", null, (s, ev) => MainFormNeoX.GetForm().method.fileEdit.ShowDataVersion()));
             menu.Items.Add(new ToolStripSeparator());
             foreach (PartnerTabHead h in header.headers)
             {

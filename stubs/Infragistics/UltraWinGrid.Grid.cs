@@ -793,6 +793,7 @@ namespace Infragistics.Win.UltraWinGrid
             if (schemaList != null) schemaList.ListChanged -= SchemaChanged;
             schemaList = DataSource as IBindingList;
             if (schemaList != null) schemaList.ListChanged += SchemaChanged;
+            SyncSchema();
         }
 
         // Mono's DataGridView rebuilds its rows on the thread a list change comes from (a table's AcceptChanges on a pool
@@ -812,15 +813,25 @@ namespace Infragistics.Win.UltraWinGrid
 
         private void SchemaChanged(object sender, ListChangedEventArgs e)
         {
-            string name = e.PropertyDescriptor == null ? null : e.PropertyDescriptor.Name;
-            if (name == null) return;
-            if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded && Columns[name] == null)
+            if (e.ListChangedType == ListChangedType.PropertyDescriptorAdded || e.ListChangedType == ListChangedType.PropertyDescriptorDeleted
+                || e.ListChangedType == ListChangedType.PropertyDescriptorChanged) SyncSchema();
+        }
+
+        // Bound columns follow the source's properties: a column of an earlier source or under an old name goes, a new one comes.
+        private void SyncSchema()
+        {
+            ITypedList tl = DataSource as ITypedList;
+            if (tl == null) return;
+            PropertyDescriptorCollection props = tl.GetItemProperties(null);
+            for (int i = Columns.Count - 1; i >= 0; i--)
+                if (!string.IsNullOrEmpty(Columns[i].DataPropertyName) && props.Find(Columns[i].DataPropertyName, false) == null) Columns.RemoveAt(i);
+            foreach (PropertyDescriptor pd in props)
             {
+                if (Columns[pd.Name] != null) continue;
                 DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                c.Name = c.DataPropertyName = c.HeaderText = name;
+                c.Name = c.DataPropertyName = c.HeaderText = pd.Name;
                 Columns.Add(c);
             }
-            if (e.ListChangedType == ListChangedType.PropertyDescriptorDeleted && Columns[name] != null) Columns.Remove(name);
         }
 
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)
