@@ -1010,6 +1010,25 @@ namespace Infragistics.Win.UltraWinGrid
                 ControlPaint.DrawComboButton(e.Graphics, new Rectangle(b.Right - 18, b.Y + 1, 17, b.Height - 3), ButtonState.Normal);
                 e.Handled = true;
             }
+            else if (e.FormattedValue is string && ((string)e.FormattedValue).Length > 0 && (e.PaintParts & DataGridViewPaintParts.ContentForeground) != 0)
+            {
+                // Mono draws no text whose line is taller than the cell (the 11pt cell font in a 21-pixel row): it is drawn here.
+                e.Paint(e.ClipBounds, e.PaintParts & ~DataGridViewPaintParts.ContentForeground);
+                DataGridViewCellStyle s = e.CellStyle;
+                int a = s.Alignment == DataGridViewContentAlignment.NotSet ? 16 : (int)s.Alignment;
+                using (StringFormat f = new StringFormat())
+                using (SolidBrush b = new SolidBrush((e.State & DataGridViewElementStates.Selected) != 0 ? s.SelectionForeColor : s.ForeColor))
+                {
+                    f.LineAlignment = a < 16 ? StringAlignment.Near : a < 256 ? StringAlignment.Center : StringAlignment.Far;
+                    f.Alignment = (a & 0x111) != 0 ? StringAlignment.Near : (a & 0x222) != 0 ? StringAlignment.Center : StringAlignment.Far;
+                    if (s.WrapMode != DataGridViewTriState.True) f.FormatFlags |= StringFormatFlags.NoWrap;
+                    f.Trimming = StringTrimming.EllipsisCharacter;
+                    Rectangle r = e.CellBounds;
+                    r.Inflate(-2, -1);
+                    e.Graphics.DrawString((string)e.FormattedValue, s.Font, b, r, f);
+                }
+                e.Handled = true;
+            }
         }
 
         private void PaintRowSelector(DataGridViewCellPaintingEventArgs e)
