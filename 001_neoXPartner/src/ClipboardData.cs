@@ -544,7 +544,8 @@ namespace neoXPartner
 				if (fi2.Exists == false) return false;
 
 				var img = Clipboard.GetImage();
-				if (img == null) return false;
+				// Mono's X11 clipboard holds the image but gives none back; then its presence is the check.
+				if (img == null) return Clipboard.ContainsImage();
 
 				var bmp1 = (Bitmap)Bitmap.FromFile(fi2.FullName);
 				var bmp2 = (Bitmap)img;

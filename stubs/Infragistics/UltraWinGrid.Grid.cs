@@ -15,9 +15,9 @@ namespace Infragistics.Win.UltraWinGrid
         public virtual void UpdateData()
         {
             EndEdit();
-            BindingSource bs = DataSource as BindingSource;
+            BindingSource bs = base.DataSource as BindingSource;
             if (bs != null) bs.EndEdit();
-            else if (DataSource != null && BindingContext != null) BindingContext[DataSource, DataMember].EndCurrentEdit();
+            else if (base.DataSource != null && BindingContext != null) BindingContext[base.DataSource, DataMember].EndCurrentEdit();
         }
     }
 
@@ -103,8 +103,8 @@ namespace Infragistics.Win.UltraWinGrid
         // Settings belong to one data source; binding another one starts afresh.
         private void EnsureState()
         {
-            if (ReferenceEquals(DataSource, stateSource)) return;
-            stateSource = DataSource;
+            if (ReferenceEquals(base.DataSource, stateSource)) return;
+            stateSource = base.DataSource;
             columnState.Clear();
             rowState.Clear();
             savedOrder = null;
@@ -142,7 +142,7 @@ namespace Infragistics.Win.UltraWinGrid
 
         private CurrencyManager Manager
         {
-            get { try { return DataSource == null || BindingContext == null ? null : BindingContext[DataSource, DataMember] as CurrencyManager; } catch (ArgumentException) { return null; } }
+            get { try { return base.DataSource == null || BindingContext == null ? null : BindingContext[base.DataSource, DataMember] as CurrencyManager; } catch (ArgumentException) { return null; } }
         }
 
         internal int IndexOfDataRow(DataRow key)
@@ -741,6 +741,14 @@ namespace Infragistics.Win.UltraWinGrid
             try { base.OnKeyDown(e); } finally { keyNav = false; }
         }
 
+        // Mono asks IsInputChar again after PreProcessMessage (.NET asks once per char): the char is pre-processed once here and handed on.
+        public override bool PreProcessMessage(ref Message msg)
+        {
+            if (!onMono || msg.Msg != 0x102) return base.PreProcessMessage(ref msg);
+            if (!base.PreProcessMessage(ref msg)) WndProc(ref msg);
+            return true;
+        }
+
         protected override bool ProcessDialogKey(Keys keyData)
         {
             if (editCell != null && keyData == Keys.Escape) { ExitEditMode(false); return true; }
@@ -786,12 +794,19 @@ namespace Infragistics.Win.UltraWinGrid
 
         // Mono's DataGridView adds or drops no column when the bound table gains or loses one (.NET's and the grid's do).
         private IBindingList schemaList;
+        // The source the code bound, not the wrapper that brings its list changes to the grid's thread.
+        public new object DataSource
+        {
+            get { UiThreadSource w = base.DataSource as UiThreadSource; return w != null ? w.DataSource : base.DataSource; }
+            set { base.DataSource = value; }
+        }
+
         protected override void OnDataSourceChanged(EventArgs e)
         {
-            if (DataSource is BindingSource && !(DataSource is UiThreadSource)) { DataSource = new UiThreadSource(this, DataSource); return; }
+            if (base.DataSource is BindingSource && !(base.DataSource is UiThreadSource)) { base.DataSource = new UiThreadSource(this, base.DataSource); return; }
             base.OnDataSourceChanged(e);
             if (schemaList != null) schemaList.ListChanged -= SchemaChanged;
-            schemaList = DataSource as IBindingList;
+            schemaList = base.DataSource as IBindingList;
             if (schemaList != null) schemaList.ListChanged += SchemaChanged;
             SyncSchema();
         }
@@ -801,7 +816,15 @@ namespace Infragistics.Win.UltraWinGrid
         private class UiThreadSource : BindingSource
         {
             private readonly UltraGrid owner;
-            internal UiThreadSource(UltraGrid owner, object source) { this.owner = owner; DataSource = source; }
+            internal UiThreadSource(UltraGrid owner, object source)
+            {
+                this.owner = owner;
+                DataSource = source;
+                // Mono's BindingSource rebuilds its list whenever its source's current item changes (as on a cell edit); .NET's does not.
+                MethodInfo m = onMono ? typeof(BindingSource).GetMethod("OnParentCurrencyManagerChanged", Priv) : null;
+                CurrencyManager cm = ((ICurrencyManagerProvider)source).CurrencyManager;
+                if (m != null && cm != null) cm.CurrentItemChanged -= (EventHandler)Delegate.CreateDelegate(typeof(EventHandler), this, m);
+            }
 
             protected override void OnListChanged(ListChangedEventArgs e)
             {
@@ -820,7 +843,7 @@ namespace Infragistics.Win.UltraWinGrid
         // Bound columns follow the source's properties: a column of an earlier source or under an old name goes, a new one comes.
         private void SyncSchema()
         {
-            ITypedList tl = DataSource as ITypedList;
+            ITypedList tl = base.DataSource as ITypedList;
             if (tl == null) return;
             PropertyDescriptorCollection props = tl.GetItemProperties(null);
             for (int i = Columns.Count - 1; i >= 0; i--)
