@@ -105,12 +105,12 @@ namespace neoXPartner
                         t.Wait();
                     }
                 }
-                // Disposal and a forced double collection run off the UI thread. The second
-                // Collect reclaims objects freed by finalizers that ran in between.
+                // The form is disposed on the UI thread; the table disposal and a forced double
+                // collection run off it. The second Collect reclaims objects freed by finalizers.
+                frm.Dispose();
                 Task.Run(() =>
                 {
                     tmp.Dispose();
-                    frm.Dispose();
                     frm = null;
                     GC.Collect();
                     GC.WaitForPendingFinalizers();
