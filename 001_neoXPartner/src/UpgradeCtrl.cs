@@ -97,6 +97,8 @@ namespace neoXPartner
                 );
 
             File.Copy(newExeFile, exeFile);
+            // Under Mono the upgrader can start the setup only once it is marked executable (Windows starts any .exe).
+            if (Type.GetType("Mono.Runtime") != null) Process.Start("chmod", "+x \"" + exeFile.Replace('\\', '/') + "\"").WaitForExit();
 
             exeFile = "\"" + exeFile + "\"";
 
