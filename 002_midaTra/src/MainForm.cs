@@ -82,6 +82,9 @@ namespace midaTra
 		private void exitServerToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			PartnerServer.Stop();
+			// The tray icon goes before the form: left to its finalizer, it runs after Mono's X11 driver has shut down.
+			mainNotifyIcon.Visible = false;
+			mainNotifyIcon.Dispose();
 			Close();
 		}
 
