@@ -25,7 +25,7 @@ namespace neoXPartner.Tests
         public PrinterStandIn()
         {
             string exe = Path.Combine(ServerTests.binDir, "neo10PrinterStub.exe");
-            printer = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" -tcp 10086-10095") { UseShellExecute = false, RedirectStandardOutput = true });
+            printer = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" -tcp 10086-") { UseShellExecute = false, RedirectStandardOutput = true });
             printer.StandardOutput.ReadLine();
         }
 

@@ -4,8 +4,10 @@
 // connection: STX cmd [US text]* [US BN int32 len bytes]* ETX in, STX [US text | US BN int32 len bytes]* ETX out.
 // It keeps what it is sent: UploadData returns the last DownloadData, ReadLogs the same file until ClearLogs,
 // Get*Options the last Set*Options, GetMaintLogs the AddMaintLog records (time yyMMddHHmmss, short id, 50 bytes).
-// Usage: mono neo10PrinterStub.exe [-tcp 10088[,10086-10095]|none] [-udp 54321|none] [-id PID0001]
+// Usage: mono neo10PrinterStub.exe [-tcp 10088[,10086-10095]|10086-|none] [-udp 54321|none] [-id PID0001]
 //        [-name FakePrinter] [-mac 00:11:22:33:44:55] [-flag 1]
+// An open-ended range (10086-) listens ten ports ahead of the highest port used so far: the server forwards each USB
+// send to the next local port of its run (10086 + n, up to 65535), too many to hold open at once.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +27,7 @@ namespace PrinterStub
         static readonly MemoryStream maintLogs = new MemoryStream();
         static int printedJobs = 0;
         static string id = "PID0001", name = "FakePrinter", mac = "00:11:22:33:44:55", flag = "1";
+        static int highest = IPEndPoint.MaxPort;
 
         static void Main(string[] args)
         {
@@ -46,13 +49,11 @@ namespace PrinterStub
                 foreach (string part in tcp.Split(','))
                 {
                     string[] range = part.Split('-');
-                    int from = int.Parse(range[0]), to = int.Parse(range[range.Length - 1]);
+                    bool open = range[range.Length - 1] == "";
+                    int from = int.Parse(range[0]), to = open ? from + 9 : int.Parse(range[range.Length - 1]);
+                    if (open) highest = to;
                     for (int port = from; port <= to; port++)
-                    {
-                        TcpListener listener = new TcpListener(IPAddress.Loopback, port);
-                        listener.Start();
-                        new Thread(() => Listen(listener)) { IsBackground = true }.Start();
-                    }
+                        Open(port);
                 }
             }
             Console.WriteLine("printer stand-in {0} ({1}) tcp {2}, udp {3}", name, mac, tcp, udp);
@@ -76,11 +77,26 @@ namespace PrinterStub
             }
         }
 
+        static void Open(int port)
+        {
+            TcpListener listener = new TcpListener(IPAddress.Loopback, port);
+            listener.Start();
+            new Thread(() => Listen(listener)) { IsBackground = true }.Start();
+        }
+
+        static void OpenUpTo(int port)
+        {
+            lock (store)
+                while (highest < Math.Min(port, IPEndPoint.MaxPort))
+                    Open(++highest);
+        }
+
         static void Listen(TcpListener listener)
         {
             while (true)
             {
                 TcpClient client = listener.AcceptTcpClient();
+                OpenUpTo(((IPEndPoint)listener.LocalEndpoint).Port + 10);
                 new Thread(() => Serve(client)) { IsBackground = true }.Start();
             }
         }
