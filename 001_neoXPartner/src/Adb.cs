@@ -302,7 +302,8 @@ namespace neoXPartner
                         }
                     }
 
-                    string targetfilepath = path + now + ".png";
+                    // GDI+ (Bitmap, Image.FromFile, Save) takes the path as it is: folders separated as this system does.
+                    string targetfilepath = (path + now + ".png").Replace('\\', Path.DirectorySeparatorChar);
 
                     File.Copy(getfilepath, targetfilepath);
 
