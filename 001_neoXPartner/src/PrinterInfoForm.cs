@@ -1,5 +1,6 @@
 using System;
 using System.Drawing;
+using System.Text;
 using System.Windows.Forms;
 
 namespace neoXPartner
@@ -21,7 +22,15 @@ namespace neoXPartner
 
         private void PrinterInfoForm_Load(object sender, EventArgs e)
         {
-            infoTextBox.Text = (printerInfo ?? "").Replace("\r\n", "\n").Replace("\n", "\r\n");
+            // The reply is the JSON that PrinterInfo reads: groups (groupName) of items (first, second).
+            var sb = new StringBuilder();
+            foreach (PrinterInfoGroup group in new PrinterInfo(printerInfo).groups)
+            {
+                sb.AppendLine("[" + group.groupName + "]");
+                foreach (PrinterInfoGroup.InfoItem item in group.subList ?? new PrinterInfoGroup.InfoItem[0])
+                    sb.AppendLine("    " + item.first + " : " + item.second);
+            }
+            infoTextBox.Text = sb.ToString();
             infoTextBox.Select(0, 0);
             ResetUI(UIAPPSettingManager.Setting);
         }
