@@ -9,7 +9,8 @@ namespace neoXPartner
     /// </summary>
     public class AddMaintLogForm : CommonDialog, IUIAppColorSet
     {
-        public short Id { get { return (short)idNumericUpDown.Value; } }
+        // Mono's NumericUpDown can leave a single typed change uncommitted, so the shown text is read first.
+        public short Id { get { short id; return short.TryParse(idNumericUpDown.Text, out id) ? id : (short)idNumericUpDown.Value; } }
         public string Summary { get { return summaryTextBox.Text; } }
 
         private Label idLabel, summaryLabel;

@@ -2207,8 +2207,9 @@ namespace neoXPartner
             if (e.Row.Index == 0)
             {
                 // Yes saves and No restores the working copy from the committed state. Cancel
-                // reselects the log being edited and keeps the edits.
-                if (okButton.Enabled)
+                // reselects the log being edited and keeps the edits. An untouched new entry is left
+                // without a prompt (Mono raises this event again when the selected row is first painted).
+                if (okButton.Enabled && modifyNewData != null)
                 {
                     DialogResult re = MessageBox.Show("履歴データの変更がありました。保存しますか？", PartnerRes.MessageBoxAffirm, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3);
                     if (re == System.Windows.Forms.DialogResult.Yes)
