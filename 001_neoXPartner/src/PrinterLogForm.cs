@@ -1468,6 +1468,8 @@ namespace neoXPartner
                     DataRow row = prevFTable.NewRow();
                     prevFTable.Rows.Add(row);
                 }
+                // Rebound through null: Mono's grid keeps the old columns when the same table is set again.
+                prevFieldsDataGridView.DataSource = null;
                 prevFieldsDataGridView.DataSource = prevFTable;
                 for (int i = 0; i < prevFieldsDataGridView.Columns.Count; i++)
                 {
