@@ -1500,8 +1500,8 @@ namespace neoXPartner
 
         /// <summary>
         /// The target is the first group in the edited set whose groupId equals ownerGroupId.
-        /// Without one, or with ownerGroupId 0 (as in AddItemToTree), the node goes to the top level. A top-level node moves only when such a
-        /// group exists. A nested node moves when the target is the top level, or when its stored
+        /// Without one, or with ownerGroupId 0 (as in AddItemToTree), the node goes to the top level.
+        /// A top-level node moves only when such a group exists. A nested node moves when the target is the top level, or when its stored
         /// ownerGroupId differs from the target's groupId. A removed TreeNode keeps its children,
         /// so a group moves with its subtree and lands as the last child.
         /// </summary>
