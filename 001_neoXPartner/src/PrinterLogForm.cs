@@ -1468,6 +1468,8 @@ namespace neoXPartner
                     DataRow row = prevFTable.NewRow();
                     prevFTable.Rows.Add(row);
                 }
+                // Rebound through null: Mono's grid keeps the old columns when the same table is set again.
+                prevFieldsDataGridView.DataSource = null;
                 prevFieldsDataGridView.DataSource = prevFTable;
                 for (int i = 0; i < prevFieldsDataGridView.Columns.Count; i++)
                 {
@@ -2207,8 +2209,9 @@ namespace neoXPartner
             if (e.Row.Index == 0)
             {
                 // Yes saves and No restores the working copy from the committed state. Cancel
-                // reselects the log being edited and keeps the edits.
-                if (okButton.Enabled)
+                // reselects the log being edited and keeps the edits. An untouched new entry is left
+                // without a prompt (Mono raises this event again when the selected row is first painted).
+                if (okButton.Enabled && modifyNewData != null)
                 {
                     DialogResult re = MessageBox.Show("履歴データの変更がありました。保存しますか？", PartnerRes.MessageBoxAffirm, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question, MessageBoxDefaultButton.Button3);
                     if (re == System.Windows.Forms.DialogResult.Yes)
