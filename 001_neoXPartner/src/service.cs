@@ -71,10 +71,12 @@ namespace neoXPartner
         private void setMaintLogButton_Click(object sender, EventArgs e)
         {
             MainFormNeoX frm = MainFormNeoX.GetForm();
-            AddMaintLogForm f = new AddMaintLogForm();
-            if (f.ShowDialog(frm) == DialogResult.OK)
+            using (AddMaintLogForm f = new AddMaintLogForm())
             {
-                frm.method.com.AddMaintLog(f.Id, f.Summary, frm);
+                if (f.ShowDialog(frm) == DialogResult.OK)
+                {
+                    frm.method.com.AddMaintLog(f.Id, f.Summary, frm);
+                }
             }
         }
 
