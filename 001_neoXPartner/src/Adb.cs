@@ -369,7 +369,7 @@ namespace neoXPartner
                     if (AdbSetting.cmd_isShowImg)
                     {
                         var image = new Bitmap(pngPath);
-                        var newForm = new ShowImageForm(image);
+                        using var newForm = new ShowImageForm(image);
                         newForm.ShowDialog(MainFormNeoX.GetForm());
                     }
                     else

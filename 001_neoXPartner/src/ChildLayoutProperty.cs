@@ -43,7 +43,8 @@ namespace neoXPartner
             clyt = c;
             oldHeader = c.header.Copy();
             isAutoSet = true;
-            captionTextBox.Text = c.header.caption;
+            // 見出しの無い子レイアウト（値引きウィザードで作ったもの等）はレイアウトの名前を引き継ぐ
+            captionTextBox.Text = string.IsNullOrEmpty(c.header.caption) ? c.owner.header.caption : c.header.caption;
             taxNoneRadioButton.Checked = c.header.tax != 1 && c.header.tax != 2;
             tax1RadioButton.Checked = c.header.tax == 1;
             tax2RadioButton.Checked = c.header.tax == 2;
@@ -91,6 +92,8 @@ namespace neoXPartner
             fixPagesNumericUpDown.Enabled = fixPagesCheckBox.Checked;
             defaultPagesNumericUpDown.Enabled = defaultPagesCheckBox.Checked;
             if (captionTextBox.Text.Trim() != "") clyt.header.caption = captionTextBox.Text.Trim();
+            // 子レイアウトが一つならレイアウトの名前（タブの表示）も同じにする
+            if (captionTextBox.Text.Trim() != "" && clyt.owner.childLayouts.Count == 1) clyt.owner.header.caption = clyt.header.caption;
             clyt.header.tax = (byte)(tax1RadioButton.Checked ? 1 : tax2RadioButton.Checked ? 2 : 0);
             clyt.header.hasFixPages = fixPagesCheckBox.Checked;
             clyt.header.fixPages = (short)fixPagesNumericUpDown.Value;

@@ -119,7 +119,7 @@ namespace neoXPartner
             }
             else
             {
-                AffirmPrinterForm frm = new AffirmPrinterForm();
+                using AffirmPrinterForm frm = new AffirmPrinterForm();
                 frm.msg = msg;
                 if (printer == null)
                 {

@@ -136,7 +136,7 @@ namespace neoXPartner
         /// </summary>
         public void SetShortCut()
         {
-            SetDiscShortcutForm form = new SetDiscShortcutForm();
+            using SetDiscShortcutForm form = new SetDiscShortcutForm();
             form.MaxRate = (int)maxRateNumericUpDown.Value;
             form.PriceLength = option.PriceLength;
             form.Percent = (byte[])option.DiscPercent.Clone();

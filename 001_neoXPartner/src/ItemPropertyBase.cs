@@ -214,7 +214,9 @@ namespace neoXPartner
                 if (owner != null)
                 {
                     owner.SetItemAllChildLayout(item);
-                    owner.RefreshCurrentLayoutView();
+                    // 固定データ・計算式の値は選択中のプリセット行と合わせて描き直す
+                    item.owner.ResizeAllItemGroup();
+                    MainFormNeoX.GetForm().PresetRefreshCurrentLayoutView(false);
                     owner.ResetItemNode(item.owner, item);
                 }
                 AddUndo(true);

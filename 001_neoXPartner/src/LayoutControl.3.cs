@@ -99,7 +99,7 @@ namespace neoXPartner
                     {
                         try
                         {
-                            SendDataForm frms = new SendDataForm();
+                            using SendDataForm frms = new SendDataForm();
                             // Printing happens inside this handler, which runs while the dialog is
                             // open, so ShowDialog returns only after the send has finished or the
                             // dialog was closed.
@@ -589,7 +589,7 @@ namespace neoXPartner
                         {
                             try
                             {
-                                SendDataForm frms = new SendDataForm();
+                                using SendDataForm frms = new SendDataForm();
                                 frms.SendData += (object sender2, EventArgs e2) =>
                                 {
                                     ce.OnlinePrint(jobm, frms);

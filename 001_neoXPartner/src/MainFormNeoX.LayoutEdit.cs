@@ -103,7 +103,7 @@ namespace neoXPartner
             private PartnerLabel NewLabel()
             {
                 PartnerLabel pLabel = null;
-                NewLabelForm fmNewLabel = new NewLabelForm();
+                using NewLabelForm fmNewLabel = new NewLabelForm();
                 fmNewLabel.isRunFirst = false;
                 fmNewLabel.isKeyEsc = true;
                 if (fmNewLabel.ShowDialog(MainFormNeoX.GetForm()) == System.Windows.Forms.DialogResult.OK)

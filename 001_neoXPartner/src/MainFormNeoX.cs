@@ -143,7 +143,7 @@ namespace neoXPartner
 					// dialog that returns OK with no file name must leave at least one label.
 					data.GetCurrentPartnerData().labelManager.labels.Clear();
 					PartnerTrace.PrintMessageLine(string.Format("MainForm Show: {0} - {1} + {2} - {3}", Left, Top, Width, Height), TraceType.ProgramStart);
-                    NewLabelForm newForm = new NewLabelForm();
+                    using NewLabelForm newForm = new NewLabelForm();
 					newForm.isKeyEsc = false;
 					newForm.isNewFile = true;
 					newForm.isRunFirst = true;

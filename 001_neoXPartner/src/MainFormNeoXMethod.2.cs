@@ -73,7 +73,7 @@ namespace neoXPartner
                 MainFormNeoX p = MainFormNeoX.GetForm();
                 p.GetLayoutControl().HideAllSelectLayout();
 
-                OpenFileForm of1 = new OpenFileForm();
+                using OpenFileForm of1 = new OpenFileForm();
 
                 OpenFileFormSetting.Read();
                 // A stored size of zero or less falls back to the main form's size.

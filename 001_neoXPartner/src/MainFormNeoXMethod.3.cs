@@ -148,7 +148,7 @@ namespace neoXPartner
 					// The job is built before the progress form opens, so an exception here is
 					// shown in the message box and no dialog opens.
 					OnlinePrintJob jobm = OnlinePrintJob.Make(cldlyt, itmDic, pages, "", 0, out int discb2rgb, cldlyt.printSetting.cutPage, DiscountGroupsEnum.DISCOUNT_GROUP_NONE);
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					// The actual transfer runs inside the SendData event of the modal progress
 					// form. This same pattern is used by every printer call below.
 					frms.SendData += delegate (object sender, EventArgs e)
@@ -207,7 +207,7 @@ namespace neoXPartner
 				co.isModifierKeyAlt = isModifierKeyAlt;
 				try
 				{
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					frms.SendData += delegate (object sender, EventArgs e)
 					{
 						co.SendAllData(fileData, frms, "全データ送信するとプリンタの元データが全部消えてしまいます。継続しますか？");
@@ -237,7 +237,7 @@ namespace neoXPartner
 				{
 					string curOptO = "";
 					string facOptO = "";
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					frms.SendData += delegate (object sender, EventArgs e)
 					{
 						// Out parameters cannot be assigned inside an anonymous method, so the
@@ -265,7 +265,7 @@ namespace neoXPartner
 				{
 					// Starts as true, so true is returned when the handler never runs.
 					bool ret = true;
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					frms.SendData += delegate (object sender, EventArgs e)
 					{
 						ret = co.SetPrinterSetting(currentOption, factoryOption, frms);
@@ -290,7 +290,7 @@ namespace neoXPartner
 				try
 				{
 					byte[] rstData = null;
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					frms.SendData += delegate (object sender, EventArgs e)
 					{
 						rstData = co.GetPrinterData(frms);
@@ -370,6 +370,7 @@ namespace neoXPartner
 						rstData = co.GetPrinterLog(frms);
 					};
 					frms.ShowDialog(MainFormNeoX.GetForm());
+					frms.Dispose();
 					if (rstData != null && rstData.Length > 0)
 					{
 						string path = PartnerPath.GetUserProgramGUIDGetPrinterDataPath();
@@ -443,6 +444,7 @@ namespace neoXPartner
 								co.ClearLog(frms);
 							};
 							frms.ShowDialog(MainFormNeoX.GetForm());
+							frms.Dispose();
 						}
 						else
 						{
@@ -492,7 +494,7 @@ namespace neoXPartner
 				try
 				{
 					byte[] rstData = null;
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					frms.SendData += delegate (object sender, EventArgs e)
 					{
 						rstData = co.GetMaintLogs(frms);
@@ -500,7 +502,7 @@ namespace neoXPartner
 					frms.ShowDialog(MainFormNeoX.GetForm());
 					if (rstData != null && rstData.Length > 0)
 					{
-						ShowMaintLogForm form = new ShowMaintLogForm();
+						using ShowMaintLogForm form = new ShowMaintLogForm();
 						form.data = rstData;
 						form.ShowDialog(MainFormNeoX.GetForm());
 					}
@@ -541,7 +543,7 @@ namespace neoXPartner
 					try
 					{
 						bool ret = true;
-						SendDataForm frms = new SendDataForm();
+						using SendDataForm frms = new SendDataForm();
 						frms.SendData += delegate (object sender, EventArgs e)
 						{
 							ret = co.AddMaintLogs(ownerForm, sendDat);
@@ -565,7 +567,7 @@ namespace neoXPartner
 				try
 				{
 					string sysTxt = "";
-					SendDataForm frms = new SendDataForm();
+					using SendDataForm frms = new SendDataForm();
 					frms.SendData += delegate (object sender, EventArgs e)
 					{
 						co.GetPrinterAllInfo(out string sys, frms);
@@ -576,7 +578,7 @@ namespace neoXPartner
 					// The info form opens only when some text came back.
 					if (!String.IsNullOrEmpty(sysTxt))
 					{
-						PrinterInfoForm pfrm = new PrinterInfoForm();
+						using PrinterInfoForm pfrm = new PrinterInfoForm();
 						pfrm.printerInfo = printerInfo;
 						pfrm.ShowDialog(ownerForm);
 					}
@@ -596,7 +598,7 @@ namespace neoXPartner
 				MainFormNeoX parent = MainFormNeoX.GetForm();
 				parent.GetLayoutControl().HideAllSelectLayout();
 
-				SelectLanPrinter lp = new SelectLanPrinter();
+				using SelectLanPrinter lp = new SelectLanPrinter();
 				if (ComSetting.comType == PrinterComTypeEnum.USB)
 				{
 					lp.isUSB = true;

@@ -678,7 +678,7 @@ namespace neoXPartner
 
                 pl.GetLabelDot(0);
 
-                ProgressLayoutsForm frm = new ProgressLayoutsForm();
+                using ProgressLayoutsForm frm = new ProgressLayoutsForm();
                 frm.State = CheckItemPreset.SetBarcodeCD;
                 frm.StartPosition = FormStartPosition.Manual;
                 frm.PData = pd;
@@ -809,7 +809,7 @@ namespace neoXPartner
             }
             public void SetOption()
             {
-                OptionForm frm = new OptionForm();
+                using OptionForm frm = new OptionForm();
                 frm.ShowDialog(MainFormNeoX.GetForm());
             }
         }

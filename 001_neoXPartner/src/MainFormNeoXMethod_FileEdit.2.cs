@@ -162,7 +162,7 @@ namespace neoXPartner
                 {
                     // The answer carries forward: Cancel aborts, No appends after the existing
                     // data, and anything else overwrites from row 0.
-                    result = new CSVImportReCoverDataForm().ShowDialog(mfrm);
+                    using (CSVImportReCoverDataForm f = new CSVImportReCoverDataForm()) result = f.ShowDialog(mfrm);
                     if (result == DialogResult.Cancel)
                     {
                         return;

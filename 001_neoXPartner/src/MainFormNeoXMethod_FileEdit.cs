@@ -335,7 +335,7 @@ namespace neoXPartner
                 PartnerLabelManager labelManager = currentPartnerData.labelManager;
                 //新規作成では標準帳票のラベルマネージャを持たして起動する。ユーザー帳票のラベルマネージャは隠しておく
                 currentPartnerData.labelManager = new PartnerLabelManager();
-                NewLabelForm newLabelForm = new NewLabelForm();
+                using NewLabelForm newLabelForm = new NewLabelForm();
                 newLabelForm.isKeyEsc = false;
                 newLabelForm.isNewFile = true;
                 newLabelForm.isRunFirst = false;
@@ -455,7 +455,7 @@ namespace neoXPartner
             {
                 MainFormNeoX form = MainFormNeoX.GetForm();
                 form.GetLayoutControl().HideAllSelectLayout();
-                OpenFileForm openFileDialog = new OpenFileForm();
+                using OpenFileForm openFileDialog = new OpenFileForm();
                 openFileDialog.isImport = true;
                 OpenFileFormSetting.Read();
                 openFileDialog.Width = OpenFileFormSetting.formWidth > 0 ? OpenFileFormSetting.formWidth : form.Width;

@@ -17,7 +17,7 @@ namespace neoXPartner
                 if (pdata.passwordManager.HasPassword() == false)
                     return;
 
-                InputPasswordForm frmIP = new InputPasswordForm();
+                using InputPasswordForm frmIP = new InputPasswordForm();
                 frmIP.ModifyPwd = pdata.passwordManager.partnerModifyPassword;
 
                 if (frmIP.ShowDialog(mfrm) == DialogResult.OK)

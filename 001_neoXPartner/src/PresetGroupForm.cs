@@ -530,7 +530,7 @@ namespace neoXPartner
                 {
                     int errorCode = 0;
                     OnlinePrintJob job = OnlinePrintJob.Make(childLayout, replaceDic, form.Pages, "", 0, out errorCode, childLayout.printSetting.cutPage, DiscountGroupsEnum.DISCOUNT_GROUP_NONE);
-                    SendDataForm sendForm = new SendDataForm();
+                    using SendDataForm sendForm = new SendDataForm();
                     // The job is only sent when the send dialog raises SendData. Closing the
                     // dialog without raising it sends nothing.
                     sendForm.SendData += new EventHandler((s1, e1) =>

@@ -772,7 +772,7 @@ namespace neoXPartner
 
             try
             {
-                var frms = new SendDataForm();
+                using var frms = new SendDataForm();
                 // The transfer runs only when SendDataForm raises SendData, with that form passed
                 // in as the progress target.
                 frms.SendData += (sender, e) =>

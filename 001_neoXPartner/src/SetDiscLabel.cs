@@ -78,7 +78,7 @@ namespace neoXPartner
         private void detailButton_Click(object sender, EventArgs e)
         {
             DoOk();
-            LabelProForm form = new LabelProForm();
+            using LabelProForm form = new LabelProForm();
             form.label = option.Label.Copy();
             if (form.ShowDialog(FindForm()) == DialogResult.OK)
             {

@@ -55,6 +55,8 @@ namespace neoXPartner
             Name = "SmallPropertyForm";
             Text = "プロパティ";
             Load += (s, e) => ResetUI(UIAPPSettingManager.Setting);
+            // 閉じるボタンでは隠すだけ（載せているパネルは LayoutControl のもので、次の選択でまた使う）
+            FormClosing += (s, e) => { if (e.CloseReason == CloseReason.UserClosing) { e.Cancel = true; Hide(); } };
         }
     }
 }

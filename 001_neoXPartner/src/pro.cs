@@ -50,7 +50,7 @@ namespace neoXPartner
 
         private void DebugSettingButton_Click(object sender, EventArgs e)
         {
-            DebugSettingForm form = new DebugSettingForm();
+            using DebugSettingForm form = new DebugSettingForm();
             form.ShowDialog(MainFormNeoX.GetForm());
         }
 

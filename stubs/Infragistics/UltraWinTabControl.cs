@@ -127,7 +127,10 @@ namespace Infragistics.Win.UltraWinTabControl
         private readonly UltraTabsCollection tabs;
         private Appearance appearance, selectedTabAppearance, activeTabAppearance, tabHeaderAreaAppearance;
         private int quiet;
-        private int dragFrom = -1;
+        // The page pressed and where: Mono scrolls the strip between mouse-down and mouse-up, so indexes and places
+        // shift under the pointer; only a press that moved further than a drag does moves a tab.
+        private TabPage dragPage;
+        private Point dragStart;
 
         public UltraTabControl()
         {
@@ -236,16 +239,20 @@ namespace Infragistics.Win.UltraWinTabControl
 
         protected override void OnMouseDown(MouseEventArgs e)
         {
-            dragFrom = e.Button == MouseButtons.Left && AllowTabMoving ? TabAt(e.Location) : -1;
+            int at = e.Button == MouseButtons.Left && AllowTabMoving ? TabAt(e.Location) : -1;
+            dragPage = at < 0 ? null : TabPages[at];
+            dragStart = e.Location;
             base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             base.OnMouseUp(e);
-            int from = dragFrom;
-            dragFrom = -1;
-            if (from < 0 || !AllowTabMoving || from >= TabCount) return;
+            int from = dragPage == null ? -1 : TabPages.IndexOf(dragPage);
+            dragPage = null;
+            if (from < 0 || !AllowTabMoving) return;
+            Size drag = SystemInformation.DragSize;
+            if (Math.Abs(e.X - dragStart.X) <= drag.Width && Math.Abs(e.Y - dragStart.Y) <= drag.Height) return;
             int to = TabAt(e.Location);
             if (to < 0 || to == from) return;
             UltraTab t = TabOf(TabPages[from]);

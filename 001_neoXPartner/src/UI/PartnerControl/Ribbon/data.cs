@@ -202,7 +202,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             // The dialog works on a copy, so Cancel leaves pdata.commData unchanged.
             CommData comm = pdata.commData.Copy();
 
-            DataSettingForm frmt = new DataSettingForm();
+            using DataSettingForm frmt = new DataSettingForm();
             frmt.isSendJpnYear = comm.isSendJpnYear;
             frmt.jpnFirstYear = comm.jpnFirstYear;
             frmt.jpnYearName = comm.jpnYearName;
@@ -823,7 +823,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             MainFormNeoX form = MainFormNeoX.GetForm();
             mainStatusBar statusBar = form.GetMainStatusBar();
             Table table = null;
-            AddTableForm frmAdd = new AddTableForm(pdata.tableManager);
+            using AddTableForm frmAdd = new AddTableForm(pdata.tableManager);
             frmAdd.Et = et;
             frmAdd.Amg = pdata.areaManager;
 

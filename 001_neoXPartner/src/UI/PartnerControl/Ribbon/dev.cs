@@ -247,7 +247,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
             MainFormNeoX.GetForm().GetLayoutControl().HideAllSelectLayout();
 
-            PrinterSettingForm f = new PrinterSettingForm();
+            using PrinterSettingForm f = new PrinterSettingForm();
             f.currentOption = currentOption;
             f.factoryOption = factoryOption;
             if (f.ShowDialog(MainFormNeoX.GetForm())==DialogResult.OK) {
@@ -294,7 +294,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
 
 
-            ManualForm form = new ManualForm();
+            using ManualForm form = new ManualForm();
             // The dialog edits a copy. The project's manual is replaced and an undo step recorded
             // only on OK with a real difference.
             form.manual = data.manual.Copy();
@@ -352,7 +352,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             }
 
 
-            JSFileManagerForm form = new JSFileManagerForm();
+            using JSFileManagerForm form = new JSFileManagerForm();
             // The script manager is copied so a cancelled dialog leaves the project unchanged.
             form.jsMng = data.jsManager.Copy();
             form.voices = voices;

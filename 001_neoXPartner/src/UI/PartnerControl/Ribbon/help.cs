@@ -67,7 +67,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
         private void aboutHelpToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            SplashForm SplashForm = new SplashForm();
+            using SplashForm SplashForm = new SplashForm();
             SplashForm.StartPosition = FormStartPosition.CenterParent;
             SplashForm.isStart = false;
             SplashForm.ShowDialog(MainFormNeoX.GetForm());

@@ -172,7 +172,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
         {
             MainFormNeoX frm = MainFormNeoX.GetForm();
             if (!frm.CheckLayoutOrItemProperty(true)) return;
-            ViewSettingForm form = new ViewSettingForm();
+            using ViewSettingForm form = new ViewSettingForm();
             form.viewStyle = MainViewStyleSetting.normalStyle;
             form.isMoveItemInGrid = MainUISetting.isMoveItemGrid;
             form.isLinkLine = MainUISetting.isLinkLine;
