@@ -156,7 +156,8 @@ namespace neoXPartner
             mainPanel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
             captionTextBox = new TextBox { Location = new Point(130, 12), Size = new Size(220, 23) };
             captionTextBox.Validated += Changed;
-            captionTextBox.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Changed(captionTextBox, e); };
+            // Enter は KeyDown の前にダイアログ（PropertyForm の OK）に取られるので PreviewKeyDown で受ける
+            captionTextBox.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Changed(captionTextBox, e); };
             taxGroupBox = new GroupBox { Location = new Point(12, 44), Size = new Size(338, 50), Text = "消費税率" };
             taxNoneRadioButton = new RadioButton { AutoSize = true, Location = new Point(10, 20), Text = "共通" };
             tax1RadioButton = new RadioButton { AutoSize = true, Location = new Point(100, 20), Text = "税率1" };

@@ -223,6 +223,7 @@ namespace neoXPartner
             // Each editor is added only when its field is still null, so a second Load does not
             // add duplicates.
             propertyCtrls.Add(childLytProperty);
+            childLytProperty.owner = this;
 
 
             propertyCtrls.Add(this.ifc);
