@@ -43,7 +43,8 @@ namespace neoXPartner
             clyt = c;
             oldHeader = c.header.Copy();
             isAutoSet = true;
-            captionTextBox.Text = c.header.caption;
+            // 見出しの無い子レイアウト（値引きウィザードで作ったもの等）はレイアウトの名前を引き継ぐ
+            captionTextBox.Text = string.IsNullOrEmpty(c.header.caption) ? c.owner.header.caption : c.header.caption;
             taxNoneRadioButton.Checked = c.header.tax != 1 && c.header.tax != 2;
             tax1RadioButton.Checked = c.header.tax == 1;
             tax2RadioButton.Checked = c.header.tax == 2;
@@ -91,6 +92,8 @@ namespace neoXPartner
             fixPagesNumericUpDown.Enabled = fixPagesCheckBox.Checked;
             defaultPagesNumericUpDown.Enabled = defaultPagesCheckBox.Checked;
             if (captionTextBox.Text.Trim() != "") clyt.header.caption = captionTextBox.Text.Trim();
+            // 子レイアウトが一つならレイアウトの名前（タブの表示）も同じにする
+            if (captionTextBox.Text.Trim() != "" && clyt.owner.childLayouts.Count == 1) clyt.owner.header.caption = clyt.header.caption;
             clyt.header.tax = (byte)(tax1RadioButton.Checked ? 1 : tax2RadioButton.Checked ? 2 : 0);
             clyt.header.hasFixPages = fixPagesCheckBox.Checked;
             clyt.header.fixPages = (short)fixPagesNumericUpDown.Value;
@@ -153,7 +156,8 @@ namespace neoXPartner
             mainPanel = new Panel { Dock = DockStyle.Fill, AutoScroll = true };
             captionTextBox = new TextBox { Location = new Point(130, 12), Size = new Size(220, 23) };
             captionTextBox.Validated += Changed;
-            captionTextBox.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Changed(captionTextBox, e); };
+            // Enter は KeyDown の前にダイアログ（PropertyForm の OK）に取られるので PreviewKeyDown で受ける
+            captionTextBox.PreviewKeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) Changed(captionTextBox, e); };
             taxGroupBox = new GroupBox { Location = new Point(12, 44), Size = new Size(338, 50), Text = "消費税率" };
             taxNoneRadioButton = new RadioButton { AutoSize = true, Location = new Point(10, 20), Text = "共通" };
             tax1RadioButton = new RadioButton { AutoSize = true, Location = new Point(100, 20), Text = "税率1" };
