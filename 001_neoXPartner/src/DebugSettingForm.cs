@@ -5,13 +5,15 @@ using System.Windows.Forms;
 namespace neoXPartner
 {
     /// <summary>
-    /// 開発用のログ・トレース設定ダイアログ
+    /// 開発用のADB（画面キャプチャ）設定ダイアログ。AdbSetting を読んで表示し、OK で AdbSetting.Write に書く。
     /// </summary>
     public class DebugSettingForm : CommonDialog, IUIAppColorSet
     {
-        private CheckBox writeLogCheckBox, testLogCheckBox;
-        private Label traceLabel;
-        private CheckedListBox traceCheckedListBox;
+        private Label screencapLabel, pullLabel, pathLabel, widthLabel, heightLabel, typeLabel, ipLabel;
+        private TextBox screencapTextBox, pullTextBox, pathTextBox, ipTextBox;
+        private NumericUpDown widthNumericUpDown, heightNumericUpDown;
+        private CheckBox showImgCheckBox;
+        private RadioButton usbRadioButton, wifiRadioButton;
         private Button okButton, cancelButton;
 
         public DebugSettingForm()
@@ -21,24 +23,30 @@ namespace neoXPartner
 
         private void DebugSettingForm_Load(object sender, EventArgs e)
         {
-            writeLogCheckBox.Checked = ProgramSetting.isWriteLog;
-            testLogCheckBox.Checked = ProgramSetting.isTestLog;
-            foreach (TraceType t in Enum.GetValues(typeof(TraceType)))
-            {
-                if (t == TraceType.None || t == TraceType.All) continue;
-                traceCheckedListBox.Items.Add(t, (PartnerTrace.traceType & t) == t);
-            }
+            AdbSetting.Read();
+            screencapTextBox.Text = AdbSetting.cmd_screencap;
+            pullTextBox.Text = AdbSetting.cmd_pullfile;
+            pathTextBox.Text = AdbSetting.cmd_screencap_file_path;
+            widthNumericUpDown.Value = AdbSetting.cmd_screencap_width;
+            heightNumericUpDown.Value = AdbSetting.cmd_screencap_height;
+            showImgCheckBox.Checked = AdbSetting.cmd_isShowImg;
+            usbRadioButton.Checked = AdbSetting.debug_type == AdbSetting.DebugTypeEnum.usb;
+            wifiRadioButton.Checked = AdbSetting.debug_type == AdbSetting.DebugTypeEnum.wifi;
+            ipTextBox.Text = AdbSetting.debug_wifi_ip;
             ResetUI(UIAPPSettingManager.Setting);
         }
 
         protected override void DoOk()
         {
-            ProgramSetting.isWriteLog = writeLogCheckBox.Checked;
-            ProgramSetting.isTestLog = testLogCheckBox.Checked;
-            ProgramSetting.Write();
-            TraceType tt = TraceType.None;
-            foreach (object o in traceCheckedListBox.CheckedItems) tt |= (TraceType)o;
-            PartnerTrace.traceType = tt;
+            AdbSetting.cmd_screencap = screencapTextBox.Text;
+            AdbSetting.cmd_pullfile = pullTextBox.Text;
+            AdbSetting.cmd_screencap_file_path = pathTextBox.Text;
+            AdbSetting.cmd_screencap_width = (int)widthNumericUpDown.Value;
+            AdbSetting.cmd_screencap_height = (int)heightNumericUpDown.Value;
+            AdbSetting.cmd_isShowImg = showImgCheckBox.Checked;
+            AdbSetting.debug_type = wifiRadioButton.Checked ? AdbSetting.DebugTypeEnum.wifi : AdbSetting.DebugTypeEnum.usb;
+            AdbSetting.debug_wifi_ip = ipTextBox.Text;
+            AdbSetting.Write();
             DialogResult = DialogResult.OK;
         }
 
@@ -46,9 +54,15 @@ namespace neoXPartner
         {
             BackColor = setting.backColor;
             ForeColor = setting.foreColor;
-            setting.SetCheckBox(writeLogCheckBox);
-            setting.SetCheckBox(testLogCheckBox);
-            setting.SetCheckedListBox(traceCheckedListBox);
+            setting.SetTextBox(screencapTextBox);
+            setting.SetTextBox(pullTextBox);
+            setting.SetTextBox(pathTextBox);
+            setting.SetTextBox(ipTextBox);
+            setting.SetNumericUpDown(widthNumericUpDown);
+            setting.SetNumericUpDown(heightNumericUpDown);
+            setting.SetCheckBox(showImgCheckBox);
+            setting.SetRadioButton(usbRadioButton);
+            setting.SetRadioButton(wifiRadioButton);
             setting.SetButtonAppearance(okButton);
             setting.SetButtonAppearance(cancelButton);
             setting.SetFont(this);
@@ -56,17 +70,30 @@ namespace neoXPartner
 
         private void InitializeComponent()
         {
-            writeLogCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 12), Text = "ログを出力する" };
-            testLogCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 37), Text = "テストログを出力する" };
-            traceLabel = new Label { AutoSize = true, Location = new Point(12, 66), Text = "トレース" };
-            traceCheckedListBox = new CheckedListBox { Location = new Point(12, 86), Size = new Size(260, 220), CheckOnClick = true, IntegralHeight = false };
-            okButton = new Button { Location = new Point(96, 316), Size = new Size(85, 25), Text = "OK" };
-            cancelButton = new Button { Location = new Point(187, 316), Size = new Size(85, 25), Text = "キャンセル" };
+            screencapLabel = new Label { AutoSize = true, Location = new Point(12, 15), Text = "キャプチャコマンド" };
+            screencapTextBox = new TextBox { Location = new Point(150, 12), Size = new Size(300, 23) };
+            pullLabel = new Label { AutoSize = true, Location = new Point(12, 44), Text = "取得コマンド" };
+            pullTextBox = new TextBox { Location = new Point(150, 41), Size = new Size(300, 23) };
+            pathLabel = new Label { AutoSize = true, Location = new Point(12, 73), Text = "コピー先フォルダ" };
+            pathTextBox = new TextBox { Location = new Point(150, 70), Size = new Size(300, 23) };
+            widthLabel = new Label { AutoSize = true, Location = new Point(12, 102), Text = "幅" };
+            widthNumericUpDown = new NumericUpDown { Location = new Point(150, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
+            heightLabel = new Label { AutoSize = true, Location = new Point(250, 102), Text = "高さ" };
+            heightNumericUpDown = new NumericUpDown { Location = new Point(300, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
+            showImgCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 130), Text = "キャプチャを表示する" };
+            typeLabel = new Label { AutoSize = true, Location = new Point(12, 160), Text = "接続" };
+            usbRadioButton = new RadioButton { AutoSize = true, Location = new Point(150, 158), Text = "USB", Checked = true };
+            wifiRadioButton = new RadioButton { AutoSize = true, Location = new Point(230, 158), Text = "Wi-Fi" };
+            ipLabel = new Label { AutoSize = true, Location = new Point(12, 189), Text = "Wi-Fi IP" };
+            ipTextBox = new TextBox { Location = new Point(150, 186), Size = new Size(150, 23) };
+            okButton = new Button { Location = new Point(274, 222), Size = new Size(85, 25), Text = "OK" };
+            cancelButton = new Button { Location = new Point(365, 222), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();
             cancelButton.Click += (s, e) => DialogResult = DialogResult.Cancel;
             AutoScaleMode = AutoScaleMode.None;
-            ClientSize = new Size(284, 353);
-            Controls.AddRange(new Control[] { writeLogCheckBox, testLogCheckBox, traceLabel, traceCheckedListBox, okButton, cancelButton });
+            ClientSize = new Size(462, 259);
+            Controls.AddRange(new Control[] { screencapLabel, screencapTextBox, pullLabel, pullTextBox, pathLabel, pathTextBox, widthLabel, widthNumericUpDown, heightLabel, heightNumericUpDown,
+                showImgCheckBox, typeLabel, usbRadioButton, wifiRadioButton, ipLabel, ipTextBox, okButton, cancelButton });
             Font = new Font("Meiryo UI", 9F, FontStyle.Regular, GraphicsUnit.Point, 0);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;

@@ -351,7 +351,7 @@ namespace neoXPartner
             this.jsdataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.jsdataGridView.Size = new System.Drawing.Size(330, 587);
             this.jsdataGridView.TabIndex = 0;
-            this.jsdataGridView.RowStateChanged += new System.Windows.Forms.DataGridViewRowStateChangedEventHandler(this.jsdataGridView_RowStateChanged);
+            this.jsdataGridView.SelectionChanged += new System.EventHandler(this.jsdataGridView_SelectionChanged);
             // 
             // Column1
             // 

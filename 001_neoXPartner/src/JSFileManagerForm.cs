@@ -178,7 +178,7 @@ namespace neoXPartner
             }
             if (jsdataGridView.RowCount > 0)
             {
-                // Selecting row 0 fires RowStateChanged and loads the first entry.
+                // Selecting row 0 fires SelectionChanged and loads the first entry.
                 jsdataGridView.Rows[0].Selected = true;
             }
             else
@@ -209,7 +209,7 @@ namespace neoXPartner
                 JSFile jsf = jsMng.jsFiles[i];
                 if (string.IsNullOrEmpty(jsf.js.caption))
                 {
-                    // Selecting the row fires RowStateChanged, which loads the failing entry into
+                    // Selecting the row fires SelectionChanged, which loads the failing entry into
                     // the editor.
                     jsdataGridView.Rows[i].Selected = true;
                     MessageBox.Show("Description is Empty.", PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -336,7 +336,7 @@ namespace neoXPartner
                     {
                     }
                 }
-                // Selecting the last row fires RowStateChanged, which shows the most recently
+                // Selecting the last row fires SelectionChanged, which shows the most recently
                 // imported entry.
                 if (jsdataGridView.RowCount > 0)
                 {
@@ -418,11 +418,8 @@ namespace neoXPartner
                 RefreshCurJS();
             }
         }        
-        private void jsdataGridView_RowStateChanged(object sender, DataGridViewRowStateChangedEventArgs e)
+        private void jsdataGridView_SelectionChanged(object sender, EventArgs e)
         {
-            if (e.Row.Index < 0 || e.Row.Index >= jsdataGridView.RowCount) return;
-            // Only a row becoming selected reloads the editor. Deselection events are ignored.
-            if (!e.Row.Selected) return;
             RefreshCurJS();
             RefreshButton();
         }

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 namespace neoXPartner
 {
     /// <summary>
-    /// データに添付するマニュアル（HTML または PDF ファイル）を設定するダイアログ。manual のコピーを編集する。
+    /// データに添付するマニュアル（HTML を入れた zip または PDF ファイル）を設定するダイアログ。manual のコピーを編集する。
     /// </summary>
     public class ManualForm : CommonDialog, IUIAppColorSet
     {
@@ -37,7 +37,7 @@ namespace neoXPartner
             saveButton.Enabled = clearButton.Enabled = data.Length > 0;
         }
 
-        private string Filter { get { return pdfRadioButton.Checked ? "PDF(*.pdf)|*.pdf" : "HTML(*.html;*.htm)|*.html;*.htm"; } }
+        private string Filter { get { return pdfRadioButton.Checked ? "PDF(*.pdf)|*.pdf" : "HTML(*.zip)|*.zip"; } }
 
         private void loadButton_Click(object sender, EventArgs e)
         {
@@ -70,6 +70,12 @@ namespace neoXPartner
 
         protected override void DoOk()
         {
+            // ヘルプはHTMLのマニュアルをzipとして展開するので、zipでないものは受け付けない
+            if (htmlRadioButton.Checked && data.Length > 0 && !Ionic.Zip.ZipFile.IsZipFile(new MemoryStream(data), true))
+            {
+                MessageBox.Show(this, "HTMLのマニュアルはzipファイルで指定してください。", PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             manual.manual.manualType = pdfRadioButton.Checked ? ManualTypeEnum.PDF : ManualTypeEnum.HTML;
             manual.manual.data = data;
             DialogResult = DialogResult.OK;

@@ -44,7 +44,8 @@ namespace neoXPartner
             fileLabel.Visible = fileListBox.Visible = openButton.Visible = isRunFirst;
             if (isRunFirst)
             {
-                foreach (string f in RecentFileList.GetFileNames()) fileListBox.Items.Add(f);
+                string[] files = RecentFileList.GetFileNames();
+                for (int i = files.Length - 1; i >= 0; i--) fileListBox.Items.Add(files[i]);
             }
             else
             {

@@ -483,7 +483,7 @@ namespace neoXPartner
             this.menuDataGridView.SelectionMode = System.Windows.Forms.DataGridViewSelectionMode.FullRowSelect;
             this.menuDataGridView.Size = new System.Drawing.Size(371, 432);
             this.menuDataGridView.TabIndex = 3;
-            this.menuDataGridView.RowStateChanged += new System.Windows.Forms.DataGridViewRowStateChangedEventHandler(this.menuDataGridView_RowStateChanged);
+            this.menuDataGridView.SelectionChanged += new System.EventHandler(this.menuDataGridView_SelectionChanged);
             // 
             // Column1
             // 

@@ -250,7 +250,7 @@ namespace neoXPartner
 
             if (menuDataGridView.RowCount > 0)
             {
-                // With handlers muted, selecting the row does not run RowStateChanged, so
+                // With handlers muted, selecting the row does not run SelectionChanged, so
                 // RefreshMenu is called directly.
                 menuDataGridView.Rows[0].Selected = true;
 
@@ -864,7 +864,7 @@ namespace neoXPartner
 
             menuMng.menus.Add(menu);
 
-            // RowCount++ appends one empty row. Selecting it fires RowStateChanged, which shows
+            // RowCount++ appends one empty row. Selecting it fires SelectionChanged, which shows
             // the new entry.
             menuDataGridView.RowCount++;
             menuDataGridView.Rows[menuDataGridView.Rows.Count - 1].Cells[0].Value = menu.menu.name;
@@ -898,7 +898,7 @@ namespace neoXPartner
             imageManager.RemoveImageById(curMenu.menu.imageId1);
             imageManager.RemoveImageById(curMenu.menu.imageId2);
 
-            // Row removal and reselection would fire RowStateChanged against a list that is
+            // Row removal and reselection would fire SelectionChanged against a list that is
             // already one shorter. The handlers are muted here and RefreshMenu is called directly.
             isAutoSet = true;
             menuDataGridView.Rows.RemoveAt(index);
@@ -950,7 +950,7 @@ namespace neoXPartner
             menuDataGridView.Rows[index - 1].Cells[0].Value = menu.menu.name;
             menuDataGridView.Rows[index].Cells[0].Value = menuMng.menus[index].menu.name;
 
-            // Selecting the moved row fires RowStateChanged, which shows its properties again.
+            // Selecting the moved row fires SelectionChanged, which shows its properties again.
             menuDataGridView.Rows[index - 1].Selected = true;
             ResetButtonEnable();
         }
@@ -969,11 +969,10 @@ namespace neoXPartner
             ResetButtonEnable();
         }
 
-        private void menuDataGridView_RowStateChanged(object sender, DataGridViewRowStateChangedEventArgs e)
+        private void menuDataGridView_SelectionChanged(object sender, EventArgs e)
         {
             if (isAutoSet) return;
             //menuを選択
-            if (e.StateChanged != DataGridViewElementStates.Selected) return;
             RefreshMenu(GetCurrentMenu());
             ResetButtonEnable();
         }

@@ -93,6 +93,12 @@ namespace neoXPartner
         protected override void DoOk()
         {
             if (!okButton.Enabled) return;
+            // neoXData keeps the file name in 32 bytes
+            if (DataCenter.GetET().GetLength(fileNameTextBox.Text) > 32)
+            {
+                MessageBox.Show(this, string.Format(MessageRes.LabelCaptionLengthError, 32, 16), PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             Setting.printerFTPMode = (byte)printerModeNumericUpDown.Value;
             Setting.layoutFTPMode = (byte)layoutModeNumericUpDown.Value;
             Setting.layoutFTPColumnHeader = columnHeaderCheckBox.Checked;
@@ -125,7 +131,7 @@ namespace neoXPartner
             label3 = new Label { AutoSize = true, Location = new Point(12, 105), Text = "ファイル名形式" };
             nameStyleNumericUpDown = new NumericUpDown { Location = new Point(170, 102), Size = new Size(70, 23), Maximum = 255 };
             label4 = new Label { AutoSize = true, Location = new Point(12, 135), Text = "ファイル名" };
-            fileNameTextBox = new TextBox { Location = new Point(12, 154), Size = new Size(310, 23), MaxLength = 64 };
+            fileNameTextBox = new TextBox { Location = new Point(12, 154), Size = new Size(310, 23), MaxLength = 32 };
             okButton = new Button { Location = new Point(146, 190), Size = new Size(85, 25), Text = "OK" };
             cancelButton = new Button { Location = new Point(237, 190), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();
