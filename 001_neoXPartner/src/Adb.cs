@@ -302,7 +302,7 @@ namespace neoXPartner
                         }
                     }
 
-                    string targetfilepath = path + now + ".png";
+                    string targetfilepath = (path + now + ".png").Replace('\\', Path.DirectorySeparatorChar);
 
                     File.Copy(getfilepath, targetfilepath);
 

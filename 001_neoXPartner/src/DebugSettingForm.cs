@@ -83,7 +83,7 @@ namespace neoXPartner
             showImgCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 130), Text = "キャプチャを表示する" };
             typeLabel = new Label { AutoSize = true, Location = new Point(12, 160), Text = "接続" };
             usbRadioButton = new RadioButton { AutoSize = true, Location = new Point(150, 158), Text = "USB", Checked = true };
-            wifiRadioButton = new RadioButton { AutoSize = true, Location = new Point(230, 158), Text = "Wi-Fi" };
+            wifiRadioButton = new RadioButton { AutoSize = true, Location = new Point(260, 158), Text = "Wi-Fi" };
             ipLabel = new Label { AutoSize = true, Location = new Point(12, 189), Text = "Wi-Fi IP" };
             ipTextBox = new TextBox { Location = new Point(150, 186), Size = new Size(150, 23) };
             okButton = new Button { Location = new Point(274, 222), Size = new Size(85, 25), Text = "OK" };
