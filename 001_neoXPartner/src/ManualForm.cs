@@ -98,7 +98,7 @@ namespace neoXPartner
         private void InitializeComponent()
         {
             htmlRadioButton = new RadioButton { AutoSize = true, Location = new Point(14, 12), Text = "HTML", Checked = true };
-            pdfRadioButton = new RadioButton { AutoSize = true, Location = new Point(100, 12), Text = "PDF" };
+            pdfRadioButton = new RadioButton { AutoSize = true, Location = new Point(124, 12), Text = "PDF" };
             sizeLabel = new Label { AutoSize = true, Location = new Point(12, 44) };
             loadButton = new Button { Location = new Point(12, 70), Size = new Size(85, 25), Text = "読み込み..." };
             saveButton = new Button { Location = new Point(103, 70), Size = new Size(85, 25), Text = "保存..." };
