@@ -302,7 +302,7 @@ namespace neoXPartner
                         }
                     }
 
-                    string targetfilepath = (path + now + ".png").Replace('\\', Path.DirectorySeparatorChar);
+                    string targetfilepath = path + now + ".png";
 
                     File.Copy(getfilepath, targetfilepath);
 
