@@ -420,6 +420,8 @@ namespace neoXPartner
         }        
         private void jsdataGridView_SelectionChanged(object sender, EventArgs e)
         {
+            // Mono keeps the other rows selected when the code selects one.
+            for (int i = jsdataGridView.SelectedRows.Count - 1; i > 0; i--) jsdataGridView.SelectedRows[i].Selected = false;
             RefreshCurJS();
             RefreshButton();
         }

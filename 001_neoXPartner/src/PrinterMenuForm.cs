@@ -971,6 +971,8 @@ namespace neoXPartner
 
         private void menuDataGridView_SelectionChanged(object sender, EventArgs e)
         {
+            // Mono keeps the other rows selected when the code selects one.
+            for (int i = menuDataGridView.SelectedRows.Count - 1; i > 0; i--) menuDataGridView.SelectedRows[i].Selected = false;
             if (isAutoSet) return;
             //menuを選択
             RefreshMenu(GetCurrentMenu());

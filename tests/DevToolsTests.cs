@@ -1,0 +1,59 @@
+extern alias partner;
+using System.Reflection;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // Issue 18: the printer menu and JavaScript editors (jobs 86, 88) show and edit the row the user selects;
+    // Mono raises a row's state change before the grid's selection holds it.
+    public class DevToolsTests
+    {
+        static T Field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+        }
+
+        [Fact]
+        public void MenuAndScriptEditorsFollowTheSelectedRow()
+        {
+            PartnerInit.Start();
+            PartnerData pdata;
+            PartnerInit.NewLabel(out pdata, true);
+            using (PrinterMenuForm form = new PrinterMenuForm())
+            {
+                form.Show();
+                MethodInfo newMenu = typeof(PrinterMenuForm).GetMethod("newMenuButton_Click", BindingFlags.NonPublic | BindingFlags.Instance);
+                newMenu.Invoke(form, new object[] { null, null });
+                // The first entry of an empty list is shown at once, ready to edit.
+                Assert.True(Field<Panel>(form, "propertyPanel").Enabled);
+                newMenu.Invoke(form, new object[] { null, null });
+                Field<DataGridView>(form, "menuDataGridView").Rows[0].Selected = true;
+                Assert.Equal(1, (int)Field<NumericUpDown>(form, "idNumericUpDown").Value);
+                Field<TextBox>(form, "nameTextBox").Text = "Edited";
+                Assert.Equal("Edited", form.menuMng.menus[0].menu.name);
+                Assert.NotEqual("Edited", form.menuMng.menus[1].menu.name);
+            }
+            using (JSFileManagerForm form = new JSFileManagerForm())
+            {
+                foreach (string text in new[] { "first", "second" })
+                {
+                    JSFile jsf = new JSFile();
+                    jsf.jsType = JSTypeEnum.Item;
+                    jsf.js.id = 30001 + form.jsMng.jsFiles.Count;
+                    jsf.js.caption = text;
+                    jsf.js.data = new byte[0];
+                    form.jsMng.jsFiles.Add(jsf);
+                }
+                form.Show();
+                Field<DataGridView>(form, "jsdataGridView").Rows[1].Selected = true;
+                TextBox caption = Field<TextBox>(form, "captionTextBox");
+                Assert.Equal("second", caption.Text);
+                caption.Text = "second2";
+                Assert.Equal("second2", form.jsMng.jsFiles[1].js.caption);
+                Assert.Equal("first", form.jsMng.jsFiles[0].js.caption);
+            }
+        }
+    }
+}
