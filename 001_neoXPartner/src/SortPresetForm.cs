@@ -77,8 +77,8 @@ namespace neoXPartner
         {
             GroupBox g = new GroupBox { Location = new Point(12, y), Size = new Size(330, 80), Text = text };
             key = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(10, 20), Size = new Size(180, 23) };
-            asc = new RadioButton { AutoSize = true, Location = new Point(200, 20), Text = "昇順" };
-            desc = new RadioButton { AutoSize = true, Location = new Point(260, 20), Text = "降順" };
+            asc = new RadioButton { Location = new Point(198, 20), Size = new Size(62, 24), Text = "昇順" };
+            desc = new RadioButton { Location = new Point(262, 20), Size = new Size(62, 24), Text = "降順" };
             number = new CheckBox { AutoSize = true, Location = new Point(10, 50), Text = "数値として並べ替える" };
             g.Controls.AddRange(new Control[] { key, asc, desc, number });
             return g;

@@ -333,6 +333,7 @@ namespace neoXPartner {
 				}
 			}
 
+			t.owner = this;
 			tables.Add(t);
 		}
 
@@ -367,6 +368,7 @@ namespace neoXPartner {
 				}
 			}
 			t.header.id = id;
+			t.owner = this;
 			tables.Add(t);
 		}
 

@@ -59,6 +59,7 @@ namespace Infragistics.Win.UltraWinGrid
             rows = new RowsCollection(this);
             editor = new EmbeddableEditorBase(() => editCtl);
             AllowUserToAddRows = false;
+            AutoGenerateColumns = false;
             AllowUserToDeleteRows = false;
             AllowUserToResizeRows = false;
             EditMode = DataGridViewEditMode.EditProgrammatically;
@@ -208,6 +209,7 @@ namespace Infragistics.Win.UltraWinGrid
                     try { order[i].DisplayIndex = onMono ? order.Count : i; } catch (InvalidOperationException) { } catch (ArgumentOutOfRangeException) { }
                 }
             });
+            Invalidate();
             savedOrder = ColumnsInOrder().ConvertAll(c => c.Name);
         }
 
@@ -649,6 +651,8 @@ namespace Infragistics.Win.UltraWinGrid
         {
             HitTestInfo hit = HitTest(e.X, e.Y);
             ExitEditMode(true);
+            // Mono gives no focus back to a control its container still holds as active (as after a modal dialog)
+            if (!Focused && CanFocus) Focus();
             bool onBorder = Cursor == Cursors.SizeWE || Cursor == Cursors.SizeNS;
             mouseDownLeft = e.Button == MouseButtons.Left;
             if (mouseDownLeft && !onBorder)
@@ -840,7 +844,8 @@ namespace Infragistics.Win.UltraWinGrid
                 || e.ListChangedType == ListChangedType.PropertyDescriptorChanged) SyncSchema();
         }
 
-        // Bound columns follow the source's properties: a column of an earlier source or under an old name goes, a new one comes.
+        // Bound columns follow the source's properties in the source's order: a column of an earlier source or under an old
+        // name goes, a new one comes at its place (Mono can't insert a column, so the ones from there on are added again).
         private void SyncSchema()
         {
             ITypedList tl = base.DataSource as ITypedList;
@@ -848,13 +853,17 @@ namespace Infragistics.Win.UltraWinGrid
             PropertyDescriptorCollection props = tl.GetItemProperties(null);
             for (int i = Columns.Count - 1; i >= 0; i--)
                 if (!string.IsNullOrEmpty(Columns[i].DataPropertyName) && props.Find(Columns[i].DataPropertyName, false) == null) Columns.RemoveAt(i);
+            List<DataGridViewColumn> want = new List<DataGridViewColumn>();
             foreach (PropertyDescriptor pd in props)
             {
-                if (Columns[pd.Name] != null) continue;
-                DataGridViewTextBoxColumn c = new DataGridViewTextBoxColumn();
-                c.Name = c.DataPropertyName = c.HeaderText = pd.Name;
-                Columns.Add(c);
+                DataGridViewColumn c = Columns[pd.Name];
+                if (c == null) { c = new DataGridViewTextBoxColumn(); c.Name = c.DataPropertyName = c.HeaderText = pd.Name; }
+                want.Add(c);
             }
+            int k = 0;
+            while (k < want.Count && k < Columns.Count && Columns[k] == want[k]) k++;
+            for (int i = Columns.Count - 1; i >= k; i--) if (want.Contains(Columns[i])) Columns.RemoveAt(i);
+            for (int i = k; i < want.Count; i++) Columns.Add(want[i]);
         }
 
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)

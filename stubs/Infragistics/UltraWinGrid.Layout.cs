@@ -40,10 +40,12 @@ namespace Infragistics.Win.UltraWinGrid
         }
         internal Appearance AppearanceOrNull { get { return appearance; } }
 
+        // Kept only: the grid's rows scroll with the wheel, the keys and a vertical bar whatever it says (Mono's DataGridView
+        // without its vertical bar scrolls no rows once rebound).
         public Scrollbars Scrollbars
         {
             get { return scrollbars; }
-            set { scrollbars = value; grid.ScrollBars = value == Scrollbars.Horizontal ? ScrollBars.Horizontal : ScrollBars.Both; }
+            set { scrollbars = value; }
         }
 
         public UIElementBorderStyle BorderStyle { get; set; }
