@@ -886,14 +886,19 @@ namespace Infragistics.Win.UltraWinGrid
             rowsVersion++;
             if (editCell != null && editCell.Row.Index < 0) { editCell = null; editCtl.Visible = false; editCtl = null; AfterExitEditMode?.Invoke(this, EventArgs.Empty); }
             base.OnRowsRemoved(e);
-            PruneSelection();
+            // Mono resets the rows by clearing them and adding them again from the list (as on a table's AcceptChanges):
+            // the selection keeps its rows until they are back, as the grid's does.
+            if (base.Rows.Count > 0 || ListCount == 0) PruneSelection();
         }
 
         protected override void OnRowsAdded(DataGridViewRowsAddedEventArgs e)
         {
             base.OnRowsAdded(e);
             rowsVersion++;
+            if (base.Rows.Count == ListCount) PruneSelection();
         }
+
+        private int ListCount { get { CurrencyManager cm = Manager; return cm == null ? 0 : cm.List.Count; } }
 
         protected override void OnColumnDisplayIndexChanged(DataGridViewColumnEventArgs e)
         {
