@@ -60,6 +60,7 @@ namespace neoXPartner
                 // The grid is rebuilt here, so the scroll position and selection above must be
                 // read before this call.
                 SetPresetToGrid(true);
+                InitAllCell(false, false);
 
                 if (displayWasRow)
                 {
@@ -131,6 +132,7 @@ namespace neoXPartner
                 presetPartnerGrid.GetSelectRowColumnCells_RowFlag(out saveActiveCellRowFlags, out saveActiveCellColumnNames, out saveSelectCells);
 
                 SetPresetToGrid(true);
+                InitAllCell(false, false);
 
                 if (displayWasRow)
                 {
@@ -213,6 +215,7 @@ namespace neoXPartner
                 presetPartnerGrid.GetSelectRowColumnCells_RowFlag(out saveActiveCellRowFlags, out saveActiveCellColumnNames, out saveSelectCells);
 
                 SetPresetToGrid(true);
+                InitAllCell(false, false);
 
                 if (displayWasRow)
                 {
@@ -327,6 +330,7 @@ namespace neoXPartner
             presetPartnerGrid.GetSelectRowColumnCells_RowFlag(out saveActiveCellRowFlags, out saveActiveCellColumnNames, out saveSelectCells);
 
             SetPresetToGrid(true);
+            InitAllCell(false, false);
 
             if (displayWasRow)
             {
