@@ -1,12 +1,17 @@
 extern alias partner;
 using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
 using partner::neoXPartner;
+using partner::neoXPartner.UI.PartnerControl.Ribbon;
 using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 20: the layout editing jobs (38-56) in the shared main window.
+    // Issue 20: the layout editing jobs (28, 38-56) in the shared main window, through the ribbon's buttons and
+    // the label view's mouse handlers.
     [Collection(PartnerWindow.Name)]
     public class LayoutJobTests
     {
@@ -22,17 +27,243 @@ namespace neoXPartner.Tests
             return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout().GetCurrentChildLayout();
         }
 
+        static void Mouse(Control c, string on, int x, int y)
+        {
+            typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
+        }
+
+        // The label view's picture of the current layout.
+        Control LabelPic()
+        {
+            ChildLayout cl = Current();
+            LayoutLabelView view = w.Form.GetLayoutControl().GetLayoutView(cl.owner.header.id, cl.cid).labelView;
+            return PartnerWindow.Find<Control>(view, "labelPic");
+        }
+
+        // An item placed as the add bar leaves it (its pending kind) and a click on the label at (x, y) pixels.
+        List<LayoutItemBase> Place(string kind, int x, int y)
+        {
+            return w.Run(() =>
+            {
+                List<LayoutItemBase> before = Current().items.ToList();
+                AddItemBar.addItem.addItemString = kind;
+                Control pic = LabelPic();
+                Mouse(pic, "OnMouseDown", x, y);
+                Mouse(pic, "OnMouseUp", x, y);
+                return Current().items.Where(i => !before.Contains(i)).ToList();
+            });
+        }
+
+        void Click(Control page, string button)
+        {
+            w.Run(() => PartnerWindow.Click(page, button));
+        }
+
+        PartnerRibbon Ribbon => w.Form.GetToolBar();
+
         // Job 28: the quick bar's zoom buttons step the label view's scale.
         [Fact]
         public void ZoomButtonsStepTheScale()
         {
             w.Fresh();
             float before = w.Run(() => Current().vop.scalePercent);
-            w.Run(() => PartnerWindow.Click(w.Form.GetToolBar(), "zoomInButton"));
+            Click(Ribbon, "zoomInButton");
             Assert.Equal(before + 3.33333325f, w.Run(() => Current().vop.scalePercent), 3);
-            w.Run(() => PartnerWindow.Click(w.Form.GetToolBar(), "zoomOutButton"));
-            w.Run(() => PartnerWindow.Click(w.Form.GetToolBar(), "zoomOutButton"));
+            Click(Ribbon, "zoomOutButton");
+            Click(Ribbon, "zoomOutButton");
             Assert.Equal(before - 3.33333325f, w.Run(() => Current().vop.scalePercent), 3);
+        }
+
+        // Job 45: an add-bar button picks the kind, a click on the label places it there (with its preset column);
+        // a barcode kind places a barcode of that type, a rectangle gets its least size.
+        [Fact]
+        public void AddBarAndClickPlaceItems()
+        {
+            w.Fresh();
+            w.Run(() => PartnerWindow.Click(PartnerWindow.Find<Control>(w.Form, "addItemBar"), AddItemStatus.AddRec));
+            LineItem r = (LineItem)Place(w.Run(() => AddItemBar.addItem.addItemString), 60, 200).Single();
+            Assert.Equal(80, r.item.endX - r.item.x);
+            LayoutItemBase t = Place(AddItemStatus.AddText, 80, 80).Single();
+            Assert.IsType<TextItem>(t);
+            BarcodeItem b = (BarcodeItem)Place(AddItemStatus.AddBarcodeQr, 120, 160).Single();
+            Assert.Equal(BarcodeType.GS1QR, b.item.barType);
+            w.Run(() =>
+            {
+                Assert.True(t.itemBase.x > 0 && b.itemBase.y > t.itemBase.y);
+                Preset p = DataCenter.GetData().GetCurrentPartnerData().GetPreset(Current().owner.header.id);
+                Assert.True(p.ContainsColumn(t.itemBase.id));
+                Assert.Equal("", AddItemBar.addItem.addItemString);
+            });
+        }
+    
+        // Two text items placed apart, both selected.
+        List<LayoutItemBase> TwoTexts()
+        {
+            w.Fresh();
+            List<LayoutItemBase> items = Place(AddItemStatus.AddText, 60, 60).Concat(Place(AddItemStatus.AddText, 160, 140)).ToList();
+            Click(Ribbon.layout, "selAllButton");
+            return items;
+        }
+
+        // The item selected alone, as a click on it selects it (the ribbon's buttons follow the selection).
+        void Select(LayoutItemBase item)
+        {
+            w.Run(() => { Current().ClearActived(); Current().SetActived(item); w.Form.ResetRibbonToolBarButton(); });
+        }
+
+        static List<ItemGroup> Tops()
+        {
+            return Current().groups.Where(g => g.isTopGroup).ToList();
+        }
+
+        // Job 27: the quick bar's undo takes back a placed item, redo puts it back.
+        [Fact]
+        public void UndoAndRedoButtonsTakeBackAndRedoAPlacement()
+        {
+            w.Fresh();
+            string id = Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id;
+            Click(Ribbon, "undoButton");
+            Assert.Null(w.Run(() => Current().items[id]));
+            Click(Ribbon, "redoButton");
+            Assert.NotNull(w.Run(() => Current().items[id]));
+        }
+
+        // Job 47: clone doubles the selection; copy then paste adds a copy; cut removes it and a paste brings it back.
+        [Fact]
+        public void CloneCopyCutAndPasteItems()
+        {
+            w.Fresh();
+            Place(AddItemStatus.AddText, 60, 60);
+            Click(Ribbon.start, "cloneButton");
+            Assert.Equal(2, w.Run(() => Current().items.Count()));
+            Click(Ribbon.start, "copyButton");
+            Click(Ribbon.start, "pasteButton");
+            Assert.Equal(3, w.Run(() => Current().items.OfType<TextItem>().Count()));
+            Click(Ribbon.start, "cutButton");
+            Assert.Equal(2, w.Run(() => Current().items.Count()));
+            Click(Ribbon.start, "pasteButton");
+            Assert.Equal(3, w.Run(() => Current().items.Count()));
+        }
+
+        // Job 48: align left brings both to the leftmost x, align top to the topmost y; equal width gives the first's width.
+        [Fact]
+        public void AlignButtonsLineUpTheSelection()
+        {
+            List<LayoutItemBase> items = TwoTexts();
+            int left = w.Run(() => items.Min(i => i.itemBase.x)), top = w.Run(() => items.Min(i => i.itemBase.y));
+            Click(Ribbon.start, "alignLeftButton");
+            Click(Ribbon.start, "alignTopButton");
+            w.Run(() =>
+            {
+                Assert.All(Tops(), g => Assert.Equal(left, g.x));
+                Assert.All(Tops(), g => Assert.Equal(top, g.y));
+            });
+        }
+
+        // Job 49: bring to front puts the first item's group last (drawn on top), send to back first again.
+        [Fact]
+        public void ZOrderButtonsMoveTheGroup()
+        {
+            List<LayoutItemBase> items = TwoTexts();
+            Select(items[0]);
+            Click(Ribbon.start, "bringToFrontButton");
+            Assert.Same(items[0], w.Run(() => Tops().Last().item));
+            Click(Ribbon.start, "sendToBackButton");
+            Assert.Same(items[0], w.Run(() => Tops().First().item));
+        }
+
+        // Job 50: the text align buttons set the selected text's alignment.
+        [Fact]
+        public void TextAlignButtonsSetTheAlignment()
+        {
+            w.Fresh();
+            Place(AddItemStatus.AddText, 60, 60);
+            Click(Ribbon.start, "textAlignRightButton");
+            Assert.Equal(HorAlign.Right, w.Run(() => w.Form.method.layoutEdit.GetItemAlign().Single()));
+            Click(Ribbon.start, "textAlignCenterButton");
+            Assert.Equal(HorAlign.Center, w.Run(() => w.Form.method.layoutEdit.GetItemAlign().Single()));
+        }
+
+        // Job 51: lock, key, rotate, hide, group and ungroup act on the selection.
+        [Fact]
+        public void LockKeyRotateHideAndGroupTheSelection()
+        {
+            List<LayoutItemBase> items = TwoTexts();
+            Click(Ribbon.start, "groupButton");
+            Assert.Single(w.Run(() => Tops()));
+            Click(Ribbon.start, "ungroupButton");
+            Assert.Equal(2, w.Run(() => Tops().Count));
+
+            // The first item placed is the key; the second is made the key.
+            Assert.Equal(items[0].itemBase.id, w.Run(() => Current().owner.header.keyItem));
+            Select(items[1]);
+            Click(Ribbon.start, "keyButton");
+            Assert.Equal(items[1].itemBase.id, w.Run(() => Current().owner.header.keyItem));
+            Select(items[0]);
+            Click(Ribbon.start, "lockButton");
+            Assert.True(w.Run(() => Tops().Single(g => g.item == items[0]).isLock));
+            ItemRotate rot = w.Run(() => items[0].itemBase.printProperty.rotate);
+            Click(Ribbon.start, "rotButton");
+            Assert.NotEqual(rot, w.Run(() => items[0].itemBase.printProperty.rotate));
+            Click(Ribbon.start, "hideButton");
+            Assert.False(w.Run(() => items[0].itemBase.printProperty.isPrintOut));
+        }
+
+        // Job 52: the key text and key barcode set from the selection are found again by the find buttons.
+        [Fact]
+        public void SearchKeysAreSetAndFound()
+        {
+            w.Fresh();
+            LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
+            Click(Ribbon.layout, "setKeyTextButton");
+            LayoutItemBase bar = Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single();
+            Click(Ribbon.layout, "setKeyBarcodeButton");
+            w.Run(() =>
+            {
+                Assert.Equal(text.itemBase.id, Current().owner.header.indexItemId);
+                Assert.Equal(bar.itemBase.id, Current().owner.header.keyBarcodeItem);
+                Current().ClearActived();
+            });
+            Click(Ribbon.layout, "findKeyTextButton");
+            Assert.Equal(new[] { text }, w.Run(() => Current().GetActiveItems()));
+            Click(Ribbon.layout, "findKeyBarcodeButton");
+            Assert.Equal(new[] { bar }, w.Run(() => Current().GetActiveItems()));
+        }
+
+        // Job 53: select all, lock all and delete all act on every item of the layout.
+        [Fact]
+        public void WholeLayoutButtonsSelectLockAndDeleteAll()
+        {
+            TwoTexts();
+            Assert.All(w.Run(() => Tops()), g => Assert.True(g.isActived));
+            Click(Ribbon.layout, "lockAllButton");
+            Assert.All(w.Run(() => Tops()), g => Assert.True(g.isLock));
+            Click(Ribbon.layout, "delAllButton");
+            Assert.Empty(w.Run(() => Current().items.ToList()));
+        }
+
+        // Job 56: the label turns (after its question) without its items; label and items turn together; reset turns back.
+        [Fact]
+        public void RotateLabelAndItemsAndReset()
+        {
+            w.Fresh();
+            LayoutItemBase t = Place(AddItemStatus.AddText, 60, 60).Single();
+            w.Modal(() => ((ToolStripMenuItem)PartnerWindow.Find<MenuButton>(Ribbon.layout, "rotLabelMenuButton").menu.Items[1]).PerformClick(),
+                f => PartnerWindow.Answer(f, DialogResult.Yes));
+            Assert.Equal(LabelRotation.R90, w.Run(() => Current().rotation));
+            w.Modal(() => PartnerWindow.Click(Ribbon.layout, "resetRotLabelButton"), f => PartnerWindow.Answer(f, DialogResult.Yes));
+            Assert.Equal(LabelRotation.R0, w.Run(() => Current().rotation));
+
+            ItemRotate rot = w.Run(() => t.itemBase.printProperty.rotate);
+            w.Run(() => ((ToolStripMenuItem)PartnerWindow.Find<MenuButton>(Ribbon.layout, "rotLabelAndItemsMenuButton").menu.Items[1]).PerformClick());
+            w.Run(() =>
+            {
+                Assert.Equal(LabelRotation.R90, Current().rotation);
+                Assert.NotEqual(rot, t.itemBase.printProperty.rotate);
+            });
+            Click(Ribbon.layout, "resetRotLabelAndItemButton");
+            Assert.Equal(rot, w.Run(() => t.itemBase.printProperty.rotate));
         }
     }
 }

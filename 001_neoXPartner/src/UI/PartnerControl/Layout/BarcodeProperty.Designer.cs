@@ -62,7 +62,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
             this.label4 = NewLabel("太細比", 10, 70);
             this.barRatioComboBox = NewCombo(120, 70, 90);
             this.label5 = NewLabel("チェックデジット", 10, 100);
-            this.cdComboBox = NewCombo(120, 100, 160);
+            this.cdComboBox = NewCombo(120, 100, 160, PartnerRes.BarcodeCDAdd, PartnerRes.BarcodeCDNotAdd);
             this.advanceButton = new Button { Location = new Point(120, 130), Size = new Size(120, 25), Text = "拡張設定..." };
             this.groupBox3 = new GroupBox { Location = new Point(300, 6), Size = new Size(230, 110), Text = "HRI" };
             this.label6 = NewLabel("位置", 10, 20);
