@@ -22,33 +22,38 @@ namespace neoXPartner.Tests
             this.w = w;
         }
 
-        static ChildLayout Current()
+        internal static ChildLayout Current()
         {
             return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout().GetCurrentChildLayout();
         }
 
-        static void Mouse(Control c, string on, int x, int y)
+        internal static void Mouse(Control c, string on, int x, int y)
         {
             typeof(Control).GetMethod(on, BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(c, new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
         // The label view's picture of the current layout.
-        Control LabelPic()
+        static Control LabelPic(PartnerWindow w)
         {
             ChildLayout cl = Current();
             LayoutLabelView view = w.Form.GetLayoutControl().GetLayoutView(cl.owner.header.id, cl.cid).labelView;
             return PartnerWindow.Find<Control>(view, "labelPic");
         }
 
-        // An item placed as the add bar leaves it (its pending kind) and a click on the label at (x, y) pixels.
         List<LayoutItemBase> Place(string kind, int x, int y)
+        {
+            return Place(w, kind, x, y);
+        }
+
+        // An item placed as the add bar leaves it (its pending kind) and a click on the label at (x, y) pixels.
+        internal static List<LayoutItemBase> Place(PartnerWindow w, string kind, int x, int y)
         {
             return w.Run(() =>
             {
                 List<LayoutItemBase> before = Current().items.ToList();
                 AddItemBar.addItem.addItemString = kind;
-                Control pic = LabelPic();
+                Control pic = LabelPic(w);
                 Mouse(pic, "OnMouseDown", x, y);
                 Mouse(pic, "OnMouseUp", x, y);
                 return Current().items.Where(i => !before.Contains(i)).ToList();

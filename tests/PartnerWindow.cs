@@ -20,6 +20,7 @@ namespace neoXPartner.Tests
     //   w.Modal(() => w.Form.method.fileEdit.NewFile(),              runs code that shows modal dialogs; each
     //           f => PartnerWindow.Click(f, "okButton"));            reply gets the next new form, on the UI thread
     //   PartnerWindow.Answer(f, DialogResult.No)                     answers a MessageBox (or any modal form)
+    //   PartnerWindow.ChooseFile(f, path)                            answers an Open/SaveFileDialog
     //   PartnerWindow.Find<Button>(f, "okButton")                    a control of a form by its Name
     //   w.Fresh()                                                    a new file (one std label) as the current data
     // Every exception of the UI-thread code comes back to the test. Leave the window as you'd like to find it:
@@ -164,7 +165,22 @@ namespace neoXPartner.Tests
         // not shown (where PerformClick does nothing).
         public static void Click(Control c, string button)
         {
-            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Find<Control>(c, button), new object[] { EventArgs.Empty });
+            Click(Find<Control>(c, button));
+        }
+
+        public static void Click(Control button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        // Answers a file dialog (Open/SaveFileDialog, shown by Mono as form f) with path: typed in its file name box,
+        // then its Open/Save button.
+        public static void ChooseFile(Form f, string path)
+        {
+            object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+            BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dialog)).PerformClick();
         }
 
         // Closes a modal form (a MessageBox) with the answer given.
