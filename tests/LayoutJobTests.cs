@@ -270,5 +270,81 @@ namespace neoXPartner.Tests
             Click(Ribbon.layout, "resetRotLabelAndItemButton");
             Assert.Equal(rot, w.Run(() => t.itemBase.printProperty.rotate));
         }
+    
+        // A handler of the layout list's menu (LayoutControl), as its menu item runs it.
+        void LayoutMenu(string handler)
+        {
+            w.Run(() => typeof(LayoutControl).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(w.Form.GetLayoutControl(), new object[] { null, EventArgs.Empty }));
+        }
+
+        static List<Layout> Layouts()
+        {
+            return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetLayoutList().layouts.ToList();
+        }
+
+        // Job 38: the layout list's new layout adds an empty layout after the current one and makes it current.
+        [Fact]
+        public void NewLayoutIsAddedAndCurrent()
+        {
+            w.Fresh();
+            LayoutMenu("newLayoutToolStripMenuItem_Click");
+            w.Run(() =>
+            {
+                Assert.Equal(2, Layouts().Count);
+                Assert.Same(Layouts().Last(), Current().owner);
+                Assert.Empty(Current().items);
+            });
+        }
+
+        // Job 40: the layout list's new copy-issue layout adds a copy layout.
+        [Fact]
+        public void NewCopyLayoutIsAdded()
+        {
+            w.Fresh();
+            LayoutMenu("newCopyLayoutToolStripMenuItem_Click");
+            w.Run(() =>
+            {
+                Assert.Equal(2, Layouts().Count);
+                Assert.True(Layouts().Last().IsCopyLayout());
+            });
+        }
+
+        // Job 43: clone adds a copy of the current layout (items, own id and caption); delete removes the current
+        // layout and undo brings it back.
+        [Fact]
+        public void CloneAndDeleteLayout()
+        {
+            w.Fresh();
+            Place(AddItemStatus.AddText, 60, 60);
+            Layout first = w.Run(() => Current().owner);
+            LayoutMenu("cloneLayoutToolStripMenuItem_Click");
+            w.Run(() =>
+            {
+                Layout clone = Layouts().Last();
+                Assert.Equal(2, Layouts().Count);
+                Assert.NotEqual(first.header.id, clone.header.id);
+                Assert.NotEqual(first.header.caption, clone.header.caption);
+                Assert.Single(clone.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items);
+                w.Form.GetLayoutControl().SelectLayout(clone.header.id, -1);
+            });
+            LayoutMenu("deleteLayoutToolStripMenuItem_Click");
+            Assert.Equal(new[] { first }, w.Run(() => Layouts()));
+            Click(Ribbon, "undoButton");
+            Assert.Equal(2, w.Run(() => Layouts().Count));
+        }
+
+        // Job 44: a layout copied for another instance (files in the user's copy-data folder) is pasted back as a
+        // new layout with its items.
+        [Fact]
+        public void LayoutCopiedToAnotherInstanceIsPasted()
+        {
+            w.Fresh();
+            string id = Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id;
+            LayoutMenu("copyToOtherLPToolStripMenuItem_Click");
+            w.Fresh();
+            LayoutMenu("pasteFromOtherLPToolStripMenuItem_Click");
+            w.Run(() => Assert.NotNull(Layouts().Last().GetChildLayout(StockParam.ChildLayoutStockType.Normal).items[id]));
+        }
     }
 }
