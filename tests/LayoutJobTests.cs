@@ -346,5 +346,22 @@ namespace neoXPartner.Tests
             LayoutMenu("pasteFromOtherLPToolStripMenuItem_Click");
             w.Run(() => Assert.NotNull(Layouts().Last().GetChildLayout(StockParam.ChildLayoutStockType.Normal).items[id]));
         }
+    
+        // Job 54: in the input order dialog the first item moved down and OK makes it second in the input order.
+        [Fact]
+        public void InputOrderDialogReordersTheItems()
+        {
+            List<LayoutItemBase> items = TwoTexts();
+            Assert.Equal(items.Select(i => i.itemBase.id), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
+            w.Modal(() => PartnerWindow.Click(Ribbon.layout, "setInputOrderButton"), f =>
+            {
+                DataGridView grid = PartnerWindow.Find<DataGridView>(f, "inputDataGridView");
+                grid.ClearSelection();
+                grid.Rows[0].Selected = true;
+                PartnerWindow.Click(f, "downButton");
+                PartnerWindow.Click(f, "okButton");
+            });
+            Assert.Equal(items.Select(i => i.itemBase.id).Reverse(), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
+        }
     }
 }
