@@ -466,5 +466,42 @@ namespace neoXPartner.Tests
             Assert.Contains("対応するラベルパートナーの最低バージョン：\t" + version, text);
             Assert.Contains("対応する本体システムの最低バージョン：", text);
         }
+    
+        // Rules the file jobs rest on: a file that is not a readable .lp10 is refused by open with an error (the
+        // current data stays); a drop of files none of which is
+        // a label file is refused with a message; an import that would pass 100 normal layouts is refused.
+        [Fact]
+        public void UnreadableAndUnsupportedFilesAreRefused()
+        {
+            PartnerData before = w.Fresh();
+            string bad = Path.Combine(dir, "bad.lp10");
+            File.WriteAllText(bad, "not a label file");
+            w.Run(() =>
+            {
+                Assert.False(w.Form.method.fileEdit.ReadFile(bad, out string err));
+                Assert.NotEqual("", err);
+                Assert.Same(before, CurrentData);
+            });
+
+            string text = null;
+            DataObject data = new DataObject(DataFormats.FileDrop, new[] { Path.Combine(dir, "a.txt") });
+            w.Modal(() => typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(w.Form, new object[] { new DragEventArgs(data, 0, 10, 10, DragDropEffects.Link, DragDropEffects.Link) }), f =>
+                {
+                    text = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                    PartnerWindow.Answer(f, DialogResult.OK);
+                });
+            Assert.False(string.IsNullOrEmpty(text));
+            Assert.Same(before, w.Run(() => CurrentData));
+
+            string file = Lp10("many.lp10", "多い", "品名");
+            w.Run(() =>
+            {
+                for (int i = 0; i < 99; i++) CurrentData.layoutManager.GetLayoutList().AddLayout(CurrentData.layoutManager.GetCurrentLayout().Copy());
+                Assert.False(w.Form.method.fileEdit.ImportFile(file, out string err));
+                Assert.NotEqual("", err);
+                Assert.Equal(100, CurrentData.layoutManager.GetLayoutList().layouts.Count);
+            });
+        }
     }
 }

@@ -363,5 +363,27 @@ namespace neoXPartner.Tests
             });
             Assert.Equal(items.Select(i => i.itemBase.id).Reverse(), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
         }
+    
+        // Job 55: the settings menu's common tax/decimal dialog, with common use checked, rounding and one
+        // decimal, stores them as the file's common treatment.
+        [Fact]
+        public void SettingsMenuSetsTheCommonTaxDecimal()
+        {
+            w.Fresh();
+            w.Modal(() => ((ToolStripMenuItem)PartnerWindow.Find<MenuButton>(Ribbon.layout, "settingMenuButton").menu.Items[1]).PerformClick(), f =>
+            {
+                PartnerWindow.Find<CheckBox>(f, "useCommonDecimalCheckBox").Checked = true;
+                PartnerWindow.Find<RadioButton>(f, "roundRadioButton").Checked = true;
+                PartnerWindow.Find<RadioButton>(f, "digit1RadioButton").Checked = true;
+                PartnerWindow.Click(f, "okButton");
+            });
+            w.Run(() =>
+            {
+                DataCenter.GetData().GetCurrentPartnerData().setting.GetTaxDecimalTreament(out bool common, out DecimalTreament process, out byte digits, out _);
+                Assert.True(common);
+                Assert.Equal(DecimalTreament.Round, process);
+                Assert.Equal(1, digits);
+            });
+        }
     }
 }
