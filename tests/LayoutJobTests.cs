@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using partner::neoXPartner;
 using partner::neoXPartner.UI.PartnerControl.Ribbon;
+using partner::neoXPartner.UI.PartnerControl.Layout;
 using Xunit;
 
 namespace neoXPartner.Tests
@@ -383,6 +384,24 @@ namespace neoXPartner.Tests
                 Assert.True(common);
                 Assert.Equal(DecimalTreament.Round, process);
                 Assert.Equal(1, digits);
+            });
+        }
+    
+        // Job 46: the property panel of a placed barcode takes a new name (Enter) and a rotation into the item.
+        [Fact]
+        public void PropertyPanelEditsTheItem()
+        {
+            w.Fresh();
+            BarcodeItem bar = (BarcodeItem)Place(AddItemStatus.AddBarcodeJan13, 60, 60).Single();
+            w.Run(() =>
+            {
+                BarcodeProperty panel = CreateItemPropertyControl.GetBarcodeProperty();
+                TextBox caption = PartnerWindow.Find<TextBox>(panel, "captionTextBox");
+                caption.Text = "商品コード";
+                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(caption, new object[] { new KeyEventArgs(Keys.Enter) });
+                PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
+                Assert.Equal("商品コード", bar.item.caption);
+                Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
             });
         }
     }
