@@ -1,0 +1,288 @@
+extern alias partner;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using midaTra;
+using partner::neoXPartner;
+using Xunit;
+using Command = partner::neoXPartner.Command;
+
+namespace neoXPartner.Tests
+{
+    // The printing jobs' outside end: the printer stand-in, a neo10Partner for the server to serve (the hidden
+    // server ends when none runs) and the server started again as neoXServer.Start starts it; 001's port set to
+    // the stand-in's address by IP, as the com setting keeps it.
+    public sealed class PrintRig : IDisposable
+    {
+        readonly PrinterStandIn printer = new PrinterStandIn();
+        readonly string dir = Path.Combine(Path.GetTempPath(), "printRig" + Guid.NewGuid().ToString("N"));
+        readonly Process partner;
+
+        public PrintRig()
+        {
+            Directory.CreateDirectory(dir);
+            Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
+            // The server the window started without a neo10Partner has ended (or ends now).
+            Wait(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
+            string partnerExe = Path.Combine(dir, "neo10Partner.exe");
+            File.Copy(typeof(Upgrade.UpgradeControl).Assembly.Location, partnerExe);
+            partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
+            neoXServer.GetServer().Start();
+            ComSetting.comType = PrinterComTypeEnum.Socket;
+            ComSetting.socketSelect = ComSetting.SocketSelectEnum.IP;
+            ComSetting.ip = "127.0.0.1";
+            Assert.True(Wait(() => neoXServer.GetServer().GetPrinterList(true).Any(p => p.type == neoXPrinterType.PRINTER), 15000), "no printer announced");
+        }
+
+        internal static bool Wait(Func<bool> done, int ms)
+        {
+            for (int i = 0; i < ms / 100 && !done(); i++) Thread.Sleep(100);
+            return done();
+        }
+
+        // A command sent straight to the stand-in (as the jobs' own checks would), its reply's texts and data.
+        internal static (List<string> texts, List<byte[]> datas) Ask(byte[] cmd)
+        {
+            byte[] reply = neoXServer.GetServer().SendData(null, cmd, true);
+            Command.GetDataFromRtnData(reply, out List<string> texts, out List<byte[]> datas);
+            return (texts, datas);
+        }
+
+        public void Dispose()
+        {
+            partner.Kill();
+            printer.Dispose();
+            Wait(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
+            Directory.Delete(dir, true);
+        }
+    }
+
+    // Jobs 65-74: the com tab's jobs through the server 002 to the printer stand-in and back.
+    [Collection(PartnerWindow.Name)]
+    public class PrintJobTests : IClassFixture<PrintRig>, IDisposable
+    {
+        readonly PartnerWindow w;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "printJob" + Guid.NewGuid().ToString("N"));
+
+        public PrintJobTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        MainFormNeoXMethod.Com Com => w.Form.method.com;
+
+        static Layout CurrentLayout(PartnerData pdata) => pdata.layoutManager.GetCurrentLayout();
+
+        // An .lp10's bytes read as 001 reads a file.
+        PartnerData ReadLp10(byte[] bytes)
+        {
+            string file = Path.Combine(dir, Guid.NewGuid().ToString("N") + ".lp10");
+            File.WriteAllBytes(file, bytes);
+            EncodeTransfer et = DataCenter.GetET();
+            neoXFile nf = new neoXFile();
+            Assert.True(nf.Read(file, et, out bool zipError));
+            neoXData xd = new neoXData();
+            xd.ReadFromNeoXFile(nf, et);
+            PartnerData pdata = new PartnerData();
+            pdata.FromNeoXData(xd, et);
+            return pdata;
+        }
+
+        [Fact]
+        public void SendAllDataPutsTheCurrentDataOnThePrinter()
+        {
+            PartnerData pdata = w.Fresh();
+            w.Run(() => CurrentLayout(pdata).header.caption = "送信ラベル");
+
+            // Alt held: no confirmation; the progress form closes itself.
+            w.Modal(() => Com.SendAllData(true));
+
+            byte[] onPrinter = PrintRig.Ask(Command.UploadData()).datas[0];
+            Assert.Contains(ReadLp10(onPrinter).layoutManager.layouts, l => l.header.caption == "送信ラベル");
+        }
+
+        // A button of a dialog by its text (Mono's own dialogs have no names).
+        static void ClickText(Form f, string text)
+        {
+            Descendants(f).OfType<Button>().First(b => b.Text == text).PerformClick();
+        }
+
+        static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
+
+        // The progress form of a printer call closes itself.
+        static void Go(Form f)
+        {
+            Assert.Equal("SendDataForm", f.GetType().Name);
+        }
+
+        static int PrintedJobs()
+        {
+            string info = PrintRig.Ask(Command.GetSystemAllInfor()).texts[0];
+            int at = info.IndexOf("印字ジョブ");
+            return int.Parse(new string(info.Substring(at).SkipWhile(c => !char.IsDigit(c)).TakeWhile(char.IsDigit).ToArray()));
+        }
+
+        // One preset row numbered 1 in the current layout.
+        void PresetRowOne()
+        {
+            w.Run(() =>
+            {
+                PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
+                Preset pst = pdata.presetManager.GetPreset(CurrentLayout(pdata).header.id);
+                pst.data.Rows[0]["PresetNo"] = "1";
+                w.Form.GetPresetControl().LoadPreset(pst);
+            });
+        }
+
+        [Fact]
+        public void PortChosenFromTheFoundPrintersIsWrittenAndReadBack()
+        {
+            string file = PartnerPath.GetUserProgramConfigPathS().Replace('\\', '/') + "/" + ComSetting.file_zip;
+            byte[] before = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            ComSetting.prev_mac = "";
+            try
+            {
+                // The dialog lists the printers 002 found; MAC chosen, the first (the stand-in) selected, OK.
+                w.Modal(() => Com.SetPort(w.Form), f =>
+                {
+                    PartnerWindow.Find<RadioButton>(f, "macRadioButton").Checked = true;
+                    PartnerWindow.Click(f, "okbutton");
+                });
+                ComSetting.mac = "";
+                ComSetting.socketSelect = ComSetting.SocketSelectEnum.IP;
+                ComSetting.Read();
+                Assert.Equal((PrinterComTypeEnum.Socket, ComSetting.SocketSelectEnum.MAC, "00:11:22:33:44:55", ""),
+                    (ComSetting.comType, ComSetting.socketSelect, ComSetting.mac, ComSetting.ip));
+            }
+            finally
+            {
+                if (before != null) File.WriteAllBytes(file, before); else File.Delete(file);
+                ComSetting.socketSelect = ComSetting.SocketSelectEnum.IP;
+                ComSetting.ip = "127.0.0.1";
+            }
+        }
+
+        [Fact]
+        public void GetPrinterDataOpensWhatThePrinterHolds()
+        {
+            PartnerData pdata = w.Fresh();
+            EncodeTransfer et = DataCenter.GetET();
+            string file = Path.Combine(dir, "printer.lp10");
+            w.Run(() =>
+            {
+                CurrentLayout(pdata).header.caption = "プリンタのラベル";
+                pdata.ToNeoXData(et, false).WriteToNeoXFile(et).Write(file, et);
+                CurrentLayout(pdata).header.caption = "手元";
+            });
+            PrintRig.Ask(Command.SendAllData(File.ReadAllBytes(file)));
+
+            w.Modal(() => Com.GetPrinterData());
+
+            PartnerData got = w.Run(() => DataCenter.GetData().GetCurrentPartnerData());
+            Assert.NotSame(pdata, got);
+            Assert.Equal("プリンタのラベル", CurrentLayout(got).header.caption);
+            w.Fresh();
+        }
+
+        [Fact]
+        public void OnlinePrintOfOnePresetSendsAJob()
+        {
+            w.Fresh();
+            PresetRowOne();
+            int before = PrintedJobs();
+
+            w.Modal(() => Com.OnlinePrintSinglePreset(), f => PartnerWindow.Click(f, "OkButton"), Go);
+
+            Assert.Equal(before + 1, PrintedJobs());
+        }
+
+        [Fact]
+        public void BatchOnlinePrintSendsEveryPresetRow()
+        {
+            w.Fresh();
+            PresetRowOne();
+            int before = PrintedJobs();
+
+            w.Modal(() => w.Form.method.presetEdit.ManagerPreset(true), f =>
+            {
+                // The page count typed into the list's pages column (a row without one is not printed).
+                object table = f.GetType().GetField("preset", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
+                ((AllPresetDataTable)table).data.Rows[0]["PGS"] = "2";
+                PartnerWindow.Click(f, "printAllButton");
+                f.Close();
+            });
+
+            Assert.Equal(before + 1, PrintedJobs());
+        }
+
+        [Fact]
+        public void PrinterLogsAreSavedToTheChosenFolderThenCleared()
+        {
+            PartnerData pdata = w.Fresh();
+            EncodeTransfer et = DataCenter.GetET();
+            string file = Path.Combine(dir, "logs.lp10");
+            w.Run(() =>
+            {
+                neoXData nd = pdata.ToNeoXData(et, false);
+                neoXFreeFile log = new neoXFreeFile { data = System.Text.Encoding.ASCII.GetBytes("2026,1,print") };
+                log.header.fileName = "logs/print.csv";
+                nd.freeFiles.Add(log);
+                nd.WriteToNeoXFile(et).Write(file, et);
+            });
+            PrintRig.Ask(Command.SendAllData(File.ReadAllBytes(file)));
+            string logs = Path.Combine(dir, "saved");
+            Directory.CreateDirectory(logs);
+            string keep = MainSetting.logsPath;
+            MainSetting.logsPath = logs;
+            try
+            {
+                w.Modal(() => Com.GetPrinterLog(), Go, f => ClickText(f, "OK"), Go);
+            }
+            finally { MainSetting.logsPath = keep; }
+
+            Assert.Equal("2026,1,print", File.ReadAllText(Path.Combine(logs, "logs", "print.csv")));
+            Assert.Empty(PrintRig.Ask(Command.ReadLogs()).datas[0]);
+        }
+
+        [Fact]
+        public void PrinterInfoShowsWhatThePrinterTells()
+        {
+            string shown = null;
+            w.Modal(() => Com.GetPrinterInfo(w.Form), Go, f =>
+            {
+                shown = Descendants(f).OfType<TextBox>().Single().Text;
+                ClickText(f, "閉じる");
+            });
+            Assert.Contains("PID0001", shown);
+        }
+
+        [Fact]
+        public void MaintenanceLogAddedIsListedBack()
+        {
+            bool added = false;
+            w.Modal(() => added = Com.AddMaintLog(7, "ヘッド清掃", w.Form), Go);
+            Assert.True(added);
+
+            string[] row = null;
+            w.Modal(() => Com.GetMaintLog(), Go, f =>
+            {
+                DataGridView grid = Descendants(f).OfType<DataGridView>().Single();
+                row = grid.Rows[grid.RowCount - 1].Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString()).ToArray();
+                f.Close();
+            });
+            Assert.Equal("7", row[0]);
+            Assert.Equal("ヘッド清掃", row[3]);
+        }
+    }
+}
