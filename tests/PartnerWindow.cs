@@ -1,0 +1,229 @@
+extern alias partner;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // 001's main window (MainFormNeoX), started once for the whole test run and shared.
+    //
+    // How to use it: mark the test class [Collection(PartnerWindow.Name)] and take a PartnerWindow in its
+    // constructor (xunit hands every class of the collection the same one; the window starts with the first).
+    //   w.Run(() => w.Form.method.layoutEdit.ZoomIn());            runs on the window's UI thread and waits
+    //   int n = w.Run(() => DataCenter.GetData().GetCurrentPartnerData().layoutManager.layouts.Count);
+    //   w.Modal(() => w.Form.method.fileEdit.NewFile(),              runs code that shows modal dialogs; each
+    //           f => PartnerWindow.Click(f, "okButton"));            reply gets the next new form, on the UI thread
+    //   PartnerWindow.Answer(f, DialogResult.No)                     answers a MessageBox (or any modal form)
+    //   PartnerWindow.ChooseFile(f, path)                            answers an Open/SaveFileDialog
+    //   PartnerWindow.Find<Button>(f, "okButton")                    a control of a form by its Name
+    //   w.Fresh()                                                    a new file (one std label) as the current data
+    // Every exception of the UI-thread code comes back to the test. Leave the window as you'd like to find it:
+    // no dialog open; use Fresh() to start from a new file.
+    //
+    // The window is started on its own STA thread the way ProgramStart.Start joins the start steps in a
+    // FuncStepManager: read setting and init font (PartnerInit.Start, the same two steps), create control, show
+    // splash, init neo10Server (the server 002 is started), init mainForm, init data, show mainForm
+    // (Application.Run). Left out: the step "check windows fonts", which starts checkFont children of the running
+    // exe (here the test host), and Main's KillSever/CheckStart. The window opens a new .lp10 written by the
+    // fixture, so no recovery prompt can show at start. At the end of the collection the file is marked saved, the
+    // window is closed (its UI thread ends) and the server stopped, as Program.StartForm ends.
+    [CollectionDefinition(PartnerWindow.Name)]
+    public class PartnerWindowCollection : ICollectionFixture<PartnerWindow> { }
+
+    public sealed class PartnerWindow : IDisposable
+    {
+        public const string Name = "PartnerWindow";
+        const int Timeout = 60000;
+
+        public readonly string dir = Path.Combine(Path.GetTempPath(), "partnerWindow" + Guid.NewGuid().ToString("N"));
+        public MainFormNeoX Form { get; private set; }
+        readonly Thread ui;
+        Exception startError;
+
+        public PartnerWindow()
+        {
+            Directory.CreateDirectory(dir);
+            EncodeTransfer et = PartnerInit.Start();
+            PartnerPath.HoldKey(PartnerPath.guid);
+            string start = Path.Combine(dir, "start.lp10");
+            PartnerInit.NewLabel(out PartnerData pdata);
+            pdata.ToNeoXData(et).WriteToNeoXFile(et).Write(start, et);
+
+            ui = new Thread(() =>
+            {
+                try
+                {
+                    Application.EnableVisualStyles();
+                    Application.SetCompatibleTextRenderingDefault(false);
+                    Control.CheckForIllegalCrossThreadCalls = false;
+                    ProgramStart ps = ProgramStart.GetProgramStart();
+                    ps.openFileName = start;
+                    FuncStepManager steps = new FuncStepManager();
+                    steps.AddStep(Step("read setting", () => PartnerInit.Start()));
+                    foreach (var s in new[] { ("create control", "CreateMainFornControl_step", true), ("show splash form", "ShowSplashFormStep_Step", false),
+                        ("init neo10Server", "InitNeoXServer_step", true), ("init mainForm", "InitMainFormStep_Step", false),
+                        ("init data", "InitData_Step", false), ("show mainForm", "ShowMainForm_Step", false) })
+                    {
+                        MethodInfo m = typeof(ProgramStart).GetMethod(s.Item2, BindingFlags.NonPublic | BindingFlags.Instance);
+                        FuncStep step = Step(s.Item1, (FuncStep.StepFunc)Delegate.CreateDelegate(typeof(FuncStep.StepFunc), ps, m));
+                        step.isAsyn = s.Item3;
+                        steps.AddStep(step);
+                    }
+                    steps.RunAllStep();
+                }
+                catch (Exception e) { startError = e; }
+            }) { Name = "PartnerWindow UI", IsBackground = true };
+            ui.SetApartmentState(ApartmentState.STA);
+            ui.Start();
+
+            // Shown ends with isInitShow false and the title of the opened file.
+            for (int i = 0; i < Timeout / 100; i++)
+            {
+                MainFormNeoX f = FormIfShown();
+                if (f != null) { Form = f; break; }
+                if (startError != null || !ui.IsAlive) break;
+                Thread.Sleep(100);
+            }
+            if (Form == null) throw new InvalidOperationException("main window not shown", startError);
+        }
+
+        static FuncStep Step(string message, FuncStep.StepFunc f)
+        {
+            FuncStep step = new FuncStep(message);
+            step.step += f;
+            return step;
+        }
+
+        static MainFormNeoX FormIfShown()
+        {
+            MainFormNeoX f = (MainFormNeoX)typeof(MainFormNeoX).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            return f != null && f.IsHandleCreated && f.Visible && !f.isInitShow ? f : null;
+        }
+
+        // Runs f on the UI thread and waits (at most a minute).
+        public T Run<T>(Func<T> f)
+        {
+            T result = default;
+            Exception error = null;
+            IAsyncResult r = Form.BeginInvoke((MethodInvoker)(() => { try { result = f(); } catch (Exception e) { error = e; } }));
+            if (!r.AsyncWaitHandle.WaitOne(Timeout)) throw new TimeoutException("UI thread busy (a dialog left open?)");
+            Form.EndInvoke(r);
+            if (error != null) throw new TargetInvocationException(error.Message, error);
+            return result;
+        }
+
+        public void Run(Action a)
+        {
+            Run(() => { a(); return 0; });
+        }
+
+        // Runs open on the UI thread, where it shows modal forms; each reply in turn is given the next form that
+        // opens (on the UI thread, while it shows) and must close it or let the code go on. Returns once open ends.
+        public void Modal(Action open, params Action<Form>[] replies)
+        {
+            List<Form> seen = Run(() => Application.OpenForms.Cast<Form>().ToList());
+            Exception error = null;
+            IAsyncResult r = Form.BeginInvoke((MethodInvoker)(() => { try { open(); } catch (Exception e) { error = e; } }));
+            foreach (Action<Form> reply in replies)
+            {
+                Form next = null;
+                for (int i = 0; i < Timeout / 100 && next == null && !r.IsCompleted; i++)
+                {
+                    Thread.Sleep(100);
+                    next = Run(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => !seen.Contains(f) && f.Visible && f.Modal));
+                }
+                if (next == null) throw new InvalidOperationException("no dialog opened" + (error != null ? ": " + error : ""));
+                seen.Add(next);
+                Run(() => reply(next));
+            }
+            if (!r.AsyncWaitHandle.WaitOne(Timeout)) throw new TimeoutException("still running after the replies (a dialog left open?)");
+            Form.EndInvoke(r);
+            if (error != null) throw new TargetInvocationException(error.Message, error);
+        }
+
+        // A control of c by its Name (searched through c's controls), or else c's own field of that name (the
+        // ribbon's buttons made in code have no Name).
+        public static T Find<T>(Control c, string name) where T : Control
+        {
+            Control[] found = c.Controls.Find(name, true);
+            if (found.Length > 0) return (T)found[0];
+            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) return (T)f.GetValue(c);
+            }
+            throw new ArgumentException("no control " + name + " in " + c.GetType().Name);
+        }
+
+        // Clicks a button of c (found as Find finds it): its Click handlers run, also when it is on a ribbon page
+        // not shown (where PerformClick does nothing).
+        public static void Click(Control c, string button)
+        {
+            Click(Find<Control>(c, button));
+        }
+
+        public static void Click(Control button)
+        {
+            typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
+        }
+
+        // Answers a file dialog (Open/SaveFileDialog, shown by Mono as form f) with path: typed in its file name box,
+        // then its Open/Save button.
+        public static void ChooseFile(Form f, string path)
+        {
+            object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+            BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = path;
+            ((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dialog)).PerformClick();
+        }
+
+        // Closes a modal form (a MessageBox) with the answer given.
+        public static void Answer(Form f, DialogResult answer)
+        {
+            f.DialogResult = answer;
+        }
+
+        // A new file's data (the std label of the start, no file name) loaded in the window as the current data.
+        public PartnerData Fresh()
+        {
+            return Run(() =>
+            {
+                DataCenter data = DataCenter.GetData();
+                PartnerData old = data.GetCurrentPartnerData();
+                PartnerData pdata = data.NewPartnerData(true, DataSystemEnum.Std);
+                pdata.labelManager = old.labelManager.Copy();
+                pdata.labelManager.owner = pdata;
+                foreach (ChildLayout l in pdata.layoutManager.GetCurrentLayout().childLayouts)
+                    l.header.labelGid = pdata.labelManager.labels[0].label.gid;
+                old.Dispose();
+                data.RemovePartnerData(old.guid);
+                Form.LoadPartnerData(pdata);
+                Form.method.undo.InitUndo();
+                Form.ResetRibbonToolBarButton();
+                OpenFileManager.UnlockCurrentFile();
+                OpenFileManager.currentFileName = "";
+                Form.ResetTitle();
+                return pdata;
+            });
+        }
+
+        public void Dispose()
+        {
+            if (Form != null && ui.IsAlive)
+            {
+                // Nothing left to save, so closing asks nothing; then Application.Run returns and the UI thread ends.
+                Run(() => { Form.method.undo.InitUndo(); Form.Close(); });
+                ui.Join(Timeout);
+            }
+            neoXServer.GetServer().Stop();
+            AutoSaveFile.ClearAutoSaveFile();
+            try { Directory.Delete(dir, true); } catch (IOException) { }
+        }
+    }
+}
