@@ -22,16 +22,26 @@ namespace neoXPartner.Tests
         readonly PrinterStandIn printer = new PrinterStandIn();
         readonly string dir = Path.Combine(Path.GetTempPath(), "printRig" + Guid.NewGuid().ToString("N"));
         readonly Process partner;
+        bool started;
 
         public PrintRig()
         {
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
-            // The server the window started without a neo10Partner has ended (or ends now).
-            Wait(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
             string partnerExe = Path.Combine(dir, "neo10Partner.exe");
             File.Copy(typeof(Upgrade.UpgradeControl).Assembly.Location, partnerExe);
             partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
+        }
+
+        // The window's start connected to a server that ended at once (no neo10Partner then); its connect gives up
+        // within a minute of the window's start (two pipe waits of 30 s): start the server again after that.
+        internal void Start(PartnerWindow w)
+        {
+            if (started) return;
+            started = true;
+            TimeSpan left = Directory.GetCreationTime(w.dir).AddSeconds(62) - DateTime.Now;
+            if (left > TimeSpan.Zero) Thread.Sleep(left);
+            Wait(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
             neoXServer.GetServer().Start();
             ComSetting.comType = PrinterComTypeEnum.Socket;
             ComSetting.socketSelect = ComSetting.SocketSelectEnum.IP;
@@ -69,9 +79,10 @@ namespace neoXPartner.Tests
         readonly PartnerWindow w;
         readonly string dir = Path.Combine(Path.GetTempPath(), "printJob" + Guid.NewGuid().ToString("N"));
 
-        public PrintJobTests(PartnerWindow w)
+        public PrintJobTests(PartnerWindow w, PrintRig rig)
         {
             this.w = w;
+            rig.Start(w);
             Directory.CreateDirectory(dir);
         }
 

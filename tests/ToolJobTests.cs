@@ -1,0 +1,165 @@
+extern alias partner;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // The edition as ProgramSetting.Read reads it: the user's ProgramSetting.config, copied once into the common
+    // config folder and read from there. Both files are put back as they were found.
+    sealed class Edition : IDisposable
+    {
+        readonly string user = PartnerPath.GetUserProgramConfigPathS().Replace('\\', '/') + "/" + ProgramSetting.fileName_zip;
+        readonly string common = PartnerPath.GetCommonConfigPathS().Replace('\\', '/') + "/" + ProgramSetting.fileName_zip;
+        readonly byte[] userBefore, commonBefore;
+        readonly ProgramAddVer verBefore = ProgramSetting.addVer;
+
+        public Edition(ProgramAddVer ver)
+        {
+            userBefore = File.Exists(user) ? File.ReadAllBytes(user) : null;
+            commonBefore = File.Exists(common) ? File.ReadAllBytes(common) : null;
+            // The file as the program writes it (Write puts it in the common folder), moved to the user's folder.
+            ProgramSetting.addVer = ver;
+            ProgramSetting.Write();
+            File.Copy(common, user, true);
+            File.Delete(common);
+            ProgramSetting.addVer = verBefore;
+            ProgramSetting.Read();
+            Assert.Equal(ver, ProgramSetting.addVer);
+        }
+
+        static void Put(string file, byte[] bytes)
+        {
+            if (bytes != null) File.WriteAllBytes(file, bytes);
+            else if (File.Exists(file)) File.Delete(file);
+        }
+
+        public void Dispose()
+        {
+            Put(user, userBefore);
+            Put(common, commonBefore);
+            ProgramSetting.addVer = verBefore;
+        }
+    }
+
+    // Helpers for the dialogs of the tool jobs.
+    static class Dialogs
+    {
+        internal static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
+
+        // The text of a MessageBox (Mono's message form keeps it in msgbox_text).
+        internal static string MessageText(Form f) => (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+
+        // Clicks later, once the reply has returned (a click that opens a dialog would hold the reply).
+        internal static void ClickLater(Control c, string button) => c.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(c, button)));
+
+        // Clicks once the button is enabled (as a user waits for it), on the UI thread.
+        internal static void ClickWhenEnabled(Control c, string button)
+        {
+            Control b = PartnerWindow.Find<Control>(c, button);
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) => { if (!b.Enabled) return; t.Dispose(); PartnerWindow.Click(b); };
+            t.Start();
+        }
+    }
+
+    // Jobs 75-95: data settings, options, the dev and pro tabs' tools and help.
+    [Collection(PartnerWindow.Name)]
+    public class ToolJobTests : IDisposable
+    {
+        readonly PartnerWindow w;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "toolJob" + Guid.NewGuid().ToString("N"));
+
+        public ToolJobTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        PartnerRibbon Ribbon => w.Form.GetRibbon();
+
+        [Fact]
+        public void UpgradePackOfALabelFileIsWrittenAndReadBack()
+        {
+            PartnerData pdata = w.Fresh();
+            EncodeTransfer et = DataCenter.GetET();
+            string lp10 = Path.Combine(dir, "shelf.lp10"), pack = Path.Combine(dir, "shelf.uneo10p");
+            w.Run(() => pdata.ToNeoXData(et).WriteToNeoXFile(et).Write(lp10, et));
+
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                Form packForm = null;
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "packButton"),
+                    f => { packForm = f; Dialogs.ClickLater(PartnerWindow.Find<GetFilePanel>(f, "neoXDataGetFilePanel"), "openButton"); },
+                    f => { PartnerWindow.ChooseFile(f, lp10); Dialogs.ClickWhenEnabled(packForm, "saveFilePackButton"); },
+                    f => { PartnerWindow.ChooseFile(f, pack); packForm.BeginInvoke((MethodInvoker)packForm.Close); });
+            }
+
+            neoXFile read = new neoXFile();
+            Assert.True(read.Read(pack, et, out bool zipError));
+            Assert.Equal(neoXFileHeader.File_Upgrade, read.header.fileType);
+            Assert.Equal(read.header.dataCount, read.dataSecs.Count);
+            Assert.NotEmpty(read.dataSecs);
+        }
+
+        [Fact]
+        public void ApkIsWrappedAsNeo10AppBesideIt()
+        {
+            string apk = Path.Combine(dir, "shop.apk");
+            byte[] bytes = Enumerable.Range(0, 5000).Select(i => (byte)(i * 13)).ToArray();
+            File.WriteAllBytes(apk, bytes);
+
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "apkButton"), f => PartnerWindow.ChooseFile(f, apk));
+
+            // Named apart from every file of the folder, the APK's own name too.
+            string app = Directory.GetFiles(dir, "*.neo10app").Single();
+            Assert.StartsWith("shop", Path.GetFileName(app));
+            using (Stream s = LPFileZip.ZipDecompress(app, LPFileZip.LPFileZipTypeEnum.APK))
+            using (MemoryStream m = new MemoryStream())
+            {
+                s.CopyTo(m);
+                Assert.Equal(bytes, m.ToArray());
+            }
+        }
+
+        [Fact]
+        public void InstallAppRunsAdbInstallAndTellsItsResult()
+        {
+            string apk = Path.Combine(dir, "app.apk");
+            File.WriteAllBytes(apk, new byte[] { 1, 2, 3 });
+            string said = null;
+
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "installAppButton"),
+                    f => PartnerWindow.ChooseFile(f, apk),
+                    f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+
+            Assert.Equal("App setup OK!", said);
+        }
+
+        [Fact]
+        public void AboutBoxShowsAndClosesOnAClick()
+        {
+            bool start = true;
+            w.Modal(() => Ribbon.help.GetType().GetMethod("aboutHelpToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ribbon.help, new object[] { null, EventArgs.Empty }),
+                f =>
+                {
+                    start = ((SplashForm)f).isStart;
+                    f.GetType().GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { new MouseEventArgs(MouseButtons.Left, 1, 10, 10, 0) });
+                });
+            Assert.False(start);
+        }
+    }
+}
