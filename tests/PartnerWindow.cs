@@ -136,7 +136,7 @@ namespace neoXPartner.Tests
                 for (int i = 0; i < Timeout / 100 && next == null && !r.IsCompleted; i++)
                 {
                     Thread.Sleep(100);
-                    next = Run(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => !seen.Contains(f) && f.Visible && f.Modal));
+                    next = Run(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f != Form && !seen.Contains(f) && f.Visible && f.Modal));
                 }
                 if (next == null) throw new InvalidOperationException("no dialog opened" + (error != null ? ": " + error : ""));
                 seen.Add(next);
@@ -177,8 +177,8 @@ namespace neoXPartner.Tests
         // then its Open/Save button.
         public static void ChooseFile(Form f, string path)
         {
-            object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
             BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+            object dialog = typeof(System.Windows.Forms.CommonDialog).GetNestedType("DialogForm", own).GetField("owner", own).GetValue(f);
             ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = path;
             ((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dialog)).PerformClick();
         }

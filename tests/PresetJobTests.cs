@@ -17,6 +17,7 @@ namespace neoXPartner.Tests
     {
         readonly PartnerWindow w;
         readonly string dir = Path.Combine(Path.GetTempPath(), "presetJob" + Guid.NewGuid().ToString("N"));
+        readonly IDisposable desktop = Dialogs.Desktop();
 
         public PresetJobTests(PartnerWindow w)
         {
@@ -26,6 +27,7 @@ namespace neoXPartner.Tests
 
         public void Dispose()
         {
+            desktop.Dispose();
             Directory.Delete(dir, true);
         }
 
@@ -110,6 +112,66 @@ namespace neoXPartner.Tests
             w.Run(() => Edit.DeleteRow());
             Assert.Equal(before + 1, w.Run(() => CurrentPreset().data.Rows.Count));
             Assert.Equal(new[] { "1", "3" }, PresetNos(2));
+        }
+
+        static void Menu(object owner, string item) => ((ToolStripItem)owner.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).PerformClick();
+
+        [Fact]
+        public void AutoPresetNumbersNumberTheSelectedRows()
+        {
+            Rows("", "", "", "");
+            w.Run(() =>
+            {
+                Grid.presetPartnerGrid.ClearSelected();
+                for (int i = 0; i < 3; i++) Grid.presetPartnerGrid.SetCellState("PresetNo", i, true);
+            });
+            w.Modal(() => Menu(Grid, "autoMakePresetNoPToolStripMenuItem"), f =>
+            {
+                PartnerWindow.Find<NumericUpDown>(f, "startIdNumericUpDown").Value = 7;
+                PartnerWindow.Click(f, "okButton");
+            });
+            Assert.Equal(new[] { "7", "8", "9", "" }, PresetNos(4));
+        }
+
+        [Fact]
+        public void RowsSortedInTheAllPresetListAreTakenBack()
+        {
+            Rows("10", "9", "100");
+            w.Modal(() => Edit.ManagerPreset(false), f =>
+            {
+                PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid");
+                grid.ClearSelected();
+                grid.SetCellState("PresetNo", 0, true);
+                Menu(f, "ascNumberToolStripMenuItem");
+                f.Close();
+            });
+            Assert.Equal(new[] { "9", "10", "100" }, PresetNos(3));
+        }
+
+        [Fact]
+        public void TableIsMadeAndDeleted()
+        {
+            w.Fresh();
+            var data = w.Form.GetRibbon().data;
+            // New: a code table named through the wizard, then its edit window's OK.
+            w.Modal(() => PartnerWindow.Click(data, "tableButton"),
+                f =>
+                {
+                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Click(f, "finishButton");
+                },
+                f => PartnerWindow.Click(f, "okButton"));
+
+            Table table = w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables.Single(t => t.header.caption == "産地"));
+            Assert.True(table.IsCodeTable());
+
+            // Delete, from the table's menu item, confirmed.
+            w.Modal(() => data.GetType().GetMethod("DeleteTable_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(data, new object[] { new partner::neoXPartner.UI.PartnerControl.Ribbon.TableMenuItem(table), EventArgs.Empty }),
+                f => PartnerWindow.Answer(f, DialogResult.Yes));
+            Assert.Empty(w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables));
         }
     }
 }

@@ -56,16 +56,33 @@ namespace neoXPartner.Tests
         // The text of a MessageBox (Mono's message form keeps it in msgbox_text).
         internal static string MessageText(Form f) => (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
 
+        // Mono's file dialogs show the user's Desktop folder first and stop at a message when it is missing: made
+        // for the test and removed after it when the test made it.
+        internal static IDisposable Desktop() => new DesktopFolder();
+
+        sealed class DesktopFolder : IDisposable
+        {
+            readonly string path = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+            readonly bool made;
+            public DesktopFolder() { made = !Directory.Exists(path); Directory.CreateDirectory(path); }
+            public void Dispose() { if (made && !Directory.EnumerateFileSystemEntries(path).Any()) Directory.Delete(path); }
+        }
+
         // Clicks later, once the reply has returned (a click that opens a dialog would hold the reply).
         internal static void ClickLater(Control c, string button) => c.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(c, button)));
 
-        // Clicks once the button is enabled (as a user waits for it), on the UI thread.
+        // Does act on the UI thread once ready holds (as a user waits for what the window shows).
+        internal static void When(Control c, Func<bool> ready, Action act)
+        {
+            Timer t = new Timer { Interval = 100 };
+            t.Tick += (s, e) => { if (!ready()) return; t.Dispose(); act(); };
+            c.BeginInvoke((MethodInvoker)t.Start);
+        }
+
         internal static void ClickWhenEnabled(Control c, string button)
         {
             Control b = PartnerWindow.Find<Control>(c, button);
-            Timer t = new Timer { Interval = 100 };
-            t.Tick += (s, e) => { if (!b.Enabled) return; t.Dispose(); PartnerWindow.Click(b); };
-            t.Start();
+            When(c, () => b.Enabled, () => PartnerWindow.Click(b));
         }
     }
 
@@ -75,6 +92,7 @@ namespace neoXPartner.Tests
     {
         readonly PartnerWindow w;
         readonly string dir = Path.Combine(Path.GetTempPath(), "toolJob" + Guid.NewGuid().ToString("N"));
+        readonly IDisposable desktop = Dialogs.Desktop();
 
         public ToolJobTests(PartnerWindow w)
         {
@@ -84,6 +102,7 @@ namespace neoXPartner.Tests
 
         public void Dispose()
         {
+            desktop.Dispose();
             Directory.Delete(dir, true);
         }
 
