@@ -42,6 +42,10 @@ namespace neoXPartner.Tests
         const int Timeout = 60000;
 
         public readonly string dir = Path.Combine(Path.GetTempPath(), "partnerWindow" + Guid.NewGuid().ToString("N"));
+        // Mono's file dialogs show the user's Desktop folder first and stop at a message when it is missing: made for
+        // the run and removed after it when the fixture made it.
+        readonly string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
+        readonly bool desktopMade;
         public MainFormNeoX Form { get; private set; }
         readonly Thread ui;
         Exception startError;
@@ -49,6 +53,8 @@ namespace neoXPartner.Tests
         public PartnerWindow()
         {
             Directory.CreateDirectory(dir);
+            desktopMade = !Directory.Exists(desktop);
+            Directory.CreateDirectory(desktop);
             EncodeTransfer et = PartnerInit.Start();
             PartnerPath.HoldKey(PartnerPath.guid);
             string start = Path.Combine(dir, "start.lp10");
@@ -223,6 +229,7 @@ namespace neoXPartner.Tests
             }
             neoXServer.GetServer().Stop();
             AutoSaveFile.ClearAutoSaveFile();
+            if (desktopMade && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop);
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
     }

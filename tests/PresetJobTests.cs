@@ -17,7 +17,6 @@ namespace neoXPartner.Tests
     {
         readonly PartnerWindow w;
         readonly string dir = Path.Combine(Path.GetTempPath(), "presetJob" + Guid.NewGuid().ToString("N"));
-        readonly IDisposable desktop = Dialogs.Desktop();
 
         public PresetJobTests(PartnerWindow w)
         {
@@ -27,7 +26,6 @@ namespace neoXPartner.Tests
 
         public void Dispose()
         {
-            desktop.Dispose();
             Directory.Delete(dir, true);
         }
 

@@ -56,18 +56,6 @@ namespace neoXPartner.Tests
         // The text of a MessageBox (Mono's message form keeps it in msgbox_text).
         internal static string MessageText(Form f) => (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
 
-        // Mono's file dialogs show the user's Desktop folder first and stop at a message when it is missing: made
-        // for the test and removed after it when the test made it.
-        internal static IDisposable Desktop() => new DesktopFolder();
-
-        sealed class DesktopFolder : IDisposable
-        {
-            readonly string path = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
-            readonly bool made;
-            public DesktopFolder() { made = !Directory.Exists(path); Directory.CreateDirectory(path); }
-            public void Dispose() { if (made && !Directory.EnumerateFileSystemEntries(path).Any()) Directory.Delete(path); }
-        }
-
         // Clicks later, once the reply has returned (a click that opens a dialog would hold the reply).
         internal static void ClickLater(Control c, string button) => c.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(c, button)));
 
@@ -92,7 +80,6 @@ namespace neoXPartner.Tests
     {
         readonly PartnerWindow w;
         readonly string dir = Path.Combine(Path.GetTempPath(), "toolJob" + Guid.NewGuid().ToString("N"));
-        readonly IDisposable desktop = Dialogs.Desktop();
 
         public ToolJobTests(PartnerWindow w)
         {
@@ -102,7 +89,6 @@ namespace neoXPartner.Tests
 
         public void Dispose()
         {
-            desktop.Dispose();
             Directory.Delete(dir, true);
         }
 
@@ -157,7 +143,8 @@ namespace neoXPartner.Tests
         public void InstallAppRunsAdbInstallAndTellsItsResult()
         {
             string apk = Path.Combine(dir, "app.apk");
-            File.WriteAllBytes(apk, new byte[] { 1, 2, 3 });
+            // An empty zip (its end record alone): adb takes an APK, a zip.
+            File.WriteAllBytes(apk, new byte[] { 0x50, 0x4B, 5, 6 }.Concat(new byte[18]).ToArray());
             string said = null;
 
             using (new Edition(ProgramAddVer.Dev))
