@@ -296,7 +296,7 @@ namespace neoXPartner.Tests
 
         // Job 30: the CSV button asks whether to overwrite or append the rows present, then reads the CSV into
         // the preset rows (first column the preset number, then the items in input order).
-        [Fact(Skip = "hangs at times under Mono: the UI thread stops answering inside fileEdit.ImportCSV (seen in 1 of 3 runs)")]
+        [Fact]
         public void ImportCsvFillsThenAppendsPresetRows()
         {
             string file = TextAndCsv(out string id, "1,りんご", "2,\"みかん,大\"");
@@ -315,26 +315,28 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 31: the CSV wizard opens the file, goes to the layout's page, moves all columns over and finishes
-        // (Yes): the rows become the layout's preset rows.
-        [Fact(Skip = "under Mono the wizard's second page shows neither the CSV nor the preset columns, so Finish asks nothing")]
+        // Job 31: the CSV wizard opens the file, goes to the layout's page, replaces (the default appends after
+        // every row present), moves all columns over and finishes (Yes): the rows become the layout's preset rows.
+        [Fact]
         public void CsvWizardImportsAllColumns()
         {
             string file = TextAndCsv(out string id, "5,ぶどう", "6,もも");
-            // The wizard's steps are posted to its own loop, so each dialog they open reaches the next reply.
-            Form wizard = null;
+            // The wizard's steps are posted to its own loop, so each dialog they open reaches the next reply; Next and
+            // the rest wait for the file in the preview (a step posted from the file dialog's reply would run in that
+            // dialog's loop, before the wizard reads the file).
             w.Modal(() => PartnerWindow.Click(FileMenu("importControl"), "csvWizzardButton"),
-                f => (wizard = f).BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(f, "openButton"))),
-                d =>
+                f =>
                 {
-                    PartnerWindow.ChooseFile(d, file);
-                    wizard.BeginInvoke((MethodInvoker)(() =>
+                    PartnerWindow.Find<DataGridView>(f, "previewDataGridView").DataSourceChanged += (s, e) => f.BeginInvoke((MethodInvoker)(() =>
                     {
-                        PartnerWindow.Click(wizard, "afterButton");
-                        PartnerWindow.Click(wizard, "allColumnsButton");
-                        PartnerWindow.Click(wizard, "finishButton");
+                        PartnerWindow.Click(f, "afterButton");
+                        PartnerWindow.Find<ComboBox>(f, "appendComboBox").SelectedIndex = 1;
+                        PartnerWindow.Click(f, "allColumnsButton");
+                        PartnerWindow.Click(f, "finishButton");
                     }));
+                    f.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(f, "openButton")));
                 },
+                d => PartnerWindow.ChooseFile(d, file),
                 m => PartnerWindow.Answer(m, DialogResult.Yes));
             w.Run(() =>
             {
