@@ -59,7 +59,14 @@ namespace neoXPartner
                     // ログ出力クラスに書込み
                     LogManager.WriteLog("start call check fontT: " + this.pipName, LogType.ProStart, LogLevel.Nor, true, 0);
 
-                    nps.WaitForConnection();
+                    // Under Mono the first wait for a connection starts the runtime's I/O thread; several pipes
+                    // starting it at once can deadlock with a garbage collection, so they begin one at a time.
+                    IAsyncResult connecting;
+                    lock (CheckFont.fontLock)
+                    {
+                        connecting = nps.BeginWaitForConnection(null, null);
+                    }
+                    nps.EndWaitForConnection(connecting);
 
                     while (true)
                     {
