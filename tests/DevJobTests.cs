@@ -60,5 +60,46 @@ namespace neoXPartner.Tests
                 AdbSetting.Read();
             }
         }
+
+        [Fact]
+        public void PrinterMenuItemIsSavedAsMn10AndOpenedAgain()
+        {
+            PartnerData pdata = w.Fresh();
+            string png = Path.Combine(dir, "button.png"), mn10 = Path.Combine(dir, "shop.mn10");
+            using (Bitmap b = new Bitmap(8, 8)) b.Save(png);
+            PrinterMenuForm menuForm = null;
+            string shown = null;
+
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "printerMenuButton"),
+                    f =>
+                    {
+                        menuForm = (PrinterMenuForm)f;
+                        PartnerWindow.Click(f, "newMenuButton");
+                        PartnerWindow.Find<TextBox>(f, "nameTextBox").Text = "Shelf";
+                        PartnerWindow.Find<ComboBox>(f, "funcComboBox").SelectedIndex = 2;
+                        PictureBox box = PartnerWindow.Find<PictureBox>(f, "imagePictureBox1");
+                        f.BeginInvoke((MethodInvoker)(() => typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) })));
+                    },
+                    f => { PartnerWindow.ChooseFile(f, png); Dialogs.When(menuForm, () => menuForm.menuMng.menus[0].menu.imageId1 > 0, () => PartnerWindow.Click(menuForm, "saveFileButton")); },
+                    f => { PartnerWindow.ChooseFile(f, mn10); Dialogs.When(menuForm, () => File.Exists(mn10), () => { PartnerWindow.Click(menuForm, "clearAllButton"); PartnerWindow.Click(menuForm, "openFileButton"); }); },
+                    f => PartnerWindow.ChooseFile(f, mn10),
+                    f =>
+                    {
+                        PartnerWindow.Answer(f, DialogResult.Yes);
+                        Dialogs.When(menuForm, () => menuForm.menuMng.menus.Count == 1, () =>
+                        {
+                            shown = (string)PartnerWindow.Find<DataGridView>(menuForm, "menuDataGridView").Rows[0].Cells[0].Value;
+                            PartnerWindow.Click(menuForm, "okButton");
+                        });
+                    });
+
+            Assert.Equal("Shelf", shown);
+            PrinterMenu menu = pdata.printerMenuManager.menus.Single();
+            Assert.Equal("Shelf", menu.menu.name);
+            Assert.Equal(1, menu.menu.funcId);
+            Assert.Equal(File.ReadAllBytes(png), pdata.imageManager.GetImage(menu.menu.imageId1).img.bmpData);
+        }
     }
 }
