@@ -101,5 +101,62 @@ namespace neoXPartner.Tests
             Assert.Equal(1, menu.menu.funcId);
             Assert.Equal(File.ReadAllBytes(png), pdata.imageManager.GetImage(menu.menu.imageId1).img.bmpData);
         }
+
+        [Fact]
+        public void JavaScriptFileIsImportedIntoTheDataJSManager()
+        {
+            PartnerData pdata = w.Fresh();
+            string js = Path.Combine(dir, "[3-30001]Calc.js");
+            File.WriteAllText(js, "function calc(x) { return x * 2; }");
+
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                JSFileManagerForm jsForm = null;
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "jsFileButton"),
+                    f => { jsForm = (JSFileManagerForm)f; Dialogs.ClickLater(f, "openFileButton"); },
+                    f => { PartnerWindow.ChooseFile(f, js); Dialogs.When(jsForm, () => jsForm.jsMng.jsFiles.Count == 1, () => PartnerWindow.Click(jsForm, "okbutton")); });
+            }
+
+            JSFile jsf = pdata.jsManager.jsFiles.Single();
+            Assert.Equal("Calc", jsf.js.caption);
+            Assert.Equal(30001, jsf.js.id);
+            Assert.Equal(JSTypeEnum.Item, jsf.jsType);
+            Assert.Equal(File.ReadAllBytes(js), jsf.js.data);
+        }
+
+        // An HTML manual: a zip with its index page.
+        byte[] ManualZip()
+        {
+            string zip = Path.Combine(dir, "manual.zip");
+            using (Ionic.Zip.ZipFile z = new Ionic.Zip.ZipFile())
+            {
+                z.AddEntry("index.html", "<html><body>Shelf labels</body></html>");
+                z.Save(zip);
+            }
+            return File.ReadAllBytes(zip);
+        }
+
+        // Embeds a manual file through the dev tab's manual button and the dialog's load and OK buttons.
+        void EmbedManual(string file)
+        {
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                Form manualForm = null;
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "manualButton"),
+                    f => { manualForm = f; Dialogs.ClickLater(f, "loadButton"); },
+                    f => { PartnerWindow.ChooseFile(f, file); Dialogs.When(manualForm, () => PartnerWindow.Find<Button>(manualForm, "saveButton").Enabled, () => PartnerWindow.Click(manualForm, "okButton")); });
+            }
+        }
+
+        [Fact]
+        public void HtmlManualZipIsEmbeddedInTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            byte[] zip = ManualZip();
+            EmbedManual(Path.Combine(dir, "manual.zip"));
+
+            Assert.Equal(ManualTypeEnum.HTML, pdata.manual.manual.manualType);
+            Assert.Equal(zip, pdata.manual.manual.data);
+        }
     }
 }
