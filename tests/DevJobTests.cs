@@ -158,5 +158,45 @@ namespace neoXPartner.Tests
             Assert.Equal(ManualTypeEnum.HTML, pdata.manual.manual.manualType);
             Assert.Equal(zip, pdata.manual.manual.data);
         }
+
+        // Job 94: the help tab's printer manual item extracts the data's HTML manual to the user's temp folder and
+        // opens its index page with OpenUrl. No opener is left on PATH meanwhile (Mono looks up xdg-open, gnome-open
+        // or kfmclient there), so no viewer starts: Process.Start fails and OpenUrl shows its error message.
+        [Fact]
+        public void DataManualIsExtractedToTempWithItsIndexPage()
+        {
+            w.Fresh();
+            ManualZip();
+            EmbedManual(Path.Combine(dir, "manual.zip"));
+            string temp = PartnerPath.GetUserProgramTempPath().Replace('\\', '/');
+            Directory.CreateDirectory(temp);
+            string[] before = Directory.GetFileSystemEntries(temp);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            string[] openers = { "xdg-open", "gnome-open", "kfmclient" };
+            string error = null;
+            try
+            {
+                Environment.SetEnvironmentVariable("PATH", string.Join(":", path.Split(':').Where(d => !openers.Any(o => File.Exists(Path.Combine(d, o))))));
+                w.Modal(() => Ribbon.help.GetType().GetMethod("printerHeipToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ribbon.help, new object[] { null, EventArgs.Empty }),
+                    f => { error = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+
+            string[] made = Directory.GetFileSystemEntries(temp).Except(before).ToArray();
+            try
+            {
+                Assert.NotNull(error);
+                string extracted = made.Single(Directory.Exists);
+                Assert.Equal("<html><body>Shelf labels</body></html>", File.ReadAllText(Path.Combine(extracted, "index.html")));
+            }
+            finally
+            {
+                foreach (string m in made)
+                    if (Directory.Exists(m)) Directory.Delete(m, true); else File.Delete(m);
+            }
+        }
     }
 }
