@@ -1,0 +1,202 @@
+extern alias partner;
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // Jobs 86-94: the dev and pro tabs' menu, script, manual and debug tools, and the help tab's links and manual.
+    [Collection(PartnerWindow.Name)]
+    public class DevJobTests : IDisposable
+    {
+        readonly PartnerWindow w;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "devJob" + Guid.NewGuid().ToString("N"));
+
+        public DevJobTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        PartnerRibbon Ribbon => w.Form.GetRibbon();
+
+        [Fact]
+        public void DebugSettingsAreWrittenAndReadBack()
+        {
+            string file = PartnerPath.GetUserProgramConfigPathS().Replace('\\', '/') + "/adb.config";
+            byte[] before = File.Exists(file) ? File.ReadAllBytes(file) : null;
+            try
+            {
+                using (new Edition(ProgramAddVer.Dev))
+                    w.Modal(() => PartnerWindow.Click(Ribbon.pro, "debugSettingButton"), f =>
+                    {
+                        PartnerWindow.Find<TextBox>(f, "ipTextBox").Text = "127.0.0.1";
+                        PartnerWindow.Find<RadioButton>(f, "wifiRadioButton").Checked = true;
+                        PartnerWindow.Find<NumericUpDown>(f, "widthNumericUpDown").Value = 480;
+                        PartnerWindow.Click(f, "okButton");
+                    });
+                AdbSetting.debug_wifi_ip = "";
+                AdbSetting.debug_type = AdbSetting.DebugTypeEnum.usb;
+                AdbSetting.cmd_screencap_width = 1;
+                AdbSetting.Read();
+                Assert.Equal("127.0.0.1", AdbSetting.debug_wifi_ip);
+                Assert.Equal(AdbSetting.DebugTypeEnum.wifi, AdbSetting.debug_type);
+                Assert.Equal(480, AdbSetting.cmd_screencap_width);
+            }
+            finally
+            {
+                if (before != null) File.WriteAllBytes(file, before);
+                else File.Delete(file);
+                AdbSetting.Read();
+            }
+        }
+
+        [Fact]
+        public void PrinterMenuItemIsSavedAsMn10AndOpenedAgain()
+        {
+            PartnerData pdata = w.Fresh();
+            string png = Path.Combine(dir, "button.png"), mn10 = Path.Combine(dir, "shop.mn10");
+            using (Bitmap b = new Bitmap(8, 8)) b.Save(png);
+            PrinterMenuForm menuForm = null;
+            string shown = null;
+
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "printerMenuButton"),
+                    f =>
+                    {
+                        menuForm = (PrinterMenuForm)f;
+                        PartnerWindow.Click(f, "newMenuButton");
+                        PartnerWindow.Find<TextBox>(f, "nameTextBox").Text = "Shelf";
+                        PartnerWindow.Find<ComboBox>(f, "funcComboBox").SelectedIndex = 2;
+                        PictureBox box = PartnerWindow.Find<PictureBox>(f, "imagePictureBox1");
+                        f.BeginInvoke((MethodInvoker)(() => typeof(Control).GetMethod("OnMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(box, new object[] { new MouseEventArgs(MouseButtons.Left, 2, 5, 5, 0) })));
+                    },
+                    f => { PartnerWindow.ChooseFile(f, png); Dialogs.When(menuForm, () => menuForm.menuMng.menus[0].menu.imageId1 > 0, () => PartnerWindow.Click(menuForm, "saveFileButton")); },
+                    f => { PartnerWindow.ChooseFile(f, mn10); Dialogs.When(menuForm, () => File.Exists(mn10), () => { PartnerWindow.Click(menuForm, "clearAllButton"); PartnerWindow.Click(menuForm, "openFileButton"); }); },
+                    f => PartnerWindow.ChooseFile(f, mn10),
+                    f =>
+                    {
+                        PartnerWindow.Answer(f, DialogResult.Yes);
+                        Dialogs.When(menuForm, () => menuForm.menuMng.menus.Count == 1, () =>
+                        {
+                            shown = (string)PartnerWindow.Find<DataGridView>(menuForm, "menuDataGridView").Rows[0].Cells[0].Value;
+                            PartnerWindow.Click(menuForm, "okButton");
+                        });
+                    });
+
+            Assert.Equal("Shelf", shown);
+            PrinterMenu menu = pdata.printerMenuManager.menus.Single();
+            Assert.Equal("Shelf", menu.menu.name);
+            Assert.Equal(1, menu.menu.funcId);
+            Assert.Equal(File.ReadAllBytes(png), pdata.imageManager.GetImage(menu.menu.imageId1).img.bmpData);
+        }
+
+        [Fact]
+        public void JavaScriptFileIsImportedIntoTheDataJSManager()
+        {
+            PartnerData pdata = w.Fresh();
+            string js = Path.Combine(dir, "[3-30001]Calc.js");
+            File.WriteAllText(js, "function calc(x) { return x * 2; }");
+
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                JSFileManagerForm jsForm = null;
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "jsFileButton"),
+                    f => { jsForm = (JSFileManagerForm)f; Dialogs.ClickLater(f, "openFileButton"); },
+                    f => { PartnerWindow.ChooseFile(f, js); Dialogs.When(jsForm, () => jsForm.jsMng.jsFiles.Count == 1, () => PartnerWindow.Click(jsForm, "okbutton")); });
+            }
+
+            JSFile jsf = pdata.jsManager.jsFiles.Single();
+            Assert.Equal("Calc", jsf.js.caption);
+            Assert.Equal(30001, jsf.js.id);
+            Assert.Equal(JSTypeEnum.Item, jsf.jsType);
+            Assert.Equal(File.ReadAllBytes(js), jsf.js.data);
+        }
+
+        // An HTML manual: a zip with its index page.
+        byte[] ManualZip()
+        {
+            string zip = Path.Combine(dir, "manual.zip");
+            using (Ionic.Zip.ZipFile z = new Ionic.Zip.ZipFile())
+            {
+                z.AddEntry("index.html", "<html><body>Shelf labels</body></html>");
+                z.Save(zip);
+            }
+            return File.ReadAllBytes(zip);
+        }
+
+        // Embeds a manual file through the dev tab's manual button and the dialog's load and OK buttons.
+        void EmbedManual(string file)
+        {
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                Form manualForm = null;
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "manualButton"),
+                    f => { manualForm = f; Dialogs.ClickLater(f, "loadButton"); },
+                    f => { PartnerWindow.ChooseFile(f, file); Dialogs.When(manualForm, () => PartnerWindow.Find<Button>(manualForm, "saveButton").Enabled, () => PartnerWindow.Click(manualForm, "okButton")); });
+            }
+        }
+
+        [Fact]
+        public void HtmlManualZipIsEmbeddedInTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            byte[] zip = ManualZip();
+            EmbedManual(Path.Combine(dir, "manual.zip"));
+
+            Assert.Equal(ManualTypeEnum.HTML, pdata.manual.manual.manualType);
+            Assert.Equal(zip, pdata.manual.manual.data);
+        }
+
+        // Job 94: the help tab's printer manual item extracts the data's HTML manual to the user's temp folder and
+        // opens its index page with OpenUrl. No opener is left on PATH meanwhile (Mono looks up xdg-open, gnome-open
+        // or kfmclient there), so no viewer starts: Process.Start fails and OpenUrl shows its error message.
+        [Fact]
+        public void DataManualIsExtractedToTempWithItsIndexPage()
+        {
+            w.Fresh();
+            ManualZip();
+            EmbedManual(Path.Combine(dir, "manual.zip"));
+            string temp = PartnerPath.GetUserProgramTempPath().Replace('\\', '/');
+            Directory.CreateDirectory(temp);
+            string[] before = Directory.GetFileSystemEntries(temp);
+            string path = Environment.GetEnvironmentVariable("PATH");
+            string[] openers = { "xdg-open", "gnome-open", "kfmclient" };
+            string error = null;
+            try
+            {
+                Environment.SetEnvironmentVariable("PATH", string.Join(":", path.Split(':').Where(d => !openers.Any(o => File.Exists(Path.Combine(d, o))))));
+                w.Modal(() => Ribbon.help.GetType().GetMethod("printerHeipToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ribbon.help, new object[] { null, EventArgs.Empty }),
+                    f => { error = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+
+            string[] made = Directory.GetFileSystemEntries(temp).Except(before).ToArray();
+            try
+            {
+                Assert.NotNull(error);
+                string extracted = made.Single(Directory.Exists);
+                Assert.Equal("<html><body>Shelf labels</body></html>", File.ReadAllText(Path.Combine(extracted, "index.html")));
+            }
+            finally
+            {
+                foreach (string m in made)
+                    if (Directory.Exists(m)) Directory.Delete(m, true); else File.Delete(m);
+            }
+        }
+    }
+}
