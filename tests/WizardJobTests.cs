@@ -1,0 +1,132 @@
+extern alias partner;
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // Issue 20: the layout jobs through wizards (39, 41) and the print-only layout (42), from the layout list's
+    // menu handlers in the shared main window.
+    [Collection(PartnerWindow.Name)]
+    public class WizardJobTests
+    {
+        readonly PartnerWindow w;
+
+        public WizardJobTests(PartnerWindow w)
+        {
+            this.w = w;
+        }
+
+        // A handler of the layout list's menu (LayoutControl), as its menu item runs it.
+        void LayoutMenu(string handler, params Action<Form>[] replies)
+        {
+            w.Modal(() => typeof(LayoutControl).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(w.Form.GetLayoutControl(), new object[] { null, EventArgs.Empty }), replies);
+        }
+
+        // Goes through a wizard with its own buttons, pages as they come: on each page fill (if given), then Next
+        // while it is enabled, else OK (where the wizard has one), until the wizard closes.
+        static void Through(Form wizard)
+        {
+            Through(wizard, null);
+        }
+
+        static void Through(Form wizard, Action<Control> fill)
+        {
+            for (int i = 0; i < 20 && wizard.DialogResult == DialogResult.None; i++)
+            {
+                fill?.Invoke(PartnerWindow.Find<Control>(wizard, "mainPanel").Controls.Cast<Control>().Single(c => c.Visible));
+                Button next = PartnerWindow.Find<Button>(wizard, "nextButton");
+                System.IO.File.AppendAllText("/tmp/wizlog", wizard.Text + " " + next.Enabled + " " + next.Text + "\n");
+                PartnerWindow.Click(next.Enabled || wizard.Controls.Find("okButton", true).Length == 0 ? next : PartnerWindow.Find<Button>(wizard, "okButton"));
+            }
+            Assert.Equal(DialogResult.OK, wizard.DialogResult);
+        }
+
+        static List<Layout> Layouts()
+        {
+            return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetLayoutList().layouts.ToList();
+        }
+
+        static Layout CurrentLayout()
+        {
+            return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
+        }
+
+        // Job 39: the markdown wizard with its first choices, Next to the last page and 終了, replaces the empty
+        // layout with a discount layout holding discount items.
+        [Fact]
+        public void DiscountWizardAddsADiscountLayout()
+        {
+            w.Fresh();
+            LayoutMenu("newDiscLayoutToolStripMenuItem_Click", Through);
+            w.Run(() =>
+            {
+                Layout l = Layouts().Single();
+                Assert.Same(l, CurrentLayout());
+                Assert.True(l.IsDiscLayout());
+                Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.OfType<DiscountItem>());
+            });
+        }
+
+        // Job 41: the traceability wizard, with AI 01 and AI 10 checked for the barcode and its other first
+        // choices, adds a beef layout reading those AIs, with its items.
+        [Fact]
+        public void BeefWizardAddsABeefLayout()
+        {
+            w.Fresh();
+            LayoutMenu("newBeefLayoutToolStripMenuItem_Click", f => Through(f, page =>
+            {
+                if (page is BeefStep3)
+                {
+                    CheckedListBox ais = page.Controls.OfType<CheckedListBox>().First();
+                    ais.SetItemChecked(0, true);
+                    ais.SetItemChecked(1, true);
+                }
+            }));
+            w.Run(() =>
+            {
+                Assert.Equal(2, Layouts().Count);
+                Layout l = CurrentLayout();
+                Assert.Same(Layouts().Last(), l);
+                Assert.True(l.IsBeefLayout());
+                Assert.Equal(new short[] { 1, 10 }, l.beef.ai1.Where(a => a > 0));
+                Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items);
+            });
+        }
+
+        // Job 42: in a file of another data system (with its master imported), new layout adds a print-only
+        // layout of that system and makes it current.
+        [Fact]
+        public void NewLayoutInAnotherSystemAddsAPrintLayout()
+        {
+            PartnerData pdata = w.Fresh();
+            MasterData md = new MasterData { masterSystem = DataSystemEnum.Teltavik };
+            w.Run(() =>
+            {
+                pdata.currentSystemId = DataSystemEnum.Teltavik;
+                DataCenter.GetData().partnerDatas.Add(md);
+            });
+            try
+            {
+                LayoutMenu("newLayoutToolStripMenuItem_Click");
+                w.Run(() =>
+                {
+                    Assert.Equal(2, Layouts().Count);
+                    Layout l = CurrentLayout();
+                    Assert.Same(Layouts().Last(), l);
+                    Assert.Equal(DataSystemEnum.Teltavik, l.header.dataSystem);
+                    Assert.Equal(LayoutType.None, l.header.type);
+                });
+            }
+            finally
+            {
+                w.Run(() => DataCenter.GetData().partnerDatas.Remove(md));
+            }
+        }
+    }
+}
