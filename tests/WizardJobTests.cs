@@ -32,16 +32,16 @@ namespace neoXPartner.Tests
         // while it is enabled, else OK (where the wizard has one), until the wizard closes.
         static void Through(Form wizard)
         {
-            Through(wizard, null);
+            Through(wizard, null, null);
         }
 
-        static void Through(Form wizard, Action<Control> fill)
+        // fill is given the page shown (the visible one in the wizard's panel of pages).
+        static void Through(Form wizard, string pages, Action<Control> fill)
         {
             for (int i = 0; i < 20 && wizard.DialogResult == DialogResult.None; i++)
             {
-                fill?.Invoke(PartnerWindow.Find<Control>(wizard, "mainPanel").Controls.Cast<Control>().Single(c => c.Visible));
+                fill?.Invoke(PartnerWindow.Find<Control>(wizard, pages).Controls.Cast<Control>().Single(c => c.Visible));
                 Button next = PartnerWindow.Find<Button>(wizard, "nextButton");
-                System.IO.File.AppendAllText("/tmp/wizlog", wizard.Text + " " + next.Enabled + " " + next.Text + "\n");
                 PartnerWindow.Click(next.Enabled || wizard.Controls.Find("okButton", true).Length == 0 ? next : PartnerWindow.Find<Button>(wizard, "okButton"));
             }
             Assert.Equal(DialogResult.OK, wizard.DialogResult);
@@ -57,18 +57,29 @@ namespace neoXPartner.Tests
             return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
         }
 
-        // Job 39: the markdown wizard with its first choices, Next to the last page and 終了, replaces the empty
-        // layout with a discount layout holding discount items.
+        // Job 39: the markdown wizard, with the new price (old price shown) style checked besides its first
+        // choices, Next to the last page and 終了, replaces the empty layout with a discount layout of those
+        // styles holding discount items.
         [Fact]
         public void DiscountWizardAddsADiscountLayout()
         {
             w.Fresh();
-            LayoutMenu("newDiscLayoutToolStripMenuItem_Click", Through);
+            DiscountGroupsEnum groups = DiscountGroupsEnum.DISCOUNT_GROUP_NONE;
+            LayoutMenu("newDiscLayoutToolStripMenuItem_Click", f => Through(f, "panel1", page =>
+            {
+                if (page is Step2 && groups == DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
+                {
+                    PartnerWindow.Find<CheckBox>(page, "newOldCheckBox").Checked = true;
+                    groups = ((Step2)page).Option.group;
+                }
+            }));
             w.Run(() =>
             {
                 Layout l = Layouts().Single();
                 Assert.Same(l, CurrentLayout());
                 Assert.True(l.IsDiscLayout());
+                Assert.True((groups & DiscountGroupsEnum.DISCOUNT_GROUP_NEW) != 0);
+                Assert.Equal(groups, l.discount.orDiscountGroups);
                 Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.OfType<DiscountItem>());
             });
         }
@@ -79,7 +90,7 @@ namespace neoXPartner.Tests
         public void BeefWizardAddsABeefLayout()
         {
             w.Fresh();
-            LayoutMenu("newBeefLayoutToolStripMenuItem_Click", f => Through(f, page =>
+            LayoutMenu("newBeefLayoutToolStripMenuItem_Click", f => Through(f, "mainPanel", page =>
             {
                 if (page is BeefStep3)
                 {
