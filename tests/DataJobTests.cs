@@ -1,0 +1,78 @@
+extern alias partner;
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // Jobs 62, 64, 72, 74-77: the preset list's print, the data checks, the printer options and the data tab's
+    // managers (print-log definitions, label stock, shared images, custom fonts).
+    [Collection(PartnerWindow.Name)]
+    public class DataJobTests : IDisposable
+    {
+        readonly PartnerWindow w;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "dataJob" + Guid.NewGuid().ToString("N"));
+
+        public DataJobTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        PartnerRibbon Ribbon => w.Form.GetRibbon();
+
+        // Runs open, which shows a modeless form, until that form has closed (Mono shows it at once, so the modal
+        // forms it shows may come and go inside open); the replies answer those modal forms, as PartnerWindow.Modal does.
+        void Modeless(Action open, params Action<Form>[] replies)
+        {
+            w.Modal(() =>
+            {
+                Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+                open();
+                Form shown = Application.OpenForms.Cast<Form>().Except(before).SingleOrDefault();
+                while (shown != null && shown.Visible) { Application.DoEvents(); Thread.Sleep(10); }
+            }, replies);
+        }
+
+        [Fact]
+        public void SameDataCheckTellsTheRowsOfARepeatedPresetNo()
+        {
+            w.Fresh();
+            PresetControl grid = w.Form.GetPresetControl();
+            w.Run(() =>
+            {
+                PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
+                Preset pst = pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
+                while (pst.data.Rows.Count < 3) pst.data.Rows.Add(pst.data.NewRow());
+                pst.data.Rows[0]["PresetNo"] = "7";
+                pst.data.Rows[1]["PresetNo"] = "8";
+                pst.data.Rows[2]["PresetNo"] = "7";
+                grid.LoadPreset(pst);
+                grid.presetPartnerGrid.ClearSelected();
+                grid.presetPartnerGrid.SetCellState("PresetNo", 0, true);
+            });
+            string said = null;
+            ToolStripItem same = PartnerWindow.Find<partner::neoXPartner.UI.PartnerControl.Ribbon.MenuButton>(Ribbon.option, "checkDataMenuButton").menu.Items[0];
+
+            Modeless(() => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(same, new object[] { EventArgs.Empty }), f =>
+            {
+                said = Dialogs.MessageText(f);
+                PartnerWindow.Answer(f, DialogResult.OK);
+                Dialogs.ClickLater(Application.OpenForms.OfType<ProgressLayoutsForm>().Single(), "cancelButton");
+            });
+
+            Assert.Equal("Check same data: 1, 3", said);
+        }
+    }
+}
