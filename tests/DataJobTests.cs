@@ -74,5 +74,23 @@ namespace neoXPartner.Tests
 
             Assert.Equal("Check same data: 1, 3", said);
         }
+
+        [Fact]
+        public void PrintLogDefinitionAddedIsListedWhenReopened()
+        {
+            PartnerData pdata = w.Fresh();
+            Action open = () => PartnerWindow.Click(Ribbon.data, "logButton");
+            w.Modal(open, f =>
+            {
+                PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "売上履歴";
+                PartnerWindow.Click(f, "okButton");
+                f.Close();
+            });
+            Assert.Equal("売上履歴", w.Run(() => pdata.logManager.logs.Single().log.caption));
+
+            object listed = null;
+            w.Modal(open, f => { listed = PartnerWindow.Find<DataGridView>(f, "logListDataGridView").Rows[1].Cells[0].Value; f.Close(); });
+            Assert.Equal("売上履歴", listed);
+        }
     }
 }
