@@ -92,5 +92,21 @@ namespace neoXPartner.Tests
             w.Modal(open, f => { listed = PartnerWindow.Find<DataGridView>(f, "logListDataGridView").Rows[1].Cells[0].Value; f.Close(); });
             Assert.Equal("売上履歴", listed);
         }
+
+        [Fact]
+        public void LabelAddedInTheLabelManagerJoinsTheData()
+        {
+            w.Fresh();
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "labelButton"), f =>
+            {
+                DataGridView list = PartnerWindow.Find<DataGridView>(f, "labelListDataGridView");
+                list.ClearSelection();
+                list.Rows[0].Selected = true;
+                PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "棚ラベル";
+                PartnerWindow.Click(f, "okButton");
+                f.Close();
+            });
+            Assert.Contains("棚ラベル", w.Run(() => DataCenter.GetData().GetCurrentPartnerData().labelManager.labels.Select(l => l.label.caption).ToList()));
+        }
     }
 }
