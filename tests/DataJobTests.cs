@@ -1,6 +1,8 @@
 extern alias partner;
 using System;
 using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -107,6 +109,27 @@ namespace neoXPartner.Tests
                 f.Close();
             });
             Assert.Contains("棚ラベル", w.Run(() => DataCenter.GetData().GetCurrentPartnerData().labelManager.labels.Select(l => l.label.caption).ToList()));
+        }
+
+        [Fact]
+        public void ImageAddedInTheImageManagerJoinsTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            string png = Path.Combine(dir, "logo.png");
+            using (Bitmap bmp = new Bitmap(40, 30))
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) g.FillRectangle(Brushes.Black, 0, 0, 20, 30);
+                bmp.Save(png, ImageFormat.Png);
+            }
+            Form manager = null;
+
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "imageButton"),
+                f => { manager = f; Dialogs.ClickLater(f, "addButton"); },
+                f => { PartnerWindow.ChooseFile(f, png); Dialogs.ClickLater(manager, "okButton"); });
+
+            PartnerImage added = w.Run(() => pdata.imageManager.images.Single(i => i.img.caption == "logo"));
+            Assert.Equal(40, added.img.width);
+            Assert.Equal(30, added.img.height);
         }
     }
 }
