@@ -67,7 +67,7 @@ namespace neoXPartner.Tests
             string said = null;
             ToolStripItem same = PartnerWindow.Find<partner::neoXPartner.UI.PartnerControl.Ribbon.MenuButton>(Ribbon.option, "checkDataMenuButton").menu.Items[0];
 
-            Modeless(() => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(same, new object[] { EventArgs.Empty }), f =>
+            Modeless(() => ClickItem(same), f =>
             {
                 said = Dialogs.MessageText(f);
                 PartnerWindow.Answer(f, DialogResult.OK);
@@ -130,6 +130,43 @@ namespace neoXPartner.Tests
             PartnerImage added = w.Run(() => pdata.imageManager.images.Single(i => i.img.caption == "logo"));
             Assert.Equal(40, added.img.width);
             Assert.Equal(30, added.img.height);
+        }
+
+        static void ClickItem(ToolStripItem item) => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { EventArgs.Empty });
+
+        [Fact]
+        public void PrinterOptionsSavedAsSe10AreOpenedAgain()
+        {
+            string se10 = Path.Combine(dir, "shop.se10");
+            string[] opened = null;
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                Action open = () => PartnerWindow.Click(Ribbon.dev, "printerSettingButton");
+                Form options = null;
+                w.Modal(open,
+                    f =>
+                    {
+                        options = f;
+                        ClickItem((ToolStripItem)f.GetType().GetField("groupToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                        Dialogs.ClickLater(f, "saveFileButton");
+                    },
+                    f => { PartnerWindow.ChooseFile(f, se10); Dialogs.ClickLater(options, "closeButton"); });
+                Assert.True(File.Exists(se10));
+
+                w.Modal(open,
+                    f => { options = f; Dialogs.ClickLater(f, "openFileButton"); },
+                    f =>
+                    {
+                        PartnerWindow.ChooseFile(f, se10);
+                        // Once the file dialog has gone, the open handler has read the file.
+                        Dialogs.When(options, () => !f.Visible, () =>
+                        {
+                            opened = PartnerWindow.Find<TreeView>(options, "optionTreeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                            options.Close();
+                        });
+                    });
+            }
+            Assert.Equal(new[] { "NewGroup" }, opened);
         }
     }
 }
