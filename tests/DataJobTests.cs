@@ -168,5 +168,28 @@ namespace neoXPartner.Tests
             }
             Assert.Equal(new[] { "NewGroup" }, opened);
         }
+
+        [Fact]
+        public void CustomFontFileAddedIsLoadedIntoTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            // A .fnt head as FontManager.GetFontInfo reads it: the name, then at 56 the id (big-endian), width, height.
+            byte[] fnt = new byte[128];
+            System.Text.Encoding.ASCII.GetBytes("ShopFont").CopyTo(fnt, 0);
+            fnt[58] = 0x10; fnt[61] = 24; fnt[63] = 24;
+            string file = Path.Combine(dir, "shop.fnt");
+            File.WriteAllBytes(file, fnt);
+            Form fonts = null;
+
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "customButton"),
+                f => { fonts = f; Dialogs.ClickLater(f, "addFontbutton"); },
+                f => { PartnerWindow.ChooseFile(f, file); Dialogs.ClickLater(fonts, "okbutton"); });
+
+            // Not a custom font number (0x1000): renumbered from the first custom one.
+            NeoFont font = w.Run(() => pdata.fontManager.fonts.Single(x => x.IsCustomFont()));
+            Assert.Equal(neoXConst.font_FontNoCustom, font.id);
+            Assert.Equal("ShopFont", font.name.TrimEnd('\0'));
+            w.Run(() => pdata.fontManager.UnloadCustomFont(font.id, true));
+        }
     }
 }
