@@ -1,0 +1,195 @@
+extern alias partner;
+using System;
+using System.Data;
+using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // Jobs 62, 64, 72, 74-77: the preset list's print, the data checks, the printer options and the data tab's
+    // managers (print-log definitions, label stock, shared images, custom fonts).
+    [Collection(PartnerWindow.Name)]
+    public class DataJobTests : IDisposable
+    {
+        readonly PartnerWindow w;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "dataJob" + Guid.NewGuid().ToString("N"));
+
+        public DataJobTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        PartnerRibbon Ribbon => w.Form.GetRibbon();
+
+        // Runs open, which shows a modeless form, until that form has closed (Mono shows it at once, so the modal
+        // forms it shows may come and go inside open); the replies answer those modal forms, as PartnerWindow.Modal does.
+        void Modeless(Action open, params Action<Form>[] replies)
+        {
+            w.Modal(() =>
+            {
+                Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+                open();
+                Form shown = Application.OpenForms.Cast<Form>().Except(before).SingleOrDefault();
+                while (shown != null && shown.Visible) { Application.DoEvents(); Thread.Sleep(10); }
+            }, replies);
+        }
+
+        [Fact]
+        public void SameDataCheckTellsTheRowsOfARepeatedPresetNo()
+        {
+            w.Fresh();
+            PresetControl grid = w.Form.GetPresetControl();
+            w.Run(() =>
+            {
+                PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
+                Preset pst = pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
+                while (pst.data.Rows.Count < 3) pst.data.Rows.Add(pst.data.NewRow());
+                pst.data.Rows[0]["PresetNo"] = "7";
+                pst.data.Rows[1]["PresetNo"] = "8";
+                pst.data.Rows[2]["PresetNo"] = "7";
+                grid.LoadPreset(pst);
+                grid.presetPartnerGrid.ClearSelected();
+                grid.presetPartnerGrid.SetCellState("PresetNo", 0, true);
+            });
+            string said = null;
+            ToolStripItem same = PartnerWindow.Find<partner::neoXPartner.UI.PartnerControl.Ribbon.MenuButton>(Ribbon.option, "checkDataMenuButton").menu.Items[0];
+
+            Modeless(() => ClickItem(same), f =>
+            {
+                said = Dialogs.MessageText(f);
+                PartnerWindow.Answer(f, DialogResult.OK);
+                Dialogs.ClickLater(Application.OpenForms.OfType<ProgressLayoutsForm>().Single(), "cancelButton");
+            });
+
+            Assert.Equal("Check same data: 1, 3", said);
+        }
+
+        [Fact]
+        public void PrintLogDefinitionAddedIsListedWhenReopened()
+        {
+            PartnerData pdata = w.Fresh();
+            Action open = () => PartnerWindow.Click(Ribbon.data, "logButton");
+            w.Modal(open, f =>
+            {
+                PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "売上履歴";
+                PartnerWindow.Click(f, "okButton");
+                f.Close();
+            });
+            Assert.Equal("売上履歴", w.Run(() => pdata.logManager.logs.Single().log.caption));
+
+            object listed = null;
+            w.Modal(open, f => { listed = PartnerWindow.Find<DataGridView>(f, "logListDataGridView").Rows[1].Cells[0].Value; f.Close(); });
+            Assert.Equal("売上履歴", listed);
+        }
+
+        [Fact]
+        public void LabelAddedInTheLabelManagerJoinsTheData()
+        {
+            w.Fresh();
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "labelButton"), f =>
+            {
+                DataGridView list = PartnerWindow.Find<DataGridView>(f, "labelListDataGridView");
+                list.ClearSelection();
+                list.Rows[0].Selected = true;
+                PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "棚ラベル";
+                PartnerWindow.Click(f, "okButton");
+                f.Close();
+            });
+            Assert.Contains("棚ラベル", w.Run(() => DataCenter.GetData().GetCurrentPartnerData().labelManager.labels.Select(l => l.label.caption).ToList()));
+        }
+
+        [Fact]
+        public void ImageAddedInTheImageManagerJoinsTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            string png = Path.Combine(dir, "logo.png");
+            using (Bitmap bmp = new Bitmap(40, 30))
+            {
+                using (Graphics g = Graphics.FromImage(bmp)) g.FillRectangle(Brushes.Black, 0, 0, 20, 30);
+                bmp.Save(png, ImageFormat.Png);
+            }
+            Form manager = null;
+
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "imageButton"),
+                f => { manager = f; Dialogs.ClickLater(f, "addButton"); },
+                f => { PartnerWindow.ChooseFile(f, png); Dialogs.ClickLater(manager, "okButton"); });
+
+            PartnerImage added = w.Run(() => pdata.imageManager.images.Single(i => i.img.caption == "logo"));
+            Assert.Equal(40, added.img.width);
+            Assert.Equal(30, added.img.height);
+        }
+
+        static void ClickItem(ToolStripItem item) => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { EventArgs.Empty });
+
+        [Fact]
+        public void PrinterOptionsSavedAsSe10AreOpenedAgain()
+        {
+            string se10 = Path.Combine(dir, "shop.se10");
+            string[] opened = null;
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                Action open = () => PartnerWindow.Click(Ribbon.dev, "printerSettingButton");
+                Form options = null;
+                w.Modal(open,
+                    f =>
+                    {
+                        options = f;
+                        ClickItem((ToolStripItem)f.GetType().GetField("groupToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                        Dialogs.ClickLater(f, "saveFileButton");
+                    },
+                    f => { PartnerWindow.ChooseFile(f, se10); Dialogs.ClickLater(options, "closeButton"); });
+                Assert.True(File.Exists(se10));
+
+                w.Modal(open,
+                    f => { options = f; Dialogs.ClickLater(f, "openFileButton"); },
+                    f =>
+                    {
+                        PartnerWindow.ChooseFile(f, se10);
+                        // Once the file dialog has gone, the open handler has read the file.
+                        Dialogs.When(options, () => !f.Visible, () =>
+                        {
+                            opened = PartnerWindow.Find<TreeView>(options, "optionTreeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                            options.Close();
+                        });
+                    });
+            }
+            Assert.Equal(new[] { "NewGroup" }, opened);
+        }
+
+        [Fact]
+        public void CustomFontFileAddedIsLoadedIntoTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            // A .fnt head as FontManager.GetFontInfo reads it: the name, then at 56 the id (big-endian), width, height.
+            byte[] fnt = new byte[128];
+            System.Text.Encoding.ASCII.GetBytes("ShopFont").CopyTo(fnt, 0);
+            fnt[58] = 0x10; fnt[61] = 24; fnt[63] = 24;
+            string file = Path.Combine(dir, "shop.fnt");
+            File.WriteAllBytes(file, fnt);
+            Form fonts = null;
+
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "customButton"),
+                f => { fonts = f; Dialogs.ClickLater(f, "addFontbutton"); },
+                f => { PartnerWindow.ChooseFile(f, file); Dialogs.ClickLater(fonts, "okbutton"); });
+
+            // Not a custom font number (0x1000): renumbered from the first custom one.
+            NeoFont font = w.Run(() => pdata.fontManager.fonts.Single(x => x.IsCustomFont()));
+            Assert.Equal(neoXConst.font_FontNoCustom, font.id);
+            Assert.Equal("ShopFont", font.name.TrimEnd('\0'));
+            w.Run(() => pdata.fontManager.UnloadCustomFont(font.id, true));
+        }
+    }
+}
