@@ -1,0 +1,293 @@
+extern alias partner;
+using System;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using partner::neoXPartner;
+using Xunit;
+
+namespace neoXPartner.Tests
+{
+    // Config files of the user's config folder (as the settings classes write them), put back as they were found.
+    sealed class ConfigFiles : IDisposable
+    {
+        readonly string[] files;
+        readonly byte[][] before;
+
+        public ConfigFiles(params string[] names)
+        {
+            files = names.Select(n => PartnerPath.GetUserProgramConfigPathS().Replace('\\', '/') + "/" + n).ToArray();
+            before = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
+        }
+
+        public void Dispose()
+        {
+            for (int i = 0; i < files.Length; i++)
+                if (before[i] != null) File.WriteAllBytes(files[i], before[i]);
+                else if (File.Exists(files[i])) File.Delete(files[i]);
+        }
+    }
+
+    // Jobs 78-82, 87, 90: data settings, FTP mode, options, the upgrade check's rule, black pixels, shared counters,
+    // the UI colours.
+    [Collection(PartnerWindow.Name)]
+    public class SettingJobTests : IDisposable
+    {
+        readonly PartnerWindow w;
+        readonly string dir = Path.Combine(Path.GetTempPath(), "settingJob" + Guid.NewGuid().ToString("N"));
+
+        public SettingJobTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        PartnerRibbon Ribbon => w.Form.GetRibbon();
+
+        static T Find<T>(Control c, string name) where T : Control => PartnerWindow.Find<T>(c, name);
+
+        // Job 80: the option dialog's auto-save interval and Enter direction, OK, written to MainSetting and read back.
+        [Fact]
+        public void OptionsAreWrittenAndReadBack()
+        {
+            int second = MainSetting.autoSaveFileSecond;
+            bool right = MainSetting.isEnterRight;
+            using (new ConfigFiles("main.config"))
+                try
+                {
+                    w.Modal(() => PartnerWindow.Click(Ribbon.option, "optionButton"), f =>
+                    {
+                        Find<NumericUpDown>(f, "autoSaveIntervalNumericUpDown").Value = 7;
+                        Find<RadioButton>(f, "enterDownRadioButton").Checked = true;
+                        PartnerWindow.Click(f, "okButton");
+                    });
+                    MainSetting.autoSaveFileSecond = 0;
+                    MainSetting.isEnterRight = true;
+                    MainSetting.Read();
+                    Assert.Equal(7 * 60, MainSetting.autoSaveFileSecond);
+                    Assert.False(MainSetting.isEnterRight);
+                }
+                finally
+                {
+                    MainSetting.autoSaveFileSecond = second;
+                    MainSetting.isEnterRight = right;
+                }
+        }
+
+        // An interval typed over the 60 minutes, then Enter, is refused with a message; the dialog stays open and
+        // nothing is written.
+        [Fact]
+        public void AutoSaveIntervalOverAnHourIsRefused()
+        {
+            string said = null;
+            int second = MainSetting.autoSaveFileSecond;
+            using (new ConfigFiles("main.config"))
+                try
+                {
+                    Form option = null;
+                    w.Modal(() => PartnerWindow.Click(Ribbon.option, "optionButton"),
+                        f =>
+                        {
+                            option = f;
+                            // Typed in the box's own text box (its Text setter would hold the value within the range).
+                            NumericUpDown ud = Find<NumericUpDown>(f, "autoSaveIntervalNumericUpDown");
+                            ((TextBox)typeof(UpDownBase).GetField("txtView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ud)).Text = "61";
+                            f.BeginInvoke((MethodInvoker)(() => typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { Keys.Enter })));
+                        },
+                        f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); Dialogs.ClickLater(option, "cancelButton"); });
+                    Assert.Equal(second, MainSetting.autoSaveFileSecond);
+                }
+                finally { MainSetting.autoSaveFileSecond = second; }
+            Assert.Equal("Auto save time range error: 60", said);
+        }
+
+        // Job 78: the era sent in common and a tax rate not sent: the data holds both, the rate not sent is also
+        // written to DataSetting.
+        [Fact]
+        public void DataSettingsAreHeldByTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            double rate2 = DataSetting.taxRate2;
+            using (new ConfigFiles("dataSetting.config"))
+                try
+                {
+                    w.Modal(() => PartnerWindow.Click(Ribbon.data, "neoXButton"), f =>
+                    {
+                        Find<CheckBox>(f, "sendJpnYearCheckBox").Checked = true;
+                        Find<NumericUpDown>(f, "firstYearNumericUpDown").Value = 2031;
+                        Find<TextBox>(f, "yearNameTextBox").Text = "新元";
+                        Find<CheckBox>(f, "sendTaxCheckBox").Checked = false;
+                        Find<NumericUpDown>(f, "taxRate2NumericUpDown").Value = 12.5m;
+                        PartnerWindow.Click(f, "okButton");
+                    });
+                    CommData comm = pdata.commData;
+                    Assert.True(comm.isSendJpnYear);
+                    Assert.Equal(2031, comm.jpnFirstYear);
+                    Assert.Equal("新元", comm.jpnYearName);
+                    Assert.Equal(0.125, comm.taxRate2, 6);
+                    DataSetting.taxRate2 = 0;
+                    DataSetting.Read();
+                    Assert.Equal(0.125, DataSetting.taxRate2, 6);
+                }
+                finally { DataSetting.taxRate2 = rate2; }
+        }
+
+        static neoXDataSystem FtpData(PartnerData pdata) => pdata.GetCurrentDataSystem().system;
+
+        // Job 79: the FTP-mode dialog's file name, OK: stored in the current data; a name over 32 bytes (17 full-width
+        // characters) is refused with a message and the data keeps its name.
+        [Fact]
+        public void FtpFileNameIsStoredAndOneOver32BytesRefused()
+        {
+            PartnerData pdata = w.Fresh();
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "ftpButton"), f =>
+            {
+                Find<TextBox>(f, "fileNameTextBox").Text = "shelf.csv";
+                PartnerWindow.Click(f, "okButton");
+            });
+            Assert.Equal("shelf.csv", FtpData(pdata).ftpLPFileName);
+
+            string said = null;
+            Form ftp = null;
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "ftpButton"),
+                f => { ftp = f; Find<TextBox>(f, "fileNameTextBox").Text = new string('棚', 17); Dialogs.ClickLater(f, "okButton"); },
+                f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); Dialogs.ClickLater(ftp, "cancelButton"); });
+            Assert.Equal("Label caption length error: 32, 16", said);
+            Assert.Equal("shelf.csv", FtpData(pdata).ftpLPFileName);
+        }
+
+        // Job 87: a counter added and named in the shared counter dialog is stored in the data's manager.
+        [Fact]
+        public void SharedCounterIsAddedToTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            int before = pdata.comNumberRingManager.comNumberRings.Count;
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "comNumberRingButton"), f =>
+                {
+                    PartnerWindow.Click(f, "addButton");
+                    Find<TextBox>(f, "nameTextBox").Text = "棚番";
+                    Find<TextBox>(f, "startTextBox").Text = "100";
+                    PartnerWindow.Click(f, "applyButton");
+                    PartnerWindow.Click(f, "closeButton");
+                });
+            Assert.Equal(before + 1, pdata.comNumberRingManager.comNumberRings.Count);
+            ComNumberRing ring = pdata.comNumberRingManager.comNumberRings.Last();
+            Assert.Equal("棚番", ring.ring.name);
+            Assert.Equal("100", ring.ring.numberRing.startNumber);
+            Assert.Equal((byte)ring.ring.id, ring.ring.numberRing.comNumberRingId);
+        }
+
+        // Job 90: a colour changed in the colour dialog (double click on its row, a colour chosen, OK): the style
+        // becomes Custom, UIAPPSettingManager holds the colour, UIColorSetting writes it and reads it back.
+        [Fact]
+        public void UIColorIsChangedHeldAndWritten()
+        {
+            Color pick = Color.FromArgb(255, 12, 34, 56);
+            UIAPPColorStyleEnum style = UIColorSetting.uiStyle;
+            UIAPPSettingManager.UIAPPSetting cust = UIColorSetting.custSetting;
+            using (new ConfigFiles("UISetting.config"))
+            using (new Edition(ProgramAddVer.Dev))
+                try
+                {
+                    Form colors = null;
+                    w.Modal(() => PartnerWindow.Click(Ribbon.dev, "uiColorButton"),
+                        f =>
+                        {
+                            colors = f;
+                            DataGridView grid = Find<DataGridView>(f, "colorDataGridView");
+                            int row = grid.Rows.Cast<DataGridViewRow>().First(r => (string)r.Cells[0].Value == "backColor").Index;
+                            f.BeginInvoke((MethodInvoker)(() => typeof(DataGridView).GetMethod("OnCellDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                                .Invoke(grid, new object[] { new DataGridViewCellEventArgs(1, row) })));
+                        },
+                        f =>
+                        {
+                            BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
+                            ColorDialog cd = (ColorDialog)typeof(System.Windows.Forms.CommonDialog).GetNestedType("DialogForm", own).GetField("owner", own).GetValue(f);
+                            cd.Color = pick;
+                            ((Button)typeof(ColorDialog).GetField("okButton", own).GetValue(cd)).PerformClick();
+                            Dialogs.ClickLater(colors, "okButton");
+                        });
+                    Assert.Equal(UIAPPColorStyleEnum.Custom, UIColorSetting.uiStyle);
+                    Assert.Equal(pick.ToArgb(), UIAPPSettingManager.Setting.backColor.ToArgb());
+                    UIColorSetting.custSetting = new UIAPPSettingManager.UIAPPSetting();
+                    UIColorSetting.Read();
+                    Assert.Equal(pick.ToArgb(), UIColorSetting.custSetting.backColor.ToArgb());
+                }
+                finally
+                {
+                    UIColorSetting.uiStyle = style;
+                    UIColorSetting.custSetting = cust;
+                    w.Run(() => UIAPPSettingManager.SetStyle(style, true, cust));
+                }
+        }
+
+        // Job 82: in an edition that has the black-pixel tool, its dialog counts the black dots of the current label:
+        // a black-filled box of 40x20 dots on an empty label.
+        [Fact]
+        public void BlackPixelToolCountsTheBlackDotsOfTheLabel()
+        {
+            w.Fresh();
+            LineItem box = (LineItem)LayoutJobTests.Place(w, AddItemStatus.AddRec, 60, 200).Single();
+            w.Run(() =>
+            {
+                box.item.x = 10; box.item.y = 10; box.item.endX = 50; box.item.endY = 30;
+                box.item.fillType = FillType.Black;
+                box.item.lineWidth = 0;
+            });
+            string said = null;
+            using (new Edition(ProgramAddVer.Business))
+                w.Modal(() => PartnerWindow.Click(Ribbon.option, "blackPixButton"), f =>
+                {
+                    said = Find<Label>(f, "resultLabel").Text;
+                    PartnerWindow.Click(f, "closeButton");
+                });
+            Assert.Contains("黒ドット数: 800　", said);
+        }
+
+        // The black-pixel button shows only in the editions that have it (Pro, Dev, Business, Service), as the
+        // option page is built.
+        [Fact]
+        public void BlackPixelButtonIsHiddenInTheStandardEdition()
+        {
+            bool Shown(ProgramAddVer ver)
+            {
+                using (new Edition(ver))
+                    return w.Run(() =>
+                    {
+                        var page = new partner::neoXPartner.UI.PartnerControl.Ribbon.option();
+                        bool shown = Find<Control>(page, "blackPixButton").Visible;
+                        UIAPPSettingManager.Remove(page);
+                        page.Dispose();
+                        return shown;
+                    });
+            }
+            Assert.False(Shown(ProgramAddVer.Std));
+            Assert.True(Shown(ProgramAddVer.Business));
+        }
+
+        // Job 81 reaches the update server (HTTP and FTP), which CI lacks: the rule it rests on, upgrade.ini's
+        // NewVersion read as the server class reads it and compared with the program's version by UpgradeCtrl.
+        [Fact]
+        public void UpgradeIniVersionIsComparedWithTheProgramsVersion()
+        {
+            string ini = Path.Combine(dir, "upgrade.ini");
+            File.WriteAllText(ini, "[LabelPartnerForNeo10]\r\nNewVersion=1.0.1\r\nX64=neo10PartnerSetup_x64.exe\r\n");
+            string newVersion = Ini.IniReadValue("LabelPartnerForNeo10", "NewVersion", ini);
+            BindingFlags own = BindingFlags.Static | BindingFlags.NonPublic;
+            string program = (string)typeof(UpgradeCtrl).GetField("verP", own).GetValue(null);
+            MethodInfo compare = typeof(UpgradeCtrl).GetMethod("CompareVer", own);
+            Assert.Equal("1.0.0", program);
+            Assert.Equal(1, compare.Invoke(null, new object[] { newVersion, program }));
+            Assert.Equal(0, compare.Invoke(null, new object[] { program, program }));
+            Assert.Equal(-1, compare.Invoke(null, new object[] { "1.0", program }));
+        }
+    }
+}
