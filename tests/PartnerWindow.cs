@@ -1,7 +1,6 @@
 extern alias partner;
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -49,7 +48,6 @@ namespace neoXPartner.Tests
         readonly bool desktopMade;
         public MainFormNeoX Form { get; private set; }
         readonly Thread ui;
-        readonly Process partner;
         Exception startError;
 
         public PartnerWindow()
@@ -57,11 +55,6 @@ namespace neoXPartner.Tests
             Directory.CreateDirectory(dir);
             desktopMade = !Directory.Exists(desktop);
             Directory.CreateDirectory(desktop);
-            // A neo10Partner for the hidden server to serve (it ends at once when none runs, and the start's connect
-            // then waits on it): a copy of the upgrader named so, waiting on itself, as in PrintRig.
-            string partnerExe = Path.Combine(dir, "neo10Partner.exe");
-            File.Copy(typeof(Upgrade.UpgradeControl).Assembly.Location, partnerExe);
-            partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
             EncodeTransfer et = PartnerInit.Start();
             PartnerPath.HoldKey(PartnerPath.guid);
             string start = Path.Combine(dir, "start.lp10");
@@ -95,9 +88,8 @@ namespace neoXPartner.Tests
             ui.SetApartmentState(ApartmentState.STA);
             ui.Start();
 
-            // Shown ends with isInitShow false and the title of the opened file. The start may wait a minute on its
-            // first connect to the server (the hidden server ends at once when no neo10Partner runs), so three.
-            for (int i = 0; i < 3 * Timeout / 100; i++)
+            // Shown ends with isInitShow false and the title of the opened file.
+            for (int i = 0; i < Timeout / 100; i++)
             {
                 MainFormNeoX f = FormIfShown();
                 if (f != null) { Form = f; break; }
@@ -236,7 +228,6 @@ namespace neoXPartner.Tests
                 ui.Join(Timeout);
             }
             neoXServer.GetServer().Stop();
-            partner.Kill();
             AutoSaveFile.ClearAutoSaveFile();
             if (desktopMade && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop);
             try { Directory.Delete(dir, true); } catch (IOException) { }
