@@ -16,23 +16,9 @@ namespace neoXPartner.Tests
     // Jobs 62, 64, 72, 74-77: the preset list's print, the data checks, the printer options and the data tab's
     // managers (print-log definitions, label stock, shared images, custom fonts).
     [Collection(PartnerWindow.Name)]
-    public class DataJobTests : IDisposable
+    public class DataJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "dataJob" + Guid.NewGuid().ToString("N"));
-
-        public DataJobTests(PartnerWindow w)
-        {
-            this.w = w;
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
-
-        PartnerRibbon Ribbon => w.Form.GetRibbon();
+        public DataJobTests(PartnerWindow w) : base(w) { }
 
         // Runs open, which shows a modeless form, until that form has closed (Mono shows it at once, so the modal
         // forms it shows may come and go inside open); the replies answer those modal forms, as PartnerWindow.Modal does.

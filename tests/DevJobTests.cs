@@ -12,23 +12,9 @@ namespace neoXPartner.Tests
 {
     // Jobs 86-94: the dev and pro tabs' menu, script, manual and debug tools, and the help tab's links and manual.
     [Collection(PartnerWindow.Name)]
-    public class DevJobTests : IDisposable
+    public class DevJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "devJob" + Guid.NewGuid().ToString("N"));
-
-        public DevJobTests(PartnerWindow w)
-        {
-            this.w = w;
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
-
-        PartnerRibbon Ribbon => w.Form.GetRibbon();
+        public DevJobTests(PartnerWindow w) : base(w) { }
 
         [Fact]
         public void DebugSettingsAreWrittenAndReadBack()

@@ -13,24 +13,15 @@ namespace neoXPartner.Tests
     // Issue 20: the file jobs (20-37) in the shared main window, through the ribbon's buttons, the file menu's
     // panels and the dialogs' own OK paths.
     [Collection(PartnerWindow.Name)]
-    public class FileJobTests : IDisposable
+    public class FileJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "fileJobs" + Guid.NewGuid().ToString("N"));
+        public FileJobTests(PartnerWindow w) : base(w) { }
 
-        public FileJobTests(PartnerWindow w)
-        {
-            this.w = w;
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
+        public override void Dispose()
         {
             w.Fresh();
-            Directory.Delete(dir, true);
+            base.Dispose();
         }
-
-        PartnerRibbon Ribbon => w.Form.GetToolBar();
 
         static PartnerData CurrentData => DataCenter.GetData().GetCurrentPartnerData();
 

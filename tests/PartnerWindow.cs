@@ -36,6 +36,26 @@ namespace neoXPartner.Tests
     [CollectionDefinition(PartnerWindow.Name)]
     public class PartnerWindowCollection : ICollectionFixture<PartnerWindow> { }
 
+    // What the window's job tests share: the window, a temp folder of their own (deleted after each test), the ribbon.
+    public abstract class WindowTests : IDisposable
+    {
+        protected readonly PartnerWindow w;
+        protected readonly string dir = Path.Combine(Path.GetTempPath(), "windowTest" + Guid.NewGuid().ToString("N"));
+
+        protected WindowTests(PartnerWindow w)
+        {
+            this.w = w;
+            Directory.CreateDirectory(dir);
+        }
+
+        public virtual void Dispose()
+        {
+            Directory.Delete(dir, true);
+        }
+
+        protected PartnerRibbon Ribbon => w.Form.GetRibbon();
+    }
+
     public sealed class PartnerWindow : IDisposable
     {
         public const string Name = "PartnerWindow";

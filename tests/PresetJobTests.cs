@@ -13,21 +13,9 @@ namespace neoXPartner.Tests
     // Jobs 57-64: the preset list of the current layout (the grid beside the label), the all-preset list, tables
     // and the data checks.
     [Collection(PartnerWindow.Name)]
-    public class PresetJobTests : IDisposable
+    public class PresetJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "presetJob" + Guid.NewGuid().ToString("N"));
-
-        public PresetJobTests(PartnerWindow w)
-        {
-            this.w = w;
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
+        public PresetJobTests(PartnerWindow w) : base(w) { }
 
         MainFormNeoXMethod.PresetEdit Edit => w.Form.method.presetEdit;
         PresetControl Grid => w.Form.GetPresetControl();

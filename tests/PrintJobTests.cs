@@ -74,21 +74,11 @@ namespace neoXPartner.Tests
 
     // Jobs 65-74: the com tab's jobs through the server 002 to the printer stand-in and back.
     [Collection(PartnerWindow.Name)]
-    public class PrintJobTests : IClassFixture<PrintRig>, IDisposable
+    public class PrintJobTests : WindowTests, IClassFixture<PrintRig>
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "printJob" + Guid.NewGuid().ToString("N"));
-
-        public PrintJobTests(PartnerWindow w, PrintRig rig)
+        public PrintJobTests(PartnerWindow w, PrintRig rig) : base(w)
         {
-            this.w = w;
             rig.Start(w);
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
         }
 
         MainFormNeoXMethod.Com Com => w.Form.method.com;

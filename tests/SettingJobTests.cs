@@ -33,23 +33,9 @@ namespace neoXPartner.Tests
     // Jobs 78-82, 87, 90: data settings, FTP mode, options, the upgrade check's rule, black pixels, shared counters,
     // the UI colours.
     [Collection(PartnerWindow.Name)]
-    public class SettingJobTests : IDisposable
+    public class SettingJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "settingJob" + Guid.NewGuid().ToString("N"));
-
-        public SettingJobTests(PartnerWindow w)
-        {
-            this.w = w;
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
-
-        PartnerRibbon Ribbon => w.Form.GetRibbon();
+        public SettingJobTests(PartnerWindow w) : base(w) { }
 
         static T Find<T>(Control c, string name) where T : Control => PartnerWindow.Find<T>(c, name);
 

@@ -76,23 +76,9 @@ namespace neoXPartner.Tests
 
     // Jobs 75-95: data settings, options, the dev and pro tabs' tools and help.
     [Collection(PartnerWindow.Name)]
-    public class ToolJobTests : IDisposable
+    public class ToolJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-        readonly string dir = Path.Combine(Path.GetTempPath(), "toolJob" + Guid.NewGuid().ToString("N"));
-
-        public ToolJobTests(PartnerWindow w)
-        {
-            this.w = w;
-            Directory.CreateDirectory(dir);
-        }
-
-        public void Dispose()
-        {
-            Directory.Delete(dir, true);
-        }
-
-        PartnerRibbon Ribbon => w.Form.GetRibbon();
+        public ToolJobTests(PartnerWindow w) : base(w) { }
 
         [Fact]
         public void UpgradePackOfALabelFileIsWrittenAndReadBack()

@@ -798,11 +798,12 @@ namespace Infragistics.Win.UltraWinGrid
 
         // Mono's DataGridView adds or drops no column when the bound table gains or loses one (.NET's and the grid's do).
         private IBindingList schemaList;
-        // The source the code bound, not the wrapper that brings its list changes to the grid's thread.
+        // The source the code bound, not the wrapper that brings its list changes to the grid's thread (bound at once: rows
+        // from the bare source could change on a pool thread while the grid drops them).
         public new object DataSource
         {
             get { UiThreadSource w = base.DataSource as UiThreadSource; return w != null ? w.DataSource : base.DataSource; }
-            set { base.DataSource = value; }
+            set { base.DataSource = value is BindingSource && !(value is UiThreadSource) ? new UiThreadSource(this, value) : value; }
         }
 
         protected override void OnDataSourceChanged(EventArgs e)
