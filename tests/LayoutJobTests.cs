@@ -14,14 +14,9 @@ namespace neoXPartner.Tests
     // Issue 20: the layout editing jobs (28, 38-56) in the shared main window, through the ribbon's buttons and
     // the label view's mouse handlers.
     [Collection(PartnerWindow.Name)]
-    public class LayoutJobTests
+    public class LayoutJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-
-        public LayoutJobTests(PartnerWindow w)
-        {
-            this.w = w;
-        }
+        public LayoutJobTests(PartnerWindow w) : base(w) { }
 
         internal static ChildLayout Current()
         {
@@ -65,8 +60,6 @@ namespace neoXPartner.Tests
         {
             w.Run(() => PartnerWindow.Click(page, button));
         }
-
-        PartnerRibbon Ribbon => w.Form.GetToolBar();
 
         // Job 28: the quick bar's zoom buttons step the label view's scale.
         [Fact]

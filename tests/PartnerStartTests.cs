@@ -24,21 +24,30 @@ namespace neoXPartner.Tests
         [DllImport("libX11")] static extern int XFree(IntPtr p);
         [DllImport("libX11")] static extern IntPtr XInternAtom(IntPtr d, string name, bool onlyIfExists);
         [DllImport("libX11")] static extern int XSendEvent(IntPtr d, IntPtr w, bool propagate, IntPtr mask, long[] ev);
+        [DllImport("libX11")] static extern int XSync(IntPtr d, bool discard);
+        [DllImport("libX11")] static extern IntPtr XSetErrorHandler(ErrorHandler handler);
+        [DllImport("libX11", EntryPoint = "XSetErrorHandler")] static extern IntPtr XSetErrorHandler(IntPtr handler);
+        delegate int ErrorHandler(IntPtr d, IntPtr error);
+        static readonly ErrorHandler ignore = (d, e) => 0;
 
-        // Top-level window -> names of it and all its descendants.
+        // Top-level window -> names of it and all its descendants. A window may go while it is read: Xlib's own
+        // error handler would end the process, so errors are ignored meanwhile.
         internal static Dictionary<IntPtr, List<string>> Names()
         {
             IntPtr d = XOpenDisplay(IntPtr.Zero);
+            IntPtr before = XSetErrorHandler(ignore);
             var tops = new Dictionary<IntPtr, List<string>>();
             foreach (IntPtr top in Children(d, XDefaultRootWindow(d)))
                 Collect(d, top, tops[top] = new List<string>());
+            XSync(d, false);
+            XSetErrorHandler(before);
             XCloseDisplay(d);
             return tops;
         }
 
         static IntPtr[] Children(IntPtr d, IntPtr w)
         {
-            XQueryTree(d, w, out _, out _, out IntPtr list, out int n);
+            if (XQueryTree(d, w, out _, out _, out IntPtr list, out int n) == 0) return new IntPtr[0];
             IntPtr[] children = new IntPtr[n];
             if (n > 0) { Marshal.Copy(list, children, 0, n); XFree(list); }
             return children;

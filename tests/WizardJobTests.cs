@@ -12,14 +12,9 @@ namespace neoXPartner.Tests
     // Issue 20: the layout jobs through wizards (39, 41) and the print-only layout (42), from the layout list's
     // menu handlers in the shared main window.
     [Collection(PartnerWindow.Name)]
-    public class WizardJobTests
+    public class WizardJobTests : WindowTests
     {
-        readonly PartnerWindow w;
-
-        public WizardJobTests(PartnerWindow w)
-        {
-            this.w = w;
-        }
+        public WizardJobTests(PartnerWindow w) : base(w) { }
 
         // A handler of the layout list's menu (LayoutControl), as its menu item runs it.
         void LayoutMenu(string handler, params Action<Form>[] replies)
