@@ -566,7 +566,7 @@ namespace neoXPartner
                         top + pageHeight + 5);
 
                     //お掃除
-                    g.Dispose();
+                    // Not e.Graphics: the print controller ends the page with it.
                     pen.Dispose();
 
                 }
@@ -811,7 +811,7 @@ RETRY:
                         top + pageHeight + 5);
 
                     //お掃除
-                    g.Dispose();
+                    // Not e.Graphics: the print controller ends the page with it.
                     pen.Dispose();
 
                 }
