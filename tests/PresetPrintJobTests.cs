@@ -83,7 +83,7 @@ namespace neoXPartner.Tests
                 using (Process lpadmin = Process.Start(new ProcessStartInfo("lpadmin", $"-h {sock} -p test -E -v file://{output} -P {ppd}") { UseShellExecute = false }))
                 {
                     lpadmin.WaitForExit();
-                    Assert.Equal(0, lpadmin.ExitCode);
+                    if (lpadmin.ExitCode != 0) { Dispose(); throw new InvalidOperationException("lpadmin could not add the queue"); }
                 }
                 Environment.SetEnvironmentVariable("CUPS_SERVER", sock);
             }
@@ -91,10 +91,11 @@ namespace neoXPartner.Tests
             // The queue's output once the job has gone through (up to a minute).
             public string Job()
             {
-                for (int i = 0; i < 600; i++, Thread.Sleep(100))
+                for (int i = 0; i < 600; i++)
                 {
                     string s = File.Exists(output) ? File.ReadAllText(output) : "";
                     if (s.Contains("%%EOF")) return s;
+                    Thread.Sleep(100);
                 }
                 throw new TimeoutException("no job in " + output);
             }
