@@ -38,7 +38,7 @@ namespace neoXPartner.Tests
             });
 
             int pages = 0;
-            using (Cups cups = new Cups(dir))
+            using (Cups cups = new Cups(dir, w.dir))
             {
                 w.Modal(() => PartnerWindow.Click(Ribbon.preset, "printPresetButton"),
                     f =>
@@ -55,17 +55,35 @@ namespace neoXPartner.Tests
             }
         }
 
+        // The form's preview (closed), then its print button: the job still reaches the spooler (Mono's preview left
+        // its own controller in the form's document, so the print went into a preview).
+        [Fact]
+        public void PresetListIsPrintedAfterItsPreview()
+        {
+            w.Fresh();
+            using (Cups cups = new Cups(dir, w.dir))
+            {
+                // The form's buttons one after the other, as a user clicks them once the dialog before has closed.
+                w.Modal(() => PartnerWindow.Click(Ribbon.preset, "printPresetButton"),
+                    f => f.BeginInvoke((MethodInvoker)(() => { foreach (string b in new[] { "prevButton", "printButton", "closeButton" }) PartnerWindow.Click(f, b); })),
+                    p => p.Close(),
+                    d => PartnerWindow.Click((Button)d.AcceptButton));
+                Assert.Contains("%%Page:", cups.Job());
+            }
+        }
+
         // A private CUPS spooler (Debian's cups-daemon, cups-client, cups-core-drivers): cupsd in the foreground with
-        // all its files in the folder, listening only on a socket there, one PostScript queue whose jobs go to a file;
-        // CUPS_SERVER points libcups at it (read by each thread at its first call, so set before the form's printing).
+        // all its files in the folder, listening only on a socket in sockDir, one PostScript queue whose jobs go to a file;
+        // CUPS_SERVER points libcups at it (read by each thread at its first call, so set before the form's printing,
+        // and the window's UI thread keeps it: each test's spooler listens at the same path in the window's folder).
         sealed class Cups : IDisposable
         {
             readonly Process cupsd;
             readonly string output;
 
-            public Cups(string dir)
+            public Cups(string dir, string sockDir)
             {
-                string sock = Path.Combine(dir, "cups.sock"), ppd = Path.Combine(dir, "test.ppd");
+                string sock = Path.Combine(sockDir, "cups.sock"), ppd = Path.Combine(dir, "test.ppd");
                 output = Path.Combine(dir, "job.ps");
                 foreach (string d in new[] { "spool", "cache", "state", "tmp" }) Directory.CreateDirectory(Path.Combine(dir, d));
                 File.WriteAllText(Path.Combine(dir, "cupsd.conf"), $"Listen {sock}\nBrowsing No\n<Policy default>\n<Limit All>\n</Limit>\n</Policy>\n");
@@ -77,6 +95,7 @@ namespace neoXPartner.Tests
                     "*PSVersion: \"(3010.000) 0\"\n*LanguageLevel: \"3\"\n*ColorDevice: False\n*DefaultColorSpace: Gray\n*OpenUI *PageSize: PickOne\n*DefaultPageSize: A4\n" +
                     "*PageSize A4/A4: \"<</PageSize[595 842]>>setpagedevice\"\n*CloseUI: *PageSize\n*DefaultImageableArea: A4\n*ImageableArea A4/A4: \"0 0 595 842\"\n" +
                     "*DefaultPaperDimension: A4\n*PaperDimension A4/A4: \"595 842\"\n");
+                File.Delete(sock);
                 cupsd = Process.Start(new ProcessStartInfo("cupsd", $"-f -c {dir}/cupsd.conf -s {dir}/cups-files.conf") { UseShellExecute = false, RedirectStandardError = true });
                 cupsd.BeginErrorReadLine();
                 for (int i = 0; i < 100 && !File.Exists(sock); i++) Thread.Sleep(100);

@@ -1375,7 +1375,11 @@ RETRY:
             // Preview runs the same BeginPrint, PrintPage and EndPrint cycle, and the EndPrint
             // reset lets a later print start from the first row.
             previewDlg.Document = print;
+            // Mono's preview leaves its own controller in print (.NET puts the old one back): a second
+            // preview would draw into the first dialog's pages and a print would reach no printer.
+            PrintController controller = print.PrintController;
             previewDlg.ShowDialog();
+            print.PrintController = controller;
         }
         private System.Windows.Forms.Button pageSettingButton;
         private System.Windows.Forms.CheckBox selectAllCheckBox;
