@@ -36,17 +36,10 @@ namespace neoXPartner.Tests
         [Fact]
         public void SameDataCheckTellsTheRowsOfARepeatedPresetNo()
         {
-            w.Fresh();
+            PresetJobTests.Rows(w, "7", "8", "7");
             PresetControl grid = w.Form.GetPresetControl();
             w.Run(() =>
             {
-                PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-                Preset pst = pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
-                while (pst.data.Rows.Count < 3) pst.data.Rows.Add(pst.data.NewRow());
-                pst.data.Rows[0]["PresetNo"] = "7";
-                pst.data.Rows[1]["PresetNo"] = "8";
-                pst.data.Rows[2]["PresetNo"] = "7";
-                grid.LoadPreset(pst);
                 grid.presetPartnerGrid.ClearSelected();
                 grid.presetPartnerGrid.SetCellState("PresetNo", 0, true);
             });

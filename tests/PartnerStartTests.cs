@@ -6,7 +6,6 @@ using System.Drawing.Text;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Threading;
 using partner::neoXPartner;
 using Xunit;
 
@@ -90,7 +89,7 @@ namespace neoXPartner.Tests
         {
             foreach (Process p in started.Where(p => !p.HasExited)) p.Kill();
             // A child 001 started itself (clearUDFont) may still be writing there.
-            WaitFor(() => { try { Directory.Delete(dir, true); return true; } catch (IOException) { return false; } }, 10000);
+            ServerTests.WaitFor(() => { try { Directory.Delete(dir, true); return true; } catch (IOException) { return false; } }, 10000);
         }
 
         Process Start(string args)
@@ -109,11 +108,6 @@ namespace neoXPartner.Tests
             Assert.Empty(Directory.GetDirectories(Path.Combine(UserDir, "Program")));
         }
 
-        static bool WaitFor(Func<bool> done, int ms)
-        {
-            for (int i = 0; i < ms / 200 && !done(); i++) Thread.Sleep(200);
-            return done();
-        }
 
         [Fact]
         public void ClearUDFontDeletesThatFolderAndEnds()
@@ -171,7 +165,7 @@ namespace neoXPartner.Tests
                 int[] servers = midaTra.ProcessNames.ByName("neo10PartnerServer").Select(s => s.Id).ToArray();
                 Process p = Start((recover ? "noAutoSaveMsg" : "\"" + file + "\"") + " /writelog");
                 KeyValuePair<IntPtr, List<string>> main = default;
-                Assert.True(WaitFor(() => (main = XWindows.Names().FirstOrDefault(w => w.Value.Contains(caption))).Value != null, 120000), "no window with " + caption);
+                Assert.True(ServerTests.WaitFor(() => (main = XWindows.Names().FirstOrDefault(w => w.Value.Contains(caption))).Value != null, 120000), "no window with " + caption);
                 Assert.Contains("メニュー", main.Value);
                 Assert.Contains("ultraGrid1", main.Value);
                 Assert.NotEmpty(midaTra.ProcessNames.ByName("neo10PartnerServer"));
@@ -181,9 +175,9 @@ namespace neoXPartner.Tests
                 XWindows.Close(main.Key);
                 Assert.True(p.WaitForExit(30000), "still running after close");
                 // Its last act starts a hidden clearUDFont child for this run's UD font folder.
-                Assert.True(WaitFor(() => Directory.GetDirectories(Path.Combine(UserDir, "TF")).Length == 0
+                Assert.True(ServerTests.WaitFor(() => Directory.GetDirectories(Path.Combine(UserDir, "TF")).Length == 0
                     && Directory.GetDirectories(Path.Combine(UserDir, "Program")).Length == 0, 20000), "user folders left");
-                Assert.True(WaitFor(() => server.All(s => s.HasExited), 20000), "server still running");
+                Assert.True(ServerTests.WaitFor(() => server.All(s => s.HasExited), 20000), "server still running");
                 string log = Directory.GetFiles(logs).Select(File.ReadAllText).Single(l => l.Contains("Start Form"));
                 Assert.Contains("neo10Server...End", log);
                 Assert.Contains("neo10Server stop", log);

@@ -27,7 +27,7 @@ namespace neoXPartner.Tests
         }
 
         // A new file whose current layout's preset rows have these preset numbers, shown in the grid.
-        void Rows(params string[] presetNos)
+        internal static void Rows(PartnerWindow w, params string[] presetNos)
         {
             w.Fresh();
             w.Run(() =>
@@ -38,9 +38,11 @@ namespace neoXPartner.Tests
                     if (i >= pst.data.Rows.Count) pst.data.Rows.Add(pst.data.NewRow());
                     pst.data.Rows[i]["PresetNo"] = presetNos[i];
                 }
-                Grid.LoadPreset(pst);
+                w.Form.GetPresetControl().LoadPreset(pst);
             });
         }
+
+        void Rows(params string[] presetNos) => Rows(w, presetNos);
 
         string[] PresetNos(int n) => w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(n).Select(r => r["PresetNo"].ToString()).ToArray());
 

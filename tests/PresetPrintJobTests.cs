@@ -24,18 +24,7 @@ namespace neoXPartner.Tests
         [Fact]
         public void PresetListIsPrintedOnTheSpooler()
         {
-            w.Fresh();
-            w.Run(() =>
-            {
-                PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-                Preset pst = pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
-                for (int i = 0; i < 80; i++)
-                {
-                    if (i >= pst.data.Rows.Count) pst.data.Rows.Add(pst.data.NewRow());
-                    pst.data.Rows[i]["PresetNo"] = (i + 1).ToString();
-                }
-                w.Form.GetPresetControl().LoadPreset(pst);
-            });
+            PresetJobTests.Rows(w, Enumerable.Range(1, 80).Select(i => i.ToString()).ToArray());
 
             int pages = 0;
             using (Cups cups = new Cups(dir, w.dir))

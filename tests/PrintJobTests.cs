@@ -41,18 +41,12 @@ namespace neoXPartner.Tests
             started = true;
             TimeSpan left = Directory.GetCreationTime(w.dir).AddSeconds(62) - DateTime.Now;
             if (left > TimeSpan.Zero) Thread.Sleep(left);
-            Wait(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
+            ServerTests.WaitFor(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
             neoXServer.GetServer().Start();
             ComSetting.comType = PrinterComTypeEnum.Socket;
             ComSetting.socketSelect = ComSetting.SocketSelectEnum.IP;
             ComSetting.ip = "127.0.0.1";
-            Assert.True(Wait(() => neoXServer.GetServer().GetPrinterList(true).Any(p => p.type == neoXPrinterType.PRINTER), 15000), "no printer announced");
-        }
-
-        internal static bool Wait(Func<bool> done, int ms)
-        {
-            for (int i = 0; i < ms / 100 && !done(); i++) Thread.Sleep(100);
-            return done();
+            Assert.True(ServerTests.WaitFor(() => neoXServer.GetServer().GetPrinterList(true).Any(p => p.type == neoXPrinterType.PRINTER), 15000), "no printer announced");
         }
 
         // A command sent straight to the stand-in (as the jobs' own checks would), its reply's texts and data.
@@ -67,7 +61,7 @@ namespace neoXPartner.Tests
         {
             partner.Kill();
             printer.Dispose();
-            Wait(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
+            ServerTests.WaitFor(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
             Directory.Delete(dir, true);
         }
     }
@@ -116,10 +110,8 @@ namespace neoXPartner.Tests
         // A button of a dialog by its text (Mono's own dialogs have no names).
         static void ClickText(Form f, string text)
         {
-            Descendants(f).OfType<Button>().First(b => b.Text == text).PerformClick();
+            Dialogs.All(f).OfType<Button>().First(b => b.Text == text).PerformClick();
         }
-
-        static IEnumerable<Control> Descendants(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Descendants(x)));
 
         // The progress form of a printer call closes itself.
         static void Go(Form f)
@@ -262,7 +254,7 @@ namespace neoXPartner.Tests
             string shown = null;
             w.Modal(() => Com.GetPrinterInfo(w.Form), Go, f =>
             {
-                shown = Descendants(f).OfType<TextBox>().Single().Text;
+                shown = Dialogs.All(f).OfType<TextBox>().Single().Text;
                 ClickText(f, "閉じる");
             });
             Assert.Contains("PID0001", shown);
@@ -278,7 +270,7 @@ namespace neoXPartner.Tests
             string[] row = null;
             w.Modal(() => Com.GetMaintLog(), Go, f =>
             {
-                DataGridView grid = Descendants(f).OfType<DataGridView>().Single();
+                DataGridView grid = Dialogs.All(f).OfType<DataGridView>().Single();
                 row = grid.Rows[grid.RowCount - 1].Cells.Cast<DataGridViewCell>().Select(c => c.Value?.ToString()).ToArray();
                 f.Close();
             });

@@ -77,7 +77,8 @@ namespace neoXPartner.Tests
             Assert.Single(ProcessNames.ByName("neo10PartnerServer"));
         }
 
-        static bool WaitFor(Func<bool> done, int ms)
+        // Polls done until it holds or ms have passed (the tests that start processes share it).
+        internal static bool WaitFor(Func<bool> done, int ms)
         {
             for (int i = 0; i < ms / 100 && !done(); i++)
                 Thread.Sleep(100);

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Threading;
 using Xunit;
 
 namespace neoXPartner.Tests
@@ -34,12 +33,6 @@ namespace neoXPartner.Tests
             partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
         }
 
-        static bool WaitFor(Func<bool> done, int ms)
-        {
-            for (int i = 0; i < ms / 100 && !done(); i++)
-                Thread.Sleep(100);
-            return done();
-        }
 
         [Fact]
         public void StartsTheSetupOnceNeo10PartnerHasExited()
@@ -52,9 +45,9 @@ namespace neoXPartner.Tests
 
             Upgrade.UpgradeControl.Start("\"" + setup + "\"");
 
-            Assert.False(WaitFor(() => File.Exists(marker), 3000));
+            Assert.False(ServerTests.WaitFor(() => File.Exists(marker), 3000));
             partner.Kill();
-            Assert.True(WaitFor(() => File.Exists(marker), 15000));
+            Assert.True(ServerTests.WaitFor(() => File.Exists(marker), 15000));
         }
 
         [Fact]

@@ -803,12 +803,11 @@ namespace Infragistics.Win.UltraWinGrid
         public new object DataSource
         {
             get { UiThreadSource w = base.DataSource as UiThreadSource; return w != null ? w.DataSource : base.DataSource; }
-            set { base.DataSource = value is BindingSource && !(value is UiThreadSource) ? new UiThreadSource(this, value) : value; }
+            set { base.DataSource = value is BindingSource ? new UiThreadSource(this, value) : value; }
         }
 
         protected override void OnDataSourceChanged(EventArgs e)
         {
-            if (base.DataSource is BindingSource && !(base.DataSource is UiThreadSource)) { base.DataSource = new UiThreadSource(this, base.DataSource); return; }
             base.OnDataSourceChanged(e);
             if (schemaList != null) schemaList.ListChanged -= SchemaChanged;
             schemaList = base.DataSource as IBindingList;
