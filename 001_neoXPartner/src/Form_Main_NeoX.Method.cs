@@ -84,6 +84,10 @@ namespace neoXPartner
             /// </summary>
             public void AddOperation(MainUndoOperationEnum op, List<IUndoData> datas)
             {
+                // Handlers ask for it from a worker beside their grid refresh, but the snapshot writes the tables it
+                // keeps (AcceptChanges) that the grid reads: it is taken on the window's thread once the handler is done.
+                MainFormNeoX form = MainFormNeoX.GetForm();
+                if (form.InvokeRequired) { form.BeginInvoke((MethodInvoker)(() => AddOperation(op, datas))); return; }
                 EncodeTransfer et = DataCenter.GetET();
                 MainUndo.GetUndo().AddOperation(op, et, datas);
                 MainFormNeoX.GetForm().ResetRibbonToolBarButton();

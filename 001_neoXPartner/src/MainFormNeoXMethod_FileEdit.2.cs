@@ -90,15 +90,19 @@ namespace neoXPartner
                         clayout.RemoveBarcodeDataBlank();
                         preset.SetPresetNoList();
                         preset.CheckAllData();
-                        // The undo snapshot runs on the UI thread: it refreshes the ribbon and status
-                        // bar, which a worker joined by this thread would wait on for ever.
-                        undo.ModifyCurrentPreset();
+                        // The undo snapshot runs beside the grid refresh and is joined before
+                        // returning, so it finishes before any later edit.
+                        var t = Task.Run(() =>
+                        {
+                            undo.ModifyCurrentPreset();
+                        });
                         pctrl.SetPresetToGrid();
                         pctrl.InitAllCell(false, false);
                         mfrm.PresetRefreshCurrentLayoutView();
                         mfrm.ResetRibbonToolBarButton();
                         mfrm.GetRibbon().ResetTitle();
                         mfrm.GetMainStatusBar().SetAllStatus();
+                        t.Wait();
                     }
                 }
                 // The form is disposed on the UI thread; the table disposal and a forced double
@@ -319,8 +323,10 @@ namespace neoXPartner
                             preset.SetPresetNoList();
                             cl.ResetMarkDataZero();
                             preset.CheckAllData();
-                            // On the UI thread, as the snapshot refreshes the ribbon and status bar.
-                            undo.ModifyCurrentPreset();
+                            var t = Task.Run(() =>
+                            {
+                                undo.ModifyCurrentPreset();
+                            });
 
                             var timeLoadData = PartnerTrace.PrintMessageLine(" --- load data start...", TraceType.NormalCommand, true);
 
@@ -337,6 +343,7 @@ namespace neoXPartner
 
                             PartnerTrace.PrintMessageLine(" --- load data end: " + (DateTime.Now - timeLoadData).TotalSeconds.ToString("0.###"), TraceType.NormalCommand, true);
 
+                            t.Wait();
                             PartnerTrace.PrintMessageLine(" import csv end: " + (DateTime.Now - timeAllImportCSV).TotalSeconds.ToString("0.###"), TraceType.NormalCommand, true);
 
                             Task.Run(() =>

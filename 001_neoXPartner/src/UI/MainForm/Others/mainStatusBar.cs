@@ -48,9 +48,6 @@ namespace neoXPartner.UI.MainForm.Others
 
         public void SetAllStatus()
         {
-            // The undo history also records from worker threads: the counts are read on the window's thread, where
-            // the layout list they walk is rebuilt.
-            if (InvokeRequired) { BeginInvoke((MethodInvoker)SetAllStatus); return; }
             PartnerData pdata = Data();
             if (pdata == null) return;
             layoutsLabel.Text = string.Format(PartnerRes.StatusLayoutsCount, pdata.layoutManager.layouts.Count);
