@@ -26,17 +26,11 @@ namespace neoXPartner.Tests
                 using (new Edition(ProgramAddVer.Dev))
                     w.Modal(() => PartnerWindow.Click(Ribbon.pro, "debugSettingButton"), f =>
                     {
-                        PartnerWindow.Find<TextBox>(f, "ipTextBox").Text = "127.0.0.1";
-                        PartnerWindow.Find<RadioButton>(f, "wifiRadioButton").Checked = true;
                         PartnerWindow.Find<NumericUpDown>(f, "widthNumericUpDown").Value = 480;
                         PartnerWindow.Click(f, "okButton");
                     });
-                AdbSetting.debug_wifi_ip = "";
-                AdbSetting.debug_type = AdbSetting.DebugTypeEnum.usb;
                 AdbSetting.cmd_screencap_width = 1;
                 AdbSetting.Read();
-                Assert.Equal("127.0.0.1", AdbSetting.debug_wifi_ip);
-                Assert.Equal(AdbSetting.DebugTypeEnum.wifi, AdbSetting.debug_type);
                 Assert.Equal(480, AdbSetting.cmd_screencap_width);
             }
             finally

@@ -2,7 +2,8 @@ using System;
 namespace neoXPartner
 {
     /// <summary>
-    /// ADB screen-capture settings, loaded and saved with the connection type and Wi-Fi IP.
+    /// ADB screen-capture settings. Only the cmd_* values are loaded and saved; debug_type and
+    /// debug_wifi_ip are not carried over.
     /// </summary>
     public static class AdbSetting
     {
@@ -19,8 +20,6 @@ namespace neoXPartner
         public static int cmd_screencap_height = 720;
         public static int cmd_screencap_width = 360;
         public static bool cmd_isShowImg = true;
-        public static DebugTypeEnum debug_type = DebugTypeEnum.usb;
-        public static string debug_wifi_ip = "";
         /// <summary>
         /// Two identical shapes: _Debug is used to read the plain legacy XML, and _Pro is the
         /// compressed format that Write saves.
@@ -68,8 +67,6 @@ namespace neoXPartner
                 cmd_screencap_height = rs.cmd_screencap_height;
                 cmd_screencap_width = rs.cmd_screencap_width;
                 cmd_isShowImg = rs.cmd_isShowImg;
-                debug_type = rs.debug_type;
-                debug_wifi_ip = rs.debug_wifi_ip;
                 Write();
                 try
                 {
@@ -103,8 +100,6 @@ namespace neoXPartner
             cmd_screencap_height = rs1.cmd_screencap_height;
             cmd_screencap_width = rs1.cmd_screencap_width;
             cmd_isShowImg = rs1.cmd_isShowImg;
-            debug_type = rs1.debug_type;
-            debug_wifi_ip = rs1.debug_wifi_ip;
         }
 
         public static void Write()
@@ -119,8 +114,6 @@ namespace neoXPartner
             rs.cmd_screencap_height = cmd_screencap_height;
             rs.cmd_screencap_width = cmd_screencap_width;
             rs.cmd_isShowImg = cmd_isShowImg;
-            rs.debug_type = debug_type;
-            rs.debug_wifi_ip = debug_wifi_ip;
             System.IO.MemoryStream st = Xml.WriteStream<AdbSettingXML_Pro>(rs);
             try
             {

@@ -82,7 +82,7 @@ namespace neoXPartner
                     BarcodeItem bar = item as BarcodeItem;
                     if (bar != null)
                     {
-                        if (bar.item.barType == BarcodeType.EAN8 || bar.item.barType == BarcodeType.EAN8)
+                        if (bar.item.barType == BarcodeType.JAN8 || bar.item.barType == BarcodeType.EAN8)
                         {
                             if (bar.item.barcode.isNonplu)
                             {

@@ -3021,8 +3021,8 @@ namespace neoXPartner
                     if (item == null) continue;
                     BarcodeItem bi = item as BarcodeItem;
                     if (bi == null) continue;
-                    // A barcode not in a group is placed here only when its alignment is None. A
-                    // both-side barcode outside a group is not placed by this loop.
+                    // A barcode not in a group is placed here only when its alignment is BothSide. One
+                    // aligned to the top or the bottom outside a group is not placed by this loop.
                     if (fi.align != FreeBarcodeAlignType.BothSide) continue;
 
                     int baseT = fi.upDiscance;
@@ -3870,7 +3870,7 @@ namespace neoXPartner
                         string formulaPrintString = owner.formulas[item.itemBase.formulaPrintOut];
                         bool calRes;
 
-                        // result = 0:失敗、1:成功、-1:判定式以下のエラー
+                        // result = 判定式の計算結果の文字列、calRes = 判定式が成り立つか
                         string result = owner.GetItemFormulaData(formulaPrintString, presetData, tmg, et, item.isFormulaInput, out calRes);
 
                         if (calRes)

@@ -9,11 +9,10 @@ namespace neoXPartner
     /// </summary>
     public class DebugSettingForm : CommonDialog, IUIAppColorSet
     {
-        private Label screencapLabel, pullLabel, pathLabel, widthLabel, heightLabel, typeLabel, ipLabel;
-        private TextBox screencapTextBox, pullTextBox, pathTextBox, ipTextBox;
+        private Label screencapLabel, pullLabel, pathLabel, widthLabel, heightLabel;
+        private TextBox screencapTextBox, pullTextBox, pathTextBox;
         private NumericUpDown widthNumericUpDown, heightNumericUpDown;
         private CheckBox showImgCheckBox;
-        private RadioButton usbRadioButton, wifiRadioButton;
         private Button okButton, cancelButton;
 
         public DebugSettingForm()
@@ -30,9 +29,6 @@ namespace neoXPartner
             widthNumericUpDown.Value = AdbSetting.cmd_screencap_width;
             heightNumericUpDown.Value = AdbSetting.cmd_screencap_height;
             showImgCheckBox.Checked = AdbSetting.cmd_isShowImg;
-            usbRadioButton.Checked = AdbSetting.debug_type == AdbSetting.DebugTypeEnum.usb;
-            wifiRadioButton.Checked = AdbSetting.debug_type == AdbSetting.DebugTypeEnum.wifi;
-            ipTextBox.Text = AdbSetting.debug_wifi_ip;
             ResetUI(UIAPPSettingManager.Setting);
         }
 
@@ -44,8 +40,6 @@ namespace neoXPartner
             AdbSetting.cmd_screencap_width = (int)widthNumericUpDown.Value;
             AdbSetting.cmd_screencap_height = (int)heightNumericUpDown.Value;
             AdbSetting.cmd_isShowImg = showImgCheckBox.Checked;
-            AdbSetting.debug_type = wifiRadioButton.Checked ? AdbSetting.DebugTypeEnum.wifi : AdbSetting.DebugTypeEnum.usb;
-            AdbSetting.debug_wifi_ip = ipTextBox.Text;
             AdbSetting.Write();
             DialogResult = DialogResult.OK;
         }
@@ -57,12 +51,9 @@ namespace neoXPartner
             setting.SetTextBox(screencapTextBox);
             setting.SetTextBox(pullTextBox);
             setting.SetTextBox(pathTextBox);
-            setting.SetTextBox(ipTextBox);
             setting.SetNumericUpDown(widthNumericUpDown);
             setting.SetNumericUpDown(heightNumericUpDown);
             setting.SetCheckBox(showImgCheckBox);
-            setting.SetRadioButton(usbRadioButton);
-            setting.SetRadioButton(wifiRadioButton);
             setting.SetButtonAppearance(okButton);
             setting.SetButtonAppearance(cancelButton);
             setting.SetFont(this);
@@ -81,19 +72,14 @@ namespace neoXPartner
             heightLabel = new Label { AutoSize = true, Location = new Point(250, 102), Text = "高さ" };
             heightNumericUpDown = new NumericUpDown { Location = new Point(300, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
             showImgCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 130), Text = "キャプチャを表示する" };
-            typeLabel = new Label { AutoSize = true, Location = new Point(12, 160), Text = "接続" };
-            usbRadioButton = new RadioButton { AutoSize = true, Location = new Point(150, 158), Text = "USB", Checked = true };
-            wifiRadioButton = new RadioButton { AutoSize = true, Location = new Point(260, 158), Text = "Wi-Fi" };
-            ipLabel = new Label { AutoSize = true, Location = new Point(12, 189), Text = "Wi-Fi IP" };
-            ipTextBox = new TextBox { Location = new Point(150, 186), Size = new Size(150, 23) };
-            okButton = new Button { Location = new Point(274, 222), Size = new Size(85, 25), Text = "OK" };
-            cancelButton = new Button { Location = new Point(365, 222), Size = new Size(85, 25), Text = "キャンセル" };
+            okButton = new Button { Location = new Point(274, 164), Size = new Size(85, 25), Text = "OK" };
+            cancelButton = new Button { Location = new Point(365, 164), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();
             cancelButton.Click += (s, e) => DialogResult = DialogResult.Cancel;
             AutoScaleMode = AutoScaleMode.None;
-            ClientSize = new Size(462, 259);
+            ClientSize = new Size(462, 201);
             Controls.AddRange(new Control[] { screencapLabel, screencapTextBox, pullLabel, pullTextBox, pathLabel, pathTextBox, widthLabel, widthNumericUpDown, heightLabel, heightNumericUpDown,
-                showImgCheckBox, typeLabel, usbRadioButton, wifiRadioButton, ipLabel, ipTextBox, okButton, cancelButton });
+                showImgCheckBox, okButton, cancelButton });
             Font = new Font("Meiryo UI", 9F, FontStyle.Regular, GraphicsUnit.Point, 0);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;

@@ -332,7 +332,7 @@ namespace neoXPartner
                 }
                 else if(item is TextItem) {
                     // Text and other targets accept text, price and discount items of type
-                    // NorDiscPrice or NewPrice in both operand lists. A text target also accepts
+                    // PriceDisc or NewPrice in both operand lists. A text target also accepts
                     // date items.
                     if(lib is TextItem || ((lib is PriceItem) || (lib is DiscountItem && (((DiscountItem)lib).item.type==DiscountItemType.PriceDisc || ((DiscountItem)lib).item.type==DiscountItemType.NewPrice)))) {
                         ItemKeyProperty ikp = new ItemKeyProperty();

@@ -169,7 +169,12 @@ namespace neoXPartner
 
         PDF417,
 
-        GS1QR
+        GS1QR,
+
+        /// <summary>
+        /// EAN8 の別名(JAN8)
+        /// </summary>
+        JAN8 = EAN8
     }
 
     /// <summary>

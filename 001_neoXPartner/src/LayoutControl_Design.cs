@@ -157,7 +157,7 @@ namespace neoXPartner
             {
                 // Non-PLU handling applies only to 8-digit barcode types. Other barcode types fall
                 // through to the general propagation further down.
-                if (bItem.item.barType == BarcodeType.EAN8 || bItem.item.barType == BarcodeType.EAN8)
+                if (bItem.item.barType == BarcodeType.JAN8 || bItem.item.barType == BarcodeType.EAN8)
                 {
                     if (bItem.item.barcode.isNonplu == true)
                     {

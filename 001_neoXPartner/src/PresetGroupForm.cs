@@ -503,7 +503,7 @@ namespace neoXPartner
                         if (!item.CheckData(replaceDic[item.itemBase.id], out errMsg, DataCenter.GetET()))
                         {
                             int i2 = GetInputItemId(inputs, item.itemBase.id);
-                            // A value that fails its check stops the print only when ut returns an
+                            // A value that fails its check stops the print only when GetInputItemId returns an
                             // index of 0 or more. Otherwise the loop moves on and the print can
                             // still go ahead.
                             if (i2 >= 0)

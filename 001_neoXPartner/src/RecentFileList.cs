@@ -108,8 +108,8 @@ namespace neoXPartner
         /// <param name="file"></param>
         public static void AddFile(string file, bool isLocked = false)
         {
-            // Rejects names without a backslash or starting with one, so only full local paths are
-            // stored.
+            // Rejects names without a backslash or starting with one, unless they start with "/", so only
+            // full local paths (Windows or Unix) are stored.
             if (file.IndexOf("\\") <= 0 && !file.StartsWith("/")) return; // フルパスのみを受け入れる
             //デフォルトフォルダは登録しない
             FileInfo fi = new FileInfo(file);

@@ -9,8 +9,13 @@ namespace midaTra
     /// Process names for the name checks of the programs. Under Mono other managed processes are named after
     /// the runtime ("mono-sgen"); their name is then the first .exe of their command line. A process that ends while it is read has
     /// no name.
+    /// The upgrader (003) compiles this file too, as its own internal class (UPGRADE).
     /// </summary>
+#if UPGRADE
+    static class ProcessNames
+#else
     public static class ProcessNames
+#endif
     {
         public static string Of(Process p)
         {

@@ -48,32 +48,13 @@ namespace Upgrade
             Process[] allProcesses = Process.GetProcesses();
             foreach (Process process in allProcesses)
             {
-                if ("neo10Partner".ToLower() == NameOf(process).ToLower())
+                if ("neo10Partner".ToLower() == midaTra.ProcessNames.Of(process).ToLower())
                 {
                     return true;
                 }
             }
 
             return false;
-        }
-
-        // Under Mono a managed process shows the runtime's name (mono-sgen): name it by its main assembly instead.
-        // A process that ends while the list is read has no name.
-        static private string NameOf(Process process)
-        {
-            string name = "";
-            try
-            {
-                name = process.ProcessName;
-                if (name.StartsWith("mono"))
-                    foreach (string arg in File.ReadAllText("/proc/" + process.Id + "/cmdline").Split('\0'))
-                        if (arg.EndsWith(".exe", StringComparison.OrdinalIgnoreCase))
-                            return Path.GetFileNameWithoutExtension(arg);
-            }
-            catch (Exception)
-            {
-            }
-            return name;
         }
     }
 }

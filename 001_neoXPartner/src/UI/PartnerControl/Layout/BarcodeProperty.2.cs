@@ -515,7 +515,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
                     itemNumberRing1.Enabled = isUserDefine;
                 }
             }
-            // Any numbering type other than Normal always locks the input tab. Otherwise the lock
+            // Any numbering type other than None always locks the input tab. Otherwise the lock
             // follows isFixDataLength.
             if (itemNumberRing1.nring.type != NumberRingType.None)
             {
