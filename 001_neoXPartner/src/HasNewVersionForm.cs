@@ -22,6 +22,7 @@ namespace neoXPartner
         {
             InitializeComponent();
             isKeyEnter = false;
+            isKeyEsc = false;
         }
 
         private async void HasNewVersionForm_Shown(object sender, EventArgs e)

@@ -8,7 +8,9 @@ namespace neoXPartner
     {
         public static string GetIETempFolder()
         {
-            return Environment.GetFolderPath(Environment.SpecialFolder.InternetCache);
+            // Mono has no InternetCache folder (""): the temp folder then.
+            string path = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache);
+            return path != "" ? path : GetTempFolder();
         }
 
         public static string GetAppDataFolder()
