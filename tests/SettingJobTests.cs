@@ -1,5 +1,6 @@
 extern alias partner;
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
@@ -30,7 +31,7 @@ namespace neoXPartner.Tests
         }
     }
 
-    // Jobs 78-82, 87, 90: data settings, FTP mode, options, the upgrade check's rule, black pixels, shared counters,
+    // Jobs 78-82, 87, 90: data settings, FTP mode, options, the upgrade check, black pixels, shared counters,
     // the UI colours.
     [Collection(PartnerWindow.Name)]
     public class SettingJobTests : WindowTests
@@ -259,21 +260,66 @@ namespace neoXPartner.Tests
             Assert.True(Shown(ProgramAddVer.Business));
         }
 
-        // Job 81 reaches the update server (HTTP and FTP), which CI lacks: the rule it rests on, upgrade.ini's
-        // NewVersion read as the server class reads it and compared with the program's version by UpgradeCtrl.
+        // Job 81: the option dialog's upgrade button against the update server stand-in (stubs/updateserver; the code's
+        // host pointed at 127.0.0.1 by a copy of /etc/hosts mounted over it for the test): the setup it names is
+        // downloaded and 003 runs it, the stand-in setup adding a line to ~/neo10PartnerSetup.txt (003 waits for no
+        // neo10Partner: the window runs in the test host). What the job writes is put back as found.
         [Fact]
-        public void UpgradeIniVersionIsComparedWithTheProgramsVersion()
+        public void UpgradeButtonDownloadsTheSetupAndTheUpgraderRunsIt()
         {
-            string ini = Path.Combine(dir, "upgrade.ini");
-            File.WriteAllText(ini, "[LabelPartnerForNeo10]\r\nNewVersion=1.0.1\r\nX64=neo10PartnerSetup_x64.exe\r\n");
-            string newVersion = Ini.IniReadValue("LabelPartnerForNeo10", "NewVersion", ini);
-            BindingFlags own = BindingFlags.Static | BindingFlags.NonPublic;
-            string program = (string)typeof(UpgradeCtrl).GetField("verP", own).GetValue(null);
-            MethodInfo compare = typeof(UpgradeCtrl).GetMethod("CompareVer", own);
-            Assert.Equal("1.0.0", program);
-            Assert.Equal(1, compare.Invoke(null, new object[] { newVersion, program }));
-            Assert.Equal(0, compare.Invoke(null, new object[] { program, program }));
-            Assert.Equal(-1, compare.Invoke(null, new object[] { "1.0", program }));
+            string upgrade = PartnerPath.GetUserProgramPathUpgrade().Replace('\\', '/');
+            string setupLog = Environment.GetEnvironmentVariable("HOME") + "/neo10PartnerSetup.txt";
+            string[] files = Directory.GetFiles(upgrade).Concat(new[] { setupLog, SpecialFolder.GetIETempFolder() + "/MCI.txt",
+                PartnerPath.GetUserProgramConfigPathD().Replace('\\', '/') + "/UpgradeSetting.config" }).ToArray();
+            byte[][] found = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
+            int ran = File.Exists(setupLog) ? File.ReadAllLines(setupLog).Length : 0;
+            int[] upgraders = midaTra.ProcessNames.ByName("neo10PartnerUpgrade").Select(p => p.Id).ToArray();
+            int Run(string cmd, string args)
+            {
+                using (Process p = Process.Start(new ProcessStartInfo(cmd, args) { UseShellExecute = false })) { p.WaitForExit(); return p.ExitCode; }
+            }
+            File.WriteAllText(Path.Combine(dir, "hosts"), File.ReadAllText("/etc/hosts") + "\n127.0.0.1 www.updates.example\n");
+            Assert.Equal(0, Run("mount", "--bind " + Path.Combine(dir, "hosts") + " /etc/hosts"));
+            Process server = null;
+            string said = null;
+            try
+            {
+                server = Process.Start(new ProcessStartInfo(Path.Combine(ServerTests.binDir, "../../../../stubs/updateserver/start")) { UseShellExecute = false, RedirectStandardError = true });
+                server.StandardError.ReadLine();
+                w.Modal(() => PartnerWindow.Click(Ribbon.option, "optionButton"), f =>
+                {
+                    Dialogs.ClickLater(f, "upgradeButton");
+                    Dialogs.When(f, () => Application.OpenForms.Cast<Form>().Any(m => m.GetType().Name == "MessageBoxForm"), () =>
+                    {
+                        Form message = Application.OpenForms.Cast<Form>().First(m => m.GetType().Name == "MessageBoxForm");
+                        said = Dialogs.MessageText(message);
+                        PartnerWindow.Answer(message, DialogResult.OK);
+                        Dialogs.ClickLater(f, "cancelButton");
+                    });
+                });
+                Assert.StartsWith("ダウンロード終了しました。", said);
+                Assert.True(ServerTests.WaitFor(() => File.Exists(setupLog) && File.ReadAllLines(setupLog).Length > ran, 15000), "setup not run");
+            }
+            finally
+            {
+                server?.Kill();
+                Run("umount", "/etc/hosts");
+                foreach (Process p in midaTra.ProcessNames.ByName("neo10PartnerUpgrade").Where(p => !upgraders.Contains(p.Id))) p.Kill();
+                foreach (string f in Directory.GetFiles(upgrade).Except(files)) File.Delete(f);
+                for (int i = 0; i < files.Length; i++)
+                    if (found[i] != null) File.WriteAllBytes(files[i], found[i]);
+                    else File.Delete(files[i]);
+            }
+        }
+
+        // UpgradeCtrl's version rule past the job's newer version: the same version is not newer, a shorter one older.
+        [Theory]
+        [InlineData("1.0.0", 0)]
+        [InlineData("1.0", -1)]
+        public void UpgradeVersionIsComparedPartByPart(string version, int expected)
+        {
+            MethodInfo compare = typeof(UpgradeCtrl).GetMethod("CompareVer", BindingFlags.Static | BindingFlags.NonPublic);
+            Assert.Equal(expected, compare.Invoke(null, new object[] { version, "1.0.0" }));
         }
     }
 }
