@@ -2,10 +2,8 @@ extern alias partner;
 using System;
 using System.Data;
 using System.Diagnostics;
-using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using partner::neoXPartner;
@@ -19,45 +17,25 @@ namespace neoXPartner.Tests
     {
         public PresetPrintJobTests(PartnerWindow w) : base(w) { }
 
-        // The preset tab's print button, the form's print button, the print dialog's OK: the spooler's job has the
-        // pages the form printed for 80 rows (more than one page).
+        // The preset tab's print button, the form's preview (closed), its print button, the print dialog's OK, its
+        // preview again: the spooler has one job, which holds the text of every row (under Mono the text was printed
+        // 1.39 times too large and the rows past each page's bottom were lost; a print after a preview reached no
+        // printer, and a preview after a print printed again).
         [Fact]
-        public void PresetListIsPrintedOnTheSpooler()
+        public void PresetListIsPrintedBetweenPreviews()
         {
-            PresetJobTests.Rows(w, Enumerable.Range(1, 80).Select(i => i.ToString()).ToArray());
-
-            int pages = 0;
-            using (Cups cups = new Cups(dir, w.dir))
-            {
-                w.Modal(() => PartnerWindow.Click(Ribbon.preset, "printPresetButton"),
-                    f =>
-                    {
-                        PrintDocument print = (PrintDocument)f.GetType().GetField("print", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                        print.PrintPage += (s, e) => pages++;
-                        print.EndPrint += (s, e) => Dialogs.ClickLater(f, "closeButton");
-                        Dialogs.ClickLater(f, "printButton");
-                    },
-                    d => PartnerWindow.Click((Button)d.AcceptButton));
-                string job = cups.Job();
-                Assert.True(pages > 1, "pages printed: " + pages);
-                Assert.Equal(pages, job.Split('\n').Count(l => l.StartsWith("%%Page:")));
-            }
-        }
-
-        // The form's preview (closed), then its print button: the job still reaches the spooler (Mono's preview left
-        // its own controller in the form's document, so the print went into a preview).
-        [Fact]
-        public void PresetListIsPrintedAfterItsPreview()
-        {
-            w.Fresh();
+            string[] rows = Enumerable.Range(1, 80).Select(i => i.ToString()).ToArray();
+            PresetJobTests.Rows(w, rows);
             using (Cups cups = new Cups(dir, w.dir))
             {
                 // The form's buttons one after the other, as a user clicks them once the dialog before has closed.
                 w.Modal(() => PartnerWindow.Click(Ribbon.preset, "printPresetButton"),
-                    f => f.BeginInvoke((MethodInvoker)(() => { foreach (string b in new[] { "prevButton", "printButton", "closeButton" }) PartnerWindow.Click(f, b); })),
+                    f => f.BeginInvoke((MethodInvoker)(() => { foreach (string b in new[] { "prevButton", "printButton", "prevButton", "closeButton" }) PartnerWindow.Click(f, b); })),
                     p => p.Close(),
-                    d => PartnerWindow.Click((Button)d.AcceptButton));
-                Assert.Contains("%%Page:", cups.Job());
+                    d => PartnerWindow.Click((Button)d.AcceptButton),
+                    p => p.Close());
+                Assert.Empty(rows.Except(cups.Text().Split(new[] { ' ', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries)));
+                Assert.Equal(1, cups.Jobs());
             }
         }
 
@@ -68,11 +46,12 @@ namespace neoXPartner.Tests
         sealed class Cups : IDisposable
         {
             readonly Process cupsd;
-            readonly string output;
+            readonly string output, sock;
 
             public Cups(string dir, string sockDir)
             {
-                string sock = Path.Combine(sockDir, "cups.sock"), ppd = Path.Combine(dir, "test.ppd");
+                string ppd = Path.Combine(dir, "test.ppd");
+                sock = Path.Combine(sockDir, "cups.sock");
                 output = Path.Combine(dir, "job.ps");
                 foreach (string d in new[] { "spool", "cache", "state", "tmp" }) Directory.CreateDirectory(Path.Combine(dir, d));
                 File.WriteAllText(Path.Combine(dir, "cupsd.conf"), $"Listen {sock}\nBrowsing No\n<Policy default>\n<Limit All>\n</Limit>\n</Policy>\n");
@@ -96,16 +75,25 @@ namespace neoXPartner.Tests
                 Environment.SetEnvironmentVariable("CUPS_SERVER", sock);
             }
 
-            // The queue's output once the job has gone through (up to a minute).
-            public string Job()
+            // The text of the queue's output once the job has gone through (up to a minute), as Debian's ghostscript
+            // reads it from the pages.
+            public string Text()
             {
                 for (int i = 0; i < 600; i++)
                 {
-                    string s = File.Exists(output) ? File.ReadAllText(output) : "";
-                    if (s.Contains("%%EOF")) return s;
+                    if (File.Exists(output) && File.ReadAllText(output).Contains("%%EOF"))
+                        using (Process gs = Process.Start(new ProcessStartInfo("gs", $"-q -dNOPAUSE -dBATCH -sDEVICE=txtwrite -sOutputFile=- {output}") { UseShellExecute = false, RedirectStandardOutput = true }))
+                            return gs.StandardOutput.ReadToEnd();
                     Thread.Sleep(100);
                 }
                 throw new TimeoutException("no job in " + output);
+            }
+
+            // The number of jobs the spooler was given.
+            public int Jobs()
+            {
+                using (Process lpstat = Process.Start(new ProcessStartInfo("lpstat", $"-h {sock} -W all -o test") { UseShellExecute = false, RedirectStandardOutput = true }))
+                    return lpstat.StandardOutput.ReadToEnd().Split('\n').Count(l => l.StartsWith("test-"));
             }
 
             public void Dispose()

@@ -123,6 +123,9 @@ namespace neoXPartner
             printItems.Clear();
             columnWidths = null;
             pageIndex = 1;
+            // Mono's landscape job has landscape pages and asks CUPS to turn them too, which every page
+            // after the first shows: CUPS is told portrait, and printButton_Click sets it back.
+            if (Type.GetType("Mono.Runtime") != null && !print.PrintController.IsPreview) print.DefaultPageSettings.Landscape = false;
         }
 
         /// <summary>
@@ -206,6 +209,13 @@ namespace neoXPartner
             MainFormNeoX mf = MainFormNeoX.GetForm();
             PartnerData pd = DataCenter.GetData().GetCurrentPartnerData();
             EncodeTransfer et = DataCenter.GetET();
+            // A Mono print's lines follow the page unit (1/100 inch), but libgdiplus draws its text in points, 1.39
+            // times larger: draw in points scaled to 1/100 inch (set, not multiplied: every page has the same Graphics).
+            if (Type.GetType("Mono.Runtime") != null && !print.PrintController.IsPreview)
+            {
+                e.Graphics.PageUnit = System.Drawing.GraphicsUnit.Point;
+                e.Graphics.Transform = new System.Drawing.Drawing2D.Matrix(0.72f, 0, 0, 0.72f, 0, 0);
+            }
 
             if (isAllPreset)
             {
@@ -855,6 +865,7 @@ RETRY:
                     }
                     // Print raises BeginPrint, then PrintPage once per page, then EndPrint.
                     print.Print();
+                    print.DefaultPageSettings.Landscape = horPrintRadioButton.Checked;
                 }
             }
             catch (Exception ex)
@@ -1377,7 +1388,10 @@ RETRY:
             previewDlg.Document = print;
             // Mono's preview leaves its own controller in print (.NET puts the old one back): a second
             // preview would draw into the first dialog's pages and a print would reach no printer.
+            // It also prints through a status dialog controller it finds there (a print leaves one)
+            // and previews nothing, so it starts with none.
             PrintController controller = print.PrintController;
+            print.PrintController = null;
             previewDlg.ShowDialog();
             print.PrintController = controller;
         }
