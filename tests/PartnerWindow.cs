@@ -67,6 +67,8 @@ namespace neoXPartner.Tests
         readonly string desktop = Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory);
         readonly bool desktopMade;
         public MainFormNeoX Form { get; private set; }
+        // The start's step "init neo10Server" (on a thread of its own): done once its connect to the server returned.
+        public FuncStep ServerStep { get; private set; }
         readonly Thread ui;
         Exception startError;
 
@@ -99,6 +101,7 @@ namespace neoXPartner.Tests
                         MethodInfo m = typeof(ProgramStart).GetMethod(s.Item2, BindingFlags.NonPublic | BindingFlags.Instance);
                         FuncStep step = Step(s.Item1, (FuncStep.StepFunc)Delegate.CreateDelegate(typeof(FuncStep.StepFunc), ps, m));
                         step.isAsyn = s.Item3;
+                        if (s.Item1 == "init neo10Server") ServerStep = step;
                         steps.AddStep(step);
                     }
                     steps.RunAllStep();

@@ -28,19 +28,17 @@ namespace neoXPartner.Tests
         {
             Directory.CreateDirectory(dir);
             Environment.SetEnvironmentVariable("MONO_IOMAP", "all");
-            string partnerExe = Path.Combine(dir, "neo10Partner.exe");
-            File.Copy(typeof(Upgrade.UpgradeControl).Assembly.Location, partnerExe);
-            partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
+            partner = ServerTests.StartPartner(dir);
         }
 
         // The window's start connected to a server that ended at once (no neo10Partner then); its connect gives up
-        // within a minute of the window's start (two pipe waits of 30 s): start the server again after that.
+        // within a minute of the window's start (two pipe waits of 30 s): start the server again once its step is done.
         internal void Start(PartnerWindow w)
         {
             if (started) return;
             started = true;
-            TimeSpan left = Directory.GetCreationTime(w.dir).AddSeconds(62) - DateTime.Now;
-            if (left > TimeSpan.Zero) Thread.Sleep(left);
+            FieldInfo done = typeof(FuncStep).GetField("isDone", BindingFlags.Instance | BindingFlags.NonPublic);
+            Assert.True(ServerTests.WaitFor(() => (bool)done.GetValue(w.ServerStep), 70000), "the start's connect still waits");
             ServerTests.WaitFor(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
             neoXServer.GetServer().Start();
             ComSetting.comType = PrinterComTypeEnum.Socket;

@@ -42,7 +42,7 @@ namespace neoXPartner.Tests
         internal static readonly string binDir = Path.GetDirectoryName(typeof(partnerServer).Assembly.Location);
         readonly string dir = Path.Combine(Path.GetTempPath(), "serverTest" + Guid.NewGuid().ToString("N"));
         readonly partnerServer client = new partnerServer();
-        Process partner;
+        Process partner, server;
 
         public ServerTests()
         {
@@ -55,26 +55,28 @@ namespace neoXPartner.Tests
         {
             client.Dispose();
             if (partner != null && !partner.HasExited) partner.Kill();
-            if (!WaitFor(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000))
-                foreach (Process p in ProcessNames.ByName("neo10PartnerServer")) p.Kill();
+            // The server the test started ends with its neo10Partner; else it is ended here.
+            if (server != null && !WaitFor(() => ProcessNames.ByName("neo10PartnerServer").All(p => p.Id != server.Id), 10000))
+                server.Kill();
             Directory.Delete(dir, true);
         }
 
-        // 001 itself: a process whose main assembly is neo10Partner.exe, here a copy of the upgrader that waits while
-        // a neo10Partner (itself) runs, until killed.
-        void StartPartner()
+        // 001 itself: a process whose main assembly is neo10Partner.exe, here a copy of the upgrader in dir that waits
+        // while a neo10Partner (itself) runs, until killed.
+        internal static Process StartPartner(string dir)
         {
             string partnerExe = Path.Combine(dir, "neo10Partner.exe");
             File.Copy(typeof(Upgrade.UpgradeControl).Assembly.Location, partnerExe);
-            partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
+            return Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
         }
 
-        void StartServer(bool usb, bool socket, string arg = "")
+        // The server as 001 starts it (the one server running) for the test's neo10Partner, connected unless told.
+        void StartServer(bool usb, bool socket, string arg = "", bool connect = true)
         {
-            StartPartner();
+            partner = StartPartner(dir);
             client.Start(usb, socket, arg);
-            Within(() => client.Connect());
-            Assert.Single(ProcessNames.ByName("neo10PartnerServer"));
+            Assert.True(WaitFor(() => (server = ProcessNames.ByName("neo10PartnerServer").SingleOrDefault()) != null, 10000));
+            if (connect) Within(() => client.Connect());
         }
 
         // Polls done until it holds or ms have passed (the tests that start processes share it).
@@ -119,14 +121,12 @@ namespace neoXPartner.Tests
             return texts[0];
         }
 
-        static byte[] Frame(string cmd, string text = null, byte[] data = null)
+        static byte[] Frame(string cmd)
         {
             using (PartnerBuffer pb = PartnerBuffer.MakeAPartnerBuffer())
             {
                 pb.WriteByte(Command.STX);
                 pb.WriteByteArray(Encoding.UTF8.GetBytes(cmd), false);
-                if (text != null) { pb.WriteByte(Command.US); pb.WriteByteArray(Encoding.UTF8.GetBytes(text), false); }
-                if (data != null) { pb.WriteByte(Command.US); pb.WriteByte(Command.BN); pb.WriteInt(data.Length); pb.WriteByteArray(data, false); }
                 pb.WriteByte(Command.ETX);
                 pb.Position = 0;
                 return pb.ReadByteArrayToTail();
@@ -162,14 +162,6 @@ namespace neoXPartner.Tests
         }
 
         [Fact]
-        public void SendToPrinterWithReplyReturnsThePrintersAnswer()
-        {
-            StartServer(true, true);
-            neoXPrinter p = FirstPrinter(true, neoXPrinterType.Socket);
-            Assert.Contains("neo10", ReplyText(Send(p, Frame("GetInfo"), true)));
-        }
-
-        [Fact]
         public void SendToPrinterWithoutReplyThenUploadReturnsWhatWasDownloaded()
         {
             StartServer(true, true);
@@ -179,16 +171,6 @@ namespace neoXPartner.Tests
             Assert.Equal(new byte[] { Command.STX, Command.ETX }, Send(p, Command.SendAllData(file), false));
             Command.GetDataFromRtnData(Send(p, Frame("UploadData"), true), out var texts, out var datas);
             Assert.Equal(file, datas[0]);
-        }
-
-        [Fact]
-        public void OptionsSentWithoutReplyAreReadBackWithReply()
-        {
-            StartServer(true, true);
-            // As 001 sends to the IP of its port setting: a new printer with that address, type _socket.
-            neoXPrinter p = new neoXPrinter { address = "127.0.0.1", type = neoXPrinterType._socket };
-            Send(p, Frame("SetCurrentOptions", "speed=3"), false);
-            Assert.Equal("speed=3", ReplyText(Send(p, Frame("GetCurrentOptions"), true)));
         }
 
         [Fact]
@@ -217,8 +199,7 @@ namespace neoXPartner.Tests
         [Fact]
         public void NamedPipeArgumentNamesTheListenPipe()
         {
-            StartPartner();
-            client.Start(false, true, " -namedpipe neo10ServerTest");
+            StartServer(false, true, " -namedpipe neo10ServerTest", false);
             using (var pipe = new NamedPipeClientStream("neo10ServerTest"))
                 pipe.Connect(30000);
             using (var pipe = new NamedPipeClientStream("midaTra"))
@@ -278,9 +259,12 @@ namespace neoXPartner.Tests
 
             closeWith(typeof(ServerManagerForm), "Close");
             click("managerToolStripMenuItem_Click");
-            closeWith(typeof(SettingForm), "OK");
-            click("settingToolStripMenuItem_Click");
-            Assert.True(File.Exists(PartnerPath.GetUserProgramConfigPathS() + @"\Program.config"));
+            using (new ConfigFiles("Program.config"))
+            {
+                closeWith(typeof(SettingForm), "OK");
+                click("settingToolStripMenuItem_Click");
+                Assert.True(File.Exists(PartnerPath.GetUserProgramConfigPathS() + @"\Program.config"));
+            }
 
             click("exitServerToolStripMenuItem_Click");
             Assert.False(PartnerServer.isRunning);

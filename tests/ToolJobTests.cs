@@ -2,6 +2,7 @@ extern alias partner;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -125,20 +126,58 @@ namespace neoXPartner.Tests
             }
         }
 
+        // Job 85: adb installs the chosen file (copied to temp.apk); its failure message names the chosen file.
         [Fact]
         public void InstallAppRunsAdbInstallAndTellsItsResult()
         {
-            string apk = Path.Combine(dir, "app.apk");
-            // An empty zip (its end record alone): adb takes an APK, a zip.
+            string apk = Path.Combine(dir, "app.apk"), text = Path.Combine(dir, "text.apk");
+            // An empty zip (its end record alone): adb takes an APK, a zip, and refuses the text file.
             File.WriteAllBytes(apk, new byte[] { 0x50, 0x4B, 5, 6 }.Concat(new byte[18]).ToArray());
-            string said = null;
+            File.WriteAllText(text, "text");
+            string Install(string file)
+            {
+                string said = null;
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "installAppButton"),
+                    f => PartnerWindow.ChooseFile(f, file),
+                    f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+                return said;
+            }
 
             using (new Edition(ProgramAddVer.Dev))
-                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "installAppButton"),
-                    f => PartnerWindow.ChooseFile(f, apk),
-                    f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            {
+                Assert.Equal("App setup OK!", Install(apk));
+                string failed = Install(text);
+                Assert.StartsWith("App setup error:", failed);
+                Assert.Contains("INSTALL_PARSE_FAILED_NOT_APK", failed);
+                Assert.Contains(text, failed);
+            }
+        }
 
-            Assert.Equal("App setup OK!", said);
+        // Job 91: the 営業 tab's screen capture pulls the printer's screen into img, stretched to the set size, with
+        // its WebP there and in the chosen folder; it ends on its notice.
+        [Fact]
+        public void ScreenCaptureIsSavedResizedAsPngAndWebp()
+        {
+            string imgDir = (PartnerPath.GetCommonProgramPath() + @"\img").Replace('\\', '/');
+            DateTime start = DateTime.Now.AddSeconds(-1);
+            string said = null;
+            using (new ConfigFiles("adb.config"))
+            using (new Edition(ProgramAddVer.Dev))
+            {
+                AdbSetting.cmd_pullfile = "pull /sdcard/screen.png";
+                AdbSetting.cmd_screencap_file_path = dir;
+                AdbSetting.cmd_isShowImg = false;
+                AdbSetting.Write();
+                w.Modal(() => PartnerWindow.Click(Ribbon.pro, "screenCapButton"),
+                    f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            }
+
+            Assert.Equal("画面キャプチャーしました。", said);
+            string png = Array.Find(Directory.GetFiles(imgDir, "*.png"), f => File.GetLastWriteTime(f) >= start);
+            using (Bitmap b = new Bitmap(png))
+                Assert.Equal(new Size(AdbSetting.cmd_screencap_width, AdbSetting.cmd_screencap_height), b.Size);
+            Assert.True(File.Exists(Path.ChangeExtension(png, ".webp")));
+            Assert.True(File.Exists(Path.Combine(dir, Path.GetFileNameWithoutExtension(png) + ".webp")));
         }
 
         [Fact]

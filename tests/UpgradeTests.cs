@@ -25,15 +25,6 @@ namespace neoXPartner.Tests
             Directory.Delete(dir, true);
         }
 
-        // A process whose main assembly is neo10Partner.exe: a copy of the upgrader that waits on itself until killed.
-        void StartPartner()
-        {
-            string partnerExe = Path.Combine(dir, "neo10Partner.exe");
-            File.Copy(upgradeExe, partnerExe);
-            partner = Process.Start(new ProcessStartInfo(partnerExe, "\"" + Path.Combine(dir, "none") + "\"") { UseShellExecute = false });
-        }
-
-
         [Fact]
         public void StartsTheSetupOnceNeo10PartnerHasExited()
         {
@@ -41,7 +32,7 @@ namespace neoXPartner.Tests
             string setup = Path.Combine(dir, "setup.sh");
             File.WriteAllText(setup, "#!/bin/sh\ntouch '" + marker + "'\n");
             Process.Start("chmod", "+x \"" + setup + "\"").WaitForExit();
-            StartPartner();
+            partner = ServerTests.StartPartner(dir);
 
             Upgrade.UpgradeControl.Start("\"" + setup + "\"");
 
@@ -53,7 +44,7 @@ namespace neoXPartner.Tests
         [Fact]
         public void WithoutArgumentStartsNothingAndDoesNotWait()
         {
-            StartPartner();
+            partner = ServerTests.StartPartner(dir);
             Process upgrade = Process.Start(new ProcessStartInfo(upgradeExe) { UseShellExecute = false });
             Assert.True(upgrade.WaitForExit(10000));
             Assert.Empty(Directory.GetFiles(dir, "*", SearchOption.TopDirectoryOnly).Where(f => !f.EndsWith(".exe")));
