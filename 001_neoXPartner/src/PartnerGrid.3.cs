@@ -975,7 +975,8 @@ namespace neoXPartner
 
                         if (!drag)
                         {
-                            if (partnerUltraGrid.Cursor == Cursors.Arrow)
+                            // Under Mono a control's default cursor is not Cursors.Arrow.
+                            if (partnerUltraGrid.Cursor == Cursors.Arrow || partnerUltraGrid.Cursor == Cursors.Default)
                             {
                                 if (this.fullRowSelect > 0)
                                 {

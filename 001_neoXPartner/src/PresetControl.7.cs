@@ -73,9 +73,10 @@ namespace neoXPartner
                 //移动到 释放状态
                 else if (destinationNode == groupTree.Nodes[groupTree.Nodes.Count - 1])
                 {
-                    // When backupPresetExt exists, the group id goes there instead of rowExtsDic.
-                    // Dropping on the last node sets the group to 0.
-                    if (currPreset.backupPresetExt == null)
+                    // While one group's rows are shown (backupPresetData), the group id goes to
+                    // backupPresetExt instead of rowExtsDic. Dropping on the last node sets the
+                    // group to 0.
+                    if (currPreset.backupPresetData == null)
                     {
                         foreach (long rowFlag in rowFlags)
                         {
@@ -98,7 +99,7 @@ namespace neoXPartner
                     // them. The unchecked cast to short wraps ids outside -32768..32767.
                     if (int.TryParse(destinationNode.Key, out groupId))
                     {
-                        if (currPreset.backupPresetExt == null)
+                        if (currPreset.backupPresetData == null)
                         {
                             foreach (long rowFlag in rowFlags)
                             {

@@ -451,6 +451,7 @@ namespace neoXPartner
             //プリセット表示一覧のスクロール位置を取得
             presetPartnerGrid.GetScrollPosition(out scrollLeft, out scrollTop);
             SetPresetToGrid(true);
+            InitAllCell(false, false);
             presetPartnerGrid.SetScrollPosition(scrollLeft, scrollTop);
             Task.Run(() =>
             {

@@ -703,6 +703,8 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
+            // Mono's DataGridView sets its own cursor on each move (Default off its borders); the Infragistics grid shows its parent's
+            if (Cursor == Cursors.Default) ResetCursor();
             if (!mouseDownLeft || e.Button != MouseButtons.Left || editCell != null) return;
             HitTestInfo hit = HitTest(e.X, e.Y);
             if (hit.RowIndex < 0 && hit.Type != DataGridViewHitTestType.ColumnHeader) return;
