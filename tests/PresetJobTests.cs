@@ -1,6 +1,7 @@
 extern alias partner;
 using System;
 using System.Data;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -91,6 +92,9 @@ namespace neoXPartner.Tests
         public void RowsAreInsertedAtTheEndAndTheSelectedOneDeleted()
         {
             Rows("1", "2", "3");
+            // A bad barcode in the third row, coloured by the program's own column check.
+            string bar = LayoutJobTests.Place(w, AddItemStatus.AddBarcodeJan13, 60, 160).Single().itemBase.id;
+            w.Run(() => { CurrentPreset().data.Rows[2][bar] = "x"; Grid.ShowColumnColor(bar); });
             int before = w.Run(() => CurrentPreset().data.Rows.Count);
 
             w.Modal(() => Edit.InsertRowTail(), f => { PartnerWindow.Find<NumericUpDown>(f, "countNumericUpDown").Value = 2; PartnerWindow.Click(f, "okButton"); });
@@ -100,6 +104,8 @@ namespace neoXPartner.Tests
             w.Run(() => Edit.DeleteRow());
             Assert.Equal(before + 1, w.Run(() => CurrentPreset().data.Rows.Count));
             Assert.Equal(new[] { "1", "3" }, PresetNos(2));
+            // Job 59: the bad cell keeps its error colour in its new place.
+            Assert.Equal(w.Run(() => Grid.presetPartnerGrid.errorCellColor), w.Run(() => Grid.presetPartnerGrid.Grid.Rows[1].Cells[bar].Appearance.BackColor));
         }
 
         static void Menu(object owner, string item) => ((ToolStripItem)owner.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).PerformClick();
@@ -119,6 +125,28 @@ namespace neoXPartner.Tests
                 PartnerWindow.Click(f, "okButton");
             });
             Assert.Equal(new[] { "7", "8", "9", "" }, PresetNos(4));
+        }
+
+        // Job 60: 一括入力 over cells the mouse drag-selected fills each of them.
+        [Fact]
+        public void InputDataFillsTheDragSelectedCells()
+        {
+            Rows("1", "2", "3", "4");
+            string text = LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60).Single().itemBase.id;
+            w.Run(() =>
+            {
+                PartnerUltraGrid g = Grid.presetPartnerGrid.Grid;
+                Rectangle from = g.GetCellDisplayRectangle(g.Columns[text].Index, 0, false), to = g.GetCellDisplayRectangle(g.Columns[text].Index, 2, false);
+                LayoutJobTests.Mouse(g, "OnMouseDown", from.X + 5, from.Y + 5);
+                LayoutJobTests.Mouse(g, "OnMouseMove", to.X + 5, to.Y + 5);
+                LayoutJobTests.Mouse(g, "OnMouseUp", to.X + 5, to.Y + 5);
+            });
+            w.Modal(() => Menu(Grid, "inputDataToolStripMenuItem"), f =>
+            {
+                PartnerWindow.Find<TextBox>(f, "dataTextBox").Text = "ab";
+                PartnerWindow.Click(f, "okButton");
+            });
+            Assert.Equal(new[] { "ab", "ab", "ab", "" }, w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(4).Select(r => r[text].ToString()).ToArray()));
         }
 
         [Fact]
