@@ -127,6 +127,14 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "7", "8", "9", "" }, PresetNos(4));
         }
 
+        // A press in from, a move into to and the release there, as the mouse drags over the preset grid.
+        static void Drag(PartnerUltraGrid g, Rectangle from, Rectangle to)
+        {
+            LayoutJobTests.Mouse(g, "OnMouseDown", from.X + 5, from.Y + 5);
+            LayoutJobTests.Mouse(g, "OnMouseMove", to.X + 5, to.Y + 5);
+            LayoutJobTests.Mouse(g, "OnMouseUp", to.X + 5, to.Y + 5);
+        }
+
         // Job 60: 一括入力 over cells the mouse drag-selected fills each of them.
         [Fact]
         public void InputDataFillsTheDragSelectedCells()
@@ -136,10 +144,7 @@ namespace neoXPartner.Tests
             w.Run(() =>
             {
                 PartnerUltraGrid g = Grid.presetPartnerGrid.Grid;
-                Rectangle from = g.GetCellDisplayRectangle(g.Columns[text].Index, 0, false), to = g.GetCellDisplayRectangle(g.Columns[text].Index, 2, false);
-                LayoutJobTests.Mouse(g, "OnMouseDown", from.X + 5, from.Y + 5);
-                LayoutJobTests.Mouse(g, "OnMouseMove", to.X + 5, to.Y + 5);
-                LayoutJobTests.Mouse(g, "OnMouseUp", to.X + 5, to.Y + 5);
+                Drag(g, g.GetCellDisplayRectangle(g.Columns[text].Index, 0, false), g.GetCellDisplayRectangle(g.Columns[text].Index, 2, false));
             });
             w.Modal(() => Menu(Grid, "inputDataToolStripMenuItem"), f =>
             {
@@ -147,6 +152,34 @@ namespace neoXPartner.Tests
                 PartnerWindow.Click(f, "okButton");
             });
             Assert.Equal(new[] { "ab", "ab", "ab", "" }, w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(4).Select(r => r[text].ToString()).ToArray()));
+        }
+
+        // Job 61: rows selected by their headers and held under the mouse, with a group made, take the hand that
+        // drags them onto a group node (the drag itself is Mono's X drag loop, which only a real pointer ends).
+        [Fact]
+        public void SelectedRowsUnderTheMouseAreReadyToDragOntoAGroup()
+        {
+            Rows("1", "2", "3");
+            w.Modal(() => typeof(PresetControl).GetMethod("MenuNewGroup_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Grid, new object[] { null, EventArgs.Empty }),
+                f => PartnerWindow.Click(f, "okButton"));
+            PartnerUltraGrid g = w.Run(() => Grid.presetPartnerGrid.Grid);
+            bool shown = MainUISetting.isShowPresetGroup;
+            try
+            {
+                w.Run(() =>
+                {
+                    MainUISetting.isShowPresetGroup = true;
+                    Rectangle second = g.GetCellDisplayRectangle(-1, 1, false);
+                    Drag(g, g.GetCellDisplayRectangle(-1, 0, false), second);
+                    LayoutJobTests.Mouse(g, "OnMouseMove", second.Right + 20, second.Y + 5);
+                });
+                Assert.True(ServerTests.WaitFor(() => w.Run(() => Grid.presetPartnerGrid.Drag), 5000));
+                Assert.Equal(Cursors.Hand, w.Run(() => g.Cursor));
+            }
+            finally
+            {
+                w.Run(() => { MainUISetting.isShowPresetGroup = shown; Grid.presetPartnerGrid.Drag = false; });
+            }
         }
 
         [Fact]
