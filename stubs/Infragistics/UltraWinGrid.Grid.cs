@@ -703,7 +703,7 @@ namespace Infragistics.Win.UltraWinGrid
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
-            // Mono's DataGridView sets its own cursor on each move (Default off its borders); the Infragistics grid shows its parent's
+            // Mono's DataGridView sets its own cursor on each move (Default off its borders); the Infragistics grid shows its parent's cursor.
             if (Cursor == Cursors.Default) ResetCursor();
             if (!mouseDownLeft || e.Button != MouseButtons.Left || editCell != null) return;
             HitTestInfo hit = HitTest(e.X, e.Y);
