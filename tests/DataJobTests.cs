@@ -126,7 +126,7 @@ namespace neoXPartner.Tests
                     f =>
                     {
                         options = f;
-                        ClickItem((ToolStripItem)f.GetType().GetField("groupToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                        ClickItem(PartnerWindow.Field<ToolStripItem>(f, "groupToolStripMenuItem"));
                         Dialogs.ClickLater(f, "saveFileButton");
                     },
                     f => { PartnerWindow.ChooseFile(f, se10); Dialogs.ClickLater(options, "closeButton"); });

@@ -104,50 +104,30 @@ namespace neoXPartner.Tests
             Assert.Equal(File.ReadAllBytes(js), jsf.js.data);
         }
 
-        // An HTML manual: a zip with its index page.
-        byte[] ManualZip()
+        // Jobs 89 and 94: the dev tab's manual button embeds the HTML manual (a zip with its index page) chosen in its
+        // dialog (load, then OK); the help tab's printer manual item extracts it to the user's temp folder and opens
+        // its index page with OpenUrl. No opener is left on PATH meanwhile (Mono looks up xdg-open, gnome-open or
+        // kfmclient there), so no viewer starts: Process.Start fails and OpenUrl shows its error message.
+        [Fact]
+        public void HtmlManualIsEmbeddedThenExtractedWithItsIndexPage()
         {
+            PartnerData pdata = w.Fresh();
             string zip = Path.Combine(dir, "manual.zip");
             using (Ionic.Zip.ZipFile z = new Ionic.Zip.ZipFile())
             {
                 z.AddEntry("index.html", "<html><body>Shelf labels</body></html>");
                 z.Save(zip);
             }
-            return File.ReadAllBytes(zip);
-        }
-
-        // Embeds a manual file through the dev tab's manual button and the dialog's load and OK buttons.
-        void EmbedManual(string file)
-        {
             using (new Edition(ProgramAddVer.Dev))
             {
                 Form manualForm = null;
                 w.Modal(() => PartnerWindow.Click(Ribbon.dev, "manualButton"),
                     f => { manualForm = f; Dialogs.ClickLater(f, "loadButton"); },
-                    f => { PartnerWindow.ChooseFile(f, file); Dialogs.When(manualForm, () => PartnerWindow.Find<Button>(manualForm, "saveButton").Enabled, () => PartnerWindow.Click(manualForm, "okButton")); });
+                    f => { PartnerWindow.ChooseFile(f, zip); Dialogs.When(manualForm, () => PartnerWindow.Find<Button>(manualForm, "saveButton").Enabled, () => PartnerWindow.Click(manualForm, "okButton")); });
             }
-        }
-
-        [Fact]
-        public void HtmlManualZipIsEmbeddedInTheData()
-        {
-            PartnerData pdata = w.Fresh();
-            byte[] zip = ManualZip();
-            EmbedManual(Path.Combine(dir, "manual.zip"));
-
             Assert.Equal(ManualTypeEnum.HTML, pdata.manual.manual.manualType);
-            Assert.Equal(zip, pdata.manual.manual.data);
-        }
+            Assert.Equal(File.ReadAllBytes(zip), pdata.manual.manual.data);
 
-        // Job 94: the help tab's printer manual item extracts the data's HTML manual to the user's temp folder and
-        // opens its index page with OpenUrl. No opener is left on PATH meanwhile (Mono looks up xdg-open, gnome-open
-        // or kfmclient there), so no viewer starts: Process.Start fails and OpenUrl shows its error message.
-        [Fact]
-        public void DataManualIsExtractedToTempWithItsIndexPage()
-        {
-            w.Fresh();
-            ManualZip();
-            EmbedManual(Path.Combine(dir, "manual.zip"));
             string temp = PartnerPath.GetUserProgramTempPath().Replace('\\', '/');
             Directory.CreateDirectory(temp);
             string[] before = Directory.GetFileSystemEntries(temp);

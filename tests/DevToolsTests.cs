@@ -10,11 +10,6 @@ namespace neoXPartner.Tests
     // Mono raises a row's state change before the grid's selection holds it.
     public class DevToolsTests
     {
-        static T Field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-        }
-
         [Fact]
         public void MenuAndScriptEditorsFollowTheSelectedRow()
         {
@@ -27,11 +22,11 @@ namespace neoXPartner.Tests
                 MethodInfo newMenu = typeof(PrinterMenuForm).GetMethod("newMenuButton_Click", BindingFlags.NonPublic | BindingFlags.Instance);
                 newMenu.Invoke(form, new object[] { null, null });
                 // The first entry of an empty list is shown at once, ready to edit.
-                Assert.True(Field<Panel>(form, "propertyPanel").Enabled);
+                Assert.True(PartnerWindow.Field<Panel>(form, "propertyPanel").Enabled);
                 newMenu.Invoke(form, new object[] { null, null });
-                Field<DataGridView>(form, "menuDataGridView").Rows[0].Selected = true;
-                Assert.Equal(1, (int)Field<NumericUpDown>(form, "idNumericUpDown").Value);
-                Field<TextBox>(form, "nameTextBox").Text = "Edited";
+                PartnerWindow.Field<DataGridView>(form, "menuDataGridView").Rows[0].Selected = true;
+                Assert.Equal(1, (int)PartnerWindow.Field<NumericUpDown>(form, "idNumericUpDown").Value);
+                PartnerWindow.Field<TextBox>(form, "nameTextBox").Text = "Edited";
                 Assert.Equal("Edited", form.menuMng.menus[0].menu.name);
                 Assert.NotEqual("Edited", form.menuMng.menus[1].menu.name);
             }
@@ -47,8 +42,8 @@ namespace neoXPartner.Tests
                     form.jsMng.jsFiles.Add(jsf);
                 }
                 form.Show();
-                Field<DataGridView>(form, "jsdataGridView").Rows[1].Selected = true;
-                TextBox caption = Field<TextBox>(form, "captionTextBox");
+                PartnerWindow.Field<DataGridView>(form, "jsdataGridView").Rows[1].Selected = true;
+                TextBox caption = PartnerWindow.Field<TextBox>(form, "captionTextBox");
                 Assert.Equal("second", caption.Text);
                 caption.Text = "second2";
                 Assert.Equal("second2", form.jsMng.jsFiles[1].js.caption);

@@ -40,18 +40,6 @@ namespace neoXPartner.Tests
             return file;
         }
 
-        static PartnerData Read(string file)
-        {
-            EncodeTransfer et = DataCenter.GetET();
-            neoXFile xf = new neoXFile();
-            Assert.True(xf.Read(file, et, out _));
-            neoXData xd = new neoXData();
-            xd.ReadFromNeoXFile(xf, et);
-            PartnerData pdata = new PartnerData();
-            pdata.FromNeoXData(xd, et);
-            return pdata;
-        }
-
         // A change the undo records (so the file counts as not saved).
         void Change()
         {
@@ -96,6 +84,117 @@ namespace neoXPartner.Tests
                 Assert.Equal("品名", CurrentData.layoutManager.GetCurrentLayout().GetCurrentChildLayout().items.Single().itemBase.caption);
                 Assert.Equal(file, OpenFileManager.currentFileName);
                 Assert.Contains(file, RecentFileList.GetFileNames());
+            });
+        }
+
+        // An .lp7 in the layout neo7File/neo7Data read (big-endian): the 512-byte file header, then sections of a
+        // 64-byte header and their data: a layout (header and one text item record), its label, a table, a
+        // setting and the partner data (empty).
+        static PartnerBuffer Lp7(EncodeTransfer et)
+        {
+            PartnerBuffer f = PartnerBuffer.MakeAPartnerBuffer();
+            f.WriteString("Neo7Data", et, 8);
+            f.WriteReverse(20);     // header id, versions, all-data flag
+            f.WriteUint(300);       // dpi
+            f.WriteUint(5);         // sections
+            f.WriteUint(5);         // preset number length
+            f.WriteReverse(512 - f.Length);
+
+            PartnerBuffer head = PartnerBuffer.MakeAPartnerBuffer();
+            head.WriteUint(1);      // child 0, its header
+            head.WriteUint(5);      // layout id
+            head.WriteString("旧ラベル", et, 32);
+            head.WriteAsciiString("L1", 36);
+            head.WriteUshort(300);
+            head.WriteUshort(400);
+            head.WriteUshort(1);
+            head.WriteReverse(1024);
+            PartnerBuffer items = PartnerBuffer.MakeAPartnerBuffer();
+            items.WriteUint(3);     // child 0, its items
+            items.WriteSbyte((sbyte)ItemType.Text);
+            items.WriteAsciiString("T001", 4);
+            items.WriteString("旧品名", et, 32);
+            items.WriteUshort(10);
+            items.WriteUshort(10);
+            items.WriteReverse(256 - 1 - 4 - 32 - 4);
+            PartnerBuffer layout = PartnerBuffer.MakeAPartnerBuffer();
+            foreach (PartnerBuffer rec in new[] { head, items })
+            {
+                layout.WriteUint((uint)rec.Length);
+                layout.WritePartnerBuffer(rec, 0, rec.Length);
+            }
+            Section(f, et, neo7FileDataSectionType.Layout, 2, layout);
+
+            PartnerBuffer label = PartnerBuffer.MakeAPartnerBuffer();
+            label.WriteUint(200);
+            label.WriteUint(0);
+            label.WriteAsciiString("L1", 36);
+            label.WriteString("40x30", et, 32);
+            label.WriteUshort(30);
+            label.WriteUshort(40);
+            label.WriteReverse(200 - 76);
+            Section(f, et, neo7FileDataSectionType.Label, 1, label);
+
+            PartnerBuffer table = PartnerBuffer.MakeAPartnerBuffer();
+            table.WriteUint(256 + 128 + 8);
+            table.WriteUint(0);
+            table.WriteUint(7);
+            table.WriteString("産地", et, 32);
+            table.WriteByte((byte)TableType.Code);
+            table.WriteByte(1);
+            table.WriteReverse(256 - 42);
+            table.WriteByte(0);
+            table.WriteString("産地名", et, 32);
+            table.WriteUshort(8);
+            table.WriteReverse(128 - 35);
+            table.WriteString("静岡", et, 8);
+            Section(f, et, neo7FileDataSectionType.Table, 1, table);
+
+            PartnerBuffer setting = PartnerBuffer.MakeAPartnerBuffer();
+            setting.WriteUint(64 + 128);
+            setting.WriteUint(1);
+            setting.WriteUint(1);
+            setting.WriteReverse(56);
+            setting.WriteUint(31);
+            setting.WriteUint(0);
+            setting.WriteString("2021", et, 120);
+            Section(f, et, neo7FileDataSectionType.Setting, 1, setting);
+            Section(f, et, neo7FileDataSectionType.PartnerData, 1, PartnerBuffer.MakeAPartnerBuffer(68));
+            return f;
+        }
+
+        static void Section(PartnerBuffer f, EncodeTransfer et, neo7FileDataSectionType type, uint count, PartnerBuffer data)
+        {
+            f.WriteUint((uint)type);
+            f.WriteString(type.ToString().Substring(0, 4), et, 4);
+            f.WriteUint((uint)(64 + data.Length));
+            f.WriteUint(count);
+            f.WriteReverse(48);
+            f.WritePartnerBuffer(data, 0, data.Length);
+        }
+
+        // Job 21 for an .lp7 (neo7 Std): ReadFile, as the open button reads the chosen file, converts it into the
+        // current data.
+        [Fact]
+        public void Lp7IsOpenedAndConverted()
+        {
+            EncodeTransfer et = DataCenter.GetET();
+            string file = Path.Combine(dir, "old.lp7");
+            VarToByte.DataEndian = DataEndian.BigEndian;
+            try { Lp7(et).SaveToFile(file); }
+            finally { VarToByte.DataEndian = DataEndian.LittleEndian; }
+
+            w.Fresh();
+            w.Run(() =>
+            {
+                Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err);
+                Layout lyt = CurrentData.layoutManager.layouts.Single(l => l.header.id == 5);
+                Assert.Equal("旧ラベル", lyt.header.caption);
+                Assert.Equal("旧品名", lyt.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.OfType<TextItem>().Single().item.caption);
+                Table tbl = CurrentData.tableManager.tables.Single();
+                Assert.Equal("産地", tbl.header.caption);
+                Assert.Equal("静岡", tbl.table.Rows[0]["産地名"]);
+                Assert.Equal("20,21", CurrentData.commData.jan13_4);
             });
         }
 
@@ -157,7 +256,7 @@ namespace neoXPartner.Tests
         }
 
         // Job 24: the save button asks a name for a new file and writes it; after a change Ctrl+S writes the
-        // change to that file without asking.
+        // change to that file without asking; the file read again and saved again holds the same sections.
         [Fact]
         public void SaveButtonAndCtrlSWriteTheFile()
         {
@@ -165,14 +264,25 @@ namespace neoXPartner.Tests
             w.Fresh();
             w.Run(() => CurrentData.layoutManager.GetCurrentLayout().header.caption = "保存");
             w.Modal(() => PartnerWindow.Click(Ribbon, "saveButton"), f => PartnerWindow.ChooseFile(f, file));
-            Assert.Equal("保存", Read(file).layoutManager.layouts.Single().header.caption);
+            Assert.Equal("保存", PartnerInit.Read(file).layoutManager.layouts.Single().header.caption);
             Assert.Equal(file, w.Run(() => OpenFileManager.currentFileName));
 
             string id = LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60).Single().itemBase.id;
-            w.Run(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
+            Action ctrlS = () => w.Run(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(w.Form, new object[] { new Message(), Keys.Control | Keys.S }));
-            Assert.NotNull(Read(file).layoutManager.layouts.Single().GetChildLayout(StockParam.ChildLayoutStockType.Normal).items[id]);
+            ctrlS();
+            Assert.NotNull(PartnerInit.Read(file).layoutManager.layouts.Single().GetChildLayout(StockParam.ChildLayoutStockType.Normal).items[id]);
             Assert.True(w.Run(() => w.Form.method.fileEdit.CheckFileSaved()));
+
+            neoXFile written = new neoXFile(), again = new neoXFile();
+            written.Read(file, DataCenter.GetET(), out _);
+            w.Run(() => Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err));
+            ctrlS();
+            again.Read(file, DataCenter.GetET(), out _);
+            Assert.Equal(written.header, again.header);
+            Assert.Equal(written.dataSecs.Count, again.dataSecs.Count);
+            for (int i = 0; i < written.dataSecs.Count; i++)
+                Assert.True(written.dataSecs[i].Equals(again.dataSecs[i]), "section " + written.dataSecs[i]);
         }
 
         // Job 25: closing a changed file asks; Cancel keeps the window open, Yes saves (asking a name) and closes.
@@ -202,7 +312,7 @@ namespace neoXPartner.Tests
             w.Run(() => CurrentData.layoutManager.GetCurrentLayout().header.caption = "自動保存");
             string own = Path.Combine(PartnerPath.GetUserProgramRecPath(), PartnerPath.guid + ".lp10");
             w.Run(() => AutoSaveFile.AutoSaveWidthLock());
-            Assert.Equal("自動保存", Read(own).layoutManager.layouts.Single().header.caption);
+            Assert.Equal("自動保存", PartnerInit.Read(own).layoutManager.layouts.Single().header.caption);
 
             // Recovery files other runs left are put aside meanwhile (with two, the start would start another
             // instance for the second).
@@ -258,8 +368,6 @@ namespace neoXPartner.Tests
             return file;
         }
 
-        static Preset CurrentPreset => CurrentData.GetPreset(CurrentData.layoutManager.GetCurrentLayout().header.id);
-
         // Job 29: the import panel's layout button takes a file in the open dialog; its layout is added after
         // the current one with a new id and, as its caption is taken, a caption of its own.
         [Fact]
@@ -298,11 +406,11 @@ namespace neoXPartner.Tests
             w.Run(() =>
             {
                 // Every row present counts (each has its row flag), so appended rows follow all of them.
-                List<string> values = CurrentPreset.data.Rows.Cast<System.Data.DataRow>().Select(r => r[id].ToString()).ToList();
+                List<string> values = CurrentPreset().data.Rows.Cast<System.Data.DataRow>().Select(r => r[id].ToString()).ToList();
                 Assert.Equal(new[] { "りんご", "みかん,大" }, values.Take(2));
                 Assert.Equal(new[] { "りんご", "みかん,大" }, values.Skip(2).Where(v => v != ""));
                 Assert.True(values.LastIndexOf("りんご") >= values.Count - 20 - 2);
-                Assert.Equal("2", CurrentPreset.data.Rows[1]["PresetNo"].ToString());
+                Assert.Equal("2", CurrentPreset().data.Rows[1]["PresetNo"].ToString());
             });
         }
 
@@ -331,7 +439,7 @@ namespace neoXPartner.Tests
                 m => PartnerWindow.Answer(m, DialogResult.Yes));
             w.Run(() =>
             {
-                System.Data.DataTable d = CurrentPreset.data;
+                System.Data.DataTable d = CurrentPreset().data;
                 Assert.Equal("ぶどう", d.Rows[0][id].ToString());
                 Assert.Equal("6", d.Rows[1]["PresetNo"].ToString());
             });
@@ -383,8 +491,8 @@ namespace neoXPartner.Tests
             {
                 foreach (int i in new[] { 0, 1 })
                 {
-                    CurrentPreset.data.Rows[i]["PresetNo"] = (i + 1).ToString();
-                    CurrentPreset.data.Rows[i][id] = i == 0 ? "りんご" : "みかん";
+                    CurrentPreset().data.Rows[i]["PresetNo"] = (i + 1).ToString();
+                    CurrentPreset().data.Rows[i][id] = i == 0 ? "りんご" : "みかん";
                 }
             });
             string outFile = Path.Combine(dir, "out.csv");
@@ -444,20 +552,15 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 37: the data version shows the least program and printer versions the file needs.
+        // Job 37: the data version shows the least program and printer versions the file needs, for a new file the
+        // first ones.
         [Fact]
         public void DataVersionIsShown()
         {
             w.Fresh();
             string text = null;
-            w.Modal(() => w.Form.method.fileEdit.ShowDataVersion(), f =>
-            {
-                text = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                PartnerWindow.Answer(f, DialogResult.OK);
-            });
-            DataVersion.GetPartnerDataVersion(w.Run(() => CurrentData), out string version, out _);
-            Assert.Contains("対応するラベルパートナーの最低バージョン：\t" + version, text);
-            Assert.Contains("対応する本体システムの最低バージョン：", text);
+            w.Modal(() => w.Form.method.fileEdit.ShowDataVersion(), f => { text = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            Assert.Equal("対応するラベルパートナーの最低バージョン：\t0.1.0.0\r\n\r\n対応する本体システムの最低バージョン：\t0.01", text);
         }
     
         // Rules the file jobs rest on: a file that is not a readable .lp10 is refused by open with an error (the
@@ -481,7 +584,7 @@ namespace neoXPartner.Tests
             w.Modal(() => typeof(Control).GetMethod("OnDragDrop", BindingFlags.Instance | BindingFlags.NonPublic)
                 .Invoke(w.Form, new object[] { new DragEventArgs(data, 0, 10, 10, DragDropEffects.Link, DragDropEffects.Link) }), f =>
                 {
-                    text = (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                    text = Dialogs.MessageText(f);
                     PartnerWindow.Answer(f, DialogResult.OK);
                 });
             Assert.False(string.IsNullOrEmpty(text));

@@ -90,8 +90,11 @@ namespace neoXPartner.Tests
             w.Run(() =>
             {
                 Assert.True(t.itemBase.x > 0 && b.itemBase.y > t.itemBase.y);
-                Preset p = DataCenter.GetData().GetCurrentPartnerData().GetPreset(Current().owner.header.id);
-                Assert.True(p.ContainsColumn(t.itemBase.id));
+                Assert.True(CurrentPreset().ContainsColumn(t.itemBase.id));
+                // The label shows the preset row's text.
+                CurrentPreset().data.Rows[0][t.itemBase.id] = "ABCDEFGH";
+                w.Form.PresetRefreshCurrentLayoutView();
+                Assert.Equal("ABCDEFGH", t.printText);
                 Assert.Equal("", AddItemBar.addItem.addItemString);
             });
         }
@@ -265,18 +268,6 @@ namespace neoXPartner.Tests
             Assert.Equal(rot, w.Run(() => t.itemBase.printProperty.rotate));
         }
     
-        // A handler of the layout list's menu (LayoutControl), as its menu item runs it.
-        void LayoutMenu(string handler)
-        {
-            w.Run(() => typeof(LayoutControl).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(w.Form.GetLayoutControl(), new object[] { null, EventArgs.Empty }));
-        }
-
-        static List<Layout> Layouts()
-        {
-            return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetLayoutList().layouts.ToList();
-        }
-
         // Job 38: the layout list's new layout adds an empty layout after the current one and makes it current.
         [Fact]
         public void NewLayoutIsAddedAndCurrent()
@@ -377,6 +368,33 @@ namespace neoXPartner.Tests
                 Assert.True(common);
                 Assert.Equal(DecimalTreament.Round, process);
                 Assert.Equal(1, digits);
+            });
+        }
+    
+        // The small property window (a click on a selected item) carries LayoutControl's own font panel; closed as
+        // the user closes it, it only hides, and a click on another item shows the same window with the same panel.
+        [Fact]
+        public void SmallPropertyWindowComesBackWithItsPanel()
+        {
+            w.Fresh();
+            Place(AddItemStatus.AddText, 60, 60);
+            Place(AddItemStatus.AddText, 160, 140);
+            Action<int, int> click = (x, y) => w.Run(() => { Control pic = LabelPic(w); Mouse(pic, "OnMouseDown", x, y); Mouse(pic, "OnMouseUp", x, y); });
+            click(62, 62);
+            SmallPropertyForm form = w.Run(() => w.Form.GetLayoutControl().smallPropertyForm);
+            Assert.NotNull(form);
+            Control panel = w.Run(() => form.GetPropertyControl());
+            Assert.True(w.Run(() => form.Visible));
+            w.Run(() => form.Close());
+            Assert.False(w.Run(() => form.Visible));
+            click(162, 142);
+            w.Run(() =>
+            {
+                Assert.Same(form, w.Form.GetLayoutControl().smallPropertyForm);
+                Assert.True(form.Visible);
+                Assert.Same(panel, form.GetPropertyControl());
+                Assert.False(panel.IsDisposed);
+                form.Close();
             });
         }
     

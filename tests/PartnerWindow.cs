@@ -11,6 +11,47 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
+    // 001 loaded into the test process, set up by the start steps the file and item code rest on
+    // (ProgramStart: read setting, init font, the label list of init data).
+    static class PartnerInit
+    {
+        static bool done;
+
+        internal static EncodeTransfer Start()
+        {
+            if (!done)
+            {
+                done = true;
+                PartnerPath.Init();
+                ProgramStart start = ProgramStart.GetProgramStart();
+                foreach (string step in new[] { "ReadSettingStep_Step", "InitFontStep_Step" })
+                    typeof(ProgramStart).GetMethod(step, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(start, null);
+                DataCenter.GetData().labelManager.Init();
+            }
+            return DataCenter.GetET();
+        }
+
+        // A new file's data (current: as the start's init data makes it, the one the item code draws with).
+        internal static ChildLayout NewLabel(out PartnerData pdata, bool current = false)
+        {
+            pdata = DataCenter.GetData().NewPartnerData(current, DataSystemEnum.Std);
+            return pdata.layoutManager.layouts.Last().GetChildLayout(StockParam.ChildLayoutStockType.Normal);
+        }
+
+        // An .lp10 read as ReadFile reads it (to see what a job wrote), not loaded in the window.
+        internal static PartnerData Read(string file)
+        {
+            EncodeTransfer et = DataCenter.GetET();
+            neoXFile xf = new neoXFile();
+            Assert.True(xf.Read(file, et, out _));
+            neoXData xd = new neoXData();
+            xd.ReadFromNeoXFile(xf, et);
+            PartnerData pdata = new PartnerData();
+            pdata.FromNeoXData(xd, et);
+            return pdata;
+        }
+    }
+
     // 001's main window (MainFormNeoX), started once for the whole test run and shared.
     //
     // How to use it: mark the test class [Collection(PartnerWindow.Name)] and take a PartnerWindow in its
@@ -54,6 +95,27 @@ namespace neoXPartner.Tests
         }
 
         protected PartnerRibbon Ribbon => w.Form.GetRibbon();
+
+        // The current layout's preset rows.
+        protected static Preset CurrentPreset()
+        {
+            PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
+            return pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
+        }
+
+        // The current file's layouts.
+        protected static List<Layout> Layouts()
+        {
+            return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetLayoutList().layouts.ToList();
+        }
+
+        // A handler of the layout list's menu (LayoutControl), as its menu item runs it; replies answer the
+        // dialogs it shows (PartnerWindow.Modal).
+        protected void LayoutMenu(string handler, params Action<Form>[] replies)
+        {
+            w.Modal(() => typeof(LayoutControl).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
+                .Invoke(w.Form.GetLayoutControl(), new object[] { null, EventArgs.Empty }), replies);
+        }
     }
 
     public sealed class PartnerWindow : IDisposable
@@ -181,13 +243,18 @@ namespace neoXPartner.Tests
         public static T Find<T>(Control c, string name) where T : Control
         {
             Control[] found = c.Controls.Find(name, true);
-            if (found.Length > 0) return (T)found[0];
-            for (Type t = c.GetType(); t != null; t = t.BaseType)
+            return found.Length > 0 ? (T)found[0] : Field<T>(c, name);
+        }
+
+        // A field of o by its name, private or of a base class too.
+        public static T Field<T>(object o, string name)
+        {
+            for (Type t = o.GetType(); t != null; t = t.BaseType)
             {
                 FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
-                if (f != null) return (T)f.GetValue(c);
+                if (f != null) return (T)f.GetValue(o);
             }
-            throw new ArgumentException("no control " + name + " in " + c.GetType().Name);
+            throw new ArgumentException("no field " + name + " in " + o.GetType().Name);
         }
 
         // Clicks a button of c (found as Find finds it): its Click handlers run, also when it is on a ribbon page
@@ -206,10 +273,9 @@ namespace neoXPartner.Tests
         // then its Open/Save button.
         public static void ChooseFile(Form f, string path)
         {
-            BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-            object dialog = typeof(System.Windows.Forms.CommonDialog).GetNestedType("DialogForm", own).GetField("owner", own).GetValue(f);
-            ((ComboBox)typeof(FileDialog).GetField("fileNameComboBox", own).GetValue(dialog)).Text = path;
-            ((Button)typeof(FileDialog).GetField("openSaveButton", own).GetValue(dialog)).PerformClick();
+            FileDialog dialog = Field<FileDialog>(f, "owner");
+            Field<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Field<Button>(dialog, "openSaveButton").PerformClick();
         }
 
         // Closes a modal form (a MessageBox) with the answer given.

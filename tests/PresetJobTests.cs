@@ -20,12 +20,6 @@ namespace neoXPartner.Tests
         MainFormNeoXMethod.PresetEdit Edit => w.Form.method.presetEdit;
         PresetControl Grid => w.Form.GetPresetControl();
 
-        static Preset CurrentPreset()
-        {
-            PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            return pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
-        }
-
         // A new file whose current layout's preset rows have these preset numbers, shown in the grid.
         internal static void Rows(PartnerWindow w, params string[] presetNos)
         {
@@ -102,7 +96,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "1", "3" }, PresetNos(2));
         }
 
-        static void Menu(object owner, string item) => ((ToolStripItem)owner.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).PerformClick();
+        static void Menu(object owner, string item) => PartnerWindow.Field<ToolStripItem>(owner, item).PerformClick();
 
         [Fact]
         public void AutoPresetNumbersNumberTheSelectedRows()

@@ -37,8 +37,7 @@ namespace neoXPartner.Tests
         {
             if (started) return;
             started = true;
-            FieldInfo done = typeof(FuncStep).GetField("isDone", BindingFlags.Instance | BindingFlags.NonPublic);
-            Assert.True(ServerTests.WaitFor(() => (bool)done.GetValue(w.ServerStep), 70000), "the start's connect still waits");
+            Assert.True(ServerTests.WaitFor(() => PartnerWindow.Field<bool>(w.ServerStep, "isDone"), 70000), "the start's connect still waits");
             ServerTests.WaitFor(() => ProcessNames.ByName("neo10PartnerServer").Length == 0, 10000);
             neoXServer.GetServer().Start();
             ComSetting.comType = PrinterComTypeEnum.Socket;
@@ -77,21 +76,6 @@ namespace neoXPartner.Tests
 
         static Layout CurrentLayout(PartnerData pdata) => pdata.layoutManager.GetCurrentLayout();
 
-        // An .lp10's bytes read as 001 reads a file.
-        PartnerData ReadLp10(byte[] bytes)
-        {
-            string file = Path.Combine(dir, Guid.NewGuid().ToString("N") + ".lp10");
-            File.WriteAllBytes(file, bytes);
-            EncodeTransfer et = DataCenter.GetET();
-            neoXFile nf = new neoXFile();
-            Assert.True(nf.Read(file, et, out bool zipError));
-            neoXData xd = new neoXData();
-            xd.ReadFromNeoXFile(nf, et);
-            PartnerData pdata = new PartnerData();
-            pdata.FromNeoXData(xd, et);
-            return pdata;
-        }
-
         [Fact]
         public void SendAllDataPutsTheCurrentDataOnThePrinter()
         {
@@ -101,8 +85,9 @@ namespace neoXPartner.Tests
             // Alt held: no confirmation; the progress form closes itself.
             w.Modal(() => Com.SendAllData(true));
 
-            byte[] onPrinter = PrintRig.Ask(Command.UploadData()).datas[0];
-            Assert.Contains(ReadLp10(onPrinter).layoutManager.layouts, l => l.header.caption == "送信ラベル");
+            string onPrinter = Path.Combine(dir, "onPrinter.lp10");
+            File.WriteAllBytes(onPrinter, PrintRig.Ask(Command.UploadData()).datas[0]);
+            Assert.Contains(PartnerInit.Read(onPrinter).layoutManager.layouts, l => l.header.caption == "送信ラベル");
         }
 
         // A button of a dialog by its text (Mono's own dialogs have no names).
@@ -208,8 +193,7 @@ namespace neoXPartner.Tests
             w.Modal(() => w.Form.method.presetEdit.ManagerPreset(true), f =>
             {
                 // The page count typed into the list's pages column (a row without one is not printed).
-                object table = f.GetType().GetField("preset", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f);
-                ((AllPresetDataTable)table).data.Rows[0]["PGS"] = "2";
+                PartnerWindow.Field<AllPresetDataTable>(f, "preset").data.Rows[0]["PGS"] = "2";
                 PartnerWindow.Click(f, "printAllButton");
                 f.Close();
             });

@@ -196,10 +196,9 @@ namespace neoXPartner.Tests
                         },
                         f =>
                         {
-                            BindingFlags own = BindingFlags.Instance | BindingFlags.NonPublic;
-                            ColorDialog cd = (ColorDialog)typeof(System.Windows.Forms.CommonDialog).GetNestedType("DialogForm", own).GetField("owner", own).GetValue(f);
+                            ColorDialog cd = PartnerWindow.Field<ColorDialog>(f, "owner");
                             cd.Color = pick;
-                            ((Button)typeof(ColorDialog).GetField("okButton", own).GetValue(cd)).PerformClick();
+                            PartnerWindow.Field<Button>(cd, "okButton").PerformClick();
                             Dialogs.ClickLater(colors, "okButton");
                         });
                     Assert.Equal(UIAPPColorStyleEnum.Custom, UIColorSetting.uiStyle);

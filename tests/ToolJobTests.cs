@@ -55,7 +55,7 @@ namespace neoXPartner.Tests
         internal static IEnumerable<Control> All(Control c) => c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(All(x)));
 
         // The text of a MessageBox (Mono's message form keeps it in msgbox_text).
-        internal static string MessageText(Form f) => (string)f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+        internal static string MessageText(Form f) => PartnerWindow.Field<string>(f, "msgbox_text");
 
         // Clicks later, once the reply has returned (a click that opens a dialog would hold the reply).
         internal static void ClickLater(Control c, string button) => c.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(c, button)));

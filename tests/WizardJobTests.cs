@@ -1,27 +1,18 @@
 extern alias partner;
 using System;
-using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using partner::neoXPartner;
 using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 20: the layout jobs through wizards (39, 41) and the print-only layout (42), from the layout list's
-    // menu handlers in the shared main window.
+    // Issue 20: the layout jobs through wizards (39, 41), from the layout list's menu handlers in the shared main
+    // window.
     [Collection(PartnerWindow.Name)]
     public class WizardJobTests : WindowTests
     {
         public WizardJobTests(PartnerWindow w) : base(w) { }
-
-        // A handler of the layout list's menu (LayoutControl), as its menu item runs it.
-        void LayoutMenu(string handler, params Action<Form>[] replies)
-        {
-            w.Modal(() => typeof(LayoutControl).GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(w.Form.GetLayoutControl(), new object[] { null, EventArgs.Empty }), replies);
-        }
 
         // Goes through a wizard with its own buttons, pages as they come: on each page fill (if given), then Next
         // while it is enabled, else OK (where the wizard has one), until the wizard closes.
@@ -40,11 +31,6 @@ namespace neoXPartner.Tests
                 PartnerWindow.Click(next.Enabled || wizard.Controls.Find("okButton", true).Length == 0 ? next : PartnerWindow.Find<Button>(wizard, "okButton"));
             }
             Assert.Equal(DialogResult.OK, wizard.DialogResult);
-        }
-
-        static List<Layout> Layouts()
-        {
-            return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetLayoutList().layouts.ToList();
         }
 
         static Layout CurrentLayout()
@@ -103,36 +89,6 @@ namespace neoXPartner.Tests
                 Assert.Equal(new short[] { 1, 10 }, l.beef.ai1.Where(a => a > 0));
                 Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items);
             });
-        }
-
-        // Job 42: in a file of another data system (with its master imported), new layout adds a print-only
-        // layout of that system and makes it current.
-        [Fact]
-        public void NewLayoutInAnotherSystemAddsAPrintLayout()
-        {
-            PartnerData pdata = w.Fresh();
-            MasterData md = new MasterData { masterSystem = DataSystemEnum.Teltavik };
-            w.Run(() =>
-            {
-                pdata.currentSystemId = DataSystemEnum.Teltavik;
-                DataCenter.GetData().partnerDatas.Add(md);
-            });
-            try
-            {
-                LayoutMenu("newLayoutToolStripMenuItem_Click");
-                w.Run(() =>
-                {
-                    Assert.Equal(2, Layouts().Count);
-                    Layout l = CurrentLayout();
-                    Assert.Same(Layouts().Last(), l);
-                    Assert.Equal(DataSystemEnum.Teltavik, l.header.dataSystem);
-                    Assert.Equal(LayoutType.None, l.header.type);
-                });
-            }
-            finally
-            {
-                w.Run(() => DataCenter.GetData().partnerDatas.Remove(md));
-            }
         }
     }
 }
