@@ -178,15 +178,14 @@ namespace neoXPartner.Tests
         [Fact]
         public void Lp7IsOpenedAndConverted()
         {
-            EncodeTransfer et = DataCenter.GetET();
             string file = Path.Combine(dir, "old.lp7");
-            VarToByte.DataEndian = DataEndian.BigEndian;
-            try { Lp7(et).SaveToFile(file); }
-            finally { VarToByte.DataEndian = DataEndian.LittleEndian; }
-
             w.Fresh();
             w.Run(() =>
             {
+                // Written on the window's thread, so none of its work meets the big-endian setting.
+                VarToByte.DataEndian = DataEndian.BigEndian;
+                try { Lp7(DataCenter.GetET()).SaveToFile(file); }
+                finally { VarToByte.DataEndian = DataEndian.LittleEndian; }
                 Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err);
                 Layout lyt = CurrentData.layoutManager.layouts.Single(l => l.header.id == 5);
                 Assert.Equal("旧ラベル", lyt.header.caption);
