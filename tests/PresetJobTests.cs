@@ -21,12 +21,6 @@ namespace neoXPartner.Tests
         MainFormNeoXMethod.PresetEdit Edit => w.Form.method.presetEdit;
         PresetControl Grid => w.Form.GetPresetControl();
 
-        static Preset CurrentPreset()
-        {
-            PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            return pdata.presetManager.GetPreset(pdata.layoutManager.GetCurrentLayout().header.id);
-        }
-
         // A new file whose current layout's preset rows have these preset numbers, shown in the grid.
         internal static void Rows(PartnerWindow w, params string[] presetNos)
         {
@@ -108,7 +102,7 @@ namespace neoXPartner.Tests
             Assert.Equal(w.Run(() => Grid.presetPartnerGrid.errorCellColor), w.Run(() => Grid.presetPartnerGrid.Grid.Rows[1].Cells[bar].Appearance.BackColor));
         }
 
-        static void Menu(object owner, string item) => ((ToolStripItem)owner.GetType().GetField(item, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner)).PerformClick();
+        static void Menu(object owner, string item) => PartnerWindow.Field<ToolStripItem>(owner, item).PerformClick();
 
         [Fact]
         public void AutoPresetNumbersNumberTheSelectedRows()
