@@ -99,29 +99,33 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 22: the recent list shows an opened file; its button hands the file to open, its pin is kept in the
-        // setting.
+        // Job 22: the file menu's open panel lists an opened file; its button opens it, its lock pins it, and the pin is
+        // kept in the setting and shown when the menu is opened again.
         [Fact]
         public void RecentFileButtonOpensAndPins()
         {
             string file = Lp10("recent.lp10", "最近", "品名");
+            Control first = PartnerWindow.Find<partner::neoXPartner.UI.PartnerControl.PartnerTab>(Ribbon, "partnerTab1").header.firstButton;
+            // The menu opened as a user opens it, and the file's button in its open panel.
+            Func<FileButton> button = () =>
+            {
+                PartnerWindow.Click(first);
+                return FileMenu("openControl").Controls[0].Controls.OfType<FileButton>().Single(b => b.file.name == file);
+            };
+            w.Run(() => Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err));
+            w.Fresh();
             w.Run(() =>
             {
-                Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err);
-                RecentFileListUI ui = new RecentFileListUI();
-                ui.SetFileList(RecentFileList.GetFiles());
-                FileButton b = ui.Controls[0].Controls.OfType<FileButton>().First();
-                Assert.Equal(file, b.file.name);
-                string asked = null;
-                ui.OpenRecentFile += (s, e) => asked = e.FileName;
-                PartnerWindow.Click(b);
-                Assert.Equal(file, asked);
+                PartnerWindow.Click(button());
+                Assert.Equal("最近", CurrentData.layoutManager.GetCurrentLayout().header.caption);
+                Assert.Equal(file, OpenFileManager.currentFileName);
 
-                PartnerWindow.Click(b, "lockButton");
+                PartnerWindow.Click(button(), "lockButton");
                 RecentFileListSetting.Read();
-                Assert.True(RecentFileList.IsLockedFile(file));
-                PartnerWindow.Click(ui.Controls[0].Controls.OfType<FileButton>().Single(f => f.file.name == file), "lockButton");
+                Assert.True(button().file.isLocked);
+                PartnerWindow.Click(button(), "lockButton");
                 Assert.False(RecentFileList.IsLockedFile(file));
+                PartnerWindow.Find<ContextMenuStrip>(first, "menu").Close();
             });
         }
     

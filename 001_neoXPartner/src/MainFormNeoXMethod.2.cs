@@ -109,16 +109,17 @@ namespace neoXPartner
 
             /// <summary>
             /// Returns "" when the current file was not saved. Otherwise it returns the chosen path
-            /// even if reading it failed, and "" only if the dialog was cancelled.
+            /// even if reading it failed, and "" only if the dialog was cancelled. A file name given
+            /// (a recent file) is opened without the dialog.
             /// </summary>
-            public string OpenFileByOpenFileDialog()
+            public string OpenFileByOpenFileDialog(string fileName = null)
             {
                 if (!SaveCurrentFile()) return "";
 
                 MainFormNeoX p = MainFormNeoX.GetForm();
                 p.Cursor = Cursors.WaitCursor;
 
-                string fileName = SelectAFileToOpen();
+                fileName = fileName ?? SelectAFileToOpen();
                 p.GetLayoutControl().HideAllSelectLayout();
                 if (!string.IsNullOrEmpty(fileName) && File.Exists(fileName))
                 {

@@ -20,7 +20,7 @@ namespace neoXPartner
         private Label labelLabel;
         private ListBox labelListBox;
         private Label fileLabel;
-        private ListBox fileListBox;
+        private RecentFileListUI recentFileListUI;
         private Button openButton;
         private Button okButton;
         private Button cancelButton;
@@ -41,11 +41,10 @@ namespace neoXPartner
             int def = labelListBox.Items.IndexOf(ProgramSetting.defaultLabelCaption);
             if (labelListBox.Items.Count > 0) labelListBox.SelectedIndex = def >= 0 ? def : 0;
 
-            fileLabel.Visible = fileListBox.Visible = openButton.Visible = isRunFirst;
+            fileLabel.Visible = recentFileListUI.Visible = openButton.Visible = isRunFirst;
             if (isRunFirst)
             {
-                string[] files = RecentFileList.GetFileNames();
-                for (int i = files.Length - 1; i >= 0; i--) fileListBox.Items.Add(files[i]);
+                recentFileListUI.SetFileList(RecentFileList.GetFiles());
             }
             else
             {
@@ -54,14 +53,11 @@ namespace neoXPartner
             ResetUI(UIAPPSettingManager.Setting);
         }
 
-        private void labelListBox_SelectedIndexChanged(object sender, EventArgs e)
+        private void recentFileListUI_OpenRecentFile(object sender, RecentFileEventArgs e)
         {
-            if (labelListBox.SelectedIndex >= 0) fileListBox.ClearSelected();
-        }
-
-        private void fileListBox_SelectedIndexChanged(object sender, EventArgs e)
-        {
-            if (fileListBox.SelectedIndex >= 0) labelListBox.ClearSelected();
+            label = null;
+            openFileName = e.FileName;
+            DialogResult = DialogResult.OK;
         }
 
         private void openButton_Click(object sender, EventArgs e)
@@ -80,13 +76,6 @@ namespace neoXPartner
 
         protected override void DoOk()
         {
-            if (fileListBox.Visible && fileListBox.SelectedIndex >= 0)
-            {
-                label = null;
-                openFileName = fileListBox.SelectedItem.ToString();
-                DialogResult = DialogResult.OK;
-                return;
-            }
             if (labelListBox.SelectedIndex < 0) return;
 
             // 標準ラベルはコピーして新しい gid を付ける。ラベル間が無いラベルはカット禁止。
@@ -106,7 +95,7 @@ namespace neoXPartner
             BackColor = setting.backColor;
             ForeColor = setting.foreColor;
             setting.SetListBox(labelListBox);
-            setting.SetListBox(fileListBox);
+            recentFileListUI.ResetUI(setting);
             setting.SetButtonAppearance(openButton);
             setting.SetButtonAppearance(okButton);
             setting.SetButtonAppearance(cancelButton);
@@ -118,20 +107,18 @@ namespace neoXPartner
             labelLabel = new Label { AutoSize = true, Location = new Point(12, 9), Text = "ラベル" };
             labelListBox = new ListBox { Location = new Point(12, 28), Size = new Size(400, 184), IntegralHeight = false };
             fileLabel = new Label { AutoSize = true, Location = new Point(12, 220), Text = "最近使ったファイル" };
-            fileListBox = new ListBox { Location = new Point(12, 239), Size = new Size(400, 120), IntegralHeight = false, HorizontalScrollbar = true };
-            openButton = new Button { Location = new Point(12, 368), Size = new Size(120, 25), Text = "ファイルを開く..." };
-            okButton = new Button { Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(236, 368), Size = new Size(85, 25), Text = "OK" };
-            cancelButton = new Button { Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(327, 368), Size = new Size(85, 25), Text = "キャンセル" };
-            labelListBox.SelectedIndexChanged += labelListBox_SelectedIndexChanged;
+            recentFileListUI = new RecentFileListUI(true) { Location = new Point(12, 239), Size = new Size(400, 240) };
+            openButton = new Button { Location = new Point(12, 488), Size = new Size(120, 25), Text = "ファイルを開く..." };
+            okButton = new Button { Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(236, 488), Size = new Size(85, 25), Text = "OK" };
+            cancelButton = new Button { Anchor = AnchorStyles.Bottom | AnchorStyles.Right, Location = new Point(327, 488), Size = new Size(85, 25), Text = "キャンセル" };
             labelListBox.DoubleClick += (s, e) => DoOk();
-            fileListBox.SelectedIndexChanged += fileListBox_SelectedIndexChanged;
-            fileListBox.DoubleClick += (s, e) => DoOk();
+            recentFileListUI.OpenRecentFile += recentFileListUI_OpenRecentFile;
             openButton.Click += openButton_Click;
             okButton.Click += (s, e) => DoOk();
             cancelButton.Click += (s, e) => DialogResult = DialogResult.Cancel;
             AutoScaleMode = AutoScaleMode.None;
-            ClientSize = new Size(424, 405);
-            Controls.AddRange(new Control[] { labelLabel, labelListBox, fileLabel, fileListBox, openButton, okButton, cancelButton });
+            ClientSize = new Size(424, 525);
+            Controls.AddRange(new Control[] { labelLabel, labelListBox, fileLabel, recentFileListUI, openButton, okButton, cancelButton });
             Font = new Font("Meiryo UI", 9F, FontStyle.Regular, GraphicsUnit.Point, 0);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = false;

@@ -16,6 +16,7 @@ namespace neoXPartner
         private UI.PartnerControl.Ribbon.FileMenuNewControl newControl = new UI.PartnerControl.Ribbon.FileMenuNewControl();
         private FileMenuImportControl importControl = new FileMenuImportControl();
         private FileMenuOutportControl outportControl = new FileMenuOutportControl();
+        private RecentFileListUI openControl = new RecentFileListUI() { Size = new Size(600, 400) };
 
         public PartnerTabHeaderFirstButtonBar()
         {
@@ -25,6 +26,11 @@ namespace neoXPartner
             // The menu is closed as a panel button is pressed, so that it holds no keyboard while the command's dialogs are open.
             foreach (Control panel in new Control[] { newControl, importControl, outportControl })
                 foreach (Control c in panel.Controls) c.MouseDown += (s, e) => menu.Close();
+            openControl.OpenRecentFile += (s, e) =>
+            {
+                menu.Close();
+                MainFormNeoX.GetForm().method.fileEdit.OpenFileByOpenFileDialog(e.FileName);
+            };
         }
 
         protected override void OnClick(EventArgs e)
@@ -34,11 +40,13 @@ namespace neoXPartner
             PartnerTab tab = header == null ? null : header.Parent as PartnerTab;
             if (tab == null) return;
             menu.Items.Clear();
-            // The file menu: new, import and export panels, each as a drop-down of its own.
+            // The file menu: new, open (recent files), import and export panels, each as a drop-down of its own.
             newControl.SetButtomEnable();
+            openControl.SetFileList(RecentFileList.GetFiles());
             importControl.SetButtomEnable();
             outportControl.SetButtomEnable();
             AddPanel("新規作成", newControl);
+            AddPanel("開く", openControl);
             AddPanel("インポート", importControl);
             AddPanel("エクスポート", outportControl);
             menu.Items.Add(new ToolStripMenuItem("文書保護", null, (s, ev) => MainFormNeoX.GetForm().method.fileEdit.SetPassword()));
@@ -69,6 +77,7 @@ namespace neoXPartner
             FlatAppearance.MouseOverBackColor = setting.titleButtonMouseOverColor;
             FlatAppearance.MouseDownBackColor = setting.titleButtonMouseDownColor;
             setting.SetContexStripMenu(menu);
+            openControl.ResetUI(setting);
             setting.SetFont(this);
         }
     }

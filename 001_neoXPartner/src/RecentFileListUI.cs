@@ -225,7 +225,8 @@ namespace neoXPartner
             // The list is read again after the lock is saved so that the entry moves between the
             // pinned and recent groups. The write to settings happens after the rebuild.
             this.SetFileList(RecentFileList.GetFiles());
-            this.Refresh();
+            // The panel of the buttons: under Mono, Refresh repaints a control's children but not theirs.
+            mainP.Refresh();
             RecentFileListSetting.Write();
         }
 
