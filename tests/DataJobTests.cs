@@ -101,14 +101,22 @@ namespace neoXPartner.Tests
                 bmp.Save(png, ImageFormat.Png);
             }
             Form manager = null;
+            // A printer-menu image, which the manager leaves out as the other image lists do.
+            PartnerImage menu = new PartnerImage();
+            menu.img.type = neoXImageType.Menu;
+            menu.img.caption = "メニュー";
+            menu.img.bmpData = File.ReadAllBytes(png);
+            w.Run(() => pdata.imageManager.AddImage(menu));
+            string[] listed = null;
 
             w.Modal(() => PartnerWindow.Click(Ribbon.data, "imageButton"),
-                f => { manager = f; Dialogs.ClickLater(f, "addButton"); },
+                f => { manager = f; listed = PartnerWindow.Find<ListBox>(f, "imageListBox").Items.Cast<string>().ToArray(); Dialogs.ClickLater(f, "addButton"); },
                 f => { PartnerWindow.ChooseFile(f, png); Dialogs.ClickLater(manager, "okButton"); });
 
             PartnerImage added = w.Run(() => pdata.imageManager.images.Single(i => i.img.caption == "logo"));
             Assert.Equal(40, added.img.width);
             Assert.Equal(30, added.img.height);
+            Assert.DoesNotContain(listed, s => s.EndsWith("メニュー"));
         }
 
         static void ClickItem(ToolStripItem item) => typeof(ToolStripItem).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(item, new object[] { EventArgs.Empty });

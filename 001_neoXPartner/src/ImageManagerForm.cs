@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
@@ -12,6 +13,8 @@ namespace neoXPartner
     {
         public ImageManager imageMng = new ImageManager();
         public EncodeTransfer et = null;
+        // 一覧に出す画像（メニュー画像は他の画像一覧と同じく除く）
+        private List<PartnerImage> images = new List<PartnerImage>();
 
         private ListBox imageListBox;
         private PictureBox imagePictureBox;
@@ -35,7 +38,8 @@ namespace neoXPartner
         private void RefreshList(int sel)
         {
             imageListBox.Items.Clear();
-            foreach (PartnerImage p in imageMng.images) imageListBox.Items.Add(string.Format("{0}: {1}", p.img.id, p.img.caption));
+            images = imageMng.images.FindAll(p => !p.IsMenuImage());
+            foreach (PartnerImage p in images) imageListBox.Items.Add(string.Format("{0}: {1}", p.img.id, p.img.caption));
             if (imageListBox.Items.Count > 0) imageListBox.SelectedIndex = Math.Max(0, Math.Min(sel, imageListBox.Items.Count - 1));
             else imageListBox_SelectedIndexChanged(null, null);
         }
@@ -44,9 +48,9 @@ namespace neoXPartner
         {
             int i = imageListBox.SelectedIndex;
             Image old = imagePictureBox.Image;
-            imagePictureBox.Image = i >= 0 ? imageMng.images[i].GetBMP() : null;
+            imagePictureBox.Image = i >= 0 ? images[i].GetBMP() : null;
             if (old != null) old.Dispose();
-            captionTextBox.Text = i >= 0 ? imageMng.images[i].img.caption : "";
+            captionTextBox.Text = i >= 0 ? images[i].img.caption : "";
         }
 
         private void addButton_Click(object sender, EventArgs e)
@@ -95,14 +99,14 @@ namespace neoXPartner
         {
             int i = imageListBox.SelectedIndex;
             if (i < 0) return;
-            int id = imageMng.images[i].img.id;
+            int id = images[i].img.id;
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
             if (pdata.layoutManager.IsUseImage(id) || pdata.tableManager.IsUseImage(id) || pdata.presetManager.IsUseImage(id))
             {
                 MessageBox.Show(this, "使用されているため削除できません。", PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 return;
             }
-            imageMng.RemoveImage(i);
+            imageMng.RemoveImage(imageMng.images.IndexOf(images[i]));
             RefreshList(i);
         }
 
@@ -112,7 +116,7 @@ namespace neoXPartner
             string cap = captionTextBox.Text.Trim();
             if (i < 0 || cap == "") return;
             if (et.GetLength(cap) > 32) cap = et.SubString(cap, 32);
-            imageMng.images[i].img.caption = cap;
+            images[i].img.caption = cap;
             RefreshList(i);
         }
 
