@@ -9,8 +9,7 @@ namespace neoXPartner
     /// </summary>
     public class AddMaintLogForm : CommonDialog, IUIAppColorSet
     {
-        // Mono's NumericUpDown can leave a single typed change uncommitted, so the shown text is read first.
-        public short Id { get { short id; return short.TryParse(idNumericUpDown.Text, out id) ? id : (short)idNumericUpDown.Value; } }
+        public short Id { get { return (short)idNumericUpDown.Value; } }
         public string Summary { get { return summaryTextBox.Text; } }
 
         private Label idLabel, summaryLabel;
@@ -41,7 +40,7 @@ namespace neoXPartner
         private void InitializeComponent()
         {
             idLabel = new Label { AutoSize = true, Location = new Point(12, 15), Text = "管理ID" };
-            idNumericUpDown = new NumericUpDown { Location = new Point(80, 12), Size = new Size(100, 23), Maximum = short.MaxValue };
+            idNumericUpDown = new PartnerNumericUpDown { Location = new Point(80, 12), Size = new Size(100, 23), Maximum = short.MaxValue };
             summaryLabel = new Label { AutoSize = true, Location = new Point(12, 46), Text = "概要" };
             summaryTextBox = new TextBox { Location = new Point(80, 43), Size = new Size(232, 23) };
             okButton = new Button { Location = new Point(136, 78), Size = new Size(85, 25), Text = "OK" };

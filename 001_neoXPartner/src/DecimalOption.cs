@@ -79,6 +79,11 @@ namespace neoXPartner
             {
                 isAutoSet = true;
 
+                // The maxima come first, as in NumberOption: a value above the previous item's
+                // maximum threw and left isAutoSet set, so no later edit reached an option.
+                valueNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
+                minNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
+                maxNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
                 valueNumericUpDown.Value = (decimal)op.value;
                 minNumericUpDown.Value = (decimal)op.min;
                 maxNumericUpDown.Value = (decimal)op.max;
@@ -94,10 +99,6 @@ namespace neoXPartner
                 valueNumericUpDown.DecimalPlaces = (int)this.digitLengthPartnerNumericUpDown.Value;
                 minNumericUpDown.DecimalPlaces = (int)this.digitLengthPartnerNumericUpDown.Value;
                 maxNumericUpDown.DecimalPlaces = (int)this.digitLengthPartnerNumericUpDown.Value;
-
-                valueNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
-                minNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
-                maxNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
 
                 decop = op;
 

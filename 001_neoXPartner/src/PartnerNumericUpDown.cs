@@ -26,5 +26,13 @@ namespace neoXPartner
             if (!ContainsFocus) return;
             base.OnMouseWheel(e);
         }
+
+        // Mono leaves ChangingText set when the text shown was already right, so the next typed change
+        // was taken as the control's own and lost unless Return was pressed; .NET clears it here too.
+        protected override void UpdateEditText()
+        {
+            base.UpdateEditText();
+            ChangingText = false;
+        }
     }
 }

@@ -124,12 +124,12 @@ namespace neoXPartner
         private void InitializeComponent()
         {
             label1 = new Label { AutoSize = true, Location = new Point(12, 15), Text = "プリンタFTPモード" };
-            printerModeNumericUpDown = new NumericUpDown { Location = new Point(170, 12), Size = new Size(70, 23), Maximum = 255 };
+            printerModeNumericUpDown = new PartnerNumericUpDown { Location = new Point(170, 12), Size = new Size(70, 23), Maximum = 255 };
             label2 = new Label { AutoSize = true, Location = new Point(12, 45), Text = "レイアウトFTPモード" };
-            layoutModeNumericUpDown = new NumericUpDown { Location = new Point(170, 42), Size = new Size(70, 23), Maximum = 255 };
+            layoutModeNumericUpDown = new PartnerNumericUpDown { Location = new Point(170, 42), Size = new Size(70, 23), Maximum = 255 };
             columnHeaderCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 73), Text = "CSVに列見出しを出力する" };
             label3 = new Label { AutoSize = true, Location = new Point(12, 105), Text = "ファイル名形式" };
-            nameStyleNumericUpDown = new NumericUpDown { Location = new Point(170, 102), Size = new Size(70, 23), Maximum = 255 };
+            nameStyleNumericUpDown = new PartnerNumericUpDown { Location = new Point(170, 102), Size = new Size(70, 23), Maximum = 255 };
             label4 = new Label { AutoSize = true, Location = new Point(12, 135), Text = "ファイル名" };
             fileNameTextBox = new TextBox { Location = new Point(12, 154), Size = new Size(310, 23), MaxLength = 32 };
             okButton = new Button { Location = new Point(146, 190), Size = new Size(85, 25), Text = "OK" };
