@@ -118,6 +118,8 @@ namespace neoXPartner.Tests
         {
             string se10 = Path.Combine(dir, "shop.se10");
             string[] opened = null;
+            decimal value = 0;
+            Func<Form, string, NumericUpDown> dec = (f, name) => PartnerWindow.Find<NumericUpDown>(PartnerWindow.Find<Control>(PartnerWindow.Find<Control>(f, "opCtrl"), "decimalOption"), name);
             using (new Edition(ProgramAddVer.Dev))
             {
                 Action open = () => PartnerWindow.Click(Ribbon.dev, "printerSettingButton");
@@ -126,7 +128,20 @@ namespace neoXPartner.Tests
                     f =>
                     {
                         options = f;
-                        ClickItem((ToolStripItem)f.GetType().GetField("groupToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f));
+                        ToolStripItem newDecimal = (ToolStripItem)f.GetType().GetField("decimalToolStripMenuItem", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                        TextBox id = Dialogs.All(f).OfType<TextBox>().Single(t => 5.Equals(t.Tag));
+                        // A new Decimal's numbers entered as text, no Return (Mono dropped them), the length first (it
+                        // raises the others' maximum); then a shorter one, and the first chosen again (over its maximum).
+                        ClickItem(newDecimal);
+                        dec(f, "lengthNumericUpDown").Text = "4";
+                        dec(f, "maxNumericUpDown").Text = "99";
+                        dec(f, "valueNumericUpDown").Text = "12.5";
+                        id.Text = "A101";
+                        ClickItem(newDecimal);
+                        dec(f, "lengthNumericUpDown").Text = "1";
+                        id.Text = "A102";
+                        TreeView tree = PartnerWindow.Find<TreeView>(f, "optionTreeView");
+                        tree.SelectedNode = tree.Nodes[0];
                         Dialogs.ClickLater(f, "saveFileButton");
                     },
                     f => { PartnerWindow.ChooseFile(f, se10); Dialogs.ClickLater(options, "closeButton"); });
@@ -140,12 +155,16 @@ namespace neoXPartner.Tests
                         // Once the file dialog has gone, the open handler has read the file.
                         Dialogs.When(options, () => !f.Visible, () =>
                         {
-                            opened = PartnerWindow.Find<TreeView>(options, "optionTreeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                            TreeView tree = PartnerWindow.Find<TreeView>(options, "optionTreeView");
+                            opened = tree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+                            tree.SelectedNode = tree.Nodes[0];
+                            value = dec(options, "valueNumericUpDown").Value;
                             options.Close();
                         });
                     });
             }
-            Assert.Equal(new[] { "NewGroup" }, opened);
+            Assert.Equal(new[] { "NewDecimal", "NewDecimal" }, opened);
+            Assert.Equal(12.5m, value);
         }
 
         [Fact]

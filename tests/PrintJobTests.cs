@@ -188,6 +188,32 @@ namespace neoXPartner.Tests
             w.Fresh();
         }
 
+        // Job 72's printer side: the options dialog's get reads both sets the printer holds into the tree (the current
+        // set, then the factory set when chosen).
+        [Fact]
+        public void PrinterOptionsGotFromThePrinterFillTheTree()
+        {
+            PrintRig.Ask(Command.SetCurrentOptions("[{\"type\":\"" + PrinterSettingItem.typeText_DecimalOption + "\",\"menuName\":\"Rate\",\"id\":\"A101\",\"value\":12.5,\"length\":4,\"max\":99}]"));
+            PrintRig.Ask(Command.SetFactoryOptions("[{\"type\":\"" + PrinterSettingItem.typeText_GroupOption + "\",\"menuName\":\"Shop\",\"groupId\":1}]"));
+            Form options = null;
+            Func<string[]> tree = () => PartnerWindow.Find<TreeView>(options, "optionTreeView").Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray();
+            string[] current = null, factory = null;
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "printerSettingButton"),
+                    f => { options = f; Dialogs.ClickLater(f, "getButton"); },
+                    Go,
+                    f =>
+                    {
+                        current = tree();
+                        PartnerWindow.Find<ComboBox>(options, "typeComboBox").SelectedIndex = 1;
+                        factory = tree();
+                        ClickText(f, "OK");
+                        Dialogs.ClickLater(options, "closeButton");
+                    });
+            Assert.Equal(new[] { "Rate" }, current);
+            Assert.Equal(new[] { "Shop" }, factory);
+        }
+
         [Fact]
         public void OnlinePrintOfOnePresetSendsAJob()
         {
