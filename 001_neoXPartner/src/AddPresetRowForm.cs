@@ -58,7 +58,7 @@ namespace neoXPartner
         {
             positionLabel = new Label { AutoSize = true, Location = new Point(12, 12) };
             countLabel = new Label { AutoSize = true, Location = new Point(12, 42), Text = "行数" };
-            countNumericUpDown = new NumericUpDown { Location = new Point(80, 40), Size = new Size(100, 23), Minimum = 1, Maximum = 99999, Value = 1 };
+            countNumericUpDown = new PartnerNumericUpDown { Location = new Point(80, 40), Size = new Size(100, 23), Minimum = 1, Maximum = 99999, Value = 1 };
             okButton = new Button { Location = new Point(34, 80), Size = new Size(85, 25), Text = "OK" };
             cancelButton = new Button { Location = new Point(125, 80), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();

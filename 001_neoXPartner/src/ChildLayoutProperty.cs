@@ -164,13 +164,13 @@ namespace neoXPartner
             tax2RadioButton = new RadioButton { AutoSize = true, Location = new Point(190, 20), Text = "税率2" };
             taxGroupBox.Controls.AddRange(new Control[] { taxNoneRadioButton, tax1RadioButton, tax2RadioButton });
             fixPagesCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 106), Text = "印刷枚数を固定する" };
-            fixPagesNumericUpDown = new NumericUpDown { Location = new Point(200, 104), Size = new Size(80, 23), Maximum = 9999 };
+            fixPagesNumericUpDown = new PartnerNumericUpDown { Location = new Point(200, 104), Size = new Size(80, 23), Maximum = 9999 };
             defaultPagesCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 136), Text = "印刷枚数の初期値" };
-            defaultPagesNumericUpDown = new NumericUpDown { Location = new Point(200, 134), Size = new Size(80, 23), Maximum = 9999 };
+            defaultPagesNumericUpDown = new PartnerNumericUpDown { Location = new Point(200, 134), Size = new Size(80, 23), Maximum = 9999 };
             userDefineLabel = new Label { AutoSize = true, Location = new Point(12, 169), Text = "特殊値" };
-            userDefineNumericUpDown = new NumericUpDown { Location = new Point(130, 166), Size = new Size(120, 23), Maximum = int.MaxValue };
+            userDefineNumericUpDown = new PartnerNumericUpDown { Location = new Point(130, 166), Size = new Size(120, 23), Maximum = int.MaxValue };
             tagLabel = new Label { AutoSize = true, Location = new Point(12, 199), Text = "Tag値" };
-            tagNumericUpDown = new NumericUpDown { Location = new Point(130, 196), Size = new Size(120, 23), Maximum = int.MaxValue };
+            tagNumericUpDown = new PartnerNumericUpDown { Location = new Point(130, 196), Size = new Size(120, 23), Maximum = int.MaxValue };
             foreach (RadioButton r in new[] { taxNoneRadioButton, tax1RadioButton, tax2RadioButton }) r.CheckedChanged += (s, e) => { if (((RadioButton)s).Checked) Changed(s, e); };
             fixPagesCheckBox.CheckedChanged += Changed;
             defaultPagesCheckBox.CheckedChanged += Changed;

@@ -126,7 +126,7 @@ namespace neoXPartner
             endLabel = new Label { AutoSize = true, Location = new Point(244, 75), Text = "終了番号" };
             endTextBox = new TextBox { Location = new Point(320, 72), Size = new Size(150, 23), MaxLength = 20 };
             stepLabel = new Label { AutoSize = true, Location = new Point(244, 105), Text = "増分" };
-            stepNumericUpDown = new NumericUpDown { Location = new Point(320, 102), Size = new Size(70, 23), Minimum = 1, Maximum = 255, Value = 1 };
+            stepNumericUpDown = new PartnerNumericUpDown { Location = new Point(320, 102), Size = new Size(70, 23), Minimum = 1, Maximum = 255, Value = 1 };
             applyButton = new Button { Location = new Point(385, 134), Size = new Size(85, 25), Text = "変更" };
             closeButton = new Button { Location = new Point(385, 250), Size = new Size(85, 25), Text = "閉じる" };
             ringListBox.SelectedIndexChanged += ringListBox_SelectedIndexChanged;

@@ -91,14 +91,14 @@ namespace neoXPartner
 
         private static NumericUpDown NewRate(int x, int y)
         {
-            return new NumericUpDown { Location = new Point(x, y), Size = new Size(70, 23), DecimalPlaces = 1, Increment = 0.5m, Maximum = 100 };
+            return new PartnerNumericUpDown { Location = new Point(x, y), Size = new Size(70, 23), DecimalPlaces = 1, Increment = 0.5m, Maximum = 100 };
         }
 
         private void InitializeComponent()
         {
             yearGroupBox = new GroupBox { Location = new Point(12, 8), Size = new Size(360, 80), Text = "和暦" };
             sendJpnYearCheckBox = new CheckBox { AutoSize = true, Location = new Point(10, 20), Text = "共通に設定する" };
-            firstYearNumericUpDown = new NumericUpDown { Location = new Point(80, 46), Size = new Size(70, 23), Minimum = 1868, Maximum = 2999, Value = 2019 };
+            firstYearNumericUpDown = new PartnerNumericUpDown { Location = new Point(80, 46), Size = new Size(70, 23), Minimum = 1868, Maximum = 2999, Value = 2019 };
             yearNameTextBox = new TextBox { Location = new Point(230, 46), Size = new Size(110, 23), MaxLength = 8 };
             yearGroupBox.Controls.AddRange(new Control[] { sendJpnYearCheckBox, new Label { AutoSize = true, Location = new Point(10, 49), Text = "紀元年" }, firstYearNumericUpDown,
                 new Label { AutoSize = true, Location = new Point(170, 49), Text = "名称" }, yearNameTextBox });

@@ -68,9 +68,9 @@ namespace neoXPartner
             pathLabel = new Label { AutoSize = true, Location = new Point(12, 73), Text = "コピー先フォルダ" };
             pathTextBox = new TextBox { Location = new Point(150, 70), Size = new Size(300, 23) };
             widthLabel = new Label { AutoSize = true, Location = new Point(12, 102), Text = "幅" };
-            widthNumericUpDown = new NumericUpDown { Location = new Point(150, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
+            widthNumericUpDown = new PartnerNumericUpDown { Location = new Point(150, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
             heightLabel = new Label { AutoSize = true, Location = new Point(250, 102), Text = "高さ" };
-            heightNumericUpDown = new NumericUpDown { Location = new Point(300, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
+            heightNumericUpDown = new PartnerNumericUpDown { Location = new Point(300, 99), Size = new Size(80, 23), Minimum = 1, Maximum = 10000 };
             showImgCheckBox = new CheckBox { AutoSize = true, Location = new Point(14, 130), Text = "キャプチャを表示する" };
             okButton = new Button { Location = new Point(274, 164), Size = new Size(85, 25), Text = "OK" };
             cancelButton = new Button { Location = new Point(365, 164), Size = new Size(85, 25), Text = "キャンセル" };

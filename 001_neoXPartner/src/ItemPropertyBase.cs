@@ -128,7 +128,7 @@ namespace neoXPartner
 
         protected NumericUpDown AddNumeric(string caption, decimal min, decimal max)
         {
-            NumericUpDown n = new NumericUpDown { Minimum = min, Maximum = max };
+            NumericUpDown n = new PartnerNumericUpDown { Minimum = min, Maximum = max };
             n.ValueChanged += (s, e) => SetProperty(n, true);
             AddRow(caption, n, 100);
             return n;

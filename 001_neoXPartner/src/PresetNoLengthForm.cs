@@ -47,7 +47,7 @@ namespace neoXPartner
         private void InitializeComponent()
         {
             lengthLabel = new Label { AutoSize = true, Location = new Point(12, 15), Text = "プリセットNoの桁数" };
-            lengthNumericUpDown = new NumericUpDown { Location = new Point(150, 12), Size = new Size(60, 23), Minimum = 1, Maximum = 9, Value = 5 };
+            lengthNumericUpDown = new PartnerNumericUpDown { Location = new Point(150, 12), Size = new Size(60, 23), Minimum = 1, Maximum = 9, Value = 5 };
             okButton = new Button { Location = new Point(34, 48), Size = new Size(85, 25), Text = "OK" };
             cancelButton = new Button { Location = new Point(125, 48), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();

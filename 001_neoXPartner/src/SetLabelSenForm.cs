@@ -58,8 +58,8 @@ namespace neoXPartner
         private GroupBox NewGroup(string text, int y, out NumericUpDown sen, out NumericUpDown dcp)
         {
             GroupBox g = new GroupBox { Location = new Point(12, y), Size = new Size(260, 80), Text = text };
-            sen = new NumericUpDown { Location = new Point(100, 20), Size = new Size(70, 23), Maximum = 255 };
-            dcp = new NumericUpDown { Location = new Point(100, 48), Size = new Size(70, 23), Maximum = 255 };
+            sen = new PartnerNumericUpDown { Location = new Point(100, 20), Size = new Size(70, 23), Maximum = 255 };
+            dcp = new PartnerNumericUpDown { Location = new Point(100, 48), Size = new Size(70, 23), Maximum = 255 };
             g.Controls.AddRange(new Control[] { new Label { AutoSize = true, Location = new Point(10, 23), Text = "感度" }, sen,
                 new Label { AutoSize = true, Location = new Point(10, 51), Text = "DCP" }, dcp });
             return g;

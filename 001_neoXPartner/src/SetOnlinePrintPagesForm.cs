@@ -39,7 +39,7 @@ namespace neoXPartner
         private void InitializeComponent()
         {
             pagesLabel = new Label { AutoSize = true, Location = new Point(12, 15), Text = "印刷枚数" };
-            pagesNumericUpDown = new NumericUpDown { Location = new Point(100, 12), Size = new Size(90, 23), Minimum = 0, Maximum = 9999, Value = 1 };
+            pagesNumericUpDown = new PartnerNumericUpDown { Location = new Point(100, 12), Size = new Size(90, 23), Minimum = 0, Maximum = 9999, Value = 1 };
             okButton = new Button { Location = new Point(14, 48), Size = new Size(85, 25), Text = "OK" };
             cancelButton = new Button { Location = new Point(105, 48), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();

@@ -87,7 +87,7 @@ namespace neoXPartner
             captionLabel = new Label { AutoSize = true, Location = new Point(12, 15), Text = "グループ名" };
             captionTextBox = new TextBox { Location = new Point(100, 12), Size = new Size(190, 23), MaxLength = 40 };
             csvIdLabel = new Label { AutoSize = true, Location = new Point(12, 45), Text = "ID" };
-            csvIdNumericUpDown = new NumericUpDown { Location = new Point(100, 42), Size = new Size(90, 23), Maximum = 99999 };
+            csvIdNumericUpDown = new PartnerNumericUpDown { Location = new Point(100, 42), Size = new Size(90, 23), Maximum = 99999 };
             colorLabel = new Label { AutoSize = true, Location = new Point(12, 76), Text = "色" };
             colorPanel = new Panel { BorderStyle = BorderStyle.FixedSingle, Location = new Point(100, 72), Size = new Size(40, 23) };
             colorButton = new Button { Location = new Point(150, 71), Size = new Size(85, 25), Text = "変更..." };

@@ -124,15 +124,15 @@ namespace neoXPartner
             typeLabel = NewLabel("種類", 42);
             typeComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(120, 42), Size = new Size(200, 23) };
             sizeLabel = NewLabel("サイズ(バイト)", 72);
-            sizeNumericUpDown = new NumericUpDown { Location = new Point(120, 72), Size = new Size(90, 23), Minimum = 1, Maximum = 2000, Value = 1 };
+            sizeNumericUpDown = new PartnerNumericUpDown { Location = new Point(120, 72), Size = new Size(90, 23), Minimum = 1, Maximum = 2000, Value = 1 };
             dataSetLabel = NewLabel("文字種", 102);
             dataSetComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(120, 102), Size = new Size(200, 23) };
             linkLabel = NewLabel("リンクテーブル", 132);
             linkComboBox = new ComboBox { DropDownStyle = ComboBoxStyle.DropDownList, Location = new Point(120, 132), Size = new Size(200, 23) };
             userDefineLabel = NewLabel("項目特殊値", 162);
-            userDefineNumericUpDown = new NumericUpDown { Location = new Point(120, 162), Size = new Size(120, 23), Maximum = uint.MaxValue };
+            userDefineNumericUpDown = new PartnerNumericUpDown { Location = new Point(120, 162), Size = new Size(120, 23), Maximum = uint.MaxValue };
             tagLabel = NewLabel("Tag値", 192);
-            tagNumericUpDown = new NumericUpDown { Location = new Point(120, 192), Size = new Size(120, 23), Maximum = uint.MaxValue };
+            tagNumericUpDown = new PartnerNumericUpDown { Location = new Point(120, 192), Size = new Size(120, 23), Maximum = uint.MaxValue };
             okButton = new Button { Location = new Point(144, 230), Size = new Size(85, 25), Text = "OK" };
             cancelButton = new Button { Location = new Point(235, 230), Size = new Size(85, 25), Text = "キャンセル" };
             okButton.Click += (s, e) => DoOk();
