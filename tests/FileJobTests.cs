@@ -307,11 +307,14 @@ namespace neoXPartner.Tests
         }
 
         // Job 31: the CSV wizard opens the file, goes to the layout's page, replaces (the default appends after
-        // every row present), moves all columns over and finishes (Yes): the rows become the layout's preset rows.
+        // every row present), moves all columns over and finishes (Yes): the rows become the layout's preset rows, in
+        // the grid in the table's column order. A first visit to the page, all columns moved and Previous go before;
+        // the page shows the preset number and the item under their captions and column letters.
         [Fact]
         public void CsvWizardImportsAllColumns()
         {
             string file = TextAndCsv(out string id, "5,ぶどう", "6,もも");
+            string[] heads = null;
             // The wizard's steps are posted to its own loop, so each dialog they open reaches the next reply; Next and
             // the rest wait for the file in the preview (a step posted from the file dialog's reply would run in that
             // dialog's loop, before the wizard reads the file).
@@ -320,9 +323,11 @@ namespace neoXPartner.Tests
                 {
                     PartnerWindow.Find<DataGridView>(f, "previewDataGridView").DataSourceChanged += (s, e) => f.BeginInvoke((MethodInvoker)(() =>
                     {
-                        PartnerWindow.Click(f, "afterButton");
+                        foreach (string b in new[] { "afterButton", "allColumnsButton", "previousButton", "afterButton" }) PartnerWindow.Click(f, b);
                         PartnerWindow.Find<ComboBox>(f, "appendComboBox").SelectedIndex = 1;
                         PartnerWindow.Click(f, "allColumnsButton");
+                        heads = new[] { "previewDataGridView", "csvDataGridView", "presetDataGridView" }.SelectMany(g =>
+                            PartnerWindow.Find<DataGridView>(f, g).Columns.Cast<DataGridViewColumn>().OrderBy(c => c.DisplayIndex).Select(c => c.HeaderText)).ToArray();
                         PartnerWindow.Click(f, "finishButton");
                     }));
                     f.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(f, "openButton")));
@@ -334,6 +339,10 @@ namespace neoXPartner.Tests
                 System.Data.DataTable d = CurrentPreset.data;
                 Assert.Equal("ぶどう", d.Rows[0][id].ToString());
                 Assert.Equal("6", d.Rows[1]["PresetNo"].ToString());
+                Assert.Equal(d.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName),
+                    w.Form.GetPresetControl().presetPartnerGrid.Grid.DisplayLayout.Bands[0].Columns.Select(c => c.Key));
+                // No header row chosen: the page's CSV columns keep the names the file's preview gave them.
+                Assert.Equal(heads.Take(2).Concat(new[] { "呼出番号(A)", CurrentData.layoutManager.GetCurrentLayout().GetCurrentChildLayout().items[id].itemBase.caption + "(B)" }), heads.Skip(2));
             });
         }
 

@@ -786,6 +786,8 @@ namespace neoXPartner
 
                 csvDataGridView.SelectionMode = DataGridViewSelectionMode.CellSelect;
                 previewDataGridView.SelectionMode = DataGridViewSelectionMode.CellSelect;
+                // Mono's Columns.Clear on the next After throws while columns of the preset grid are selected.
+                presetDataGridView.ClearSelection();
             }
         }
         #endregion
