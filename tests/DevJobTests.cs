@@ -88,11 +88,13 @@ namespace neoXPartner.Tests
             Assert.Equal(File.ReadAllBytes(png), pdata.imageManager.GetImage(menu.menu.imageId1).img.bmpData);
         }
 
+        // Job 88: two scripts imported one after the other; deleting the first, second to last, leaves the other.
         [Fact]
         public void JavaScriptFileIsImportedIntoTheDataJSManager()
         {
             PartnerData pdata = w.Fresh();
-            string js = Path.Combine(dir, "[3-30001]Calc.js");
+            string first = Path.Combine(dir, "[3-30002]First.js"), js = Path.Combine(dir, "[3-30001]Calc.js");
+            File.WriteAllText(first, "");
             File.WriteAllText(js, "function calc(x) { return x * 2; }");
 
             using (new Edition(ProgramAddVer.Dev))
@@ -100,7 +102,17 @@ namespace neoXPartner.Tests
                 JSFileManagerForm jsForm = null;
                 w.Modal(() => PartnerWindow.Click(Ribbon.dev, "jsFileButton"),
                     f => { jsForm = (JSFileManagerForm)f; Dialogs.ClickLater(f, "openFileButton"); },
-                    f => { PartnerWindow.ChooseFile(f, js); Dialogs.When(jsForm, () => jsForm.jsMng.jsFiles.Count == 1, () => PartnerWindow.Click(jsForm, "okbutton")); });
+                    f => { PartnerWindow.ChooseFile(f, first); Dialogs.When(jsForm, () => jsForm.jsMng.jsFiles.Count == 1, () => PartnerWindow.Click(jsForm, "openFileButton")); },
+                    f =>
+                    {
+                        PartnerWindow.ChooseFile(f, js);
+                        Dialogs.When(jsForm, () => jsForm.jsMng.jsFiles.Count == 2, () =>
+                        {
+                            PartnerWindow.Find<DataGridView>(jsForm, "jsdataGridView").Rows[0].Selected = true;
+                            PartnerWindow.Click(jsForm, "delbutton");
+                            PartnerWindow.Click(jsForm, "okbutton");
+                        });
+                    });
             }
 
             JSFile jsf = pdata.jsManager.jsFiles.Single();

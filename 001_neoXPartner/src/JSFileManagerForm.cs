@@ -410,10 +410,11 @@ namespace neoXPartner
                         jsdataGridView.Rows[index + 1].Selected = true;
                     }
                 }
-                // The list and the grid row are removed at the same index to keep them aligned.
-                // RefreshCurJS then reloads from the selection that remains.
-                jsMng.jsFiles.RemoveAt(index);
+                // The list and the grid row are removed at the same index to keep them aligned, the
+                // grid row first: Mono raises SelectionChanged while it goes, and the selected row's
+                // entry must still be in the list. RefreshCurJS then reloads from the selection that remains.
                 jsdataGridView.Rows.RemoveAt(index);
+                jsMng.jsFiles.RemoveAt(index);
                 RefreshButton();
                 RefreshCurJS();
             }
