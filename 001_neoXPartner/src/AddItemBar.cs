@@ -830,7 +830,7 @@ namespace neoXPartner
             // Cancelling the number-ring dialog clears the pick so nothing is added.
             if (addItem.addItemString == AddItemStatus.AddTextNumberRing)
             {
-                AddNumberRingItemForm f = new AddNumberRingItemForm();
+                using AddNumberRingItemForm f = new AddNumberRingItemForm();
                 if (f.ShowDialog() == DialogResult.OK)
                 {
 
@@ -943,7 +943,7 @@ namespace neoXPartner
                             // size must match bmp1 after scaling.
                             byte[] data1 = new byte[ImageTransfer.GetBmpDataSizeToPartner(bmp1)];
 
-                            GetImageForm gif = new GetImageForm();
+                            using GetImageForm gif = new GetImageForm();
 
                             // Redrawing into a new Bitmap also happens for images that were not
                             // scaled. It gives a 32-bit ARGB copy on white and lets the source

@@ -1971,7 +1971,7 @@ namespace neoXPartner
 		private void advButton_Click(object sender, EventArgs e)
 		{
 			PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
-			SetTableAdvForm frm = new SetTableAdvForm();
+			using SetTableAdvForm frm = new SetTableAdvForm();
 			frm.AllowErrorNo = allowErrorNo;
 			frm.PrintZero = printZeroCheckBox.Checked;
 			frm.Store = storeInfoRadioButton.Checked;

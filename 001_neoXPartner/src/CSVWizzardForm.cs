@@ -1430,7 +1430,7 @@ namespace neoXPartner
         #region 取り込んだデータを編集ボタンをクリックしたときの処理
         private void fixDataButton_Click(object sender, EventArgs e)
         {
-            CsvFixDataForm dlg = new CsvFixDataForm();
+            using CsvFixDataForm dlg = new CsvFixDataForm();
 
             if (dlg.ShowDialog() == DialogResult.OK)
             {

@@ -700,7 +700,7 @@ namespace neoXPartner
         private void printOrderButton_Click(object sender, EventArgs e)
         {
             if (!this.isInput) return;
-            InputArrangeForm input = new InputArrangeForm();
+            using InputArrangeForm input = new InputArrangeForm();
             // The nested dialog runs in confirmation mode, so it has no print order button of its
             // own and cannot nest further.
             input.isInput = false;

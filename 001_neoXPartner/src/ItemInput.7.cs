@@ -735,7 +735,7 @@ namespace neoXPartner
         /// </summary>
         private void changeFormulaButton_Click(object sender, EventArgs e)
         {
-            FormulaInputForm formulaInputForm = new FormulaInputForm();
+            using FormulaInputForm formulaInputForm = new FormulaInputForm();
 
             short alStepFormulaNo = item.itemBase.formulaTempInputData;
 
@@ -791,7 +791,7 @@ namespace neoXPartner
         /// </summary>
         private void changeSaveFormulaButton_Click(object sender, EventArgs e)
         {
-            FormulaInputForm formulaInputForm = new FormulaInputForm();
+            using FormulaInputForm formulaInputForm = new FormulaInputForm();
 
             short formulaNo = item.itemBase.formulaTempInputSave;
 
@@ -848,7 +848,7 @@ namespace neoXPartner
         /// </summary>
         private void formulaCheckInputButton_Click(object sender, EventArgs e)
         {
-            FormulaInputForm formulaInputForm = new FormulaInputForm();
+            using FormulaInputForm formulaInputForm = new FormulaInputForm();
 
             short formulaNo = item.itemBase.formulaCheckInput;
 

@@ -793,7 +793,7 @@ namespace neoXPartner
             if (!CheckLayoutOrItemProperty(true)) return;
 
             ChildLayout clyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout().GetCurrentChildLayout();
-            SelectItemViewForm form = new SelectItemViewForm();
+            using SelectItemViewForm form = new SelectItemViewForm();
             form.clyt = clyt;
             form.option = clyt.itemsViewOp.Copy();
             if (form.ShowDialog() == DialogResult.OK)

@@ -214,7 +214,7 @@ namespace neoXPartner
                 // ラベルデータの取得
                 pdata.layoutManager.HideAllTextToolTip();
 
-                DiscountWizardForm form_v = new DiscountWizardForm();
+                using DiscountWizardForm form_v = new DiscountWizardForm();
                 if (form_v.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     Layout delLyt = null;
@@ -381,7 +381,7 @@ namespace neoXPartner
                 // ラベルデータの取得
                 pdata.layoutManager.HideAllTextToolTip();
 
-                DiscountWizardForm form_v = new DiscountWizardForm();
+                using DiscountWizardForm form_v = new DiscountWizardForm();
                 if (form_v.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     Layout delLyt = null;
@@ -894,7 +894,7 @@ namespace neoXPartner
 
                 // The label is settled before the wizard opens. Cancelling the wizard leaves the
                 // project unchanged apart from any label added to the list above.
-                NewBeefLayoutWizardForm form = new NewBeefLayoutWizardForm();
+                using NewBeefLayoutWizardForm form = new NewBeefLayoutWizardForm();
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // レイアウトの作成
@@ -1035,7 +1035,7 @@ namespace neoXPartner
                 // カーソルを変更
                 mform.Cursor = System.Windows.Forms.Cursors.WaitCursor;
 
-                NewBeefLayoutWizardForm form = new NewBeefLayoutWizardForm();
+                using NewBeefLayoutWizardForm form = new NewBeefLayoutWizardForm();
                 if (form.ShowDialog() == System.Windows.Forms.DialogResult.OK)
                 {
                     // レイアウトの作成（レイアウトマネージャにも登録）

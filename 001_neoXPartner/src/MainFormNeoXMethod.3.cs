@@ -49,7 +49,7 @@ namespace neoXPartner
 				while (true)
 				{
 					bool isCustLayout = false;
-					PrintOnePresetForm inForm = new PrintOnePresetForm();
+					using PrintOnePresetForm inForm = new PrintOnePresetForm();
 
 					//入力していないなら、0を渡す
 					if (lyt.IsCustomLayout())

@@ -420,7 +420,7 @@ namespace neoXPartner
                 Preset pst = pd.GetPreset(lyt.header.id);
                 EncodeTransfer et = DataCenter.GetET();
 
-                PresetNoLengthForm frm = new PresetNoLengthForm();
+                using PresetNoLengthForm frm = new PresetNoLengthForm();
                 frm.presetNoLength = pd.GetCurrentPresetNoLength();
 
                 if (frm.ShowDialog() == DialogResult.OK)
@@ -503,7 +503,7 @@ namespace neoXPartner
 
 
 
-                SetComTaxDecimalForm frm = new SetComTaxDecimalForm();
+                using SetComTaxDecimalForm frm = new SetComTaxDecimalForm();
                 frm.isUseCommoTax = isUseCommoTax;
                 frm.isNotTreaTax = isNotTreaTax;
                 frm.digitProcess = digitProcess;

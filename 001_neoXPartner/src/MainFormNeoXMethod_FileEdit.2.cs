@@ -497,7 +497,7 @@ namespace neoXPartner
                 if (pdata.tableManager.tables.Count <= 0)
                     return;
 
-                OutportTableForm frm = new OutportTableForm();
+                using OutportTableForm frm = new OutportTableForm();
                 //テーブルをフォームに追加
                 foreach (Table t in pdata.tableManager.tables)
                 {
@@ -633,7 +633,7 @@ namespace neoXPartner
                     }
                     else
                     {
-                        ClearPwdForm frmCP = new ClearPwdForm();
+                        using ClearPwdForm frmCP = new ClearPwdForm();
 
                         //解除の種類選択を行う
                         if (frmCP.ShowDialog() == DialogResult.OK)

@@ -49,7 +49,7 @@ namespace neoXPartner
                 var ribbon = mfrm.GetRibbon();
                 PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
 
-                SetPasswordForm frmSP = new SetPasswordForm();
+                using SetPasswordForm frmSP = new SetPasswordForm();
                 frmSP.ModifyPwd = pdata.passwordManager.partnerModifyPassword;
                 frmSP.IsEnableEditPreset = pdata.passwordManager.isEnableEditPresetData;
 

@@ -174,7 +174,7 @@ namespace neoXPartner
         {
             try
             {
-                SelectLanPrinter form2 = new SelectLanPrinter();
+                using SelectLanPrinter form2 = new SelectLanPrinter();
                 form2.ip = ip;
                 form2.mac = mac;
                 this.selForm = form2;

@@ -951,7 +951,7 @@ namespace neoXPartner
 
             MainFormNeoX pfrm = MainFormNeoX.GetForm();
 
-            InputDataForm fm = new InputDataForm();
+            using InputDataForm fm = new InputDataForm();
             List<string> keys = presetPartnerGrid.GetSelectedColumnKeys();
             // The first selected column decides which item the dialog edits. Nothing happens if no
             // column is selected or if that column has no layout item, such as PresetNo.

@@ -141,7 +141,7 @@ namespace neoXPartner
             g.group.ownerId = owner == null ? 0 : owner.group.id;
             if (g.group.id <= 0) return;
 
-            SetPresetGroupForm form = new SetPresetGroupForm();
+            using SetPresetGroupForm form = new SetPresetGroupForm();
             form.Pgroup = g;
             foreach (PresetGroup pg in pgm.groups)
             {
@@ -226,7 +226,7 @@ namespace neoXPartner
             int preCsvId = g.group.csvId;
             Color preColor = g.group.groupColor;
 
-            SetPresetGroupForm form = new SetPresetGroupForm();
+            using SetPresetGroupForm form = new SetPresetGroupForm();
             form.Pgroup = g;
             foreach (PresetGroup pg in pgm.groups)
             {

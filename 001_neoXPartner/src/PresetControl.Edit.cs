@@ -20,7 +20,7 @@ namespace neoXPartner
             Preset p = d.presetManager.GetPreset(lyt.header.id);
             MainFormNeoX mfrm = MainFormNeoX.GetForm();
 
-            AddPresetRowForm addPresetRowForm = new AddPresetRowForm();
+            using AddPresetRowForm addPresetRowForm = new AddPresetRowForm();
             addPresetRowForm.Position = AddPresetRowPosition.Head;
             if (addPresetRowForm.ShowDialog() == DialogResult.OK)
             {
@@ -98,7 +98,7 @@ namespace neoXPartner
             Preset p = d.presetManager.GetPreset(lyt.header.id);
             MainFormNeoX mfrm = MainFormNeoX.GetForm();
 
-            AddPresetRowForm addPresetRowForm = new AddPresetRowForm();
+            using AddPresetRowForm addPresetRowForm = new AddPresetRowForm();
             addPresetRowForm.Position = AddPresetRowPosition.Tail;
             if (addPresetRowForm.ShowDialog() == DialogResult.OK)
             {
@@ -172,7 +172,7 @@ namespace neoXPartner
             // is not shown.
             if (selectCells.Count <= 0) return;
 
-            AddPresetRowForm addPresetRowForm = new AddPresetRowForm();
+            using AddPresetRowForm addPresetRowForm = new AddPresetRowForm();
             addPresetRowForm.Position = AddPresetRowPosition.Current;
             if (addPresetRowForm.ShowDialog() == DialogResult.OK)
             {
@@ -575,7 +575,7 @@ namespace neoXPartner
             Preset p = d.presetManager.GetPreset(lyt.header.id);
             MainFormNeoX mfrm = MainFormNeoX.GetForm();
             List<string> columnKeys =  presetPartnerGrid.GetSelectedColumnKeys();
-            SortPresetForm f = new SortPresetForm();
+            using SortPresetForm f = new SortPresetForm();
             string[] columnIDList = presetPartnerGrid.GetColumnOrderWidthOutPresetNoKey();
             List<string> checkItemList = new List<string>();
             checkItemList.Add("PresetNo");

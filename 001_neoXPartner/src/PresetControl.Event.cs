@@ -505,7 +505,7 @@ namespace neoXPartner
 
             form.Cursor = Cursors.WaitCursor;
 
-            AutoGetPresetIdForm agpif = new AutoGetPresetIdForm();
+            using AutoGetPresetIdForm agpif = new AutoGetPresetIdForm();
             agpif.startId = 1;
 
             List<int> rows = new List<int>();

@@ -576,7 +576,7 @@ namespace neoXPartner
             // New head rows use the layout of the current first row, or the first layout when the
             // table is empty.
             Layout lyt = curPrst.data.Rows.Count > 0 ? this.GetRowLayout(0).owner : this.layouts[0];
-            AddPresetRowForm form = new AddPresetRowForm();
+            using AddPresetRowForm form = new AddPresetRowForm();
             form.Position = AddPresetRowPosition.Head;
             DialogResult ret = form.ShowDialog();
             if (ret == DialogResult.OK)
@@ -640,7 +640,7 @@ namespace neoXPartner
             AllPresetDataTable curPrst = this.preset;
             // New tail rows use the last row's layout, or the last layout when the table is empty.
             Layout lyt = curPrst.data.Rows.Count > 0 ? this.GetRowLayout(curPrst.data.Rows.Count - 1).owner : this.layouts[this.layouts.Count - 1];
-            AddPresetRowForm form = new AddPresetRowForm();
+            using AddPresetRowForm form = new AddPresetRowForm();
             form.Position = AddPresetRowPosition.Tail;
             if (form.ShowDialog() == DialogResult.OK)
             {
@@ -700,7 +700,7 @@ namespace neoXPartner
             List<PartnerGridCell> selCells = this.presetPartnerGrid.GetSelectedRowCells();
             if (selCells.Count <= 0)
                 return;
-            AddPresetRowForm form = new AddPresetRowForm();
+            using AddPresetRowForm form = new AddPresetRowForm();
             form.Position = AddPresetRowPosition.Current;
             if (form.ShowDialog() == DialogResult.OK)
             {

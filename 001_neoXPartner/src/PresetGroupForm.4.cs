@@ -354,7 +354,7 @@ namespace neoXPartner
         }
         private void autoMakePresetNoPToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            var frm = new AutoGetPresetIdForm();
+            using var frm = new AutoGetPresetIdForm();
             frm.startId = 1;
 
             int presetCount;
@@ -888,7 +888,7 @@ namespace neoXPartner
 
         private void PrintPreset(bool isPrintGroup)
         {
-            PrintPresetForm frm = new PrintPresetForm();
+            using PrintPresetForm frm = new PrintPresetForm();
             frm.IsAllPreset = true;
             // The print dialog gets a detached copy with no pending changes, so printing cannot
             // alter the edited table.

@@ -176,7 +176,7 @@ namespace neoXPartner
         /// <param name="e"></param>
         private void onlinePrintSettingButton_Click(object sender, EventArgs e)
         {
-            OnlinePrintSettingForm frm = new OnlinePrintSettingForm();
+            using OnlinePrintSettingForm frm = new OnlinePrintSettingForm();
             if (frm.ShowDialog() == DialogResult.OK)
             {
 
@@ -203,7 +203,7 @@ namespace neoXPartner
             //印刷するデータがなかった場合に印刷完了になってしまうので、リターンする。
             if (!(rows.Count > 0)) return;
             if (AffirmPrint() == false) return;
-            OnlinePrintingForm frm = new OnlinePrintingForm();
+            using OnlinePrintingForm frm = new OnlinePrintingForm();
             frm.rows = rows;
             // The printing dialog raises this event for each row it handles, so the grid can
             // follow its progress.

@@ -801,7 +801,7 @@ namespace neoXPartner
             g.group.system = p.currentSystemId;
             g.group.ownerId = ownerId;
 
-            SetPresetGroupForm form = new SetPresetGroupForm();
+            using SetPresetGroupForm form = new SetPresetGroupForm();
             form.Pgroup = g;
             foreach (PresetGroup pg in pgMng.groups)
             {

@@ -352,7 +352,7 @@ namespace neoXPartner
 
         private void page2_Click(object sender, EventArgs e)
         {
-            SetOnlinePrintPagesForm form = new SetOnlinePrintPagesForm();
+            using SetOnlinePrintPagesForm form = new SetOnlinePrintPagesForm();
             if (form.ShowDialog() == DialogResult.OK)
             {
                 int page = form.Pages;
@@ -443,7 +443,7 @@ namespace neoXPartner
             int rowIndex = presetPartnerGrid.GetActiveRowIndex();
             string presetNo = presetPartnerGrid.GetCellValue("PresetNo", rowIndex);
 
-            PrintOnePresetForm form = new PrintOnePresetForm();
+            using PrintOnePresetForm form = new PrintOnePresetForm();
             form.PresetId = num;
             if (form.ShowDialog() == DialogResult.OK)
             {
@@ -768,7 +768,7 @@ namespace neoXPartner
                 preNodeName = preNodeName.Substring(0, preNodeName.LastIndexOf("["));
             }
 
-            SetPresetGroupForm form = new SetPresetGroupForm();
+            using SetPresetGroupForm form = new SetPresetGroupForm();
             form.Pgroup = null;
             // Groups are scanned from the end and every match is assigned, so when captions
             // repeat, the first group in the list wins.

@@ -1369,7 +1369,7 @@ RETRY:
         private void prevButton_Click(object sender, EventArgs e)
         {
             //印刷プレビュー
-            PrintPreviewDialog previewDlg = new PrintPreviewDialog();
+            using PrintPreviewDialog previewDlg = new PrintPreviewDialog();
             previewDlg.Width = 800;
             previewDlg.Height = 600;
             // Preview runs the same BeginPrint, PrintPage and EndPrint cycle, and the EndPrint

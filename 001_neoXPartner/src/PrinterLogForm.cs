@@ -887,7 +887,7 @@ namespace neoXPartner
         {
             // The option form edits clog directly, so copyLog is taken first to detect a change
             // after OK.
-            PrinterLogOptionForm frm = new PrinterLogOptionForm();
+            using PrinterLogOptionForm frm = new PrinterLogOptionForm();
             frm.logs = edittingLogs;
             frm.log = clog;
             PrinterLog copyLog = clog.Copy();
@@ -2066,7 +2066,7 @@ namespace neoXPartner
                     }
                 }
             }
-            PrinterLogShowForm frm = new PrinterLogShowForm();
+            using PrinterLogShowForm frm = new PrinterLogShowForm();
             {
                 frm.log = clog.Copy();
                 frm.LinkedItems = listtmp;

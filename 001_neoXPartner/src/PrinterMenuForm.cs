@@ -984,7 +984,7 @@ namespace neoXPartner
             MainFormNeoX mainForm = MainFormNeoX.GetForm();
             PartnerData dt = DataCenter.GetData().GetCurrentPartnerData();
             PrinterMenu menu = GetCurrentMenu();
-            FormulaInputForm mbsr = new FormulaInputForm();
+            using FormulaInputForm mbsr = new FormulaInputForm();
             // A formula is at most 64 characters.
             mbsr.maxLength = 64;
             mbsr.isFormulaCheck = true;

@@ -1787,7 +1787,7 @@ namespace neoXPartner
 
 		private void setButton_Click(object sender, System.EventArgs e)
 		{
-			SetTablePropertyForm dlg = new SetTablePropertyForm();
+			using SetTablePropertyForm dlg = new SetTablePropertyForm();
 			dlg.Caption = newTable.header.caption;
             dlg.TableTag = (uint)newTable.header.tag;
 			dlg.Et = et;
@@ -1916,7 +1916,7 @@ namespace neoXPartner
 			PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
 			bool isUsed = false;
 			isUsed = GetTableUsed();
-			SetTableFieldForm dlg = new SetTableFieldForm();
+			using SetTableFieldForm dlg = new SetTableFieldForm();
             dlg.IsTaxTable = newTable.IsTaxTable();
 			dlg.Et = et;
 			foreach (neoXTableField f in newTable.fields)
@@ -4048,7 +4048,7 @@ namespace neoXPartner
 		private void autoSetKeyToolStripMenuItem_Click(object sender, EventArgs e)
 		{
 			DateTime beginTime = DateTime.Now;
-			SetTableKeyDataForm dlg = new SetTableKeyDataForm();
+			using SetTableKeyDataForm dlg = new SetTableKeyDataForm();
 			dlg.MinRow = 1;
 			dlg.MaxRow = newTable.table.Rows.Count;
 			dlg.StartRow = tablePartnerGrid.GetActiveRowIndex() + 1;

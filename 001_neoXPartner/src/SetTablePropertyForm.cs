@@ -579,7 +579,7 @@ namespace neoXPartner
         /// </summary>
         private void advButton_Click(object sender, EventArgs e)
         {
-            SetTableAdvForm form = new SetTableAdvForm();
+            using SetTableAdvForm form = new SetTableAdvForm();
             form.PrintZero = this.isPrintZero;
             form.DisplayInPrinter = this.displayInPrinter;
             form.IsCodeTable = true;

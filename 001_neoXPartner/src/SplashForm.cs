@@ -49,7 +49,7 @@ namespace neoXPartner
 				// OK.
 				if(e.Control && e.Shift && e.KeyCode == Keys.R)
 				{
-					InputCmdForm icf = new InputCmdForm();
+					using InputCmdForm icf = new InputCmdForm();
 					if(icf.ShowDialog() == DialogResult.OK)
 					{
 						this.Close();

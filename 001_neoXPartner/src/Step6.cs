@@ -121,7 +121,7 @@ namespace neoXPartner
 		private void saveButton_Click(object sender, EventArgs e)
 		{
 			string text = "Caption";
-			InputBarcodeTemplateNameForm inputBarcodeTemplateNameForm = new InputBarcodeTemplateNameForm();
+			using InputBarcodeTemplateNameForm inputBarcodeTemplateNameForm = new InputBarcodeTemplateNameForm();
 			inputBarcodeTemplateNameForm.Caption = text;
 			// Cancelling either dialog writes nothing; the template name starts as "Caption".
 			if (inputBarcodeTemplateNameForm.ShowDialog() == DialogResult.OK)

@@ -56,7 +56,7 @@ namespace neoXPartner
                 return false;
             }
 
-            DownLoadSetupForm dlf = new DownLoadSetupForm();
+            using DownLoadSetupForm dlf = new DownLoadSetupForm();
 
             dlf.FileName = newExe;
             dlf.Len = fLen;
@@ -152,7 +152,7 @@ namespace neoXPartner
 
         private static bool HasNewVersion()
         {
-            HasNewVersionForm nf = new HasNewVersionForm();
+            using HasNewVersionForm nf = new HasNewVersionForm();
             nf.ShowDialog();
 
             string ver = nf.NewVersion;

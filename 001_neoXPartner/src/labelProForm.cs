@@ -290,7 +290,7 @@ namespace neoXPartner
             // This writes the current control values into label itself. They stay there even if
             // this dialog is later cancelled.
             GetLabelData(label);
-            SetLabelSenForm frm = new SetLabelSenForm();
+            using SetLabelSenForm frm = new SetLabelSenForm();
             // The calibration dialog works on a copy. Only the four sensor fields are taken back,
             // and only on OK.
             frm.label = label.Copy();

@@ -158,7 +158,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
             // applies changes in the meantime.
             isAutoSet = true;
 
-            SetBarAdvanceForm form = new SetBarAdvanceForm();
+            using SetBarAdvanceForm form = new SetBarAdvanceForm();
             form.IsCode128Ext = item.item.barcode.isCode128Ext;
             form.IsEanMark = item.item.barcode.isGreaterMarkForEAN;
             form.IsSpaceReverse = item.item.barcode.isSpaceReserve;

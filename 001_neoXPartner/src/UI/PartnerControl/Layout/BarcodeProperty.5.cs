@@ -563,7 +563,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
         private void formulaButton_Click(object sender, EventArgs e)
         {
             if (item == null) return;
-            FormulaInputForm formulaInputForm = new FormulaInputForm();
+            using FormulaInputForm formulaInputForm = new FormulaInputForm();
             short no = item.itemBase.formulaPrintOut;
             formulaInputForm.isFormulaCheck = true;
             formulaInputForm.ownerLayout = item.owner;

@@ -277,7 +277,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
         private void FtpButton_Click(object sender, EventArgs e)
         {
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            SetCSVFileStringForm frmt = new SetCSVFileStringForm();
+            using SetCSVFileStringForm frmt = new SetCSVFileStringForm();
             SetCSVFileStringForm.FTPModeSetting set = new SetCSVFileStringForm.FTPModeSetting();
             set.ReadFromData(pdata);
             // The dialog edits a copy while set stays the original for comparison. Data and undo
@@ -451,7 +451,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             MainFormNeoX.GetForm().GetLayoutControl().HideAllSelectLayout();
             MainFormNeoX.GetForm().ResetFreeSizeAndFreeBarcodeEdit(true);
 
-            LabelManagerForm frmt = new LabelManagerForm();
+            using LabelManagerForm frmt = new LabelManagerForm();
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
             neoXPartner.Layout lyt = pdata.layoutManager.GetCurrentLayout();
             ChildLayout chdLyt = lyt.GetCurrentChildLayout();
@@ -485,7 +485,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
         {
             MainFormNeoX.GetForm().GetLayoutControl().HideAllSelectLayout();
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            DepartmentForm frmt = new DepartmentForm();
+            using DepartmentForm frmt = new DepartmentForm();
             if (frmt.ShowDialog() == DialogResult.OK)
             {
             }
@@ -501,7 +501,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
             ImageManager imgMng = pdata.imageManager;
             MainFormNeoX form = MainFormNeoX.GetForm();
-            ImageManagerForm frmt = new ImageManagerForm();
+            using ImageManagerForm frmt = new ImageManagerForm();
             frmt.imageMng = imgMng.Copy();
             frmt.et = DataCenter.GetET();
             if (frmt.ShowDialog() == DialogResult.OK)
@@ -1176,7 +1176,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             try
             {
 
-                PrinterLogForm frmt = new PrinterLogForm();
+                using PrinterLogForm frmt = new PrinterLogForm();
                 ChildLayout currentLayout = pdata.layoutManager.GetCurrentLayout().GetCurrentChildLayout();
                 frmt.Logs = pdata.logManager.Copy();
                 // all lists every child layout in layout order. LinkedItems[i] and LytLogId[i] are
@@ -1285,7 +1285,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
         private void customButton_Click(object sender, EventArgs e)
         {
             PartnerData pdata = DataCenter.GetData().GetCurrentPartnerData();
-            SetCustomFontForm frmt = new SetCustomFontForm();
+            using SetCustomFontForm frmt = new SetCustomFontForm();
             List<SetCustomFontForm.SetCustomFont> copyFonts = new List<SetCustomFontForm.SetCustomFont>();
             // カスタムフォントのみを管理する
             foreach (NeoFont f in pdata.fontManager.fonts)

@@ -144,7 +144,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
 
             PartnerData pdata =DataCenter.GetData().GetCurrentPartnerData();
-            PrinterMenuForm printermenu = new PrinterMenuForm();
+            using PrinterMenuForm printermenu = new PrinterMenuForm();
 
             printermenu.menuMng= pdata.printerMenuManager.Copy();
             // The dialog works on copies of the menu images only. Other images stay out of its
@@ -236,7 +236,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
         }
 
         private void packButton_Click(object sender, EventArgs e) {
-            MakeUpgradePackForm f = new MakeUpgradePackForm();
+            using MakeUpgradePackForm f = new MakeUpgradePackForm();
             f.ShowDialog();
         }
 
@@ -420,7 +420,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
 
         private void UiColorButton_Click(object sender, EventArgs e) {
-            SetUIColorForm form = new SetUIColorForm();
+            using SetUIColorForm form = new SetUIColorForm();
             // The dialog edits a copy of the current setting, so a cancelled dialog leaves the
             // live colours untouched.
             var old = UIAPPSettingManager.Setting.Copy();
@@ -445,7 +445,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
             PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
 
-            ComNumberRingManagerForm form = new ComNumberRingManagerForm();
+            using ComNumberRingManagerForm form = new ComNumberRingManagerForm();
             form.NumberRingManager = data.comNumberRingManager.Copy();
             // The owner is set on the working copy and set again on the stored copy below, so both
             // point at this project.

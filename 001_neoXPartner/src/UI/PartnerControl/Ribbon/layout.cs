@@ -221,7 +221,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             neoXPartner.Preset pst = pdata.GetPreset(lyt.header.id);
             EncodeTransfer et = DataCenter.GetET();
 
-            SetFormulaOptionForm ofrm = new SetFormulaOptionForm();
+            using SetFormulaOptionForm ofrm = new SetFormulaOptionForm();
             ofrm.Mng = pdata.setting.formulaOpManager.Copy();
 
             // 保存済みレイアウトの設定リストを作成
@@ -316,7 +316,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             neoXPartner.Preset pst = pdata.GetPreset(lyt.header.id);
             EncodeTransfer et = DataCenter.GetET();
 
-            GetItemValueForm tagForm = new GetItemValueForm();
+            using GetItemValueForm tagForm = new GetItemValueForm();
             tagForm.clyt = clyt;
             if (tagForm.ShowDialog() == DialogResult.OK)
             {
@@ -468,7 +468,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
 
             var clyt = lyt.GetCurrentChildLayout();
 
-            InputArrangeForm iaForm = new InputArrangeForm();
+            using InputArrangeForm iaForm = new InputArrangeForm();
             iaForm.clyt = clyt;
 
             List<LayoutInputStruct> lis = clyt.GetInputOrder();

@@ -284,7 +284,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             PartnerData data = DataCenter.GetData().GetCurrentPartnerData();
             neoXPartner.Layout layout = data.layoutManager.GetCurrentLayout();
             ChildLayout childLayout = layout.GetCurrentChildLayout();
-            BlackPixelForm blackPixelForm = new BlackPixelForm();
+            using BlackPixelForm blackPixelForm = new BlackPixelForm();
             blackPixelForm.lyt = childLayout.Copy();
             blackPixelForm.ShowDialog();
             blackPixelForm.lyt.Dispose();
