@@ -786,6 +786,8 @@ namespace neoXPartner
 
                 csvDataGridView.SelectionMode = DataGridViewSelectionMode.CellSelect;
                 previewDataGridView.SelectionMode = DataGridViewSelectionMode.CellSelect;
+                // Mono's Columns.Clear on the next After throws while columns of the preset grid are selected.
+                presetDataGridView.ClearSelection();
             }
         }
         #endregion
@@ -1428,7 +1430,7 @@ namespace neoXPartner
         #region 取り込んだデータを編集ボタンをクリックしたときの処理
         private void fixDataButton_Click(object sender, EventArgs e)
         {
-            CsvFixDataForm dlg = new CsvFixDataForm();
+            using CsvFixDataForm dlg = new CsvFixDataForm();
 
             if (dlg.ShowDialog() == DialogResult.OK)
             {
