@@ -401,7 +401,7 @@ namespace neoXPartner
         /// </summary>
         private void labelProButton_Click(object sender, EventArgs e)
         {
-            LabelProForm temp = new LabelProForm();
+            using LabelProForm temp = new LabelProForm();
             temp.label = label.Copy();
             if (temp.ShowDialog() == DialogResult.OK)
             {
