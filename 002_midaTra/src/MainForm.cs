@@ -64,6 +64,7 @@ namespace midaTra
 			
 			serverManagerForm = new ServerManagerForm();
 			serverManagerForm.ShowDialog();
+			serverManagerForm.Dispose();
 			serverManagerForm = null;
 		}
 
@@ -93,6 +94,7 @@ namespace midaTra
 			// Reached only through the menu, which is disabled while either dialog is open.
 			settingForm = new SettingForm();
 			settingForm.ShowDialog();
+			settingForm.Dispose();
 			settingForm = null;
 		}
 
