@@ -18,13 +18,13 @@ namespace neoXPartner.Tests
         public PresetPrintJobTests(PartnerWindow w) : base(w) { }
 
         // The preset tab's print button, the form's preview (closed), its print button, the print dialog's OK, its
-        // preview again: the spooler has one job, which holds the text of every row (under Mono the text was printed
+        // preview again: the spooler has one job, which holds the whole text of every row (under Mono the text was printed
         // 1.39 times too large and the rows past each page's bottom were lost; a print after a preview reached no
         // printer, and a preview after a print printed again).
         [Fact]
         public void PresetListIsPrintedBetweenPreviews()
         {
-            string[] rows = Enumerable.Range(1, 80).Select(i => i.ToString()).ToArray();
+            string[] rows = Enumerable.Range(1, 80).Select(i => "49012345678" + i.ToString("00")).ToArray();
             PresetJobTests.Rows(w, rows);
             using (Cups cups = new Cups(dir, w.dir))
             {
