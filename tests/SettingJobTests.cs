@@ -1,5 +1,6 @@
 extern alias partner;
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
@@ -11,15 +12,21 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Config files of the user's config folder (as the settings classes write them), put back as they were found.
+    // Config files of the user's config folder (as the settings classes write them), or with At any files by their full
+    // paths, put back as they were found.
     sealed class ConfigFiles : IDisposable
     {
         readonly string[] files;
         readonly byte[][] before;
 
         public ConfigFiles(params string[] names)
+            : this(names.Select(n => PartnerPath.GetUserProgramConfigPathS().Replace('\\', '/') + "/" + n)) { }
+
+        public static ConfigFiles At(IEnumerable<string> paths) => new ConfigFiles(paths);
+
+        ConfigFiles(IEnumerable<string> paths)
         {
-            files = names.Select(n => PartnerPath.GetUserProgramConfigPathS().Replace('\\', '/') + "/" + n).ToArray();
+            files = paths.ToArray();
             before = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
         }
 
@@ -270,7 +277,6 @@ namespace neoXPartner.Tests
             string setupLog = Environment.GetEnvironmentVariable("HOME") + "/neo10PartnerSetup.txt";
             string[] files = Directory.GetFiles(upgrade).Concat(new[] { setupLog, SpecialFolder.GetIETempFolder() + "/MCI.txt",
                 PartnerPath.GetUserProgramConfigPathD().Replace('\\', '/') + "/UpgradeSetting.config" }).ToArray();
-            byte[][] found = files.Select(f => File.Exists(f) ? File.ReadAllBytes(f) : null).ToArray();
             int ran = File.Exists(setupLog) ? File.ReadAllLines(setupLog).Length : 0;
             int[] upgraders = midaTra.ProcessNames.ByName("neo10PartnerUpgrade").Select(p => p.Id).ToArray();
             int Run(string cmd, string args)
@@ -281,6 +287,7 @@ namespace neoXPartner.Tests
             Assert.Equal(0, Run("mount", "--bind " + Path.Combine(dir, "hosts") + " /etc/hosts"));
             Process server = null;
             string said = null;
+            using (ConfigFiles.At(files))
             try
             {
                 server = Process.Start(new ProcessStartInfo(Path.Combine(ServerTests.binDir, "../../../../stubs/updateserver/start")) { UseShellExecute = false, RedirectStandardError = true });
@@ -305,9 +312,6 @@ namespace neoXPartner.Tests
                 Run("umount", "/etc/hosts");
                 foreach (Process p in midaTra.ProcessNames.ByName("neo10PartnerUpgrade").Where(p => !upgraders.Contains(p.Id))) p.Kill();
                 foreach (string f in Directory.GetFiles(upgrade).Except(files)) File.Delete(f);
-                for (int i = 0; i < files.Length; i++)
-                    if (found[i] != null) File.WriteAllBytes(files[i], found[i]);
-                    else File.Delete(files[i]);
             }
         }
 
