@@ -79,8 +79,8 @@ namespace neoXPartner
             {
                 isAutoSet = true;
 
-                // The maxima come first, as in NumberOption: a value above the previous item's
-                // maximum threw and left isAutoSet set, so no later edit reached an option.
+                // The maxima are set before the values, as in NumberOption, so a value up to this option's
+                // length fits.
                 valueNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
                 minNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
                 maxNumericUpDown.Maximum = (decimal)(Math.Pow(10, op.length) - 1);
