@@ -13,8 +13,8 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Jobs 62, 64, 72, 74-77: the preset list's print, the data checks, the printer options and the data tab's
-    // managers (print-log definitions, label stock, shared images, custom fonts).
+    // Jobs 64, 72, 74-77: the data checks, the printer options and the data tab's managers (print-log definitions,
+    // label stock, shared images, custom fonts).
     [Collection(PartnerWindow.Name)]
     public class DataJobTests : WindowTests
     {

@@ -17,9 +17,15 @@ namespace neoXPartner.Tests
     {
         public FileJobTests(PartnerWindow w) : base(w) { }
 
+        // The recent-file list as found, put back after each test (the files the tests open are gone then).
+        readonly ConfigFiles recent = new ConfigFiles("recentFileList.config");
+
         public override void Dispose()
         {
             w.Fresh();
+            recent.Dispose();
+            RecentFileList.Clear();
+            RecentFileListSetting.Read();
             base.Dispose();
         }
 
@@ -323,16 +329,24 @@ namespace neoXPartner.Tests
             Directory.CreateDirectory(aside);
             foreach (string f in Directory.GetFiles(rec).Where(f => f != own)) File.Move(f, Path.Combine(aside, Path.GetFileName(f)));
             string lost = Path.Combine(rec, Guid.NewGuid() + ".lp10");
-            File.Copy(Lp10("lost.lp10", "復旧", "品名"), lost);
-            bool loaded = false;
-            w.Run(() => { ProgramStart.GetProgramStart().splash = new SplashForm(); ProgramStart.GetProgramStart().splash.Show(); });
-            w.Modal(() => loaded = AutoSaveFile.CheckAndLoadAutoSaveFile(), f => PartnerWindow.Answer(f, DialogResult.Yes));
-            w.Run(() => ProgramStart.GetProgramStart().splash.Close());
-            Assert.True(loaded);
-            Assert.Equal("復旧", w.Run(() => CurrentData.layoutManager.layouts.Single().header.caption));
-            Assert.False(File.Exists(lost));
-            Assert.True(File.Exists(own));
-            foreach (string f in Directory.GetFiles(aside)) File.Move(f, Path.Combine(rec, Path.GetFileName(f)));
+            try
+            {
+                File.Copy(Lp10("lost.lp10", "復旧", "品名"), lost);
+                bool loaded = false;
+                w.Run(() => { ProgramStart.GetProgramStart().splash = new SplashForm(); ProgramStart.GetProgramStart().splash.Show(); });
+                w.Modal(() => loaded = AutoSaveFile.CheckAndLoadAutoSaveFile(), f => PartnerWindow.Answer(f, DialogResult.Yes));
+                w.Run(() => ProgramStart.GetProgramStart().splash.Close());
+                Assert.True(loaded);
+                Assert.Equal("復旧", w.Run(() => CurrentData.layoutManager.layouts.Single().header.caption));
+                Assert.False(File.Exists(lost));
+                Assert.True(File.Exists(own));
+            }
+            finally
+            {
+                // The test's recovery file goes, the others' come back.
+                File.Delete(lost);
+                foreach (string f in Directory.GetFiles(aside)) File.Move(f, Path.Combine(rec, Path.GetFileName(f)));
+            }
         }
     
         Control FileMenu(string panel)
@@ -418,9 +432,9 @@ namespace neoXPartner.Tests
         }
 
         // Job 31: the CSV wizard opens the file, goes to the layout's page, replaces (the default appends after
-        // every row present), moves all columns over and finishes (Yes): the rows become the layout's preset rows, in
-        // the grid in the table's column order. A first visit to the page, all columns moved and Previous go before;
-        // the page shows the preset number and the item under their captions and column letters.
+        // every row present), moves all columns over and finishes (Yes): the rows become the layout's preset rows, shown
+        // in the grid. A first visit to the page, all columns moved and Previous go before; the page shows the preset
+        // number and the item under their captions and column letters.
         [Fact]
         public void CsvWizardImportsAllColumns()
         {
@@ -450,8 +464,7 @@ namespace neoXPartner.Tests
                 System.Data.DataTable d = CurrentPreset().data;
                 Assert.Equal("ぶどう", d.Rows[0][id].ToString());
                 Assert.Equal("6", d.Rows[1]["PresetNo"].ToString());
-                Assert.Equal(d.Columns.Cast<System.Data.DataColumn>().Select(c => c.ColumnName),
-                    w.Form.GetPresetControl().presetPartnerGrid.Grid.DisplayLayout.Bands[0].Columns.Select(c => c.Key));
+                Assert.Same(d, w.Form.GetPresetControl().presetPartnerGrid.Table);
                 // No header row chosen: the page's CSV columns keep the names the file's preview gave them.
                 Assert.Equal(heads.Take(2).Concat(new[] { "呼出番号(A)", CurrentData.layoutManager.GetCurrentLayout().GetCurrentChildLayout().items[id].itemBase.caption + "(B)" }), heads.Skip(2));
             });

@@ -11,8 +11,8 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Jobs 57-64: the preset list of the current layout (the grid beside the label), the all-preset list, tables
-    // and the data checks.
+    // Jobs 57-61, 63: the preset list of the current layout (the grid beside the label), the all-preset list and
+    // tables.
     [Collection(PartnerWindow.Name)]
     public class PresetJobTests : WindowTests
     {
@@ -168,7 +168,7 @@ namespace neoXPartner.Tests
                     LayoutJobTests.Mouse(g, "OnMouseMove", second.Right + 20, second.Y + 5);
                 });
                 Assert.True(ServerTests.WaitFor(() => w.Run(() => Grid.presetPartnerGrid.Drag), 5000));
-                Assert.Equal(Cursors.Hand, w.Run(() => g.Cursor));
+                Assert.Equal(Cursors.Hand, w.Run(() => Grid.presetPartnerGrid.Cursor));
             }
             finally
             {

@@ -75,7 +75,8 @@ namespace neoXPartner.Tests
         }
     }
 
-    // Jobs 75-95: data settings, options, the dev and pro tabs' tools and help.
+    // Jobs 83-85, 91, 95: the dev tab's upgrade pack, APK wrap and app install, the pro tab's screen capture and the
+    // version info.
     [Collection(PartnerWindow.Name)]
     public class ToolJobTests : WindowTests
     {
@@ -159,25 +160,38 @@ namespace neoXPartner.Tests
         public void ScreenCaptureIsSavedResizedAsPngAndWebp()
         {
             string imgDir = (PartnerPath.GetCommonProgramPath() + @"\img").Replace('\\', '/');
+            // The capture's files in img and imgGet, or the folders if the capture made them, are removed after.
+            string[] folders = { imgDir, imgDir + "Get" };
+            bool[] had = folders.Select(Directory.Exists).ToArray();
             DateTime start = DateTime.Now.AddSeconds(-1);
             string said = null;
-            using (new ConfigFiles("adb.config"))
-            using (new Edition(ProgramAddVer.Dev))
+            try
             {
-                AdbSetting.cmd_pullfile = "pull /sdcard/screen.png";
-                AdbSetting.cmd_screencap_file_path = dir;
-                AdbSetting.cmd_isShowImg = false;
-                AdbSetting.Write();
-                w.Modal(() => PartnerWindow.Click(Ribbon.pro, "screenCapButton"),
-                    f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
-            }
+                using (new ConfigFiles("adb.config"))
+                using (new Edition(ProgramAddVer.Dev))
+                {
+                    AdbSetting.cmd_pullfile = "pull /sdcard/screen.png";
+                    AdbSetting.cmd_screencap_file_path = dir;
+                    AdbSetting.cmd_isShowImg = false;
+                    AdbSetting.Write();
+                    w.Modal(() => PartnerWindow.Click(Ribbon.pro, "screenCapButton"),
+                        f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+                }
 
-            Assert.Equal("画面キャプチャーしました。", said);
-            string png = Array.Find(Directory.GetFiles(imgDir, "*.png"), f => File.GetLastWriteTime(f) >= start);
-            using (Bitmap b = new Bitmap(png))
-                Assert.Equal(new Size(AdbSetting.cmd_screencap_width, AdbSetting.cmd_screencap_height), b.Size);
-            Assert.True(File.Exists(Path.ChangeExtension(png, ".webp")));
-            Assert.True(File.Exists(Path.Combine(dir, Path.GetFileNameWithoutExtension(png) + ".webp")));
+                Assert.Equal("画面キャプチャーしました。", said);
+                string png = Array.Find(Directory.GetFiles(imgDir, "*.png"), f => File.GetLastWriteTime(f) >= start);
+                using (Bitmap b = new Bitmap(png))
+                    Assert.Equal(new Size(AdbSetting.cmd_screencap_width, AdbSetting.cmd_screencap_height), b.Size);
+                Assert.True(File.Exists(Path.ChangeExtension(png, ".webp")));
+                Assert.True(File.Exists(Path.Combine(dir, Path.GetFileNameWithoutExtension(png) + ".webp")));
+            }
+            finally
+            {
+                AdbSetting.Read();
+                for (int i = 0; i < folders.Length; i++)
+                    if (!had[i]) { if (Directory.Exists(folders[i])) Directory.Delete(folders[i], true); }
+                    else foreach (string f in Directory.GetFiles(folders[i]).Where(f => File.GetLastWriteTime(f) >= start)) File.Delete(f);
+            }
         }
 
         [Fact]
