@@ -134,6 +134,20 @@ namespace neoXPartner
 
                         if (mutex_file.WaitOne())
                         {
+                            // Under Mono an exception that leaves an event handler shows the unhandled-exception dialog, as
+                            // .NET does by default: Abort closes the forms and ends the program, Ignore goes on.
+                            if (Type.GetType("Mono.Runtime") != null)
+                            {
+                                Application.ThreadException += (s, e) =>
+                                {
+                                    using (ThreadExceptionDialog d = new ThreadExceptionDialog(e.Exception))
+                                    {
+                                        if (d.ShowDialog() != DialogResult.Abort) return;
+                                    }
+                                    Application.Exit();
+                                    Environment.Exit(0);
+                                };
+                            }
                             StartForm(pargs.openFileName);
                             mutex_file.ReleaseMutex();
                         }
