@@ -119,9 +119,12 @@ namespace neoXPartner
                 MainFormNeoX p = MainFormNeoX.GetForm();
                 p.Cursor = Cursors.WaitCursor;
 
+                // A given name (a recent file) is read even when it no longer exists, so that its failure
+                // removes it from the list and is shown, as the start dialog does.
+                bool given = fileName != null;
                 fileName = fileName ?? SelectAFileToOpen();
                 p.GetLayoutControl().HideAllSelectLayout();
-                if (!string.IsNullOrEmpty(fileName) && File.Exists(fileName))
+                if (!string.IsNullOrEmpty(fileName) && (given || File.Exists(fileName)))
                 {
                     DataCenter data = DataCenter.GetData();
 
