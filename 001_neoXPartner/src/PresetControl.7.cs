@@ -181,6 +181,8 @@ namespace neoXPartner
                 presetPartnerGrid.ReadOnly = !p.passwordManager.IsEnableEditPreset();
 
                 SetPresetToGrid(setGridSize);
+                // The rebuilt grid colours the bad cells again, as the insert and delete paths do.
+                InitAllCell(false, false);
 
                 if (!readOnlyPresetCellDC)
                 {
@@ -201,6 +203,7 @@ namespace neoXPartner
                 presetPartnerGrid.ReadOnly = true;
 
                 SetPresetToGrid(setGridSize);
+                InitAllCell(false, false);
                 ReleasePresetGroupColor();
                 //尝试选中之前选中的行
                 ResetPresetGroupRow(curdatas, pre);
@@ -243,6 +246,7 @@ namespace neoXPartner
                             presetPartnerGrid.ContextMenuStrip = onlinePrintContextMenuStrip;
                             presetPartnerGrid.ReadOnly = true;
                             SetPresetToGrid(setGridSize);
+                            InitAllCell(false, false);
                             SetPresetGroupColor();
                         }
                         else
@@ -254,6 +258,7 @@ namespace neoXPartner
                             presetPartnerGrid.ContextMenuStrip = onlinePrintContextMenuStrip;
                             presetPartnerGrid.ReadOnly = true;
                             SetPresetToGrid(setGridSize);
+                            InitAllCell(false, false);
                             if (group != null)
                             {
                                 SetPresetGroupColor(group.group.id);
