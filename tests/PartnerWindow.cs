@@ -133,6 +133,8 @@ namespace neoXPartner.Tests
         public FuncStep ServerStep { get; private set; }
         readonly Thread ui;
         Exception startError;
+        // The user's config files that the window's start, files and close write, put back after the run.
+        readonly ConfigFiles configs;
 
         public PartnerWindow()
         {
@@ -140,6 +142,7 @@ namespace neoXPartner.Tests
             desktopMade = !Directory.Exists(desktop);
             Directory.CreateDirectory(desktop);
             EncodeTransfer et = PartnerInit.Start();
+            configs = new ConfigFiles("recentFileList.config", "fileSetting.config", "viewStyle.config");
             PartnerPath.HoldKey(PartnerPath.guid);
             string start = Path.Combine(dir, "start.lp10");
             PartnerInit.NewLabel(out PartnerData pdata);
@@ -318,6 +321,7 @@ namespace neoXPartner.Tests
             }
             neoXServer.GetServer().Stop();
             AutoSaveFile.ClearAutoSaveFile();
+            configs.Dispose();
             if (desktopMade && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop);
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }
