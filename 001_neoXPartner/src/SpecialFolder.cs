@@ -8,9 +8,9 @@ namespace neoXPartner
     {
         public static string GetIETempFolder()
         {
-            // Mono has no InternetCache folder (""): the temp folder then.
+            // Mono has no InternetCache folder (""): the user's own AppData folder then, as InternetCache is the user's own.
             string path = Environment.GetFolderPath(Environment.SpecialFolder.InternetCache);
-            return path != "" ? path : GetTempFolder();
+            return path != "" ? path : GetAppDataFolder();
         }
 
         public static string GetAppDataFolder()
