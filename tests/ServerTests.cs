@@ -259,11 +259,14 @@ namespace neoXPartner.Tests
 
             closeWith(typeof(ServerManagerForm), "Close");
             click("managerToolStripMenuItem_Click");
+            string config = PartnerPath.GetUserProgramConfigPathS() + @"\Program.config";
             using (new ConfigFiles("Program.config"))
             {
+                // Deleted first, so the file found after is the one the dialog's OK wrote.
+                File.Delete(config);
                 closeWith(typeof(SettingForm), "OK");
                 click("settingToolStripMenuItem_Click");
-                Assert.True(File.Exists(PartnerPath.GetUserProgramConfigPathS() + @"\Program.config"));
+                Assert.True(File.Exists(config));
             }
 
             click("exitServerToolStripMenuItem_Click");

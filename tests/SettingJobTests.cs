@@ -92,7 +92,7 @@ namespace neoXPartner.Tests
                             option = f;
                             // Typed in the box's own text box (its Text setter would hold the value within the range).
                             NumericUpDown ud = Find<NumericUpDown>(f, "autoSaveIntervalNumericUpDown");
-                            ((TextBox)typeof(UpDownBase).GetField("txtView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ud)).Text = "61";
+                            PartnerWindow.Field<TextBox>(ud, "txtView").Text = "61";
                             f.BeginInvoke((MethodInvoker)(() => typeof(Form).GetMethod("ProcessDialogKey", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { Keys.Enter })));
                         },
                         f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); Dialogs.ClickLater(option, "cancelButton"); });
@@ -309,9 +309,9 @@ namespace neoXPartner.Tests
             finally
             {
                 server?.Kill();
-                Run("umount", "/etc/hosts");
                 foreach (Process p in midaTra.ProcessNames.ByName("neo10PartnerUpgrade").Where(p => !upgraders.Contains(p.Id))) p.Kill();
                 foreach (string f in Directory.GetFiles(upgrade).Except(files)) File.Delete(f);
+                Assert.Equal(0, Run("umount", "/etc/hosts"));
             }
         }
 
