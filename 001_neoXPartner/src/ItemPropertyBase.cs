@@ -152,6 +152,8 @@ namespace neoXPartner
             item = it;
             if (oldItem != null) oldItem.Dispose();
             oldItem = it.Copy();
+            // 表示時のデータ元を覚える（SetItemAllChildLayout が入力項目になったかを比べる）
+            LayoutItemBase.oldDataSource = it.itemBase.dataSource;
             et = owner != null && owner.myPData != null ? owner.myPData.et : DataCenter.GetET();
 
             captionTextBox.Text = it.itemBase.caption;
@@ -214,6 +216,8 @@ namespace neoXPartner
                 if (owner != null)
                 {
                     owner.SetItemAllChildLayout(item);
+                    // 次の変更はこのデータ元と比べる
+                    LayoutItemBase.oldDataSource = item.itemBase.dataSource;
                     // 固定データ・計算式の値は選択中のプリセット行と合わせて描き直す
                     item.owner.ResizeAllItemGroup();
                     MainFormNeoX.GetForm().PresetRefreshCurrentLayoutView(false);

@@ -201,6 +201,8 @@ namespace neoXPartner.UI.PartnerControl.Layout
                 if (owner != null)
                 {
                     owner.SetItemAllChildLayout(item);
+                    // 次の変更はこのデータ元と比べる
+                    LayoutItemBase.oldDataSource = item.itemBase.dataSource;
                     owner.RefreshCurrentLayoutView();
                     owner.ResetItemNode(item.owner, item);
                 }

@@ -301,6 +301,9 @@ namespace neoXPartner.UI.PartnerControl.Layout
             }
 
             this.oldBar = (BarcodeItem)bar.Copy();
+            // The data source as loaded: SetItemAllChildLayout compares with it to tell whether
+            // the item has just become an input item.
+            LayoutItemBase.oldDataSource = bar.itemBase.dataSource;
             this.item = bar;
 
             this.et = this.owner.myPData.et;
