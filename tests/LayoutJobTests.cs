@@ -1,6 +1,7 @@
 extern alias partner;
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
@@ -414,6 +415,41 @@ namespace neoXPartner.Tests
                 Assert.Equal("商品コード", bar.item.caption);
                 Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
             });
+        }
+
+        // Job 24 in a layout with two child layouts: property panel edits of input items (a barcode's bar height, a
+        // text's print check box) keep their ids in both children, and Ctrl+S (its question on the empty barcode
+        // data answered OK) writes the file with those ids. The recent-file list is put back after.
+        [Fact]
+        public void PropertyEditsWithTwoChildLayoutsAreSaved()
+        {
+            string file = Path.Combine(dir, "children.lp10");
+            w.Fresh();
+            using (new ConfigFiles("recentFileList.config"))
+            {
+                w.Modal(() => PartnerWindow.Click(Ribbon, "saveButton"), f => PartnerWindow.ChooseFile(f, file));
+                string[] ids = { Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id,
+                    Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single().itemBase.id };
+                LayoutMenu("newChildLayoutToolStripMenuItem_Click");
+                Select(w.Run(() => Current().items[ids[1]]));
+                w.Run(() =>
+                {
+                    w.Form.GetLayoutControl().ShowProperty(null);
+                    PartnerWindow.Find<NumericUpDown>(CreateItemPropertyControl.GetBarcodeProperty(), "barHeightNumericUpDown").UpButton();
+                });
+                Select(w.Run(() => Current().items[ids[0]]));
+                w.Run(() =>
+                {
+                    w.Form.GetLayoutControl().ShowProperty(null);
+                    PartnerWindow.Find<CheckBox>(CreateItemPropertyControl.GetTextProperty(), "printOutCheckBox").Checked = false;
+                });
+                w.Modal(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(w.Form, new object[] { new Message(), Keys.Control | Keys.S }), f => PartnerWindow.Answer(f, DialogResult.OK));
+                List<ChildLayout> saved = PartnerInit.Read(file).layoutManager.layouts.Single().childLayouts;
+                Assert.Equal(2, saved.Count);
+                Assert.All(saved, c => Assert.Equal(ids.OrderBy(id => id), c.items.Select(i => i.itemBase.id).OrderBy(id => id)));
+            }
+            w.Run(() => { RecentFileList.Clear(); RecentFileListSetting.Read(); });
         }
     }
 }
