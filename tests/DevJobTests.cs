@@ -1,9 +1,11 @@
 extern alias partner;
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using partner::neoXPartner;
 using Xunit;
@@ -116,10 +118,19 @@ namespace neoXPartner.Tests
             Assert.Equal(File.ReadAllBytes(js), jsf.js.data);
         }
 
+        // Job 93: the help tab's home page and manual items (in every edition) hand their pages to the desktop.
+        [Fact]
+        public void HelpLinksAreHandedToTheDesktop()
+        {
+            foreach (var (item, url) in new[] { ("homePageToolStripMenuItem", "https://www.vendor.example/"),
+                ("lpHeipToolStripMenuItem", "https://support.vendor.example/manual/neo-10/std/lp"),
+                ("printerToolStripMenuItem", "https://support.vendor.example/manual/neo-10/std/printer") })
+                Assert.Equal(new[] { url }, Opened(() => PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, item).PerformClick()));
+        }
+
         // Jobs 89 and 94: the dev tab's manual button embeds the HTML manual (a zip with its index page) chosen in its
-        // dialog (load, then OK); the help tab's printer manual item extracts it to the user's temp folder and opens
-        // its index page with OpenUrl. No opener is left on PATH meanwhile (Mono looks up xdg-open, gnome-open or
-        // kfmclient there), so no viewer starts: Process.Start fails and OpenUrl shows its error message.
+        // dialog (load, then OK); the help tab's printer manual item extracts it to the user's temp folder and hands
+        // its index page to the desktop.
         [Fact]
         public void HtmlManualIsEmbeddedThenExtractedWithItsIndexPage()
         {
@@ -143,32 +154,42 @@ namespace neoXPartner.Tests
             string temp = PartnerPath.GetUserProgramTempPath().Replace('\\', '/');
             Directory.CreateDirectory(temp);
             string[] before = Directory.GetFileSystemEntries(temp);
-            string path = Environment.GetEnvironmentVariable("PATH");
-            string[] openers = { "xdg-open", "gnome-open", "kfmclient" };
-            string error = null;
             try
             {
-                Environment.SetEnvironmentVariable("PATH", string.Join(":", path.Split(':').Where(d => !openers.Any(o => File.Exists(Path.Combine(d, o))))));
-                w.Modal(() => Ribbon.help.GetType().GetMethod("printerHeipToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ribbon.help, new object[] { null, EventArgs.Empty }),
-                    f => { error = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+                string[] opened = Opened(() => Ribbon.help.GetType().GetMethod("printerHeipToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ribbon.help, new object[] { null, EventArgs.Empty }));
+                string extracted = Directory.GetFileSystemEntries(temp).Except(before).Single(Directory.Exists);
+                Assert.Equal(new[] { Path.Combine(extracted, "index.html") }, opened);
+                Assert.Equal("<html><body>Shelf labels</body></html>", File.ReadAllText(opened[0]));
+            }
+            finally
+            {
+                foreach (string m in Directory.GetFileSystemEntries(temp).Except(before))
+                    if (Directory.Exists(m)) Directory.Delete(m, true); else File.Delete(m);
+            }
+        }
+
+        // What the desktop's opener (xdg-open, as OpenUrl hands on under Mono) is given, one argument a line, while
+        // open runs on the UI thread: a script of that name, first on PATH meanwhile, writes them to a file. An error
+        // message shown instead (OpenUrl's) is answered and is what this gives.
+        string[] Opened(Action open)
+        {
+            string opener = Path.Combine(dir, "xdg-open"), log = Path.Combine(dir, "opened"), path = Environment.GetEnvironmentVariable("PATH"), error = null;
+            File.Delete(log);
+            File.WriteAllText(opener, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + log + ".part' && mv '" + log + ".part' '" + log + "'\n");
+            Process.Start("chmod", "+x " + opener).WaitForExit();
+            Func<Form> message = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            try
+            {
+                Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
+                Dialogs.When(w.Form, () => File.Exists(log) || message() != null, () => { if (message() is Form m) { error = Dialogs.MessageText(m); PartnerWindow.Answer(m, DialogResult.OK); } });
+                w.Run(open);
+                for (int i = 0; i < 100 && !File.Exists(log) && error == null; i++) Thread.Sleep(100);
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
             }
-
-            string[] made = Directory.GetFileSystemEntries(temp).Except(before).ToArray();
-            try
-            {
-                Assert.NotNull(error);
-                string extracted = made.Single(Directory.Exists);
-                Assert.Equal("<html><body>Shelf labels</body></html>", File.ReadAllText(Path.Combine(extracted, "index.html")));
-            }
-            finally
-            {
-                foreach (string m in made)
-                    if (Directory.Exists(m)) Directory.Delete(m, true); else File.Delete(m);
-            }
+            return error != null ? new[] { error } : File.Exists(log) ? File.ReadAllLines(log) : new string[0];
         }
     }
 }

@@ -197,8 +197,10 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             try
             {
                 // A URL, file or folder is handed to the shell. Errors become a message box
-                // instead of propagating.
-                Process.Start(url);
+                // instead of propagating. Mono's Process.Start hands none of them on, so under Mono the
+                // desktop's opener (xdg-open) gets it, a path with / separators.
+                if (Type.GetType("Mono.Runtime") != null) Process.Start("xdg-open", "\"" + url.Replace('\\', '/') + "\"");
+                else Process.Start(url);
             }
             catch (Exception ex)
             {
