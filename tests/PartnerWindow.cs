@@ -133,8 +133,8 @@ namespace neoXPartner.Tests
         public FuncStep ServerStep { get; private set; }
         readonly Thread ui;
         Exception startError;
-        // The user's config files that the window's start, files and close write, put back after the run.
-        readonly ConfigFiles configs;
+        // The user's config and copy files that the window's start, jobs and close write, put back after the run.
+        readonly ConfigFiles configs, otherFiles;
 
         public PartnerWindow()
         {
@@ -143,6 +143,10 @@ namespace neoXPartner.Tests
             Directory.CreateDirectory(desktop);
             EncodeTransfer et = PartnerInit.Start();
             configs = new ConfigFiles("recentFileList.config", "fileSetting.config", "viewStyle.config");
+            otherFiles = ConfigFiles.At(new[] { PartnerPath.GetUserProgramConfigPathD() + @"\OpenFileFormSetting.config",
+                PartnerPath.GetUserProgramConfigPathD() + @"\ProgramStartSetting.config",
+                PartnerPath.GetUserProgramCopyDataPath() + @"\" + ClipboardData.copyDataFile,
+                PartnerPath.GetUserProgramCopyDataPath() + @"\" + ClipboardData.copyLayoutToAnotherDataFile }.Select(f => f.Replace('\\', '/')));
             PartnerPath.HoldKey(PartnerPath.guid);
             string start = Path.Combine(dir, "start.lp10");
             PartnerInit.NewLabel(out PartnerData pdata);
@@ -321,7 +325,10 @@ namespace neoXPartner.Tests
             }
             neoXServer.GetServer().Stop();
             AutoSaveFile.ClearAutoSaveFile();
+            // The run's work folder goes, as the program's end removes it (Program.DeleteUserGUIDPath).
+            try { Directory.Delete(PartnerPath.GetUserProgramGUIDPath().Replace('\\', '/'), true); } catch (IOException) { }
             configs.Dispose();
+            otherFiles.Dispose();
             if (desktopMade && !Directory.EnumerateFileSystemEntries(desktop).Any()) Directory.Delete(desktop);
             try { Directory.Delete(dir, true); } catch (IOException) { }
         }

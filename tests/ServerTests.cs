@@ -211,11 +211,22 @@ namespace neoXPartner.Tests
         {
             string logDir = PartnerPath.GetUserProgramLogPath().Replace('\\', '/');
             DateTime start = DateTime.Now.AddSeconds(-1);
-            StartServer(false, true, " /writelog");
-            Within(() => client.GetPrinters(true));
+            string[] before = Directory.Exists(logDir) ? Directory.GetFiles(logDir) : new string[0];
+            try
+            {
+                StartServer(false, true, " /writelog");
+                Within(() => client.GetPrinters(true));
 
-            Assert.Contains(Directory.GetFiles(logDir, "*_server*.txt"),
-                f => File.GetLastWriteTime(f) >= start && File.ReadAllText(f).Contains("get printer list...start"));
+                Assert.Contains(Directory.GetFiles(logDir, "*_server*.txt"),
+                    f => File.GetLastWriteTime(f) >= start && File.ReadAllText(f).Contains("get printer list...start"));
+            }
+            finally
+            {
+                // The logs of this run go once its server has ended with its neo10Partner.
+                partner?.Kill();
+                WaitFor(() => server == null || server.HasExited, 10000);
+                foreach (string f in Directory.GetFiles(logDir).Except(before)) File.Delete(f);
+            }
         }
 
         [Fact]
