@@ -178,15 +178,18 @@ namespace neoXPartner.Tests
             File.WriteAllText(opener, "#!/bin/sh\nprintf '%s\\n' \"$@\" > '" + log + ".part' && mv '" + log + ".part' '" + log + "'\n");
             Process.Start("chmod", "+x " + opener).WaitForExit();
             Func<Form> message = () => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal && f.Visible);
+            // The watch for the message ends with this call (its timer may not have seen the file before it goes).
+            bool done = false;
             try
             {
                 Environment.SetEnvironmentVariable("PATH", dir + ":" + path);
-                Dialogs.When(w.Form, () => File.Exists(log) || message() != null, () => { if (message() is Form m) { error = Dialogs.MessageText(m); PartnerWindow.Answer(m, DialogResult.OK); } });
+                Dialogs.When(w.Form, () => done || File.Exists(log) || message() != null, () => { if (!done && message() is Form m) { error = Dialogs.MessageText(m); PartnerWindow.Answer(m, DialogResult.OK); } });
                 w.Run(open);
                 for (int i = 0; i < 100 && !File.Exists(log) && error == null; i++) Thread.Sleep(100);
             }
             finally
             {
+                done = true;
                 Environment.SetEnvironmentVariable("PATH", path);
             }
             return error != null ? new[] { error } : File.Exists(log) ? File.ReadAllLines(log) : new string[0];
