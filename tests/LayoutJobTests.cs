@@ -451,5 +451,40 @@ namespace neoXPartner.Tests
             }
             w.Run(() => { RecentFileList.Clear(); RecentFileListSetting.Read(); });
         }
+
+        // Job 24 after a data source change: a barcode made fixed in its property panel loses its preset column when
+        // another item is deleted; made input again it gets its column back, and Ctrl+S (its question on the empty preset
+        // number answered OK) writes the file with the value typed in it. The recent-file list is put back after.
+        [Fact]
+        public void ItemMadeInputAgainGetsItsPresetColumnAndIsSaved()
+        {
+            string file = Path.Combine(dir, "input.lp10");
+            w.Fresh();
+            using (new ConfigFiles("recentFileList.config"))
+            {
+                w.Modal(() => PartnerWindow.Click(Ribbon, "saveButton"), f => PartnerWindow.ChooseFile(f, file));
+                LayoutItemBase bar = Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single();
+                LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
+                Func<string, RadioButton> radio = name => PartnerWindow.Find<RadioButton>(
+                    PartnerWindow.Find<ItemInput>(CreateItemPropertyControl.GetBarcodeProperty(), "itemInput1"), name);
+                Select(bar);
+                w.Run(() => { w.Form.GetLayoutControl().ShowProperty(null); radio("fixRadioButton").Checked = true; });
+                Select(text);
+                w.Run(() => w.Form.method.layoutEdit.DeleteItems());
+                Assert.False(w.Run(() => CurrentPreset().ContainsColumn(bar.itemBase.id)));
+                Select(bar);
+                w.Run(() =>
+                {
+                    w.Form.GetLayoutControl().ShowProperty(null);
+                    radio("inputRadioButton").Checked = true;
+                    CurrentPreset().data.Rows[0][bar.itemBase.id] = "4901234567894";
+                });
+                w.Modal(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(w.Form, new object[] { new Message(), Keys.Control | Keys.S }), f => PartnerWindow.Answer(f, DialogResult.OK));
+                PartnerData saved = PartnerInit.Read(file);
+                Assert.Equal("4901234567894", saved.presetManager.GetPreset(saved.layoutManager.layouts.Single().header.id).data.Rows[0][bar.itemBase.id]);
+            }
+            w.Run(() => { RecentFileList.Clear(); RecentFileListSetting.Read(); });
+        }
     }
 }

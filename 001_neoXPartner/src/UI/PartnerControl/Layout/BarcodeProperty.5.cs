@@ -201,6 +201,14 @@ namespace neoXPartner.UI.PartnerControl.Layout
                 if (owner != null)
                 {
                     owner.SetItemAllChildLayout(item);
+                    // プリセット列のない入力項目（入力になったばかり）は、SetItemAllChildLayout 後の id で列を足し入力順に加える
+                    neoXPartner.Preset pst = item.owner.owner.owner.owner.presetManager.GetPreset(item.owner.owner.header.id);
+                    if (pst != null && item.IsDataSourceInput() && pst.ResetColumn(item.itemBase.id, item.itemBase.caption, true))
+                    {
+                        item.owner.AddInputOrder(item);
+                        IsSavePreset = true;
+                        resetPresetColumnItems.Add(item);
+                    }
                     // 次の変更はこのデータ元と比べる
                     LayoutItemBase.oldDataSource = item.itemBase.dataSource;
                     owner.RefreshCurrentLayoutView();
