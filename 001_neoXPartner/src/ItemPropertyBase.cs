@@ -196,11 +196,11 @@ namespace neoXPartner
             isAutoSet = true;
             try
             {
+                Preset preset = item.owner.owner.owner.owner.presetManager.GetPreset(item.owner.owner.header.id);
                 string cap = captionTextBox.Text.Trim();
                 if (cap != "" && cap != item.itemBase.caption)
                 {
                     item.itemBase.caption = cap;
-                    Preset preset = item.owner.owner.owner.owner.presetManager.GetPreset(item.owner.owner.header.id);
                     if (preset != null && preset.ContainsColumn(item.itemBase.id))
                     {
                         preset.RenameColumn(item.itemBase.id, cap);
@@ -217,8 +217,7 @@ namespace neoXPartner
                 {
                     owner.SetItemAllChildLayout(item);
                     // プリセット列のない入力項目（入力になったばかり）は、SetItemAllChildLayout 後の id で列を足し入力順に加える
-                    Preset pst = item.owner.owner.owner.owner.presetManager.GetPreset(item.owner.owner.header.id);
-                    if (pst != null && item.IsDataSourceInput() && pst.ResetColumn(item.itemBase.id, item.itemBase.caption, true))
+                    if (preset != null && item.IsDataSourceInput() && preset.ResetColumn(item.itemBase.id, item.itemBase.caption, true))
                     {
                         item.owner.AddInputOrder(item);
                         IsSavePreset = true;
