@@ -417,18 +417,38 @@ namespace neoXPartner.Tests
             });
         }
 
+        // Job 24's frame: a fresh file saved as name, edit made, then Ctrl+S (its question on the empty data answered OK);
+        // the file as read back. The recent-file list is put back after.
+        PartnerData SavedAfter(string name, Action edit)
+        {
+            string file = Path.Combine(dir, name);
+            w.Fresh();
+            try
+            {
+                using (new ConfigFiles("recentFileList.config"))
+                {
+                    w.Modal(() => PartnerWindow.Click(Ribbon, "saveButton"), f => PartnerWindow.ChooseFile(f, file));
+                    edit();
+                    w.Modal(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .Invoke(w.Form, new object[] { new Message(), Keys.Control | Keys.S }), f => PartnerWindow.Answer(f, DialogResult.OK));
+                    return PartnerInit.Read(file);
+                }
+            }
+            finally
+            {
+                w.Run(() => { RecentFileList.Clear(); RecentFileListSetting.Read(); });
+            }
+        }
+
         // Job 24 in a layout with two child layouts: property panel edits of input items (a barcode's bar height, a
-        // text's print check box) keep their ids in both children, and Ctrl+S (its question on the empty barcode
-        // data answered OK) writes the file with those ids. The recent-file list is put back after.
+        // text's print check box) keep their ids in both children, and Ctrl+S writes the file with those ids.
         [Fact]
         public void PropertyEditsWithTwoChildLayoutsAreSaved()
         {
-            string file = Path.Combine(dir, "children.lp10");
-            w.Fresh();
-            using (new ConfigFiles("recentFileList.config"))
+            string[] ids = null;
+            PartnerData saved = SavedAfter("children.lp10", () =>
             {
-                w.Modal(() => PartnerWindow.Click(Ribbon, "saveButton"), f => PartnerWindow.ChooseFile(f, file));
-                string[] ids = { Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id,
+                ids = new[] { Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id,
                     Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single().itemBase.id };
                 LayoutMenu("newChildLayoutToolStripMenuItem_Click");
                 Select(w.Run(() => Current().items[ids[1]]));
@@ -443,27 +463,22 @@ namespace neoXPartner.Tests
                     w.Form.GetLayoutControl().ShowProperty(null);
                     PartnerWindow.Find<CheckBox>(CreateItemPropertyControl.GetTextProperty(), "printOutCheckBox").Checked = false;
                 });
-                w.Modal(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(w.Form, new object[] { new Message(), Keys.Control | Keys.S }), f => PartnerWindow.Answer(f, DialogResult.OK));
-                List<ChildLayout> saved = PartnerInit.Read(file).layoutManager.layouts.Single().childLayouts;
-                Assert.Equal(2, saved.Count);
-                Assert.All(saved, c => Assert.Equal(ids.OrderBy(id => id), c.items.Select(i => i.itemBase.id).OrderBy(id => id)));
-            }
-            w.Run(() => { RecentFileList.Clear(); RecentFileListSetting.Read(); });
+            });
+            List<ChildLayout> children = saved.layoutManager.layouts.Single().childLayouts;
+            Assert.Equal(2, children.Count);
+            Assert.All(children, c => Assert.Equal(ids.OrderBy(id => id), c.items.Select(i => i.itemBase.id).OrderBy(id => id)));
         }
 
         // Job 24 after a data source change: a barcode made fixed in its property panel loses its preset column when
-        // another item is deleted; made input again it gets its column back, and Ctrl+S (its question on the empty preset
-        // number answered OK) writes the file with the value typed in it. The recent-file list is put back after.
+        // another item is deleted; made input again it gets its column back, and Ctrl+S writes the file with the value
+        // typed in it.
         [Fact]
         public void ItemMadeInputAgainGetsItsPresetColumnAndIsSaved()
         {
-            string file = Path.Combine(dir, "input.lp10");
-            w.Fresh();
-            using (new ConfigFiles("recentFileList.config"))
+            LayoutItemBase bar = null;
+            PartnerData saved = SavedAfter("input.lp10", () =>
             {
-                w.Modal(() => PartnerWindow.Click(Ribbon, "saveButton"), f => PartnerWindow.ChooseFile(f, file));
-                LayoutItemBase bar = Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single();
+                bar = Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single();
                 LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
                 Func<string, RadioButton> radio = name => PartnerWindow.Find<RadioButton>(
                     PartnerWindow.Find<ItemInput>(CreateItemPropertyControl.GetBarcodeProperty(), "itemInput1"), name);
@@ -479,12 +494,8 @@ namespace neoXPartner.Tests
                     radio("inputRadioButton").Checked = true;
                     CurrentPreset().data.Rows[0][bar.itemBase.id] = "4901234567894";
                 });
-                w.Modal(() => typeof(Control).GetMethod("ProcessCmdKey", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(w.Form, new object[] { new Message(), Keys.Control | Keys.S }), f => PartnerWindow.Answer(f, DialogResult.OK));
-                PartnerData saved = PartnerInit.Read(file);
-                Assert.Equal("4901234567894", saved.presetManager.GetPreset(saved.layoutManager.layouts.Single().header.id).data.Rows[0][bar.itemBase.id]);
-            }
-            w.Run(() => { RecentFileList.Clear(); RecentFileListSetting.Read(); });
+            });
+            Assert.Equal("4901234567894", saved.presetManager.GetPreset(saved.layoutManager.layouts.Single().header.id).data.Rows[0][bar.itemBase.id]);
         }
     }
 }
