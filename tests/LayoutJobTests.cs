@@ -398,6 +398,45 @@ namespace neoXPartner.Tests
                 form.Close();
             });
         }
+
+        // Job 46, style Neo7: the floating property window closed with its × (disposed) keeps LayoutControl's
+        // panel alive, so the next double-click on the item in the item tree shows that panel in a new window.
+        [Fact]
+        public void ClosedPropertyWindowShowsThePanelAgain()
+        {
+            w.Fresh();
+            Place(AddItemStatus.AddBarcodeJan13, 60, 60);
+            MainUISetting.ItemPropertyStyle style = w.Run(() => MainUISetting.itemPropertyStyle);
+            Action dclick = () => w.Run(() =>
+            {
+                TreeView tree = PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
+                typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
+            });
+            using (new ConfigFiles("MainUI.config"))
+                try
+                {
+                    w.Run(() => MainUISetting.itemPropertyStyle = MainUISetting.ItemPropertyStyle.Neo7);
+                    dclick();
+                    PropertyForm form = w.Run(() => w.Form.GetLayoutControl().propertyForm);
+                    Control panel = w.Run(() => form.GetPropertyControl());
+                    Assert.IsType<BarcodeProperty>(panel);
+                    w.Run(() => form.Close());
+                    dclick();
+                    w.Run(() =>
+                    {
+                        PropertyForm again = w.Form.GetLayoutControl().propertyForm;
+                        Assert.True(form.IsDisposed && again.Visible);
+                        Assert.False(panel.IsDisposed);
+                        Assert.Same(panel, again.GetPropertyControl());
+                        again.Close();
+                    });
+                }
+                finally
+                {
+                    w.Run(() => MainUISetting.itemPropertyStyle = style);
+                }
+        }
     
         // Job 46: the property panel of a placed barcode takes a new name (Enter) and a rotation into the item.
         [Fact]

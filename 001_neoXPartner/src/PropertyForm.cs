@@ -82,7 +82,8 @@ namespace neoXPartner
 
 			if (MainUISetting.itemPropertyStyle == MainUISetting.ItemPropertyStyle.Neo7)
 			{
-				//neo7にもまだ終了ボタンがないので残しておきます。
+				// Neo7's × closes and disposes the form: the hosted panel is LayoutControl's shared one, so it is taken out first.
+				RemovePropertyControl();
 			}	
 			else if (e.CloseReason == CloseReason.UserClosing)
 			{
