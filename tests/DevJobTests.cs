@@ -129,8 +129,8 @@ namespace neoXPartner.Tests
         }
 
         // Jobs 89 and 94: the dev tab's manual button embeds the HTML manual (a zip with its index page) chosen in its
-        // dialog (load, then OK); the help tab's printer manual item extracts it to the user's temp folder and hands
-        // its index page to the desktop.
+        // dialog (load, then OK); the help tab's user's manual item, shown as its submenu opens, extracts it to the
+        // user's temp folder and hands its index page to the desktop.
         [Fact]
         public void HtmlManualIsEmbeddedThenExtractedWithItsIndexPage()
         {
@@ -156,7 +156,9 @@ namespace neoXPartner.Tests
             string[] before = Directory.GetFileSystemEntries(temp);
             try
             {
-                string[] opened = Opened(() => Ribbon.help.GetType().GetMethod("printerHeipToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(Ribbon.help, new object[] { null, EventArgs.Empty }));
+                // The manuals' submenu opened as a user opens it, then its now shown user's manual item clicked.
+                ToolStripMenuItem mine = PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "printerHeipToolStripMenuItem");
+                string[] opened = Opened(() => { PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "helpToolStripMenuItem").ShowDropDown(); Assert.True(mine.Visible); mine.PerformClick(); });
                 string extracted = Directory.GetFileSystemEntries(temp).Except(before).Single(Directory.Exists);
                 Assert.Equal(new[] { Path.Combine(extracted, "index.html") }, opened);
                 Assert.Equal("<html><body>Shelf labels</body></html>", File.ReadAllText(opened[0]));

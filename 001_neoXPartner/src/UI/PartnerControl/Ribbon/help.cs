@@ -56,8 +56,8 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             var data = DataCenter.GetData();
 
             var currentPartnerData = data.GetCurrentPartnerData();
-            // This runs on each opening, so the item is hidden every time the submenu appears.
-            printerHeipToolStripMenuItem.Visible = false;
+            // This runs on each opening, so the item is shown only while the current data has a manual.
+            printerHeipToolStripMenuItem.Visible = currentPartnerData.manual.manual.IsWriteFile();
         }
 
         private void homePageToolStripMenuItem_Click(object sender, EventArgs e)
