@@ -133,18 +133,26 @@ namespace neoXPartner.Tests
         }
 
         // Job 47: clone doubles the selection; copy then paste adds a copy; cut removes it and a paste brings it back.
+        // Cut of the first item (its preset column not the last): each grid column still shows its own column's values.
         [Fact]
         public void CloneCopyCutAndPasteItems()
         {
             w.Fresh();
-            Place(AddItemStatus.AddText, 60, 60);
+            LayoutItemBase first = Place(AddItemStatus.AddText, 60, 60).Single();
             Click(Ribbon.start, "cloneButton");
             Assert.Equal(2, w.Run(() => Current().items.Count()));
             Click(Ribbon.start, "copyButton");
             Click(Ribbon.start, "pasteButton");
             Assert.Equal(3, w.Run(() => Current().items.OfType<TextItem>().Count()));
+            w.Run(() => { foreach (LayoutItemBase i in Current().items) CurrentPreset().data.Rows[0][i.itemBase.id] = i.itemBase.id; });
+            Select(first);
             Click(Ribbon.start, "cutButton");
             Assert.Equal(2, w.Run(() => Current().items.Count()));
+            w.Run(() =>
+            {
+                DataGridView g = w.Form.GetPresetControl().presetPartnerGrid.Grid;
+                Assert.All(g.Columns.Cast<DataGridViewColumn>(), c => Assert.Equal(CurrentPreset().data.Rows[0][c.DataPropertyName], g.Rows[0].Cells[c.Index].Value));
+            });
             Click(Ribbon.start, "pasteButton");
             Assert.Equal(3, w.Run(() => Current().items.Count()));
         }
@@ -469,33 +477,42 @@ namespace neoXPartner.Tests
             Assert.All(children, c => Assert.Equal(ids.OrderBy(id => id), c.items.Select(i => i.itemBase.id).OrderBy(id => id)));
         }
 
-        // Job 24 after a data source change: a barcode made fixed in its property panel loses its preset column when
-        // another item is deleted; made input again it gets its column back, and Ctrl+S writes the file with the value
-        // typed in it.
+        // Job 24 after a data source change: a barcode and a text made fixed in their property panels lose their preset
+        // columns when another item is deleted; made input again they get their columns back, and Ctrl+S writes the
+        // file with the values typed in them.
         [Fact]
         public void ItemMadeInputAgainGetsItsPresetColumnAndIsSaved()
         {
-            LayoutItemBase bar = null;
+            LayoutItemBase bar = null, fixedText = null;
             PartnerData saved = SavedAfter("input.lp10", () =>
             {
                 bar = Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single();
+                fixedText = Place(AddItemStatus.AddText, 160, 60).Single();
                 LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
-                Func<string, RadioButton> radio = name => PartnerWindow.Find<RadioButton>(
-                    PartnerWindow.Find<ItemInput>(CreateItemPropertyControl.GetBarcodeProperty(), "itemInput1"), name);
-                Select(bar);
-                w.Run(() => { w.Form.GetLayoutControl().ShowProperty(null); radio("fixRadioButton").Checked = true; });
+                Func<LayoutItemBase, string, RadioButton> radio = (item, name) => PartnerWindow.Find<RadioButton>(item is BarcodeItem
+                    ? PartnerWindow.Find<ItemInput>(CreateItemPropertyControl.GetBarcodeProperty(), "itemInput1")
+                    : PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput"), name);
+                foreach (LayoutItemBase item in new[] { bar, fixedText })
+                {
+                    Select(item);
+                    w.Run(() => { w.Form.GetLayoutControl().ShowProperty(null); radio(item, "fixRadioButton").Checked = true; });
+                }
                 Select(text);
                 w.Run(() => w.Form.method.layoutEdit.DeleteItems());
-                Assert.False(w.Run(() => CurrentPreset().ContainsColumn(bar.itemBase.id)));
-                Select(bar);
-                w.Run(() =>
+                Assert.False(w.Run(() => CurrentPreset().ContainsColumn(bar.itemBase.id) || CurrentPreset().ContainsColumn(fixedText.itemBase.id)));
+                foreach (LayoutItemBase item in new[] { bar, fixedText })
                 {
-                    w.Form.GetLayoutControl().ShowProperty(null);
-                    radio("inputRadioButton").Checked = true;
-                    CurrentPreset().data.Rows[0][bar.itemBase.id] = "4901234567894";
-                });
+                    Select(item);
+                    w.Run(() =>
+                    {
+                        w.Form.GetLayoutControl().ShowProperty(null);
+                        radio(item, "inputRadioButton").Checked = true;
+                        CurrentPreset().data.Rows[0][item.itemBase.id] = item == bar ? "4901234567894" : "りんご";
+                    });
+                }
             });
-            Assert.Equal("4901234567894", saved.presetManager.GetPreset(saved.layoutManager.layouts.Single().header.id).data.Rows[0][bar.itemBase.id]);
+            System.Data.DataRow row = saved.presetManager.GetPreset(saved.layoutManager.layouts.Single().header.id).data.Rows[0];
+            Assert.Equal(new object[] { "4901234567894", "りんご" }, new[] { row[bar.itemBase.id], row[fixedText.itemBase.id] });
         }
     }
 }

@@ -847,14 +847,16 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         // Bound columns follow the source's properties in the source's order: a column of an earlier source or under an old
-        // name goes, a new one comes at its place (Mono can't insert a column, so the ones from there on are added again).
+        // name goes, a new one comes at its place (Mono can't insert a column, and keeps a column bound by its property's
+        // index, so the ones from a new or a removed column on are added again).
         private void SyncSchema()
         {
             ITypedList tl = base.DataSource as ITypedList;
             if (tl == null) return;
             PropertyDescriptorCollection props = tl.GetItemProperties(null);
+            int removed = Columns.Count;
             for (int i = Columns.Count - 1; i >= 0; i--)
-                if (!string.IsNullOrEmpty(Columns[i].DataPropertyName) && props.Find(Columns[i].DataPropertyName, false) == null) Columns.RemoveAt(i);
+                if (!string.IsNullOrEmpty(Columns[i].DataPropertyName) && props.Find(Columns[i].DataPropertyName, false) == null) { Columns.RemoveAt(i); removed = i; }
             List<DataGridViewColumn> want = new List<DataGridViewColumn>();
             foreach (PropertyDescriptor pd in props)
             {
@@ -863,7 +865,7 @@ namespace Infragistics.Win.UltraWinGrid
                 want.Add(c);
             }
             int k = 0;
-            while (k < want.Count && k < Columns.Count && Columns[k] == want[k]) k++;
+            while (k < removed && k < want.Count && k < Columns.Count && Columns[k] == want[k]) k++;
             for (int i = Columns.Count - 1; i >= k; i--) if (want.Contains(Columns[i])) Columns.RemoveAt(i);
             for (int i = k; i < want.Count; i++) Columns.Add(want[i]);
         }
