@@ -204,11 +204,12 @@ namespace neoXPartner.Tests
         }
 
         // Job 22: the file menu's open panel lists an opened file; its button opens it, its lock pins it, and the pin is
-        // kept in the setting and shown when the menu is opened again.
+        // kept in the setting and shown when the menu is opened again. A listed file deleted meanwhile: its button
+        // says it can't be opened and drops it, and the file that stays open keeps its lock.
         [Fact]
         public void RecentFileButtonOpensAndPins()
         {
-            string file = Lp10("recent.lp10", "最近", "品名");
+            string file = Lp10("recent.lp10", "最近", "品名"), gone = Lp10("gone.lp10", "消えた", "品名");
             Control first = PartnerWindow.Find<partner::neoXPartner.UI.PartnerControl.PartnerTab>(Ribbon, "partnerTab1").header.firstButton;
             // The menu opened as a user opens it, and the file's button in its open panel.
             Func<FileButton> button = () =>
@@ -216,7 +217,7 @@ namespace neoXPartner.Tests
                 PartnerWindow.Click(first);
                 return FileMenu("openControl").Controls[0].Controls.OfType<FileButton>().Single(b => b.file.name == file);
             };
-            w.Run(() => Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err));
+            w.Run(() => Assert.True(w.Form.method.fileEdit.ReadFile(gone, out string err) && w.Form.method.fileEdit.ReadFile(file, out err), err));
             w.Fresh();
             w.Run(() =>
             {
@@ -231,6 +232,16 @@ namespace neoXPartner.Tests
                 Assert.False(RecentFileList.IsLockedFile(file));
                 PartnerWindow.Find<ContextMenuStrip>(first, "menu").Close();
             });
+
+            File.Delete(gone);
+            string said = null;
+            w.Modal(() => { PartnerWindow.Click(first); PartnerWindow.Click(FileMenu("openControl").Controls[0].Controls.OfType<FileButton>().Single(b => b.file.name == gone)); },
+                f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            Assert.StartsWith("File open error", said);
+            w.Run(() => Assert.DoesNotContain(gone, RecentFileList.GetFileNames()));
+            Assert.Equal(file, w.Run(() => OpenFileManager.currentFileName));
+            // Written as a second 001's "in use" check writes (OpenFileManager.IsEnableWrite), which the lock refuses.
+            Assert.Throws<IOException>(() => File.OpenWrite(file).Close());
         }
     
         // Job 23: a file dropped on the window replaces the current file (mode 1) or adds its layouts (mode 2).

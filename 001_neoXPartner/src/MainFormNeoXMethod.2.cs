@@ -171,6 +171,8 @@ namespace neoXPartner
                 DataCenter data = DataCenter.GetData();
 
                 err = "";
+                // The file whose lock this call released, locked again if the read fails while it is still open.
+                string unlocked = "";
 
                 try
                 {
@@ -181,7 +183,7 @@ namespace neoXPartner
                         // writable therefore opens without taking a lock.
                         bool b = OpenFileManager.IsEnableWrite(fileName, true);
 
-                        OpenFileManager.UnlockCurrentFile();
+                        if (OpenFileManager.UnlockCurrentFile()) unlocked = OpenFileManager.currentFileName;
 
                         neoXFile xf = new neoXFile();
                         bool isEncrypt;
@@ -255,7 +257,7 @@ namespace neoXPartner
                     {
                         bool b = OpenFileManager.IsEnableWrite(fileName, true);
 
-                        OpenFileManager.UnlockCurrentFile();
+                        if (OpenFileManager.UnlockCurrentFile()) unlocked = OpenFileManager.currentFileName;
 
                         neo7File xf = new neo7File();
                         xf.Read(fileName, data.et);
@@ -342,6 +344,11 @@ namespace neoXPartner
                     pdata.fontManager.ReloadDLLUserAndCustomFont();
 
                     MainFormNeoX.GetForm().ResetRibbonToolBarButton();
+
+                    if (unlocked == OpenFileManager.currentFileName)
+                    {
+                        OpenFileManager.LockCurrentFile();
+                    }
 
                     err = ex.Message;
                     return false;

@@ -62,19 +62,19 @@ namespace neoXPartner
                 fsLock = null;
             }
         }
-        public static void UnlockCurrentFile()
+        public static bool UnlockCurrentFile()
         {
-            UnlockFile(OpenFileManager.currentFileName);
+            return UnlockFile(OpenFileManager.currentFileName);
         }
         /// <summary>
         /// Only closes the handle when the name matches the locked stream's full path, so a path
-        /// differing in form or case leaves the lock in place.
+        /// differing in form or case leaves the lock in place. Returns whether it was released.
         /// </summary>
-        public static void UnlockFile(string fileName)
+        public static bool UnlockFile(string fileName)
         {
-            if (string.IsNullOrEmpty(fileName)) return;
-            if (fsLock == null) return;
-            if (fileName != fsLock.Name) return;
+            if (string.IsNullOrEmpty(fileName)) return false;
+            if (fsLock == null) return false;
+            if (fileName != fsLock.Name) return false;
             try
             {
                 if (fsLock != null)
@@ -84,6 +84,7 @@ namespace neoXPartner
                 }
             }
             catch { };
+            return true;
         }
         #endregion
         /// <summary>
