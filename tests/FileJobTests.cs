@@ -93,6 +93,24 @@ namespace neoXPartner.Tests
             });
         }
 
+        // Job 21 for a file that another process holds (a lock as another 001's): the open warns that it is in use and
+        // opens it.
+        [Fact]
+        public void FileHeldByAnotherProcessOpensWithItsWarning()
+        {
+            string file = Lp10("held.lp10", "使用中", "品名"), said = null;
+            w.Fresh();
+            System.Diagnostics.ProcessStartInfo lockIt = new System.Diagnostics.ProcessStartInfo("flock", "-s \"" + file + "\" -c 'echo held; sleep 60'") { UseShellExecute = false, RedirectStandardOutput = true };
+            using (System.Diagnostics.Process other = System.Diagnostics.Process.Start(lockIt))
+            {
+                other.StandardOutput.ReadLine();
+                w.Modal(() => Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err), f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+                other.Kill();
+            }
+            Assert.Equal("File read only 2", said);
+            Assert.Equal(file, w.Run(() => OpenFileManager.currentFileName));
+        }
+
         // An .lp7 in the layout neo7File/neo7Data read (big-endian): the 512-byte file header, then sections of a
         // 64-byte header and their data: a layout (header and one text item record), its label, a table, a
         // setting and the partner data (empty).
@@ -240,8 +258,8 @@ namespace neoXPartner.Tests
             Assert.StartsWith("File open error", said);
             w.Run(() => Assert.DoesNotContain(gone, RecentFileList.GetFileNames()));
             Assert.Equal(file, w.Run(() => OpenFileManager.currentFileName));
-            // Written as a second 001's "in use" check writes (OpenFileManager.IsEnableWrite), which the lock refuses.
-            Assert.Throws<IOException>(() => File.OpenWrite(file).Close());
+            // Another process's exclusive lock, as a second 001's "in use" check (OpenFileManager.IsEnableWrite) takes it, is refused.
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start("flock", "-n -x \"" + file + "\" true")) { p.WaitForExit(); Assert.Equal(1, p.ExitCode); }
         }
     
         // Job 23: a file dropped on the window replaces the current file (mode 1) or adds its layouts (mode 2).

@@ -55,6 +55,7 @@ namespace neoXPartner
                 // FileShare.Read lets others read but not write; if the open fails, no lock is
                 // held and no error is raised.
                 FileStream fs = File.Open(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.Read);
+                Flock(fs, 1);
                 fsLock = fs;
             }
             catch
@@ -86,6 +87,14 @@ namespace neoXPartner
             catch { };
             return true;
         }
+        // Mono keeps a FileShare within its own process: there the lock also holds a shared flock (1), which another
+        // process's write check meets with an exclusive one (2), not waiting (4).
+        private static bool Flock(FileStream fs, int operation)
+        {
+            return Type.GetType("Mono.Runtime") == null || flock((int)fs.SafeFileHandle.DangerousGetHandle(), operation | 4) == 0;
+        }
+        [System.Runtime.InteropServices.DllImport("libc")]
+        private static extern int flock(int fd, int operation);
         #endregion
         /// <summary>
         /// Returns true for an empty name and for the file this process itself holds locked, since
@@ -105,7 +114,9 @@ namespace neoXPartner
                 // OpenWrite creates the file if absent, so a probe on a new path would leave an
                 // empty file; it is deleted again below.
                 FileStream fs = File.OpenWrite(fileName);
+                bool held = !Flock(fs, 2);
                 fs.Close();
+                if (held) throw new IOException(fileName);
                 //元々無かったファイルなら削除
                 if (!isExists)
                 {
