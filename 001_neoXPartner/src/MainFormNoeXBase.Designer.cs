@@ -128,11 +128,14 @@ namespace neoXPartner
                     case Keys.S | Keys.Control:
                         //保存文件
                         MainFormNeoX.GetForm().method.fileEdit.SaveFile();
-                        break;
+                        // handled: no char of the key follows for the grid's Save As flag to swallow
+                        PartnerUltraGrid.isSaveAsFile = false;
+                        return true;
                     case Keys.S | Keys.Shift | Keys.Control:
                         //另存为文件
                         MainFormNeoX.GetForm().method.fileEdit.SaveFileAsNewFile("");
-                        break;
+                        PartnerUltraGrid.isSaveAsFile = false;
+                        return true;
                 }
             }
             return base.ProcessCmdKey(ref msg, keyData);
