@@ -135,6 +135,9 @@ namespace neoXPartner.Tests
         public void HtmlManualIsEmbeddedThenExtractedWithItsIndexPage()
         {
             PartnerData pdata = w.Fresh();
+            // The manuals' submenu opened as a user opens it.
+            ToolStripMenuItem mine = PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "printerHeipToolStripMenuItem"), manuals = PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "helpToolStripMenuItem");
+            w.Run(() => { manuals.ShowDropDown(); Assert.False(mine.Visible); manuals.HideDropDown(); });
             string zip = Path.Combine(dir, "manual.zip");
             using (Ionic.Zip.ZipFile z = new Ionic.Zip.ZipFile())
             {
@@ -156,9 +159,8 @@ namespace neoXPartner.Tests
             string[] before = Directory.GetFileSystemEntries(temp);
             try
             {
-                // The manuals' submenu opened as a user opens it, then its now shown user's manual item clicked.
-                ToolStripMenuItem mine = PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "printerHeipToolStripMenuItem");
-                string[] opened = Opened(() => { PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "helpToolStripMenuItem").ShowDropDown(); Assert.True(mine.Visible); mine.PerformClick(); });
+                // The submenu opened again, then its now shown user's manual item clicked.
+                string[] opened = Opened(() => { manuals.ShowDropDown(); Assert.True(mine.Visible); mine.PerformClick(); });
                 string extracted = Directory.GetFileSystemEntries(temp).Except(before).Single(Directory.Exists);
                 Assert.Equal(new[] { Path.Combine(extracted, "index.html") }, opened);
                 Assert.Equal("<html><body>Shelf labels</body></html>", File.ReadAllText(opened[0]));

@@ -100,12 +100,16 @@ namespace neoXPartner.Tests
         {
             string file = Lp10("held.lp10", "使用中", "品名"), said = null;
             w.Fresh();
-            System.Diagnostics.ProcessStartInfo lockIt = new System.Diagnostics.ProcessStartInfo("flock", "-s \"" + file + "\" -c 'echo held; sleep 60'") { UseShellExecute = false, RedirectStandardOutput = true };
+            // The shell holds the lock on its own descriptor and becomes the sleep, so killing it frees the lock.
+            System.Diagnostics.ProcessStartInfo lockIt = new System.Diagnostics.ProcessStartInfo("sh", "-c 'exec 9<\"" + file + "\"; flock -s 9; echo held; exec sleep 60'") { UseShellExecute = false, RedirectStandardOutput = true };
             using (System.Diagnostics.Process other = System.Diagnostics.Process.Start(lockIt))
             {
-                other.StandardOutput.ReadLine();
-                w.Modal(() => Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err), f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
-                other.Kill();
+                try
+                {
+                    other.StandardOutput.ReadLine();
+                    w.Modal(() => Assert.True(w.Form.method.fileEdit.ReadFile(file, out string err), err), f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+                }
+                finally { other.Kill(); }
             }
             Assert.Equal("File read only 2", said);
             Assert.Equal(file, w.Run(() => OpenFileManager.currentFileName));
@@ -218,6 +222,27 @@ namespace neoXPartner.Tests
                 Assert.Equal("産地", tbl.header.caption);
                 Assert.Equal("静岡", tbl.table.Rows[0]["産地名"]);
                 Assert.Equal("20,21", CurrentData.commData.jan13_4);
+            });
+        }
+
+        // Job 21 for a corrupt .lp7: the open button says it can't be opened, and a good file opens after it (the old
+        // format's byte order is set back also when its read throws).
+        [Fact]
+        public void CorruptLp7FailsAndAGoodFileStillOpens()
+        {
+            string bad = Path.Combine(dir, "bad.lp7"), good = Lp10("good.lp10", "次のラベル", "品名"), said = null;
+            File.WriteAllText(bad, "not a label");
+            w.Fresh();
+            w.Modal(() => PartnerWindow.Click(Ribbon, "openButton"), f =>
+            {
+                PartnerWindow.Find<TextBox>(f, "fileTextBox").Text = bad;
+                PartnerWindow.Click(f, "okButton");
+            }, f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+            Assert.StartsWith("File open error", said);
+            w.Run(() =>
+            {
+                Assert.True(w.Form.method.fileEdit.ReadFile(good, out string err), err);
+                Assert.Equal("次のラベル", CurrentData.layoutManager.GetCurrentLayout().header.caption);
             });
         }
 

@@ -133,7 +133,9 @@ namespace neoXPartner.Tests
         }
 
         // Job 47: clone doubles the selection; copy then paste adds a copy; cut removes it and a paste brings it back.
-        // Cut of the first item (its preset column not the last): each grid column still shows its own column's values.
+        // Cut of the first item (its preset column not the last, its cell the active one, an input order set, after an
+        // undo and redo): each grid column still shows its own column's values, the others keep their order, and the
+        // pasted item (under the freed id) gets the active cell and its place in the input order.
         [Fact]
         public void CloneCopyCutAndPasteItems()
         {
@@ -143,18 +145,38 @@ namespace neoXPartner.Tests
             Assert.Equal(2, w.Run(() => Current().items.Count()));
             Click(Ribbon.start, "copyButton");
             Click(Ribbon.start, "pasteButton");
+            // Undo and redo of the paste: the grid is bound to the preset table the undo history gives back.
+            Click(Ribbon, "undoButton");
+            Click(Ribbon, "redoButton");
             Assert.Equal(3, w.Run(() => Current().items.OfType<TextItem>().Count()));
             w.Run(() => { foreach (LayoutItemBase i in Current().items) CurrentPreset().data.Rows[0][i.itemBase.id] = i.itemBase.id; });
+            // The last item moved to the top of the input order in its dialog.
+            w.Modal(() => PartnerWindow.Click(Ribbon.layout, "setInputOrderButton"), f =>
+            {
+                DataGridView grid = PartnerWindow.Find<DataGridView>(f, "inputDataGridView");
+                grid.ClearSelection();
+                grid.Rows[2].Selected = true;
+                PartnerWindow.Click(f, "upButton");
+                PartnerWindow.Click(f, "upButton");
+                PartnerWindow.Click(f, "okButton");
+            });
+            DataGridView g = w.Run(() => w.Form.GetPresetControl().presetPartnerGrid.Grid);
+            Func<List<string>> shown = () => w.Run(() => g.Columns.Cast<DataGridViewColumn>().Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name).ToList());
+            List<string> order = shown();
+            Assert.Equal(first.itemBase.id, order[1]);
+            w.Run(() => w.Form.GetPresetControl().SelectColumn(first.itemBase.id));
             Select(first);
             Click(Ribbon.start, "cutButton");
             Assert.Equal(2, w.Run(() => Current().items.Count()));
+            w.Run(() => Assert.All(g.Columns.Cast<DataGridViewColumn>(), c => Assert.Equal(CurrentPreset().data.Rows[0][c.DataPropertyName], g.Rows[0].Cells[c.Index].Value)));
+            Assert.Equal(order.Where(id => id != first.itemBase.id), shown());
+            Click(Ribbon.start, "pasteButton");
             w.Run(() =>
             {
-                DataGridView g = w.Form.GetPresetControl().presetPartnerGrid.Grid;
-                Assert.All(g.Columns.Cast<DataGridViewColumn>(), c => Assert.Equal(CurrentPreset().data.Rows[0][c.DataPropertyName], g.Rows[0].Cells[c.Index].Value));
+                Assert.Equal(3, Current().items.Count());
+                Assert.Equal(first.itemBase.id, g.CurrentCell.OwningColumn.Name);
             });
-            Click(Ribbon.start, "pasteButton");
-            Assert.Equal(3, w.Run(() => Current().items.Count()));
+            Assert.Equal(w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()), shown());
         }
 
         // Job 48: align left brings both to the leftmost x, align top to the topmost y; equal width gives the first's width.

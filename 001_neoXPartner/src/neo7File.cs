@@ -32,15 +32,18 @@ namespace neoXPartner
             neo7FileEnum fileEnum = neo7FileHeader.GetFileHeaderEnum(file);
 
             PartnerBuffer buff = PartnerBuffer.MakeAPartnerBuffer(file);
-            Read(buff, et, fileEnum);
-            // The buffer is not disposed and the endian setting is not restored if reading throws.
-            // This happens, for example, when a section's size runs past the end of the file.
-            buff.Dispose();
-
-            fileName = file;
-
-            // データの格納方式を戻しておく
-            VarToByte.DataEndian = DataEndian.LittleEndian;
+            try
+            {
+                Read(buff, et, fileEnum);
+                fileName = file;
+            }
+            finally
+            {
+                // The byte order is set back and the buffer freed also when reading throws.
+                // データの格納方式を戻しておく
+                VarToByte.DataEndian = DataEndian.LittleEndian;
+                buff.Dispose();
+            }
         }
 
         private void Read(PartnerBuffer buffer, EncodeTransfer et, neo7FileEnum fe)

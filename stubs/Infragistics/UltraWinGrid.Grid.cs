@@ -848,7 +848,8 @@ namespace Infragistics.Win.UltraWinGrid
 
         // Bound columns follow the source's properties in the source's order: a column of an earlier source or under an old
         // name goes, a new one comes at its place (Mono can't insert a column, and keeps a column bound by its property's
-        // index, so the ones from a new or a removed column on are added again).
+        // index, so the ones from a new or a removed column on are added again; the saved order is put back, and then
+        // holds the columns there are now, so a removed one doesn't take its old place when its name comes again).
         private void SyncSchema()
         {
             ITypedList tl = base.DataSource as ITypedList;
@@ -868,6 +869,8 @@ namespace Infragistics.Win.UltraWinGrid
             while (k < removed && k < want.Count && k < Columns.Count && Columns[k] == want[k]) k++;
             for (int i = Columns.Count - 1; i >= k; i--) if (want.Contains(Columns[i])) Columns.RemoveAt(i);
             for (int i = k; i < want.Count; i++) Columns.Add(want[i]);
+            RestoreOrder();
+            if (savedOrder != null) savedOrder = ColumnsInOrder().ConvertAll(c => c.Name);
         }
 
         protected override void OnColumnAdded(DataGridViewColumnEventArgs e)

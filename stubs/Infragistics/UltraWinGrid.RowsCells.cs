@@ -61,7 +61,7 @@ namespace Infragistics.Win.UltraWinGrid
         internal UltraGridCell CellOf(DataGridViewColumn c)
         {
             UltraGridCell cell;
-            if (!cells.TryGetValue(c.Name, out cell)) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c.Name] = cell; }
+            if (!cells.TryGetValue(c.Name, out cell) || cell.Column.C != c) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c.Name] = cell; }
             return cell;
         }
 
