@@ -151,15 +151,7 @@ namespace neoXPartner.Tests
             Assert.Equal(3, w.Run(() => Current().items.OfType<TextItem>().Count()));
             w.Run(() => { foreach (LayoutItemBase i in Current().items) CurrentPreset().data.Rows[0][i.itemBase.id] = i.itemBase.id; });
             // The last item moved to the top of the input order in its dialog.
-            w.Modal(() => PartnerWindow.Click(Ribbon.layout, "setInputOrderButton"), f =>
-            {
-                DataGridView grid = PartnerWindow.Find<DataGridView>(f, "inputDataGridView");
-                grid.ClearSelection();
-                grid.Rows[2].Selected = true;
-                PartnerWindow.Click(f, "upButton");
-                PartnerWindow.Click(f, "upButton");
-                PartnerWindow.Click(f, "okButton");
-            });
+            InputOrderDialog(2, "upButton", "upButton", "okButton");
             DataGridView g = w.Run(() => w.Form.GetPresetControl().presetPartnerGrid.Grid);
             Func<List<string>> shown = () => w.Run(() => g.Columns.Cast<DataGridViewColumn>().Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name).ToList());
             List<string> order = shown();
@@ -363,20 +355,25 @@ namespace neoXPartner.Tests
             w.Run(() => Assert.NotNull(Layouts().Last().GetChildLayout(StockParam.ChildLayoutStockType.Normal).items[id]));
         }
     
+        // The ribbon's input order dialog with one row selected, then its buttons clicked in turn.
+        void InputOrderDialog(int row, params string[] buttons)
+        {
+            w.Modal(() => PartnerWindow.Click(Ribbon.layout, "setInputOrderButton"), f =>
+            {
+                DataGridView grid = PartnerWindow.Find<DataGridView>(f, "inputDataGridView");
+                grid.ClearSelection();
+                grid.Rows[row].Selected = true;
+                foreach (string button in buttons) PartnerWindow.Click(f, button);
+            });
+        }
+
         // Job 54: in the input order dialog the first item moved down and OK makes it second in the input order.
         [Fact]
         public void InputOrderDialogReordersTheItems()
         {
             List<LayoutItemBase> items = TwoTexts();
             Assert.Equal(items.Select(i => i.itemBase.id), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
-            w.Modal(() => PartnerWindow.Click(Ribbon.layout, "setInputOrderButton"), f =>
-            {
-                DataGridView grid = PartnerWindow.Find<DataGridView>(f, "inputDataGridView");
-                grid.ClearSelection();
-                grid.Rows[0].Selected = true;
-                PartnerWindow.Click(f, "downButton");
-                PartnerWindow.Click(f, "okButton");
-            });
+            InputOrderDialog(0, "downButton", "okButton");
             Assert.Equal(items.Select(i => i.itemBase.id).Reverse(), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
         }
     
