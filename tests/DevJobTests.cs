@@ -137,7 +137,7 @@ namespace neoXPartner.Tests
             PartnerData pdata = w.Fresh();
             // The manuals' submenu opened as a user opens it.
             ToolStripMenuItem mine = PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "printerHeipToolStripMenuItem"), manuals = PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, "helpToolStripMenuItem");
-            w.Run(() => { manuals.ShowDropDown(); Assert.False(mine.Visible); manuals.HideDropDown(); });
+            Assert.False(w.Run(() => { manuals.ShowDropDown(); bool shown = mine.Visible; manuals.HideDropDown(); return shown; }));
             string zip = Path.Combine(dir, "manual.zip");
             using (Ionic.Zip.ZipFile z = new Ionic.Zip.ZipFile())
             {

@@ -3349,11 +3349,14 @@ namespace neoXPartner
         }
         public Dictionary<long, bool> GetErrorDic(string columnKey)
         {
-            if (!this.errCellDics.ContainsKey(columnKey))
+            lock (this.errCellDics)
             {
-                this.errCellDics[columnKey] = new Dictionary<long, bool>();
+                if (!this.errCellDics.ContainsKey(columnKey))
+                {
+                    this.errCellDics[columnKey] = new Dictionary<long, bool>();
+                }
+                return this.errCellDics[columnKey];
             }
-            return this.errCellDics[columnKey];
         }
 
         public Dictionary<string, Dictionary<long, bool>> errCellDics = new Dictionary<string, Dictionary<long, bool>>();

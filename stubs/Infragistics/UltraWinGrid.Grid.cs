@@ -174,7 +174,7 @@ namespace Infragistics.Win.UltraWinGrid
         {
             UltraGridRow w = PeekRow(row);
             UltraGridCell c;
-            return w != null && w.cells.TryGetValue(Columns[col].Name, out c) ? c : null;
+            return w != null && w.cells.TryGetValue(Columns[col].Name, out c) && c.Column.C == Columns[col] ? c : null;
         }
 
         internal void Quiet(Action a)
@@ -847,9 +847,10 @@ namespace Infragistics.Win.UltraWinGrid
         }
 
         // Bound columns follow the source's properties in the source's order: a column of an earlier source or under an old
-        // name goes, a new one comes at its place (Mono can't insert a column, and keeps a column bound by its property's
-        // index, so the ones from a new or a removed column on are added again; the saved order is put back, and then
-        // holds the columns there are now, so a removed one doesn't take its old place when its name comes again).
+        // name goes, a new one comes at its place, or at the end once an order is saved (Mono can't insert a column, and keeps
+        // a column bound by its property's index, so the ones from a new or a removed column on are added again; the saved
+        // order is put back, and then holds the columns there are now, so a removed one doesn't take its old place when its
+        // name comes again).
         private void SyncSchema()
         {
             ITypedList tl = base.DataSource as ITypedList;
