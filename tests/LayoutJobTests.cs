@@ -368,6 +368,8 @@ namespace neoXPartner.Tests
         }
 
         // Job 54: in the input order dialog the first item moved down and OK makes it second in the input order.
+        // A cut of the item now first (the other's column left alone, in order) and a paste put it last in the input
+        // order, and the grid's item columns follow the input order.
         [Fact]
         public void InputOrderDialogReordersTheItems()
         {
@@ -375,6 +377,16 @@ namespace neoXPartner.Tests
             Assert.Equal(items.Select(i => i.itemBase.id), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
             InputOrderDialog(0, "downButton", "okButton");
             Assert.Equal(items.Select(i => i.itemBase.id).Reverse(), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
+            Select(items[1]);
+            Click(Ribbon.start, "cutButton");
+            Click(Ribbon.start, "pasteButton");
+            w.Run(() =>
+            {
+                DataGridView g = w.Form.GetPresetControl().presetPartnerGrid.Grid;
+                Assert.Equal(items.Select(i => i.itemBase.id), Current().GetInputOrder().Select(o => o.id));
+                Assert.Equal(Current().GetInputOrder().Select(o => o.id), g.Columns.Cast<DataGridViewColumn>()
+                    .Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name));
+            });
         }
     
         // Job 55: the settings menu's common tax/decimal dialog, with common use checked, rounding and one
