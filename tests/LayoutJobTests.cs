@@ -477,22 +477,38 @@ namespace neoXPartner.Tests
                 }
         }
     
-        // Job 46: the property panel of a placed barcode takes a new name (Enter) and a rotation into the item.
+        // Job 46: the floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
+        // press travels: the box's PreProcessMessage, then the window's dialog keys) and a rotation into the item.
         [Fact]
         public void PropertyPanelEditsTheItem()
         {
             w.Fresh();
             BarcodeItem bar = (BarcodeItem)Place(AddItemStatus.AddBarcodeJan13, 60, 60).Single();
-            w.Run(() =>
-            {
-                BarcodeProperty panel = CreateItemPropertyControl.GetBarcodeProperty();
-                TextBox caption = PartnerWindow.Find<TextBox>(panel, "captionTextBox");
-                caption.Text = "商品コード";
-                typeof(Control).GetMethod("OnKeyDown", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(caption, new object[] { new KeyEventArgs(Keys.Enter) });
-                PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
-                Assert.Equal("商品コード", bar.item.caption);
-                Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
-            });
+            MainUISetting.ItemPropertyStyle style = w.Run(() => MainUISetting.itemPropertyStyle);
+            using (new ConfigFiles("MainUI.config"))
+                try
+                {
+                    w.Run(() =>
+                    {
+                        MainUISetting.itemPropertyStyle = MainUISetting.ItemPropertyStyle.Neo7;
+                        TreeView tree = PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
+                        typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                            .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
+                        Control panel = w.Form.GetLayoutControl().propertyForm.GetPropertyControl();
+                        TextBox caption = PartnerWindow.Find<TextBox>(panel, "captionTextBox");
+                        caption.Focus();
+                        caption.Text = "商品コード";
+                        Message enter = Message.Create(caption.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
+                        Assert.True(caption.PreProcessMessage(ref enter));
+                        Assert.Equal("商品コード", bar.item.caption);
+                        PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
+                        Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
+                    });
+                }
+                finally
+                {
+                    w.Run(() => { w.Form.GetLayoutControl().propertyForm.Close(); MainUISetting.itemPropertyStyle = style; });
+                }
         }
 
         // Job 24's frame: a fresh file saved as name, edit made, then Ctrl+S (its question on the empty data answered OK);

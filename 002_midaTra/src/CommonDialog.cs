@@ -25,7 +25,9 @@ namespace neoXPartner
             }
             if (keyData == Keys.Enter && isKeyEnter)
             {
-                DoOk();
+                // As an OK button's click, the boxes are validated first (focus stays in the box, so its Validated would
+                // not fire; Mono's Validate() does nothing) and a cancelled validation skips DoOk.
+                if (ValidateChildren()) DoOk();
                 return true;
             }
             return base.ProcessDialogKey(keyData);
