@@ -469,12 +469,15 @@ namespace neoXPartner.Tests
         }
 
         // Job 29: the import panel's layout button takes a file in the open dialog; its layout is added after
-        // the current one with a new id and, as its caption is taken, a caption of its own.
+        // the current one with a new id and, as its caption is taken, a caption of its own. The quick bar's undo
+        // takes it back: the grid's item columns and the item tree are the first layout's again, and a value typed
+        // into a cell (then Return) goes to its preset.
         [Fact]
         public void ImportLayoutButtonAddsTheFilesLayouts()
         {
             w.Fresh();
-            LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60);
+            string text = LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60).Single().itemBase.id;
+            LayoutJobTests.Place(w, AddItemStatus.AddBarcodeJan13, 60, 160);
             Layout cur = w.Run(() => CurrentData.layoutManager.GetCurrentLayout());
             string file = Lp10("import.lp10", w.Run(() => cur.header.caption), "取込品名");
             w.Modal(() => PartnerWindow.Click(FileMenu("importControl"), "importLayoutButton"), f =>
@@ -490,6 +493,26 @@ namespace neoXPartner.Tests
                 Assert.NotEqual(cur.header.caption, added.header.caption);
                 Assert.Equal("取込品名", added.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.Single().itemBase.caption);
                 Assert.NotNull(CurrentData.GetPreset(added.header.id));
+            });
+
+            w.Run(() => PartnerWindow.Click(Ribbon, "undoButton"));
+            PartnerGrid grid = w.Form.GetPresetControl().presetPartnerGrid;
+            PartnerUltraGrid g = grid.Grid;
+            w.Run(() =>
+            {
+                List<string> ids = LayoutJobTests.Current().items.Select(i => i.itemBase.id).OrderBy(i => i).ToList();
+                Assert.Equal(ids, g.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).Where(n => n != "PresetNo" && n != "Preset_Row_Flag").OrderBy(n => n));
+                Assert.Equal(ids, PartnerWindow.Field<ItemTreeEx>(w.Form.GetLayoutControl(), "itemTree").GetItemNodes().Select(n => n.key).OrderBy(n => n));
+                grid.ClearSelected();
+                grid.SetCellState(text, 0, true);
+                // A Save As dialog of an earlier test leaves the grid set to swallow the next key.
+                PartnerUltraGrid.isSaveAsFile = false;
+                Message m = Message.Create(g.Handle, 0x102, (IntPtr)'7', IntPtr.Zero);
+                g.PreProcessMessage(ref m);
+                Control edit = PartnerWindow.Field<Control>(g, "editCtl");
+                m = Message.Create(edit.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
+                edit.PreProcessMessage(ref m);
+                Assert.Equal("7", CurrentPreset().data.Rows[0][text].ToString());
             });
         }
 

@@ -236,6 +236,10 @@ namespace neoXPartner
 
         #region レイアウトの選択
 
+        // ビュー（プリセット・項目一覧・プロパティ）が表示しているレイアウト（ChangeCurrentLayout で合わせたもの）。
+        // 現在のレイアウトのタブを削除したとき（isLoadOrInsertLayout 中）は残ったタブが選ばれてもビューは切り替わらない
+        private int shownLayoutId = -1;
+
         /// <summary>
         /// レイアウト（と子レイアウト、-1 は現在の子レイアウト）を選択する。
         /// 表示が切り替わったときは true（アンドゥの記録は呼び出し側が行う）
@@ -276,7 +280,7 @@ namespace neoXPartner
                 changed = true;
             }
             // タブの切替イベントが来なかった場合（画面の作成前など）も現在のレイアウトを切り替える
-            if (myPData.layoutManager.currentLayoutId != layoutId)
+            if (myPData.layoutManager.currentLayoutId != layoutId || shownLayoutId != layoutId)
             {
                 ChangeCurrentLayout(lyt, cid);
                 changed = true;
@@ -326,6 +330,7 @@ namespace neoXPartner
         {
             int oldId = myPData.layoutManager.currentLayoutId;
             myPData.layoutManager.currentLayoutId = lyt.header.id;
+            shownLayoutId = lyt.header.id;
             if (cid >= 0 && lyt.GetChildLayout(cid) != null)
             {
                 lyt.currentChildLayoutCid = cid;
