@@ -153,22 +153,21 @@ namespace neoXPartner.Tests
             // The last item moved to the top of the input order in its dialog.
             InputOrderDialog(2, "upButton", "upButton", "okButton");
             DataGridView g = w.Run(() => w.Form.GetPresetControl().presetPartnerGrid.Grid);
-            Func<List<string>> shown = () => w.Run(() => g.Columns.Cast<DataGridViewColumn>().Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name).ToList());
-            List<string> order = shown();
+            List<string> order = ItemColumnsShown();
             Assert.Equal(first.itemBase.id, order[1]);
             w.Run(() => w.Form.GetPresetControl().SelectColumn(first.itemBase.id));
             Select(first);
             Click(Ribbon.start, "cutButton");
             Assert.Equal(2, w.Run(() => Current().items.Count()));
             w.Run(() => Assert.All(g.Columns.Cast<DataGridViewColumn>(), c => Assert.Equal(CurrentPreset().data.Rows[0][c.DataPropertyName], g.Rows[0].Cells[c.Index].Value)));
-            Assert.Equal(order.Where(id => id != first.itemBase.id), shown());
+            Assert.Equal(order.Where(id => id != first.itemBase.id), ItemColumnsShown());
             Click(Ribbon.start, "pasteButton");
             w.Run(() =>
             {
                 Assert.Equal(3, Current().items.Count());
                 Assert.Equal(first.itemBase.id, g.CurrentCell.OwningColumn.Name);
             });
-            Assert.Equal(w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()), shown());
+            Assert.Equal(w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()), ItemColumnsShown());
         }
 
         // Job 48: align left brings both to the leftmost x, align top to the topmost y; equal width gives the first's width.
@@ -355,6 +354,13 @@ namespace neoXPartner.Tests
             w.Run(() => Assert.NotNull(Layouts().Last().GetChildLayout(StockParam.ChildLayoutStockType.Normal).items[id]));
         }
     
+        // The preset grid's item columns as shown, left to right.
+        List<string> ItemColumnsShown()
+        {
+            return w.Run(() => w.Form.GetPresetControl().presetPartnerGrid.Grid.Columns.Cast<DataGridViewColumn>()
+                .Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name).ToList());
+        }
+
         // The ribbon's input order dialog with one row selected, then its buttons clicked in turn.
         void InputOrderDialog(int row, params string[] buttons)
         {
@@ -380,13 +386,9 @@ namespace neoXPartner.Tests
             Select(items[1]);
             Click(Ribbon.start, "cutButton");
             Click(Ribbon.start, "pasteButton");
-            w.Run(() =>
-            {
-                DataGridView g = w.Form.GetPresetControl().presetPartnerGrid.Grid;
-                Assert.Equal(items.Select(i => i.itemBase.id), Current().GetInputOrder().Select(o => o.id));
-                Assert.Equal(Current().GetInputOrder().Select(o => o.id), g.Columns.Cast<DataGridViewColumn>()
-                    .Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name));
-            });
+            List<string> inputOrder = w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList());
+            Assert.Equal(items.Select(i => i.itemBase.id), inputOrder);
+            Assert.Equal(inputOrder, ItemColumnsShown());
         }
     
         // Job 55: the settings menu's common tax/decimal dialog, with common use checked, rounding and one
@@ -445,36 +447,50 @@ namespace neoXPartner.Tests
         {
             w.Fresh();
             Place(AddItemStatus.AddBarcodeJan13, 60, 60);
-            MainUISetting.ItemPropertyStyle style = w.Run(() => MainUISetting.itemPropertyStyle);
-            Action dclick = () => w.Run(() =>
+            InNeo7Style(() =>
             {
-                TreeView tree = PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
-                typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
+                DoubleClickFirstItemNode();
+                PropertyForm form = w.Run(() => w.Form.GetLayoutControl().propertyForm);
+                Control panel = w.Run(() => form.GetPropertyControl());
+                Assert.IsType<BarcodeProperty>(panel);
+                w.Run(() => form.Close());
+                DoubleClickFirstItemNode();
+                w.Run(() =>
+                {
+                    PropertyForm again = w.Form.GetLayoutControl().propertyForm;
+                    Assert.True(form.IsDisposed && again.Visible);
+                    Assert.False(panel.IsDisposed);
+                    Assert.Same(panel, again.GetPropertyControl());
+                    again.Close();
+                });
             });
+        }
+
+        // The floating property window's style set to Neo7 for the steps, then the setting put back.
+        void InNeo7Style(Action steps)
+        {
+            MainUISetting.ItemPropertyStyle style = w.Run(() => MainUISetting.itemPropertyStyle);
             using (new ConfigFiles("MainUI.config"))
                 try
                 {
                     w.Run(() => MainUISetting.itemPropertyStyle = MainUISetting.ItemPropertyStyle.Neo7);
-                    dclick();
-                    PropertyForm form = w.Run(() => w.Form.GetLayoutControl().propertyForm);
-                    Control panel = w.Run(() => form.GetPropertyControl());
-                    Assert.IsType<BarcodeProperty>(panel);
-                    w.Run(() => form.Close());
-                    dclick();
-                    w.Run(() =>
-                    {
-                        PropertyForm again = w.Form.GetLayoutControl().propertyForm;
-                        Assert.True(form.IsDisposed && again.Visible);
-                        Assert.False(panel.IsDisposed);
-                        Assert.Same(panel, again.GetPropertyControl());
-                        again.Close();
-                    });
+                    steps();
                 }
                 finally
                 {
                     w.Run(() => MainUISetting.itemPropertyStyle = style);
                 }
+        }
+
+        // The first item's node in the item tree double-clicked, as a user opens its property window.
+        void DoubleClickFirstItemNode()
+        {
+            w.Run(() =>
+            {
+                TreeView tree = PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
+                typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
+            });
         }
     
         // Job 46: the floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
@@ -484,16 +500,13 @@ namespace neoXPartner.Tests
         {
             w.Fresh();
             BarcodeItem bar = (BarcodeItem)Place(AddItemStatus.AddBarcodeJan13, 60, 60).Single();
-            MainUISetting.ItemPropertyStyle style = w.Run(() => MainUISetting.itemPropertyStyle);
-            using (new ConfigFiles("MainUI.config"))
+            InNeo7Style(() =>
+            {
+                DoubleClickFirstItemNode();
                 try
                 {
                     w.Run(() =>
                     {
-                        MainUISetting.itemPropertyStyle = MainUISetting.ItemPropertyStyle.Neo7;
-                        TreeView tree = PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
-                        typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                            .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
                         Control panel = w.Form.GetLayoutControl().propertyForm.GetPropertyControl();
                         TextBox caption = PartnerWindow.Find<TextBox>(panel, "captionTextBox");
                         caption.Focus();
@@ -507,8 +520,9 @@ namespace neoXPartner.Tests
                 }
                 finally
                 {
-                    w.Run(() => { w.Form.GetLayoutControl().propertyForm.Close(); MainUISetting.itemPropertyStyle = style; });
+                    w.Run(() => w.Form.GetLayoutControl().propertyForm.Close());
                 }
+            });
         }
 
         // Job 24's frame: a fresh file saved as name, edit made, then Ctrl+S (its question on the empty data answered OK);

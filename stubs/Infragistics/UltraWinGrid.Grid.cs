@@ -173,8 +173,7 @@ namespace Infragistics.Win.UltraWinGrid
         private UltraGridCell PeekCell(int row, int col)
         {
             UltraGridRow w = PeekRow(row);
-            UltraGridCell c;
-            return w != null && w.cells.TryGetValue(Columns[col].Name, out c) && c.Column.C == Columns[col] ? c : null;
+            return w != null ? w.CachedCell(Columns[col]) : null;
         }
 
         internal void Quiet(Action a)

@@ -58,10 +58,17 @@ namespace Infragistics.Win.UltraWinGrid
             if (height.HasValue && row.Height != height.Value) G.Quiet(() => row.Height = Math.Min(65536, Math.Max(height.Value, row.MinimumHeight)));
         }
 
-        internal UltraGridCell CellOf(DataGridViewColumn c)
+        // The cell kept for column c; none when it was made for a removed column of that name.
+        internal UltraGridCell CachedCell(DataGridViewColumn c)
         {
             UltraGridCell cell;
-            if (!cells.TryGetValue(c.Name, out cell) || cell.Column.C != c) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c.Name] = cell; }
+            return cells.TryGetValue(c.Name, out cell) && cell.Column.C == c ? cell : null;
+        }
+
+        internal UltraGridCell CellOf(DataGridViewColumn c)
+        {
+            UltraGridCell cell = CachedCell(c);
+            if (cell == null) { cell = new UltraGridCell(this, UltraGridColumn.Of(G, c)); cells[c.Name] = cell; }
             return cell;
         }
 
