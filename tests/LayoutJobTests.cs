@@ -317,28 +317,32 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 43: clone adds a copy of the current layout (items, own id and caption); delete removes the current
-        // layout and undo brings it back.
+        // Job 43: clone with presets adds a copy of the current layout (items, own id and caption); delete removes the
+        // source and undo brings it back with its own preset in the grid; redo deletes it again.
         [Fact]
         public void CloneAndDeleteLayout()
         {
             w.Fresh();
-            Place(AddItemStatus.AddText, 60, 60);
+            string id = Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id;
             Layout first = w.Run(() => Current().owner);
-            LayoutMenu("cloneLayoutToolStripMenuItem_Click");
+            LayoutMenu("cloneLayoutAndPresetToolStripMenuItem_Click");
+            Layout clone = w.Run(() => Layouts().Last());
             w.Run(() =>
             {
-                Layout clone = Layouts().Last();
                 Assert.Equal(2, Layouts().Count);
                 Assert.NotEqual(first.header.id, clone.header.id);
                 Assert.NotEqual(first.header.caption, clone.header.caption);
                 Assert.Single(clone.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items);
-                w.Form.GetLayoutControl().SelectLayout(clone.header.id, -1);
+                w.Form.GetLayoutControl().SelectLayout(first.header.id, -1);
             });
             LayoutMenu("deleteLayoutToolStripMenuItem_Click");
-            Assert.Equal(new[] { first }, w.Run(() => Layouts()));
+            Assert.Equal(new[] { clone }, w.Run(() => Layouts()));
             Click(Ribbon, "undoButton");
             Assert.Equal(2, w.Run(() => Layouts().Count));
+            Assert.NotNull(w.Run(() => DataCenter.GetData().GetCurrentPartnerData().GetPreset(first.header.id)));
+            Assert.Equal(new[] { id }, ItemColumnsShown());
+            Click(Ribbon, "redoButton");
+            Assert.Equal(new[] { clone }, w.Run(() => Layouts()));
         }
 
         // Job 44: a layout copied for another instance (files in the user's copy-data folder) is pasted back as a

@@ -59,6 +59,7 @@ namespace neoXPartner
 				{
 					dpst = pst.Copy(false);
 				}
+				dpst.guid = new PartnerGUId();
 			}
 		}
 
