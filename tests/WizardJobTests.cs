@@ -40,20 +40,29 @@ namespace neoXPartner.Tests
 
         // Job 39: the markdown wizard, with the new price (old price shown) style checked besides its first
         // choices, Next to the last page and 終了, replaces the empty layout with a discount layout of those
-        // styles holding discount items.
+        // styles holding discount items, listed in the item tree. Enter on page 1 does not finish the wizard.
         [Fact]
         public void DiscountWizardAddsADiscountLayout()
         {
             w.Fresh();
             DiscountGroupsEnum groups = DiscountGroupsEnum.DISCOUNT_GROUP_NONE;
-            LayoutMenu("newDiscLayoutToolStripMenuItem_Click", f => Through(f, "panel1", page =>
+            LayoutMenu("newDiscLayoutToolStripMenuItem_Click", f =>
             {
-                if (page is Step2 && groups == DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
+                // Enter on page 1, sent through the dialog's key processing, leaves the wizard open.
+                Control box = PartnerWindow.Find<Control>(f, "discLayoutComboBox");
+                box.Focus();
+                Message enter = Message.Create(box.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
+                box.PreProcessMessage(ref enter);
+                Assert.Equal(DialogResult.None, f.DialogResult);
+                Through(f, "panel1", page =>
                 {
-                    PartnerWindow.Find<CheckBox>(page, "newOldCheckBox").Checked = true;
-                    groups = ((Step2)page).Option.group;
-                }
-            }));
+                    if (page is Step2 && groups == DiscountGroupsEnum.DISCOUNT_GROUP_NONE)
+                    {
+                        PartnerWindow.Find<CheckBox>(page, "newOldCheckBox").Checked = true;
+                        groups = ((Step2)page).Option.group;
+                    }
+                });
+            });
             w.Run(() =>
             {
                 Layout l = Layouts().Single();
@@ -62,6 +71,9 @@ namespace neoXPartner.Tests
                 Assert.True((groups & DiscountGroupsEnum.DISCOUNT_GROUP_NEW) != 0);
                 Assert.Equal(groups, l.discount.orDiscountGroups);
                 Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.OfType<DiscountItem>());
+                // The item tree lists the layout's items (all but the hidden input items).
+                Assert.Equal(l.GetCurrentChildLayout().items.Where(i => !i.IsDiscountHideInputItem()).Select(i => i.itemBase.id),
+                    PartnerWindow.Field<ItemTreeEx>(w.Form.GetLayoutControl(), "itemTree").GetItemNodes().Select(n => n.key));
             });
         }
 

@@ -643,6 +643,7 @@ namespace neoXPartner
 
         private void DiscountWizardForm_Load(object sender, EventArgs e)
         {
+            isKeyEnter = false;
             // ModifyOption and Option must be set before the form loads. Modify mode opens on page
             // 2, and page 1 is never checked.
             if (modifyOption)

@@ -156,7 +156,8 @@ namespace neoXPartner
         }
 
         /// <summary>
-        /// レイアウト（cid が -1 なら全子レイアウトとタブ、それ以外はその子レイアウト）のビューを削除する
+        /// レイアウト（cid が -1 なら全子レイアウトとタブ、それ以外はその子レイアウト）のビューを削除する。
+        /// ビューが表示しているレイアウトのビューを全て削除したときは、その表示を忘れる（同じ id で作り直したレイアウトも SelectLayout で合わせる）
         /// </summary>
         public void DeleteLayoutView(int layoutId, int cid = -1)
         {
@@ -168,6 +169,7 @@ namespace neoXPartner
                 }
             }
             if (cid >= 0) return;
+            if (shownLayoutId == layoutId) shownLayoutId = -1;
 
             bool old = isLoadOrInsertLayout;
             isLoadOrInsertLayout = true;
