@@ -491,19 +491,33 @@ namespace neoXPartner.Tests
         {
             w.Run(() =>
             {
-                TreeView tree = PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
+                TreeView tree = ItemTree();
                 typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", BindingFlags.Instance | BindingFlags.NonPublic)
                     .Invoke(tree, new object[] { new TreeNodeMouseClickEventArgs(tree.Nodes[0].Nodes[0], MouseButtons.Left, 2, 0, 0) });
             });
         }
+
+        TreeView ItemTree()
+        {
+            return PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
+        }
+
+        // The item tree's node of the item of id (under its group heading).
+        TreeNode ItemNode(string id)
+        {
+            return ItemTree().Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).OfType<ItemTreeNode>().Single(n => n.key == id);
+        }
     
         // Job 46: the floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
-        // press travels: the box's PreProcessMessage, then the window's dialog keys) and a rotation into the item.
+        // press travels: the box's PreProcessMessage, then the window's dialog keys) and a rotation into the item. Then
+        // a text picked in the item tree gets a name typed without Enter and the quick bar's undo replaces the items:
+        // the typed name is not applied to the replaced text (its node and preset column keep its name, redo stays).
         [Fact]
         public void PropertyPanelEditsTheItem()
         {
             w.Fresh();
-            BarcodeItem bar = (BarcodeItem)Place(AddItemStatus.AddBarcodeJan13, 60, 60).Single();
+            LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
+            BarcodeItem bar = (BarcodeItem)Place(AddItemStatus.AddBarcodeJan13, 60, 160).Single();
             InNeo7Style(() =>
             {
                 DoubleClickFirstItemNode();
@@ -520,6 +534,19 @@ namespace neoXPartner.Tests
                         Assert.Equal("商品コード", bar.item.caption);
                         PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
                         Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
+                        ItemTree().SelectedNode = ItemNode(text.itemBase.id);
+                        caption = PartnerWindow.Find<TextBox>(w.Form.GetLayoutControl().propertyForm.GetPropertyControl(), "captionTextBox");
+                        caption.Focus();
+                        caption.Text = "品名";
+                    });
+                    Click(Ribbon, "undoButton");
+                    w.Run(() =>
+                    {
+                        LayoutItemBase now = Current().items[text.itemBase.id];
+                        Assert.True(PartnerWindow.Find<Control>(Ribbon, "redoButton").Enabled);
+                        Assert.Equal(now.itemBase.caption, ItemNode(now.itemBase.id).Text);
+                        Preset preset = DataCenter.GetData().GetCurrentPartnerData().GetPreset(Current().owner.header.id);
+                        Assert.Equal(now.itemBase.caption, preset.data.Columns[now.itemBase.id].Caption);
                     });
                 }
                 finally

@@ -192,7 +192,8 @@ namespace neoXPartner
 
         public void SetProperty(Control sender, bool isCallOSet = true)
         {
-            if (isAutoSet || item == null || readOnly) return;
+            // 元に戻すで子レイアウトごと置き換わった項目には、パネルに残った編集を書き戻さない
+            if (isAutoSet || item == null || readOnly || !item.owner.owner.childLayouts.Contains(item.owner)) return;
             isAutoSet = true;
             try
             {
