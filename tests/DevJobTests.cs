@@ -84,6 +84,31 @@ namespace neoXPartner.Tests
             Assert.Equal(File.ReadAllBytes(png), pdata.imageManager.GetImage(menu.menu.imageId1).img.bmpData);
         }
 
+        // Job 86: Enter (as a key press travels: the button's PreProcessMessage, then the editor's dialog keys) in the
+        // printer menu editor of a new file, whose boxes are disabled with no entry, runs the OK step: its message.
+        [Fact]
+        public void EnterInThePrinterMenuEditorWithNoEntryRunsTheOkStep()
+        {
+            w.Fresh();
+            string said = null;
+            using (new Edition(ProgramAddVer.Dev))
+                w.Modal(() => PartnerWindow.Click(Ribbon.dev, "printerMenuButton"),
+                    f => f.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        Button load = PartnerWindow.Find<Button>(f, "useDefaultButton");
+                        load.Focus();
+                        Message enter = Message.Create(load.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
+                        // Caught, as one left to the message loop closes every window (without the mend the disabled id
+                        // box's check throws here and no message opens); then closed as Esc closes it (Mono's Close
+                        // validates every box too).
+                        try { load.PreProcessMessage(ref enter); } catch (Exception) { }
+                        PartnerWindow.Answer(f, DialogResult.Cancel);
+                    })),
+                    f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
+
+            Assert.Equal("メニュー項目なし！", said);
+        }
+
         // Job 88: two scripts imported one after the other; deleting the first, second to last, leaves the other.
         [Fact]
         public void JavaScriptFileIsImportedIntoTheDataJSManager()

@@ -203,7 +203,14 @@ namespace neoXPartner.Tests
             PresetRowOne();
             int before = PrintedJobs();
 
-            w.Modal(() => Com.OnlinePrintSinglePreset(), f => PartnerWindow.Click(f, "OkButton"), Go);
+            // Confirmed with Enter in the pages box (its PreProcessMessage, then the dialog's keys), as with OK.
+            w.Modal(() => Com.OnlinePrintSinglePreset(), f =>
+            {
+                NumericUpDown pages = PartnerWindow.Find<NumericUpDown>(f, "pagesNumericUpDown");
+                pages.Focus();
+                Message enter = Message.Create(pages.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
+                Assert.True(pages.PreProcessMessage(ref enter));
+            }, Go);
 
             Assert.Equal(before + 1, PrintedJobs());
         }

@@ -449,8 +449,9 @@ namespace neoXPartner
 
         protected override void DoOk()
         {
-            // Moves focus to the OK button before the dialog closes.
+            // Moves focus to the OK button, then closes with OK (Enter too, as the OK button).
             this.okButton.Focus();
+            this.DialogResult = DialogResult.OK;
         }
 
         /// <summary>

@@ -69,10 +69,11 @@ namespace neoXPartner {
 		
 		protected override void DoOk() {
 			// Moving focus off the up-down controls makes them commit typed text to Value before
-			// it is read.
+			// it is read. Closes with OK, so Enter confirms as the OK button does.
 			this.OkButton.Focus();
 			this.pages = (int)(this.pagesNumericUpDown.Value);
 			this.presetId = (int)(this.presetNumberUpDown.Value);
+			this.DialogResult = DialogResult.OK;
 		}
 		
 		void OnlineOnePresetPrint_Load(object sender, EventArgs e)

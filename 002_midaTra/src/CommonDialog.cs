@@ -26,8 +26,9 @@ namespace neoXPartner
             if (keyData == Keys.Enter && isKeyEnter)
             {
                 // As an OK button's click, the boxes are validated first (focus stays in the box, so its Validated would
-                // not fire; Mono's Validate() does nothing) and a cancelled validation skips DoOk.
-                if (ValidateChildren()) DoOk();
+                // not fire; Mono's Validate() does nothing) and a cancelled validation skips DoOk. Only the enabled,
+                // visible boxes, as .NET's ValidateChildren() (Mono's also takes disabled and hidden ones).
+                if (ValidateChildren(ValidationConstraints.Enabled | ValidationConstraints.Visible)) DoOk();
                 return true;
             }
             return base.ProcessDialogKey(keyData);
