@@ -91,6 +91,7 @@ namespace neoXPartner.Tests
         {
             w.Fresh();
             string said = null;
+            Exception closing = null;
             using (new Edition(ProgramAddVer.Dev))
                 w.Modal(() => PartnerWindow.Click(Ribbon.dev, "printerMenuButton"),
                     f => f.BeginInvoke((MethodInvoker)(() =>
@@ -99,14 +100,18 @@ namespace neoXPartner.Tests
                         load.Focus();
                         Message enter = Message.Create(load.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
                         // Caught, as one left to the message loop closes every window (without the mend the disabled id
-                        // box's check throws here and no message opens); then closed as Esc closes it (Mono's Close
-                        // validates every box too).
+                        // box's check throws here and no message opens); then closed as the title bar's × closes it
+                        // (Mono's Close validates the disabled box too; what it throws goes to ThreadException).
                         try { load.PreProcessMessage(ref enter); } catch (Exception) { }
-                        PartnerWindow.Answer(f, DialogResult.Cancel);
+                        ThreadExceptionEventHandler caught = (s, e) => closing = e.Exception;
+                        Application.ThreadException += caught;
+                        f.Close();
+                        Application.ThreadException -= caught;
                     })),
                     f => { said = Dialogs.MessageText(f); PartnerWindow.Answer(f, DialogResult.OK); });
 
             Assert.Equal("メニュー項目なし！", said);
+            Assert.Null(closing);
         }
 
         // Job 88: two scripts imported one after the other; deleting the first, second to last, leaves the other.

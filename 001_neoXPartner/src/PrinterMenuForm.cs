@@ -1443,6 +1443,8 @@ namespace neoXPartner
 
         private void idNumericUpDown_Validating(object sender, CancelEventArgs e)
         {
+            // Mono's Close validates the disabled box too (an editor with no entry): as .NET, it is not checked.
+            if (!idNumericUpDown.Enabled) return;
             int id = (int)idNumericUpDown.Value;
             // Cancel keeps focus in the box until the value is in 1..Maximum.
             if (id <= 0 || id > idNumericUpDown.Maximum)
