@@ -98,11 +98,10 @@ namespace neoXPartner.Tests
                     {
                         Button load = PartnerWindow.Find<Button>(f, "useDefaultButton");
                         load.Focus();
-                        Message enter = Message.Create(load.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
                         // Caught, as one left to the message loop closes every window (without the mend the disabled id
                         // box's check throws here and no message opens); then closed as the title bar's × closes it
                         // (Mono's Close validates the disabled box too; what it throws goes to ThreadException).
-                        try { load.PreProcessMessage(ref enter); } catch (Exception) { }
+                        try { PartnerWindow.PreProcess(load, PartnerWindow.WM_KEYDOWN, (int)Keys.Enter); } catch (Exception) { }
                         ThreadExceptionEventHandler caught = (s, e) => closing = e.Exception;
                         Application.ThreadException += caught;
                         f.Close();

@@ -502,16 +502,13 @@ namespace neoXPartner.Tests
             {
                 List<string> ids = LayoutJobTests.Current().items.Select(i => i.itemBase.id).OrderBy(i => i).ToList();
                 Assert.Equal(ids, g.Columns.Cast<DataGridViewColumn>().Select(c => c.Name).Where(n => n != "PresetNo" && n != "Preset_Row_Flag").OrderBy(n => n));
-                Assert.Equal(ids, PartnerWindow.Field<ItemTreeEx>(w.Form.GetLayoutControl(), "itemTree").GetItemNodes().Select(n => n.key).OrderBy(n => n));
+                Assert.Equal(ids, LayoutJobTests.ItemNodes(w).Select(n => n.key).OrderBy(n => n));
                 grid.ClearSelected();
                 grid.SetCellState(text, 0, true);
                 // A Save As dialog of an earlier test leaves the grid set to swallow the next key.
                 PartnerUltraGrid.isSaveAsFile = false;
-                Message m = Message.Create(g.Handle, 0x102, (IntPtr)'7', IntPtr.Zero);
-                g.PreProcessMessage(ref m);
-                Control edit = PartnerWindow.Field<Control>(g, "editCtl");
-                m = Message.Create(edit.Handle, 0x100, (IntPtr)Keys.Return, IntPtr.Zero);
-                edit.PreProcessMessage(ref m);
+                PartnerWindow.PreProcess(g, PartnerWindow.WM_CHAR, '7');
+                PartnerWindow.PreProcess(PartnerWindow.Field<Control>(g, "editCtl"), PartnerWindow.WM_KEYDOWN, (int)Keys.Return);
                 Assert.Equal("7", CurrentPreset().data.Rows[0][text].ToString());
             });
         }

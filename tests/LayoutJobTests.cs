@@ -502,10 +502,15 @@ namespace neoXPartner.Tests
             return PartnerWindow.Find<TreeView>(w.Form.GetLayoutControl(), "itemsTreeView");
         }
 
-        // The item tree's node of the item of id (under its group heading).
+        // The item tree's item nodes (under their group headings).
+        internal static List<ItemTreeNode> ItemNodes(PartnerWindow w)
+        {
+            return PartnerWindow.Field<ItemTreeEx>(w.Form.GetLayoutControl(), "itemTree").GetItemNodes();
+        }
+
         TreeNode ItemNode(string id)
         {
-            return ItemTree().Nodes.Cast<TreeNode>().SelectMany(g => g.Nodes.Cast<TreeNode>()).OfType<ItemTreeNode>().Single(n => n.key == id);
+            return ItemNodes(w).Single(n => n.key == id);
         }
     
         // Job 46: the floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
@@ -529,8 +534,7 @@ namespace neoXPartner.Tests
                         TextBox caption = PartnerWindow.Find<TextBox>(panel, "captionTextBox");
                         caption.Focus();
                         caption.Text = "商品コード";
-                        Message enter = Message.Create(caption.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
-                        Assert.True(caption.PreProcessMessage(ref enter));
+                        Assert.True(PartnerWindow.PreProcess(caption, PartnerWindow.WM_KEYDOWN, (int)Keys.Enter));
                         Assert.Equal("商品コード", bar.item.caption);
                         PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
                         Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);

@@ -285,6 +285,15 @@ namespace neoXPartner.Tests
             Field<Button>(dialog, "openSaveButton").PerformClick();
         }
 
+        public const int WM_KEYDOWN = 0x100, WM_CHAR = 0x102;
+
+        // A key message for c as a key press travels: c's PreProcessMessage, then its form's dialog keys.
+        public static bool PreProcess(Control c, int msg, int key)
+        {
+            Message m = Message.Create(c.Handle, msg, (IntPtr)key, IntPtr.Zero);
+            return c.PreProcessMessage(ref m);
+        }
+
         // Closes a modal form (a MessageBox) with the answer given.
         public static void Answer(Form f, DialogResult answer)
         {

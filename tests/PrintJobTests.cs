@@ -208,8 +208,7 @@ namespace neoXPartner.Tests
             {
                 NumericUpDown pages = PartnerWindow.Find<NumericUpDown>(f, "pagesNumericUpDown");
                 pages.Focus();
-                Message enter = Message.Create(pages.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
-                Assert.True(pages.PreProcessMessage(ref enter));
+                Assert.True(PartnerWindow.PreProcess(pages, PartnerWindow.WM_KEYDOWN, (int)Keys.Enter));
             }, Go);
 
             Assert.Equal(before + 1, PrintedJobs());

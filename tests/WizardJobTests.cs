@@ -51,8 +51,7 @@ namespace neoXPartner.Tests
                 // Enter on page 1, sent through the dialog's key processing, leaves the wizard open.
                 Control box = PartnerWindow.Find<Control>(f, "discLayoutComboBox");
                 box.Focus();
-                Message enter = Message.Create(box.Handle, 0x100 /* WM_KEYDOWN */, (IntPtr)Keys.Enter, IntPtr.Zero);
-                box.PreProcessMessage(ref enter);
+                PartnerWindow.PreProcess(box, PartnerWindow.WM_KEYDOWN, (int)Keys.Enter);
                 Assert.Equal(DialogResult.None, f.DialogResult);
                 Through(f, "panel1", page =>
                 {
@@ -73,7 +72,7 @@ namespace neoXPartner.Tests
                 Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items.OfType<DiscountItem>());
                 // The item tree lists the layout's items (all but the hidden input items).
                 Assert.Equal(l.GetCurrentChildLayout().items.Where(i => !i.IsDiscountHideInputItem()).Select(i => i.itemBase.id),
-                    PartnerWindow.Field<ItemTreeEx>(w.Form.GetLayoutControl(), "itemTree").GetItemNodes().Select(n => n.key));
+                    LayoutJobTests.ItemNodes(w).Select(n => n.key));
             });
         }
 
