@@ -365,7 +365,8 @@ namespace neoXPartner.Tests
                 .Where(c => Current().items[c.Name] != null).OrderBy(c => c.DisplayIndex).Select(c => c.Name).ToList());
         }
 
-        // The ribbon's input order dialog with one row selected, then its buttons clicked in turn.
+        // The ribbon's input order dialog with one row selected, then its buttons clicked in turn; with no OK among
+        // them, Enter on the last one (focused, as after a user's click), sent as a key press travels.
         void InputOrderDialog(int row, params string[] buttons)
         {
             w.Modal(() => PartnerWindow.Click(Ribbon.layout, "setInputOrderButton"), f =>
@@ -374,10 +375,15 @@ namespace neoXPartner.Tests
                 grid.ClearSelection();
                 grid.Rows[row].Selected = true;
                 foreach (string button in buttons) PartnerWindow.Click(f, button);
+                if (buttons.Contains("okButton")) return;
+                Control last = PartnerWindow.Find<Control>(f, buttons.Last());
+                last.Focus();
+                PartnerWindow.PreProcess(last, PartnerWindow.WM_KEYDOWN, (int)Keys.Enter);
             });
         }
 
-        // Job 54: in the input order dialog the first item moved down and OK makes it second in the input order.
+        // Job 54: in the input order dialog the first item moved down and Enter on the focused ↓ button makes it second
+        // in the input order.
         // A cut of the item now first (the other's column left alone, in order) and a paste put it last in the input
         // order, and the grid's item columns follow the input order.
         [Fact]
@@ -385,7 +391,7 @@ namespace neoXPartner.Tests
         {
             List<LayoutItemBase> items = TwoTexts();
             Assert.Equal(items.Select(i => i.itemBase.id), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
-            InputOrderDialog(0, "downButton", "okButton");
+            InputOrderDialog(0, "downButton");
             Assert.Equal(items.Select(i => i.itemBase.id).Reverse(), w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()));
             Select(items[1]);
             Click(Ribbon.start, "cutButton");
@@ -514,9 +520,10 @@ namespace neoXPartner.Tests
         }
     
         // Job 46: the floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
-        // press travels: the box's PreProcessMessage, then the window's dialog keys) and a rotation into the item. Then
-        // a text picked in the item tree gets a name typed without Enter and the quick bar's undo replaces the items:
-        // the typed name is not applied to the replaced text (its node and preset column keep its name, redo stays).
+        // press travels: the box's PreProcessMessage, then the window's dialog keys) into the item, and the text and
+        // then the barcode, picked in the item tree, a rotation. Then the barcode, then the text, picked in the item tree
+        // gets a name typed without Enter and the quick bar's undo replaces the items and shows the other's panel: the
+        // typed name is not applied to the replaced item (its node and preset column keep its name, redo stays).
         [Fact]
         public void PropertyPanelEditsTheItem()
         {
@@ -536,22 +543,32 @@ namespace neoXPartner.Tests
                         caption.Text = "商品コード";
                         Assert.True(PartnerWindow.PreProcess(caption, PartnerWindow.WM_KEYDOWN, (int)Keys.Enter));
                         Assert.Equal("商品コード", bar.item.caption);
-                        PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
-                        Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
                         ItemTree().SelectedNode = ItemNode(text.itemBase.id);
-                        caption = PartnerWindow.Find<TextBox>(w.Form.GetLayoutControl().propertyForm.GetPropertyControl(), "captionTextBox");
-                        caption.Focus();
-                        caption.Text = "品名";
+                        PartnerWindow.Find<ComboBox>(w.Form.GetLayoutControl().propertyForm.GetPropertyControl(), "rotateComboBox").SelectedIndex = 1;
+                        ItemTree().SelectedNode = ItemNode(bar.itemBase.id);
+                        PartnerWindow.Find<ComboBox>(panel, "rotateComboBox").SelectedIndex = 1;
+                        Assert.NotEqual(ItemRotate.Rotate0, text.itemBase.printProperty.rotate);
+                        Assert.NotEqual(ItemRotate.Rotate0, bar.itemBase.printProperty.rotate);
                     });
-                    Click(Ribbon, "undoButton");
-                    w.Run(() =>
+                    foreach (string id in new[] { bar.itemBase.id, text.itemBase.id })
                     {
-                        LayoutItemBase now = Current().items[text.itemBase.id];
-                        Assert.True(PartnerWindow.Find<Control>(Ribbon, "redoButton").Enabled);
-                        Assert.Equal(now.itemBase.caption, ItemNode(now.itemBase.id).Text);
-                        Preset preset = DataCenter.GetData().GetCurrentPartnerData().GetPreset(Current().owner.header.id);
-                        Assert.Equal(now.itemBase.caption, preset.data.Columns[now.itemBase.id].Caption);
-                    });
+                        w.Run(() =>
+                        {
+                            ItemTree().SelectedNode = ItemNode(id);
+                            TextBox caption = PartnerWindow.Find<TextBox>(w.Form.GetLayoutControl().propertyForm.GetPropertyControl(), "captionTextBox");
+                            caption.Focus();
+                            caption.Text = "品名";
+                        });
+                        Click(Ribbon, "undoButton");
+                        w.Run(() =>
+                        {
+                            LayoutItemBase now = Current().items[id];
+                            Assert.True(PartnerWindow.Find<Control>(Ribbon, "redoButton").Enabled);
+                            Assert.Equal(now.itemBase.caption, ItemNode(now.itemBase.id).Text);
+                            Preset preset = DataCenter.GetData().GetCurrentPartnerData().GetPreset(Current().owner.header.id);
+                            Assert.Equal(now.itemBase.caption, preset.data.Columns[now.itemBase.id].Caption);
+                        });
+                    }
                 }
                 finally
                 {

@@ -27,7 +27,7 @@ namespace neoXPartner
             {
                 // As an OK button's click, the boxes are validated first (focus stays in the box, so its Validated would
                 // not fire; Mono's Validate() does nothing) and a cancelled validation skips DoOk. Only the enabled,
-                // visible boxes, as .NET's ValidateChildren() (Mono's also takes disabled and hidden ones).
+                // visible boxes: an OK button's click validates only the focused box, which is always enabled and visible.
                 if (ValidateChildren(ValidationConstraints.Enabled | ValidationConstraints.Visible)) DoOk();
                 return true;
             }
