@@ -148,6 +148,26 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "ab", "ab", "ab", "" }, w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(4).Select(r => r[text].ToString()).ToArray()));
         }
 
+        // Issue 45: a placed item's column header reads the item's caption, and after a rename in the header's edit
+        // box (a double-click on the header, a name typed, Return) the new one.
+        [Fact]
+        public void ColumnHeadersReadTheItemCaptions()
+        {
+            w.Fresh();
+            LayoutItemBase item = LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60).Single();
+            PartnerUltraGrid g = w.Run(() => Grid.presetPartnerGrid.Grid);
+            Assert.Equal(item.itemBase.caption, w.Run(() => g.Columns[item.itemBase.id].HeaderText));
+            w.Run(() =>
+            {
+                Rectangle r = g.GetCellDisplayRectangle(g.Columns[item.itemBase.id].Index, -1, false);
+                LayoutJobTests.Mouse(g, "OnMouseDoubleClick", r.X + 5, r.Y + 5);
+                TextBox box = PartnerWindow.Field<TextBox>(Grid.presetPartnerGrid, "columnEdit");
+                box.Text = "NAMEX";
+                PartnerWindow.PreProcess(box, PartnerWindow.WM_KEYDOWN, (int)Keys.Return);
+            });
+            Assert.Equal("NAMEX", w.Run(() => g.Columns[item.itemBase.id].HeaderText));
+        }
+
         // Job 61: rows selected by their headers and held under the mouse, with a group made, take the hand that
         // drags them onto a group node (the drag itself is Mono's X drag loop, which only a real pointer ends).
         [Fact]

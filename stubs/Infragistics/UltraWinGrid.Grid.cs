@@ -849,7 +849,7 @@ namespace Infragistics.Win.UltraWinGrid
         // name goes, a new one comes at its place, or at the end once an order is saved (Mono can't insert a column, and keeps
         // a column bound by its property's index, so the ones from a new or a removed column on are added again; the saved
         // order is put back, and then holds the columns there are now, so a removed one doesn't take its old place when its
-        // name comes again).
+        // name comes again). A table's column shows its caption, read again on each change (a rename's ResetBindings).
         private void SyncSchema()
         {
             ITypedList tl = base.DataSource as ITypedList;
@@ -869,6 +869,10 @@ namespace Infragistics.Win.UltraWinGrid
             while (k < removed && k < want.Count && k < Columns.Count && Columns[k] == want[k]) k++;
             for (int i = Columns.Count - 1; i >= k; i--) if (want.Contains(Columns[i])) Columns.RemoveAt(i);
             for (int i = k; i < want.Count; i++) Columns.Add(want[i]);
+            object list = base.DataSource;
+            while (list is BindingSource) list = ((BindingSource)list).List;
+            DataTable t = (list as DataView)?.Table;
+            foreach (DataGridViewColumn c in want) if (t != null && t.Columns.Contains(c.DataPropertyName)) ColumnOf(c).Header.Caption = t.Columns[c.DataPropertyName].Caption;
             RestoreOrder();
             if (savedOrder != null) savedOrder = ColumnsInOrder().ConvertAll(c => c.Name);
         }
