@@ -148,7 +148,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "ab", "ab", "ab", "" }, w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(4).Select(r => r[text].ToString()).ToArray()));
         }
 
-        // Issue 45: a placed item's column header reads the item's caption, and after a rename in the header's edit
+        // Job 60's grid: a placed item's column header reads the item's caption, and after a rename in the header's edit
         // box (a double-click on the header, a name typed, Return) the new one.
         [Fact]
         public void ColumnHeadersReadTheItemCaptions()
