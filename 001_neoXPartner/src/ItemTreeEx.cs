@@ -119,8 +119,10 @@ namespace neoXPartner
         }
 
         /// <summary>
-        /// Runs on its own thread so that the one-second wait below does not block the UI. It does
-        /// nothing when full editing is not permitted or when a rename is already in progress.
+        /// Runs on its own thread so that the one-second wait below does not block the UI; the edit
+        /// itself begins on the tree's thread (Mono makes the edit box on the thread that calls
+        /// BeginEdit). It does nothing when full editing is not permitted or when a rename is
+        /// already in progress.
         /// </summary>
         void BeginEditThread()
         {
@@ -158,13 +160,16 @@ namespace neoXPartner
                     node = null;
                     return;
                 }
-                // LabelEdit stays on only for this edit. AfterLabelEdit turns it off again and
-                // clears editNodeKey.
-                this.itemsTreeView.LabelEdit = true;
-                editNodeKey = node.key;
-                node.BeginEdit();
-                // Mouse input on the layout view stays off until AfterLabelEdit turns it back on.
-                MainFormNeoX.GetForm().GetLayoutControl().GetLayoutView(clyt.owner.header.id, clyt.cid).SetMouseEnable(false);
+                this.itemsTreeView.Invoke((MethodInvoker)(() =>
+                {
+                    // LabelEdit stays on only for this edit. AfterLabelEdit turns it off again and
+                    // clears editNodeKey.
+                    this.itemsTreeView.LabelEdit = true;
+                    editNodeKey = node.key;
+                    node.BeginEdit();
+                    // Mouse input on the layout view stays off until AfterLabelEdit turns it back on.
+                    MainFormNeoX.GetForm().GetLayoutControl().GetLayoutView(clyt.owner.header.id, clyt.cid).SetMouseEnable(false);
+                }));
             }
             catch
             {
