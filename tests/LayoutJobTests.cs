@@ -667,41 +667,27 @@ namespace neoXPartner.Tests
             Assert.Equal(new object[] { "4901234567894", "りんご" }, new[] { row[bar.itemBase.id], row[fixedText.itemBase.id] });
         }
 
-        // Job 46: a text renamed in the item tree by a slow second click. Its node picked and clicked, then clicked again
-        // 1.3 s later (mouse down and up on the node, as the tree gets a click); once the edit box shows, a name and Enter
-        // are posted to the box as a user's keys arrive (Mono's XplatUI.PostMessage: to the message queue of the thread
-        // that made the box): the item, its node and its preset column take the name.
+        // Job 46 with the clicks and keys a user makes (xdotool, to the test's X display): a text's node in the item tree
+        // clicked, then clicked again 1.5 s later, and once the edit box shows, a name typed and Return: the item, its
+        // node and its preset column take the name.
         [Fact]
         public void SlowSecondClickRenamesTheItemInTheTree()
         {
             w.Fresh();
             string id = Place(AddItemStatus.AddText, 60, 60).Single().itemBase.id;
-            Action click = () => w.Run(() =>
+            System.Drawing.Point node = w.Run(() =>
             {
+                ItemTree().SelectedNode = null;
+                ItemTree().SelectedNode = ItemNode(id);
                 System.Drawing.Rectangle r = ItemNode(id).Bounds;
-                Mouse(ItemTree(), "OnMouseDown", r.X + r.Width / 2, r.Y + r.Height / 2);
-                Mouse(ItemTree(), "OnMouseUp", r.X + r.Width / 2, r.Y + r.Height / 2);
+                return ItemTree().PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
             });
-            w.Run(() => { ItemTree().SelectedNode = null; ItemTree().SelectedNode = ItemNode(id); });
-            click();
-            System.Threading.Thread.Sleep(1300);
-            click();
-            TextBox box = null;
-            for (int i = 0; i < 50 && box == null; i++)
-            {
-                System.Threading.Thread.Sleep(100);
-                box = w.Run(() => ItemTree().Controls.OfType<TextBox>().FirstOrDefault(b => b.Visible));
-            }
-            Assert.NotNull(box);
-            Type msg = typeof(Control).Assembly.GetType("System.Windows.Forms.Msg");
-            MethodInfo post = typeof(Control).Assembly.GetType("System.Windows.Forms.XplatUI").GetMethod("PostMessage",
-                BindingFlags.Static | BindingFlags.NonPublic, null, new[] { typeof(IntPtr), msg, typeof(IntPtr), typeof(IntPtr) }, null);
-            IntPtr handle = w.Run(() => box.Handle);
-            foreach (char c in "Price")
-                post.Invoke(null, new object[] { handle, Enum.ToObject(msg, PartnerWindow.WM_CHAR), (IntPtr)c, IntPtr.Zero });
-            post.Invoke(null, new object[] { handle, Enum.ToObject(msg, PartnerWindow.WM_KEYDOWN), (IntPtr)Keys.Enter, IntPtr.Zero });
-            for (int i = 0; i < 30 && w.Run(() => Current().items[id].itemBase.caption) != "Price"; i++)
-                System.Threading.Thread.Sleep(100);
+            Action<string> xdo = keys => System.Diagnostics.Process.Start("xdotool", keys).WaitForExit();
+            xdo($"mousemove {node.X} {node.Y} click 1 sleep 1.5 click 1");
+            Assert.True(ServerTests.WaitFor(() => w.Run(() => ItemTree().Controls.OfType<TextBox>().Any(b => b.Visible)), 5000));
+            xdo("key ctrl+a type Price");
+            xdo("key Return");
+            ServerTests.WaitFor(() => w.Run(() => Current().items[id].itemBase.caption) == "Price", 3000);
             w.Run(() =>
             {
                 Assert.Equal("Price", Current().items[id].itemBase.caption);
