@@ -359,22 +359,21 @@ namespace neoXPartner.Tests
             PartnerUltraGrid g = w.Form.GetPresetControl().presetPartnerGrid.Grid;
             Func<int, System.Drawing.Point> cell = row => w.Run(() => g.PointToScreen(g.GetCellDisplayRectangle(g.Columns["PresetNo"].Index, row, false).Location));
             Func<string> text = () => w.Run(() => PartnerWindow.Field<TextBox>(g, "editText")?.Text);
-            Action<string> xdo = keys => System.Diagnostics.Process.Start("xdotool", keys).WaitForExit();
             try
             {
-                xdo($"mousemove {cell(0).X + 5} {cell(0).Y + 5} click --repeat 2 1 sleep 0.5 type 120");
+                PartnerWindow.Xdo($"mousemove {cell(0).X + 5} {cell(0).Y + 5} click --repeat 2 1 sleep 0.5 type 120");
                 Assert.True(ServerTests.WaitFor(() => text() == "120", 5000), text());
-                xdo("key ctrl+s");
+                PartnerWindow.Xdo("key ctrl+s");
                 Form save = null;
                 Assert.True(ServerTests.WaitFor(() => (save = w.Run(() => Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Modal))) != null, 10000));
                 w.Run(() => PartnerWindow.ChooseFile(save, file));
                 Assert.False(ServerTests.WaitFor(() => text() != "120", 2000), text());
                 Assert.True(File.Exists(file));
-                xdo($"mousemove {cell(1).X + 5} {cell(1).Y + 5} click 1 sleep 0.5 type 79");
+                PartnerWindow.Xdo($"mousemove {cell(1).X + 5} {cell(1).Y + 5} click 1 sleep 0.5 type 79");
                 Assert.True(ServerTests.WaitFor(() => text() == "79", 5000), text());
             }
             // The editor emptied, Escape ends the edit (leaving "120s" would stop the run at "Check preset no").
-            finally { w.Run(() => PartnerWindow.Field<TextBox>(g, "editText").ResetText()); xdo("key Escape"); ServerTests.WaitFor(() => w.Run(() => PartnerWindow.Field<Control>(g, "editCtl")) == null, 5000); }
+            finally { w.Run(() => PartnerWindow.Field<TextBox>(g, "editText").ResetText()); PartnerWindow.Xdo("key Escape"); ServerTests.WaitFor(() => w.Run(() => PartnerWindow.Field<Control>(g, "editCtl")) == null, 5000); }
         }
 
         // Job 25: closing a changed file asks; Cancel keeps the window open, Yes saves (asking a name) and closes.

@@ -565,8 +565,7 @@ namespace neoXPartner.Tests
                             LayoutItemBase now = Current().items[id];
                             Assert.True(PartnerWindow.Find<Control>(Ribbon, "redoButton").Enabled);
                             Assert.Equal(now.itemBase.caption, ItemNode(now.itemBase.id).Text);
-                            Preset preset = DataCenter.GetData().GetCurrentPartnerData().GetPreset(Current().owner.header.id);
-                            Assert.Equal(now.itemBase.caption, preset.data.Columns[now.itemBase.id].Caption);
+                            Assert.Equal(now.itemBase.caption, CurrentPreset().data.Columns[now.itemBase.id].Caption);
                         });
                     }
                 }
@@ -682,11 +681,10 @@ namespace neoXPartner.Tests
                 System.Drawing.Rectangle r = ItemNode(id).Bounds;
                 return ItemTree().PointToScreen(new System.Drawing.Point(r.X + r.Width / 2, r.Y + r.Height / 2));
             });
-            Action<string> xdo = keys => System.Diagnostics.Process.Start("xdotool", keys).WaitForExit();
-            xdo($"mousemove {node.X} {node.Y} click 1 sleep 1.5 click 1");
+            PartnerWindow.Xdo($"mousemove {node.X} {node.Y} click 1 sleep 1.5 click 1");
             Assert.True(ServerTests.WaitFor(() => w.Run(() => ItemTree().Controls.OfType<TextBox>().Any(b => b.Visible)), 5000));
-            xdo("key ctrl+a type Price");
-            xdo("key Return");
+            PartnerWindow.Xdo("key ctrl+a type Price");
+            PartnerWindow.Xdo("key Return");
             ServerTests.WaitFor(() => w.Run(() => Current().items[id].itemBase.caption) == "Price", 3000);
             w.Run(() =>
             {

@@ -294,6 +294,12 @@ namespace neoXPartner.Tests
             return c.PreProcessMessage(ref m);
         }
 
+        // Clicks and keys as a user makes them: xdotool's commands, to the test's X display.
+        public static void Xdo(string commands)
+        {
+            System.Diagnostics.Process.Start("xdotool", commands).WaitForExit();
+        }
+
         // Closes a modal form (a MessageBox) with the answer given.
         public static void Answer(Form f, DialogResult answer)
         {
