@@ -166,6 +166,8 @@ namespace neoXPartner.Tests
                 PartnerWindow.PreProcess(box, PartnerWindow.WM_KEYDOWN, (int)Keys.Return);
             });
             Assert.Equal("NAMEX", w.Run(() => g.Columns[item.itemBase.id].HeaderText));
+            Assert.Equal("NAMEX", w.Run(() => item.itemBase.caption));
+            Assert.Equal("NAMEX", w.Run(() => LayoutJobTests.ItemNodes(w).Single(n => n.key == item.itemBase.id).Text));
         }
 
         // Job 61: rows selected by their headers and held under the mouse, with a group made, take the hand that
@@ -196,19 +198,24 @@ namespace neoXPartner.Tests
             }
         }
 
+        // Job 61: the all-preset list heads its input columns with the item names and takes its sorted rows back.
         [Fact]
         public void RowsSortedInTheAllPresetListAreTakenBack()
         {
             Rows("10", "9", "100");
+            LayoutItemBase item = LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60).Single();
+            string header = null;
             w.Modal(() => Edit.ManagerPreset(false), f =>
             {
                 PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid");
+                header = grid.Grid.Columns["Item1"].HeaderText;
                 grid.ClearSelected();
                 grid.SetCellState("PresetNo", 0, true);
                 Menu(f, "ascNumberToolStripMenuItem");
                 f.Close();
             });
             Assert.Equal(new[] { "9", "10", "100" }, PresetNos(3));
+            Assert.Equal(item.itemBase.caption, header);
         }
 
         [Fact]

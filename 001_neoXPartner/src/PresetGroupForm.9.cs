@@ -282,8 +282,10 @@ namespace neoXPartner
             for (int i = 1 + headerColumnCount; i < preset.data.Columns.Count; i++)
             {
                 int n = i - 1 - headerColumnCount;
-                presetPartnerGrid.RenameColumn(preset.data.Columns[i].ColumnName, n < inputs.Count ? inputs[n].caption : "");
+                preset.data.Columns[i].Caption = n < inputs.Count ? inputs[n].caption : "";
+                presetPartnerGrid.RenameColumn(preset.data.Columns[i].ColumnName, preset.data.Columns[i].Caption);
             }
+            presetPartnerGrid.UpdateData();
         }
 
         /// <summary>
