@@ -514,7 +514,10 @@ namespace neoXPartner.Tests
             return PartnerWindow.Field<ItemTreeEx>(w.Form.GetLayoutControl(), "itemTree").GetItemNodes();
         }
 
-        TreeNode ItemNode(string id)
+        TreeNode ItemNode(string id) => ItemNode(w, id);
+
+        // The item tree's node of item id.
+        internal static TreeNode ItemNode(PartnerWindow w, string id)
         {
             return ItemNodes(w).Single(n => n.key == id);
         }

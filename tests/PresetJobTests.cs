@@ -167,7 +167,7 @@ namespace neoXPartner.Tests
             });
             Assert.Equal("NAMEX", w.Run(() => g.Columns[item.itemBase.id].HeaderText));
             Assert.Equal("NAMEX", w.Run(() => item.itemBase.caption));
-            Assert.Equal("NAMEX", w.Run(() => LayoutJobTests.ItemNodes(w).Single(n => n.key == item.itemBase.id).Text));
+            Assert.Equal("NAMEX", w.Run(() => LayoutJobTests.ItemNode(w, item.itemBase.id).Text));
         }
 
         // Job 61: rows selected by their headers and held under the mouse, with a group made, take the hand that
