@@ -78,13 +78,13 @@ namespace neoXPartner
 
                 //将启动程序将标准是输出到管道
                 p.Start();
-                // The process is waited on before either stream is read; when output is large
-                // enough to fill a pipe, adb can block on its write and never exit.
-                p.WaitForExit();
+                // Both streams are read to their end before the process is waited on.
+                var errTask = p.StandardError.ReadToEndAsync();
 
                 //输出错误流拦截控制输出内容
                 string outLines = p.StandardOutput.ReadToEnd();
-                string errLines = p.StandardError.ReadToEnd();
+                string errLines = errTask.Result;
+                p.WaitForExit();
                 err = errLines;
 
                 //结束关闭进程
