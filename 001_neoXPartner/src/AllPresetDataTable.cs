@@ -280,9 +280,9 @@ namespace neoXPartner
             });
 
             // Merging in ascending key order restores the original row order. The first chunk is
-            // copied and later chunks are imported after it. If no chunk was read, data stays
-            // null.
-            this.data = null;
+            // copied and later chunks are imported after it. If no chunk was read, data becomes
+            // an empty table with the current schema.
+            this.data = tblDic.Count > 0 ? null : this.data.Clone();
             for (int i = 0; i < tblDic.Count; i++)
             {
                 var tbl = tblDic[i];
@@ -975,7 +975,7 @@ namespace neoXPartner
             for (int i = iend; i >= startIndex; i--)
             {
                 var row = tt.Rows[i];
-                if (row["Preset_Row_Flag"] != null)
+                if (tt.Columns.Contains("Preset_Row_Flag") && !row.IsNull("Preset_Row_Flag"))
                 {
                     var rf = (long)row["Preset_Row_Flag"];
                     this.rowExtsDic.Remove(rf);
