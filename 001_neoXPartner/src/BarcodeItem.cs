@@ -1285,10 +1285,9 @@ namespace neoXPartner
                     {
                         if (yResizeMax <= deltaHByZoom)
                         {
-                            // moduleWidthY is a byte, so the bound of 255 is always true and the
-                            // loop ends only when the measured height exceeds the target. It wraps
-                            // at 255.
-                            while (item.pdf.moduleWidthY <= 255)
+                            // moduleWidthY is a byte, so the loop ends when the measured height
+                            // exceeds the target or when moduleWidthY reaches 255.
+                            while (item.pdf.moduleWidthY < 255)
                             {
                                 item.pdf.moduleWidthY++;
                                 MakeSizeEx(m_data, et);
