@@ -89,7 +89,7 @@ namespace neoXPartner
                 else if (c == '"')
                 {
                     // A quote inside a quoted field looks at the next character: "" gives one
-                    // literal quote, a following ',' closes the field, and a line break closes
+                    // literal quote, a following separator closes the field, and a line break closes
                     // quoting and is stepped back over so the row ends normally.
                     if (splitFLG == true)
                     {
@@ -104,7 +104,7 @@ namespace neoXPartner
                         {
                             sb.Append((c));
                         }
-                        else if (c == ',')
+                        else if (c == separater)
                         {
                             rowArray.Add(sb.ToString());
                             if (beyand && rowArray.Count > maxColumnCount)
