@@ -308,13 +308,12 @@ namespace neoXPartner
 
                 if (lyt.IsNoneLayout())
                 {
-                    layPos++;
-                    if (lyt.header.id == lylist.currentLayoutId)
-                        curLyt = layPos;
-
                     Preset preset = lytMng.owner.GetPreset(lyt.header.id);
                     if (preset != null)
                     {
+                        layPos++;
+                        if (lyt.header.id == lylist.currentLayoutId)
+                            curLyt = layPos;
                         lytList.Add(lyt);
                     }
                 }
