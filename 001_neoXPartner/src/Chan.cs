@@ -63,6 +63,12 @@ namespace neoXPartner
             T res = default(T);
             //GetValue を許可
             isEnableEnqueue = !isClosed;
+            //Put可能待機状態解除
+            lock (lockME2)
+            {
+                if (mreE != null)
+                    mreE.Set();
+            }
 
             while (true)
             {
@@ -78,7 +84,7 @@ namespace neoXPartner
                     //キューにデータが詰まるまで待機
                     lock (lockME1)
                     {
-                        if (mreD != null)
+                        if (mreD != null && !isClosed)
                         {
                             mreD.WaitOne();
                             mreD.Reset();
@@ -88,7 +94,10 @@ namespace neoXPartner
                 else
                 {
                     //現在の容量や、キュー番構造体などからGetValueできるかどうか判断する
-                    res = queue.Dequeue();
+                    lock (queue)
+                    {
+                        res = queue.Dequeue();
+                    }
                     //PutValueできるかを判断する
                     //SetValueはいつでも呼び出されるので、
                     //ManualResetEventは常に解除しておく
@@ -126,15 +135,19 @@ namespace neoXPartner
                     //現在の容量をチェックし、
                     //GetValueが可能であれば、
                     //DA1とDA2を解除しておく
-                    bool f = size <= 0;
-                    //Val変数に値を書き込む
-                    queue.Enqueue(obj);
-                    //現在の容量をチェックし、
-                    if (!(size < capacity))
+                    bool f;
+                    lock (queue)
                     {
-                        //容量いっぱいの場合
-                        //PutValue を許可しない(容量0なら常に入る)
-                        isEnableEnqueue = false;
+                        f = size <= 0;
+                        //Val変数に値を書き込む
+                        queue.Enqueue(obj);
+                        //現在の容量をチェックし、
+                        if (!(size < capacity))
+                        {
+                            //容量いっぱいの場合
+                            //PutValue を許可しない(容量0なら常に入る)
+                            isEnableEnqueue = false;
+                        }
                     }
                     //容量がなかった場合
                     if (f)
