@@ -76,7 +76,7 @@ namespace neoXPartner
                         }
                     }
                 }
-                if (findItem.IsDataSource(DataSource.Formula))
+                if (findItem.IsDataSource(DataSource.Formula) || findItem.IsExtendDataSource(DataSource.Formula))
                 {
                     if (this.formulas.ContainsKey(findItem.itemBase.formulaNo))
                     {
