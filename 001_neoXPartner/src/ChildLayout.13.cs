@@ -334,6 +334,8 @@ namespace neoXPartner{
             }
         }
 
+        private HashSet<string> formulaCheckItemIds = new HashSet<string>();
+
         /// <summary>
         /// 数式印字は印字幅計測用なので、印字文字列を空ではなくダミー文字列で返す場合がある
         /// 数式印字項目の選択中印字で文字列を返すのは、選択中印字で改行が扱えないため
@@ -345,8 +347,11 @@ namespace neoXPartner{
             // which branch won: true means the true-branch text was longer. Any exception gives
             // whatever retData held at that point, and "" if it failed early.
             string retData = "";
+            bool isAddedCheckId = false;
             try {
                 if (!item.IsDataSource(DataSource.Formula)) return retData;
+                isAddedCheckId = this.formulaCheckItemIds.Add(item.itemBase.id);
+                if (!isAddedCheckId) return retData;
                 // The current flag is saved before the branches run, so it can be restored or
                 // replaced after measuring.
                 item.isFormulaInputTmp = item.isFormulaInput;
@@ -377,8 +382,8 @@ namespace neoXPartner{
                                 retData = cacheData;
                                 // A referenced item that is itself formula-driven is measured by
                                 // recursing into its own formula, and again the longer text is
-                                // kept. If two formulas refer to each other, this recursion never
-                                // ends.
+                                // kept. An item already being measured further up the chain gives
+                                // "", so formulas that refer to each other stop recursing.
                                 if (tmpItem is PriceItem || tmpItem is TextItem) {
                                     if (tmpItem.IsDataSource(DataSource.Formula)) {
                                         string formulaData = this.GetFormulaDataInCheckPrintSize(tmpItem, data, tmg, et);
@@ -594,7 +599,10 @@ namespace neoXPartner{
                         item.isFormulaInputTmp = false;
                     }
                 }
-            } catch { }
+            } catch {
+            } finally {
+                if (isAddedCheckId) this.formulaCheckItemIds.Remove(item.itemBase.id);
+            }
             return retData;
         }
 
