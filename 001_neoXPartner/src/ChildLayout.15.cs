@@ -129,8 +129,8 @@ namespace neoXPartner
             option.Step4.Jan2SecondFlag = this.owner.discount.jan2SecondFlag;
             option.Step4.PriceLength = this.owner.discount.discountPriceLen;
 
-            // Step5 is null when there is no barcode item, and the next line would then throw.
-            option.Step5 = GetOutBarcodeChildren();
+            // Step5 starts empty when there is no barcode item.
+            option.Step5 = GetOutBarcodeChildren() ?? new Step5Option();
             option.Step5.CurIndex = 0;
             option.Step5.IsJan2 = this.owner.discount.isJan2;
 
