@@ -150,10 +150,13 @@ namespace neoXPartner {
 				    // Each item record starts with its 4-character id, which must match the id
 				    // width WriteTail writes.
 				    string key = buf.ReadAsciiString(4);
-				    // A record whose id is not in the layout is not read, so its bytes are not
-				    // consumed; the records after it would then be read from the wrong position.
+				    // A record whose id is not in the layout is skipped by its length prefix, so the
+				    // records after it are still read from the right position.
 				    if(items.Contains(key)) {
 					    items[key].ReadTail(buf, et);
+				    } else {
+					    int itemLength = buf.ReadInt();
+					    buf.Position += itemLength;
 				    }
 			    }
             }
@@ -627,7 +630,6 @@ namespace neoXPartner {
             items.ForEach(item => {
                 if (item.itemBase.voiceInId == oldId) {
                     // Voice ids are stored as short; the new id is cast without a range check.
-                    // voiceInput is not replaced here, though IsUsedJsFile checks it.
                     item.itemBase.voiceInId = (short)newId;
                 }
                 if (item.itemBase.voiceOutId == oldId) {
@@ -642,6 +644,22 @@ namespace neoXPartner {
                     if (p.item.stdTaxVoice == oldId) {
                         p.item.stdTaxVoice = (short)newId;
                     }
+                    if (p.item.voiceInput == oldId) {
+                        p.item.voiceInput = (short)newId;
+                    }
+                }
+
+                var p1 = item as TextItem;
+                if (p1 != null && p1.item.voiceInput == oldId) {
+                    p1.item.voiceInput = (short)newId;
+                }
+                var p2 = item as BarcodeItem;
+                if (p2 != null && p2.item.voiceInput == oldId) {
+                    p2.item.voiceInput = (short)newId;
+                }
+                var p3 = item as DateTimeItem;
+                if (p3 != null && p3.item.voiceInput == oldId) {
+                    p3.item.voiceInput = (short)newId;
                 }
             });
         }
