@@ -1004,9 +1004,9 @@ namespace neoXPartner
         private string GetUpcaFromUpce(string msg)
         {
             string ck = msg[msg.Length - 1].ToString();
-            msg = "0" + msg.Substring(0, msg.Length - 1);
+            msg = msg.Substring(0, msg.Length - 1);
             string result = "0";
-            // Because of the added leading zero, msg[6] is the last of the six data digits.
+            // Because the number system digit leads, msg[6] is the last of the six data digits.
             switch (msg[6])
             {
                 case '0':
