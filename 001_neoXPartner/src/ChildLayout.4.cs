@@ -611,7 +611,7 @@ namespace neoXPartner
                                 else
                                 {
                                     //編集中データから取得する
-                                    if (t.storeInfoSelectIndex >= 0 && t.storeInfoSelectIndex < tmpStoreInfoTable.table.Rows.Count)
+                                    if (tmpStoreInfoTable != null && t.storeInfoSelectIndex >= 0 && t.storeInfoSelectIndex < tmpStoreInfoTable.table.Rows.Count)
                                     {
                                         // The field defaults to tableFieldNo, which is 1-based. A
                                         // mapping in ModifiedItems for this layout, this cid and
@@ -804,7 +804,7 @@ namespace neoXPartner
                             else
                             {
                                 //編集中データから取得する
-                                if (t.storeInfoSelectIndex >= 0 && t.storeInfoSelectIndex < tmpStoreInfoTable.table.Rows.Count)
+                                if (tmpStoreInfoTable != null && t.storeInfoSelectIndex >= 0 && t.storeInfoSelectIndex < tmpStoreInfoTable.table.Rows.Count)
                                 {
                                     // The ModifiedItems override works the same way as in
                                     // GetTableData. The stored field numbers are 1-based.
