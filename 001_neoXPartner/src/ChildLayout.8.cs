@@ -330,6 +330,7 @@ namespace neoXPartner
                             if (pasteGroup[i3].RemoveAItem(item))
                             {
                                 pasteGroup.RemoveAt(i3);
+                                break;
                             }
                             else
                             {
@@ -342,6 +343,11 @@ namespace neoXPartner
                         }
                     }
                 }
+                items0.RemoveAll(x =>
+                {
+                    DiscountItem d = x as DiscountItem;
+                    return d != null && (d.item.type == DiscountItemType.OldPrice || d.item.type == DiscountItemType.NewPrice || d.item.type == DiscountItemType.PriceDisc || d.item.type == DiscountItemType.PercentDisc);
+                });
             }
             //----------是特价类广告标签时, 可变项目转为固定
             else
@@ -882,6 +888,8 @@ namespace neoXPartner
             // and pst keys looks ids up here. It must be filled completely before the formula and
             // link loops below run.
             Dictionary<string, string> idTrans = new Dictionary<string, string>();
+            Dictionary<string, string[]> pstSrc = (pst != null) ? new Dictionary<string, string[]>(pst) : null;
+            HashSet<string> pstMoved = new HashSet<string>();
             foreach (LayoutItemBase item in items0)
             {
                 string oldId = item.itemBase.id;
@@ -948,12 +956,16 @@ namespace neoXPartner
                 //----------子版面间复制时，cpln命令存储信息的转换
                 if (pst != null)
                 {
-                    if (pst.ContainsKey(oldId))
+                    if (pstSrc.ContainsKey(oldId))
                     {
                         // The saved pst entry is moved under the new id so that it follows the
                         // item.
-                        pst[item.itemBase.id] = pst[oldId];
-                        pst.Remove(oldId);
+                        pst[item.itemBase.id] = pstSrc[oldId];
+                        pstMoved.Add(item.itemBase.id);
+                        if (!pstMoved.Contains(oldId))
+                        {
+                            pst.Remove(oldId);
+                        }
                     }
                 }
             }
@@ -1335,6 +1347,9 @@ namespace neoXPartner
                 }
                 if (images != null)
                 {
+                    HashSet<LayoutItemBase> remappedFix = new HashSet<LayoutItemBase>();
+                    HashSet<LayoutItemBase> remappedTag = new HashSet<LayoutItemBase>();
+                    HashSet<PartnerImage> remappedForm = new HashSet<PartnerImage>();
                     foreach (PartnerImage img in images)
                     {
                         // A copy of each image is added under a fresh id of the same type. The
@@ -1353,10 +1368,11 @@ namespace neoXPartner
                             {
                                 if (item.IsDataSource(DataSource.Fix))
                                 {
-                                    if (fixDatas[item.itemBase.fixDataNo] == id.ToString())
+                                    if (!remappedFix.Contains(item) && fixDatas[item.itemBase.fixDataNo] == id.ToString())
                                     {
                                         fixDatas[item.itemBase.fixDataNo] = imgc.img.id.ToString();
                                         dest = item.itemBase.id;
+                                        remappedFix.Add(item);
                                     }
                                 }
                             }
@@ -1367,9 +1383,10 @@ namespace neoXPartner
                             {
                                 if (item.IsDataSource(DataSource.Fix))
                                 {
-                                    if (item.tagString == id.ToString())
+                                    if (!remappedTag.Contains(item) && item.tagString == id.ToString())
                                     {
                                         item.tagString = imgc.img.id.ToString();
+                                        remappedTag.Add(item);
                                     }
                                 }
                             }
@@ -1378,9 +1395,10 @@ namespace neoXPartner
                         // they are added to orgImages, so both lists agree on the id.
                         foreach (PartnerImage img2 in mformImages)
                         {
-                            if (img2.img.id.ToString() == id.ToString())
+                            if (!remappedForm.Contains(img2) && img2.img.id.ToString() == id.ToString())
                             {
                                 img2.img.id = imgc.img.id;
+                                remappedForm.Add(img2);
                                 PartnerImage imgc2 = img2.Copy();
                                 imageManager.orgImages.Add(imgc2);
                             }
