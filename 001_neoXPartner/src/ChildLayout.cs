@@ -695,9 +695,8 @@ namespace neoXPartner
                         // 保留つき品番必要な場合は保留つき品番をNullに置き換える
                         if( item is PresetNoItem )
                         {
-                            // Indexing "PresetNo" directly throws KeyNotFoundException if the row
-                            // has no such column, so a PresetNoItem needs that key in the data.
-                            if( presetData["PresetNo"] != "" )
+                            // A row with no "PresetNo" column leaves the PresetNoItem as it is.
+                            if( presetData.ContainsKey( "PresetNo" ) && presetData["PresetNo"] != "" )
                             {
                                 long no;
                                 if( ! long.TryParse( presetData[ "PresetNo" ] , out no ))
