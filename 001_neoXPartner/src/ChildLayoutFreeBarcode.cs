@@ -1750,17 +1750,15 @@ namespace neoXPartner
                         if (fiYs.ContainsKey(dowm))
                         {
                             int ud = fiYs[dowm] - fi.downDistance;
+                            // Only the bottom end moves here, so the line keeps the top set above
+                            // and stretches.
                             line.item.endY = (short)ud;
-                            // y is set equal to endY here, so after this branch the line has no
-                            // length.
-                            line.item.y = line.item.endY;
                         }
                         else
                         {
                             int ud = (int)owner.GetHeightD() - (int)(owner.printSetting.pageDir != PageDir.Dir180 ?
                                         label.bottomMarginD : label.topMarginD) - fi.downDistance;
                             line.item.endY = (short)ud;
-                            line.item.y = line.item.endY;
                         }
                     }
                 }
@@ -2620,14 +2618,15 @@ namespace neoXPartner
                     else
                     {
                         // When the direct neighbour above was not printed on this row, this
-                        // follows the chain up to the nearest printed one. The loop runs to the
-                        // head of the chain, so the highest printed anchor found last sets ud.
+                        // follows the chain up to the nearest printed one. The loop stops at the
+                        // first printed anchor found, and that anchor sets ud.
                         while (up.upItem != "")
                         {
                             up = GetItemFree(up.upItem);
                             if (up != null && fiBs.ContainsKey(up))
                             {
                                 ud = fiBs[up];
+                                break;
                             }
                         }
                         // Values of ud at or below 0 fall back to the margin, so a link to an
@@ -2749,6 +2748,7 @@ namespace neoXPartner
                             if (down != null && fiYs.ContainsKey(down))
                             {
                                 downT = fiYs[down];
+                                break;
                             }
                         }
                         if (downT >= owner.GetHeightD())
@@ -2866,6 +2866,7 @@ namespace neoXPartner
                                 if (up != null && fiBs.ContainsKey(up))
                                 {
                                     baseT += fiBs[up];
+                                    break;
                                 }
                             }
                             // A baseT still equal to upDiscance means no anchor above was placed,
