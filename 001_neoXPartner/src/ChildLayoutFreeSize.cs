@@ -1145,6 +1145,8 @@ namespace neoXPartner
                     }
                 }
             }
+            freeSize.items.Clear();
+            freeSize.items.AddRange(tmpList);
             // The written table always has at least one cut line. If none exists, one is added at
             // the last cutLineLoc position with no upper link. An empty cutLineLoc makes the index
             // throw.
