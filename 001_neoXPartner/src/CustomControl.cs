@@ -74,7 +74,7 @@ namespace neoXPartner
             int y = (int)(ui_toolTip.Height * imgScale) + 10;
             // The text is drawn 15 px from the left, leaving 5 px inside the 20 px width allowance
             // from ToolTip_Popup.
-            g.DrawString(toolTip.GetToolTip(this), toolTipFont, Brushes.Black, x + 10, y);
+            TextRenderer.DrawText(g, toolTip.GetToolTip(this), toolTipFont, new Rectangle(x + 10, y, 300, e.Bounds.Height - y), Color.Black, TextFormatFlags.WordBreak);
             // Width and height are reduced by 1 so the right and bottom border lines fall inside
             // the bounds.
             g.DrawRectangle(Pens.Gray, new Rectangle(0, 0, e.Bounds.Width - 1, e.Bounds.Height - 1));
@@ -238,7 +238,7 @@ namespace neoXPartner
 
             int x = 5;
             int y = (int)(ui_toolTip.Height * imgScale) + 10;
-            g.DrawString(toolTip.GetToolTip(this), toolTipFont, Brushes.Black, x + 10, y);
+            TextRenderer.DrawText(g, toolTip.GetToolTip(this), toolTipFont, new Rectangle(x + 10, y, 300, e.Bounds.Height - y), Color.Black, TextFormatFlags.WordBreak);
             g.DrawRectangle(Pens.Gray, new Rectangle(0, 0, e.Bounds.Width - 1, e.Bounds.Height - 1));
 
             toolTipFont.Dispose();
