@@ -320,6 +320,7 @@ namespace neoXPartner
 				lyt.discount.discPrice[i] = (int)discPrice[i];
 				lyt.discount.discPercent[i] = discPercent[i];
 			}
+			lyt.discount.discountPriceLen = (byte)priceLength;
 			lyt.discount.isNonpluScanner = nonpluScanner;
 		}
 	}
