@@ -2175,9 +2175,13 @@ namespace neoXPartner
                 }
                 else
                 {
-                    // This path assumes "h:m:s" with three parts. Each part falls back to the
-                    // clock when it does not parse.
+                    // This path reads "h:m:s" with three parts. Each part falls back to the
+                    // clock when it does not parse, and fewer parts use the clock for all.
                     string[] ss = data.Split(':');
+                    if (ss.Length < 3)
+                    {
+                        ss = new string[3];
+                    }
                     
                     //hour
                     int thour;
