@@ -329,17 +329,9 @@ namespace neoXPartner
 					// Strips leading zeros and commas but always keeps at least one character, and
 					// stops before a digit that is followed by a decimal point. For example,
 					// "0012" becomes "12" and "0.50" keeps "0.50".
-					while (c == '0' || c == ',')
+					while ((c == '0' || c == ',') && tmpData.Length > 1 && tmpData[1] != '.')
 					{
 						tmpData = tmpData.Substring(1);
-						if (tmpData.Length <= 1)
-						{
-							break;
-						}
-						if (tmpData.Length > 2 && tmpData[1] == '.')
-						{
-							break;
-						}
 						c = tmpData[0];
 					}
 				}
