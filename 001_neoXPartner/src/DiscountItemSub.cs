@@ -299,7 +299,7 @@ namespace neoXPartner
                             invert = true;
                             //インバースは、いったん消しておく
                             this.owner.myFont.style = (FontPartnerStyle)((byte)this.owner.myFont.style - (byte)FontPartnerStyle.Reverse);
-                            this.sub.unitFont.style = (FontPartnerStyle)((byte)this.sub.unitFont.style - (byte)FontPartnerStyle.Reverse);
+                            this.sub.unitFont.style &= ~FontPartnerStyle.Reverse;
                         }
                         // /であらわす場合は、(％)
                         string unitText = PartnerRes.DiscPercentPer + PartnerRes.DiscPercentMark;
@@ -500,7 +500,7 @@ namespace neoXPartner
                         // The same rule as in the percent branch applies: Reverse is removed for
                         // drawing and put back after composition.
                         this.owner.myFont.style = (FontPartnerStyle)((byte)this.owner.myFont.style - (byte)FontPartnerStyle.Reverse);
-                        this.sub.unitFont.style = (FontPartnerStyle)((byte)this.sub.unitFont.style - (byte)FontPartnerStyle.Reverse);
+                        this.sub.unitFont.style &= ~FontPartnerStyle.Reverse;
                     }
                     string offText = PartnerRes.DiscPercentPri + PartnerRes.DiscPercentMark;
                     if (this.sub.isNotPrintMark == true)
