@@ -344,7 +344,10 @@ namespace neoXPartner
 
             // The font is copied so the inner barcode cannot change the owner's font.
             barcode.item.myFont = owner.myFont.Copy();
-            barcode.item.printLen = owner.item.printLen;
+            if (barcode.item.barType != BarcodeType.EAN13)
+            {
+                barcode.item.printLen = owner.item.printLen;
+            }
         }
         /// <summary>
         /// 値札出力バーコード部サイズ計測
