@@ -291,7 +291,7 @@ namespace neoXPartner
             //文字間隔
             int reinterval = System.Convert.ToInt32(reWidth * owner.myFont.interval);
 
-            int reHeightPx = hid;
+            int reHeightPx = ((owner.item.printProperty.rotate == ItemRotate.Rotate90) || (owner.item.printProperty.rotate == ItemRotate.Rotate270)) ? wid : hid;
 
             //高さが１６～９００の範囲外だったらダメー。
             if (reHeightPx < 16 || reHeightPx > 900)
