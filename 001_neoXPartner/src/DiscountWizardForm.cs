@@ -395,6 +395,12 @@ namespace neoXPartner
                         break;
                     case 6:
                         {
+                            if (!discStep6.DoOk())
+                            {
+                                step--;
+                                return;
+                            }
+                            option.Step6 = discStep6.Option.Copy();
                             if (modifyOption)
                             {
                                 DoOk();
