@@ -98,13 +98,14 @@ namespace neoXPartner
         }
         /// <summary>
         /// Drops characters from the end until the encoded length fits in length bytes.
-        /// Substring(start, Length - 1) only works when start is 0.
+        /// Characters before start are skipped first.
         /// </summary>
         public string SubString(string res, int start, int length)
         {
+            if (res != null) res = res.Substring(start);
             for (int len = GetLength(res); len > length; len = GetLength(res))
             {
-                res = res.Substring(start, res.Length - 1);
+                res = res.Substring(0, res.Length - 1);
             }
             return res;
         }
