@@ -422,9 +422,9 @@ namespace neoXPartner
                                 if (delLytList.lytOrder[i] != origLytList.lytOrder[i])
                                 {
                                     beforeId = i;
-                                    // This reads layouts[i] rather than lytOrder[i]. It is the
-                                    // layout the restored one is inserted in front of.
-                                    nextLayoutId = origLytList.layouts[i].header.id;
+                                    // This reads lytOrder[i], which follows the tab order. It is
+                                    // the layout the restored one is inserted in front of.
+                                    nextLayoutId = origLytList.lytOrder[i];
                                     break;
                                 }
                             }
