@@ -385,14 +385,15 @@ namespace neoXPartner
                             tmpItem.rightValue = addr;
                             break;
                         case '\"':
-                            // Quoted text ends at the next "US" (more conditions follow). Failing
-                            // that, it ends at the next "GS" (results follow). Failing both, it
-                            // must be the end of the text and finish with a quote.
-                            int iEnd = tmpString.ToUpper().IndexOf(USS);
-                            if (iEnd < 0)
+                            // Quoted text ends at the next quote followed by "US" (more conditions
+                            // follow). Failing that, it ends at the next quote followed by "GS"
+                            // (results follow). Failing both, it must be the end of the text and
+                            // finish with a quote.
+                            int iEnd = tmpString.ToUpper().IndexOf("\"" + USS) + 1;
+                            if (iEnd <= 0)
                             {
-                                iEnd = tmpString.ToUpper().IndexOf(GSS);
-                                if (iEnd < 0)
+                                iEnd = tmpString.ToUpper().IndexOf("\"" + GSS) + 1;
+                                if (iEnd <= 0)
                                 {
                                     if (tmpString[tmpString.Length - 1] != '\"')
                                     {
@@ -1060,7 +1061,7 @@ namespace neoXPartner
                     {
                         if (iId == oldId)
                         {
-                            item.rightValueEx = newId.ToString();
+                            item.rightValueEx = newId.ToString("00");
                         }
                     }
                 }
