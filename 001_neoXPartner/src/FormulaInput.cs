@@ -52,7 +52,7 @@ namespace neoXPartner {
 
             frm.IsData = true;
             frm.InitItems();
-            frm.SetFormula(formulaTextBox.Text);
+            frm.SetFormula(formula);
             if (frm.ShowDialog() == DialogResult.OK) {
                 formula=frm.GetFormula();
                 formulaTextBox.Text = frm.GetFormulaDisplay();
