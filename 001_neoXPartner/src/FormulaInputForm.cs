@@ -3172,6 +3172,9 @@ namespace neoXPartner
             if (refreshUI == true)
                 return;
 
+            if (formula == null)
+                formula = new Formula();
+
             Formula f = new Formula();
 
             FormulaItem selectIt;
