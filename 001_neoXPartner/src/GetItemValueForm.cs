@@ -387,6 +387,7 @@ namespace neoXPartner
             if (clyt.items[clyt.header.firstShowItem] == null)
             {
                 showItems.Clear();
+                tmpShowItems.Clear();
             }
             // Confirmation order mode has no print order button, so the form shrinks by that
             // button's height and the OK and Cancel buttons move up to match.
