@@ -513,8 +513,11 @@ namespace neoXPartner
 			// are really rescaled in the image manager.
 			if (!IsDataSource(DataSource.Fix) || IsMark())
 			{
-				width = itemBmp.bmp.Width*item.horRatio;
-				height = itemBmp.bmp.Height*item.verRatio;			
+				if (itemBmp != null && itemBmp.bmp != null)
+				{
+					width = itemBmp.bmp.Width*item.horRatio;
+					height = itemBmp.bmp.Height*item.verRatio;
+				}
 			}
 			else
 			{
@@ -545,7 +548,7 @@ namespace neoXPartner
 				ImageManager iManager = owner.owner.owner.owner.imageManager;					
 				foreach (PartnerImage pi in iManager.images)
 				{
-					if (pi.img.id.ToString() == inputData)
+					if (pi.img.id.ToString() == inputData && pi.img.type == item.imageType)
 					{
 						pi.Resize(widthModify, heightModify);
 						break;
