@@ -244,7 +244,10 @@ namespace neoXPartner
                     }
                 }
             }
-            bn = (Bitmap)Image.FromStream(ms);
+            using (Image tmp = Image.FromStream(ms))
+            {
+                bn = new Bitmap(tmp);
+            }
 
             if (b1)
             {
@@ -277,7 +280,7 @@ namespace neoXPartner
             {
                 throw new ArgumentException(UtilityRes.ImageTransfer_ImageNull);
             }
-            BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, bmp.PixelFormat);
+            BitmapData bmpData = bmp.LockBits(new Rectangle(0, 0, bmp.Width, bmp.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
             IntPtr ptr = bmpData.Scan0;
             int bytes = bmp.Width * bmp.Height * 4;
             byte[] pixelValues = new byte[bytes];
@@ -481,7 +484,10 @@ namespace neoXPartner
                         {
                             d.SaveTo(s);
                             s.Position = 0;
-                            img = Image.FromStream(s);
+                            using (Image tmp = Image.FromStream(s))
+                            {
+                                img = new Bitmap(tmp);
+                            }
                         }
                     }
                 }
