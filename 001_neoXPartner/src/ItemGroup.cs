@@ -2532,7 +2532,7 @@ namespace neoXPartner
                 }
 
                 //如果群組的香光成員量等於0則自己是要刪除自己
-                if (groups.Count == 0)
+                if (item == null && groups.Count == 0)
                 {
                     return true;
                 }
@@ -2914,7 +2914,7 @@ namespace neoXPartner
             // GetAllGroups includes this group, so its own rotate is stepped along with its
             // children. The callers then overwrite it with the target value.
             List<ItemGroup> itemGroups = GetAllGroups();
-            switch (rotate)
+            switch (r)
             {
                 case ItemRotate.Rotate0:
                     break;
