@@ -91,6 +91,7 @@ namespace neoXPartner {
                 LayoutItemBase parentItem = this.item.owner.items[this.item.itemBase.link.parentItemKey];
 
                 if (parentItem != null) {
+                    this.linkParentComboBox.SelectedIndex = -1;
                     for (int idx = 0; idx < this.linkParentComboBox.Items.Count; idx++) {
                         ItemKeyProperty ikp = (ItemKeyProperty)this.linkParentComboBox.Items[idx];
                         if (ikp.Key == parentItem.itemBase.id) {
