@@ -834,7 +834,7 @@ namespace neoXPartner
                             {
                                 len += SetDateTimePrintLen((DateTimeItem)sec);
                             }
-                            else
+                            else if (sec != null)
                             {
                                 len += sec.itemBase.printLen;
                             }
