@@ -232,10 +232,9 @@ namespace neoXPartner
 				linkStartNumericUpDown.Value = 1;
 
 				if(linkDataLenNumericUpDown.Enabled) {
-					// A text item takes the full source length with no clamp, so that length must
-					// fit the control's range.
+					// A text item takes the full source length, clamped to the control's range.
 					if(item is TextItem) {
-						linkDataLenNumericUpDown.Value = dataLen;
+						linkDataLenNumericUpDown.Value = Math.Max(linkDataLenNumericUpDown.Minimum, Math.Min(linkDataLenNumericUpDown.Maximum, dataLen));
 					}
 					else {
 						if(dataLen > linkDataLenNumericUpDown.Maximum) dataLen = (int)linkDataLenNumericUpDown.Maximum;
@@ -280,7 +279,7 @@ namespace neoXPartner
 						// A date/time item keeps its own link length range, so the parent's print
 						// length is not forced into it.
 						if(item.GetType() != typeof(DateTimeItem)) {
-							linkDataLenNumericUpDown.Value = item.owner.items[parentId].itemBase.printLen;
+							linkDataLenNumericUpDown.Value = Math.Max(linkDataLenNumericUpDown.Minimum, Math.Min(linkDataLenNumericUpDown.Maximum, item.owner.items[parentId].itemBase.printLen));
 						}
 					}
 				}
