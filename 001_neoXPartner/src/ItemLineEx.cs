@@ -10,8 +10,10 @@
     /// </summary>
     public class ItemLineEx : UserControl, ICheckPropertyData, IUIAppColorSet {
       private itemLine itemLine1;
-	  public Control owner = null;
-	  public EncodeTransfer et = null;
+	  private Control _owner = null;
+	  private EncodeTransfer _et = null;
+	  public Control owner { get { return _owner; } set { _owner = value; itemLine1.owner = value; } }
+	  public EncodeTransfer et { get { return _et; } set { _et = value; itemLine1.et = value; } }
       private IContainer components = null;
 
 	  public ItemLineEx() {
