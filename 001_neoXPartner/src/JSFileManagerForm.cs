@@ -154,6 +154,8 @@ namespace neoXPartner
                             idNumericUpDown.Maximum = 26000;
                             break;
                     }
+                    if (js.id < idNumericUpDown.Minimum) idNumericUpDown.Minimum = js.id;
+                    if (js.id > idNumericUpDown.Maximum) idNumericUpDown.Maximum = js.id;
                     idNumericUpDown.Value = js.id;
                     typeNoNumericUpDown.Enabled = false;
                     typeNoNumericUpDown.Value = (int)js.typeNo;
