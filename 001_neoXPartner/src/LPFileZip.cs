@@ -136,19 +136,22 @@ namespace neoXPartner
         {
             try
             {
-                // Any existing file is removed first, so the archive is always rebuilt with just
+                // The archive is built in a fresh side file, so it is always rebuilt with just
                 // the one entry.
-                File.Delete(outFile);
+                string tmpFile = outFile + ".tmp";
+                File.Delete(tmpFile);
                 // The input is rewound so the whole stream is stored, even if it was already read.
                 data.Position = 0;
-                using (ZipFile zip = new ZipFile(outFile, DataCenter.GetET().ec))
+                using (ZipFile zip = new ZipFile(tmpFile, DataCenter.GetET().ec))
                 {
                     zip.Password = zipKey;
                     zip.AddEntry(entry, data);
-                    // Errors are swallowed, so a failed save can leave no file at all, because the
-                    // delete above has already run.
+                    // Errors are swallowed; the existing file is only replaced once the save
+                    // has succeeded.
                     zip.Save();
                 }
+                File.Delete(outFile);
+                File.Move(tmpFile, outFile);
             }
             catch
             {
