@@ -246,7 +246,7 @@ namespace neoXPartner
             foreach (DataGridViewRow row in this.labelListDataGridView.Rows)
             {
                 // Row index minus 1 gives the label's position in labelManager.labels.
-                if (row.Cells[1].Value.ToString() == caption && label.label.gid != labelManager.labels[row.Index - 1].label.gid)
+                if (row.Cells[1].Value.ToString() == caption && (row.Index == 0 || label.label.gid != labelManager.labels[row.Index - 1].label.gid))
                 {
                     MessageBox.Show(MessageRes.LabelCaptionUsed, PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
@@ -734,7 +734,10 @@ namespace neoXPartner
                         {
                             bmp.Dispose();
                         }
-                        bmp = (Bitmap)Image.FromStream(fs);
+                        using (Image src = Image.FromStream(fs))
+                        {
+                            bmp = new Bitmap(src);
+                        }
                         imagePictureBox.Image = bmp;
                         imagePictureBox.Refresh();
                         image = new byte[label.imageData.Length];
