@@ -1289,16 +1289,16 @@ namespace neoXPartner
                                 createItemId = txtTmp.itemBase.id;
                             }
                         }
-                    // The extended check reads this item's extendTableId, not li's, so it runs
-                    // once for each table item in the loop.
+                    // The extended check reads li's extendTableId, so each table item in the loop
+                    // has its own extended table checked.
                     L1:
-                        if (itemBase.extendTableId > 0)
+                        if (li.itemBase.extendTableId > 0)
                         {
                             Table tab = null;
                             LayoutItemBaseCollection lib2;
                             foreach (var t in tmg.tables)
                             {
-                                if (itemBase.extendTableId == t.header.id)
+                                if (li.itemBase.extendTableId == t.header.id)
                                 {
                                     tab = t;
                                     break;
