@@ -57,9 +57,9 @@ namespace neoXPartner
                 // the same holds for Insert, Add, Clear and Remove.
                 if (IsReadOnly)
                     return;
+                // The old item's id is removed from the dictionary before the new item is stored.
+                dict.Remove(list[index].itemBase.id);
                 list[index] = value;
-                // The old item's id is not removed from the dictionary, so after replacing an item
-                // with one of a different id, the old id still finds the old item.
                 dict[value.itemBase.id] = value;
             }
             get => (LayoutItemBase)list[index];
