@@ -246,8 +246,9 @@ namespace neoXPartner
                 if (ownerChildLayout.backGroudImage == null)
                 {
                     using (MemoryStream ms = new MemoryStream(label.imageData))
+                    using (Image decoded = Image.FromStream(ms))
                     {
-                        ownerChildLayout.backGroudImage = (Bitmap)Bitmap.FromStream(ms);
+                        ownerChildLayout.backGroudImage = new Bitmap(decoded);
                     }
                 }
                 Bitmap imageorg = (Bitmap)ownerChildLayout.backGroudImage.Clone();
