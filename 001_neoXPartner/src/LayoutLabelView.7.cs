@@ -137,7 +137,8 @@ namespace neoXPartner
                 {
                     using (System.IO.MemoryStream ms = new System.IO.MemoryStream(l.imageData))
                     {
-                        ownerChildLayout.backGroudImage = (Bitmap)Image.FromStream(ms);
+                        using (Image src = Image.FromStream(ms))
+                            ownerChildLayout.backGroudImage = new Bitmap(src);
                     }
                 }
 
