@@ -262,10 +262,9 @@ namespace neoXPartner
                                 }
                             }
 
-                            // The loop ends only when the forward tick passes the edge. If the
-                            // zero point sits far to the right, backward ticks past the left edge
-                            // are never reached.
-                            if( fn > labelPic.Width )
+                            // The loop ends only when the forward tick passes the edge and the
+                            // backward tick has reached the ruler band.
+                            if( fn > labelPic.Width && fnBack <= rulerSize )
                                 break;
                         }
                     }
@@ -336,7 +335,7 @@ namespace neoXPartner
                                     }
                                 }
                             }
-                            if( fn > labelPic.Height )
+                            if( fn > labelPic.Height && fnBack < rulerSize )
                                 break;
                         }
                     }
