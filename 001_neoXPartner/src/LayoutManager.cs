@@ -312,7 +312,7 @@ namespace neoXPartner
                     //指定したレイアウトの次にくるように指定する
                     lytList.ResetLayoutOrder(lyt.header.id, i);
 
-                    if (layoutType == LayoutType.CopyLayout)
+                    if (layoutType == LayoutType.CopyLayout || layoutType == LayoutType.Beef)
                     {
                         lyt.header.type = layoutType;
                         lyt.header.dataSystem = DataSystemEnum.None;
@@ -341,7 +341,7 @@ namespace neoXPartner
             //選択しているラベル
             lyt.header.id = this.GetAFreeLayoutNo(sys);
             lyt.currentChildLayoutCid = child.cid;
-            lyt.header.dataSystem = owner.currentSystemId;
+            lyt.header.dataSystem = sys;
             //デフォルトラベル
             child.header.labelGid = labelGid;
             lyt.owner = this;
@@ -349,8 +349,7 @@ namespace neoXPartner
             LayoutList lytList = GetLayoutList();
             lytList.AddLayout(lyt);
 
-            // The id and caption come from sys, while dataSystem is set from
-            // owner.currentSystemId.
+            // The id, caption and dataSystem all come from sys.
             lyt.header.caption = this.GetLayoutCaption(lyt, owner.et, sys);
             //子レイヤもフォーマットする場合があるのでキャプションを更新しておく
             child.header.caption = lyt.header.caption;
@@ -632,11 +631,10 @@ namespace neoXPartner
             {
                 Layout lyt = this.layouts[i];
                 // list and list2 are indexed in step with this.layouts; a shorter list ends the
-                // scan early and returns without filling mlytList, so changes already made are not
-                // reported.
+                // scan early, and the layouts changed so far are still reported.
                 if(i>=list.Count)
                 {
-                    return;
+                    break;
                 }
                 Dictionary<int, Dictionary<string, int>> cmap = list[i];
                 Dictionary<int, Dictionary<string, int>> cmap2 = list2[i];
