@@ -265,6 +265,7 @@ namespace neoXPartner
                                 if (egp.item != null)
                                 {
                                     LayoutItemBase item = egp.item;
+                                    isActivedGroup = true;
                                     {
                                         DiscountItem? discountItem = item as DiscountItem;
                                         if (discountItem != null)
