@@ -143,16 +143,18 @@ namespace neoXPartner
                 preset.data = dt.Copy();
 
                 int dataCount = 0;
-                // Counts rows that have at least one non-empty cell, breaking after the first one
-                // found. This count decides whether the overwrite or append dialog is shown, and
-                // it is the append start row.
+                int rowNo = 0;
+                // Finds the row just past the last row that has at least one non-empty cell,
+                // checking each row until its first non-empty cell. This value decides whether
+                // the overwrite or append dialog is shown, and it is the append start row.
                 foreach (DataRow dr in dt.Rows)
                 {
+                    rowNo++;
                     foreach (DataColumn dc in dt.Columns)
                     {
                         if (dr[dc] != null && dr[dc].ToString() != "")
                         {
-                            dataCount++;
+                            dataCount = rowNo;
                             break;
                         }
                     }
@@ -215,8 +217,8 @@ namespace neoXPartner
                             int copyRowCursor = 0;
                             if (result == DialogResult.No)
                             {
-                                // In append mode writing starts at dataCount. This is the right
-                                // row only when the filled rows are contiguous from the top.
+                                // In append mode writing starts at dataCount, the row after the
+                                // last filled row.
                                 copyRowCursor = dataCount;
                             }
 
@@ -761,33 +763,33 @@ namespace neoXPartner
                     }
                     // changedRows is shared across all marks, so a cell already rewritten is not
                     // matched again when its new id equals a later source id. This guard works per
-                    // row: a row with several mark columns is skipped entirely after its first
-                    // rewrite.
+                    // cell, so other mark columns in the same row are still rewritten.
                     ReplaceTableMarkId(t, srcId, mark.img.id, changedRows);
                 }
             }
 
             /// <summary>
-            /// 表のマーク列で変換前のIDを変換後のIDに置き換えます（置き換え済みの行は対象外）
+            /// 表のマーク列で変換前のIDを変換後のIDに置き換えます（置き換え済みのセルは対象外）
             /// </summary>
             private static void ReplaceTableMarkId(Table t, int srcId, int newId, List<int> changedRows)
             {
                 for (int rowIndex = 0; rowIndex < t.table.Rows.Count; rowIndex++)
                 {
-                    if (changedRows.Contains(rowIndex))
-                        continue;
                     DataRow dr = t.table.Rows[rowIndex];
                     foreach (neoXTableField field in t.fields)
                     {
                         if (field.type == TableFieldType.Mark)
                         {
                             int colIndex = t.fields.IndexOf(field);
+                            int cellKey = rowIndex * t.fields.Count + colIndex;
+                            if (changedRows.Contains(cellKey))
+                                continue;
                             if (dr[colIndex].ToString() == srcId.ToString())
                             {
                                 dr[colIndex] = newId;
-                                if (!changedRows.Contains(rowIndex))
+                                if (!changedRows.Contains(cellKey))
                                 {
-                                    changedRows.Add(rowIndex);
+                                    changedRows.Add(cellKey);
                                 }
                             }
                         }
