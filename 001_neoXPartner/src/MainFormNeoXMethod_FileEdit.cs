@@ -205,9 +205,10 @@ namespace neoXPartner
                     RecentFileList.AddFile(currentFileName);
                     RecentFileListSetting.Write();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
                     form.Cursor = Cursors.Default;
+                    MessageBox.Show(form, ex.Message, PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     MainFormNeoX.GetForm().ResetRibbonToolBarButton();
                     return false;
                 }
