@@ -36,9 +36,9 @@ namespace neoXPartner
 
                     if (this.WindowState == FormWindowState.Normal) // 窗口是还原状态的时候
                     {
-                        // 这里必须注意 LParam 的类型 ，点击窗体的X坐标 = (int)m.LParam & 0xFFFF;
-                        //Y坐标 = (int)m.LParam >> 16 & 0xFFFF;
-                        Point vPoint = new Point((int)m.LParam & 0xFFFF, (int)m.LParam >> 16 & 0xFFFF);
+                        // 这里必须注意 LParam 的类型 ，点击窗体的X坐标 = (short)(long)m.LParam;
+                        //Y坐标 = (short)((long)m.LParam >> 16);
+                        Point vPoint = new Point(unchecked((short)(long)m.LParam), unchecked((short)((long)m.LParam >> 16)));
                         vPoint = PointToClient(vPoint);
 
 
