@@ -505,6 +505,7 @@ namespace neoXPartner
             }
             // The trace runs even when nothing changed, and ToString needs a current mode to be
             // set.
+            if (viewStyle != null)
             PartnerTrace.PrintMessageLine(string.Format("Reset Style: \r\nFormWidth: {0}; FormHeight: {1}\r\n{2}", width, height,
                 MainViewStyleSetting.ToString()), TraceType.All);
         }
