@@ -127,7 +127,13 @@ namespace neoXPartner
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = id;
+                hash = hash * 31 + codePage;
+                hash = hash * 31 + (name == null ? 0 : name.GetHashCode());
+                return hash;
+            }
         }
 
         public override string ToString()
