@@ -153,7 +153,7 @@ namespace neoXPartner
                     {
                         if (option.beef.inputType != BeefInputType.SingleBarcode)
                         {
-                            // Prev on the second barcode screen saves ai2 and returns to the first
+                            // Prev on the second barcode screen saves ai2/aiex2 and returns to the first
                             // screen instead of leaving step 2.
                             if (step3.IsUI1 == false)
                             {
@@ -165,6 +165,12 @@ namespace neoXPartner
                                     option.beef.ai2[i] = 0;
                                     if (i < step3.Ai2.Count)
                                         option.beef.ai2[i] = (short)step3.Ai2[i];
+                                }
+                                for (int i = 0; i < option.beef.aiex2.Length; i++)
+                                {
+                                    option.beef.aiex2[i] = 0;
+                                    if (i < step3.Aiex2.Count)
+                                        option.beef.aiex2[i] = (short)step3.Aiex2[i];
                                 }
                                 step3.IsUI1 = true;
                                 Step = 2;
