@@ -107,7 +107,7 @@ namespace neoXPartner
 				string headTextTmp = et.SubString(orgText, ir.numberRing.start);
 				numberRingData = orgText.Substring(headTextTmp.Length);
 				headText = headTextTmp;
-				numberRingData = numberRingData.Substring(0, numorgText - ir.numberRing.start);
+				numberRingData = numberRingData.Substring(0, Math.Min(numberRingData.Length, numorgText - ir.numberRing.start));
 			}
 			else
 			{
@@ -365,7 +365,7 @@ namespace neoXPartner
                     rings0[0] -= jumpCount;
                     if (rings0[0] < 0)
                     {
-                        rings0[0] = roll + (rings0[0] % roll);
+                        rings0[0] = (roll + (rings0[0] % roll)) % roll;
                     }
                 }
 			}
