@@ -434,7 +434,18 @@ namespace neoXPartner
 
             while (!isEndT)
             {
-                Ring();
+                try
+                {
+                    Invoke(new MethodInvoker(() => { if (!isEndT) Ring(); }));
+                }
+                catch (ObjectDisposedException)
+                {
+                    break;
+                }
+                catch (InvalidOperationException)
+                {
+                    break;
+                }
                 Thread.Sleep(ringInterval);
             }
         }
@@ -761,6 +772,7 @@ namespace neoXPartner
             // ringing is set only after the thread starts. From then on the mouse handlers ignore
             // input, so the ring cannot be moved while counting.
             Thread thread = new Thread(new ThreadStart(RingT));
+            thread.IsBackground = true;
             thread.Start();
             mainPictureBox.Refresh();
             ringing = true;
@@ -915,6 +927,7 @@ namespace neoXPartner
 
         protected override void Dispose(bool disposing)
         {
+            isEndT = true;
             if (disposing && (components != null))
             {
                 components.Dispose();
