@@ -19,11 +19,14 @@ namespace neoXPartner
         /// </summary>
         private static object GetFileLockObject(string fileName)
         {
-            if (!lockFile.ContainsKey(fileName))
+            lock (lockFile)
             {
-                lockFile[fileName] = new object();
+                if (!lockFile.ContainsKey(fileName))
+                {
+                    lockFile[fileName] = new object();
+                }
+                return lockFile[fileName];
             }
-            return lockFile[fileName];
         }
 
         /// <summary>
