@@ -253,6 +253,9 @@ namespace neoXPartner
             //自動予下げ初期化
             autoFontManager = new AutoFontManager();
 
+            //強調印字初期化
+            highLightPrintManager = new HighLightPrintManager();
+
             //領域マネージャ初期化
             areaManager = new AreaManager();
 
@@ -1654,9 +1657,9 @@ namespace neoXPartner
                         ret = string.Format("「{0}」の子レイアウトの使用条件を設定していません。",
                                     chl.header.caption
                                     );
-                        // Unlike the other failure paths, layoutId here receives the child
-                        // layout's index, not the layout's header id.
-                        layoutId = i;
+                        // As in the other failure paths, layoutId here receives the layout's
+                        // header id.
+                        layoutId = lyt.header.id;
                         cid = chl.cid;
                         columnName = "PresetNo";
                         return false;
