@@ -52,9 +52,9 @@ namespace neoXPartner {
                 return false;
 
             bool isGuid = false;
-            // Accepts the hyphenated 8-4-4-4-12 form in any case. The second alternative ends with
-            // a space, so 32 plain hex digits match only when followed by a space.
-            Match m = Regex.Match(str, @"^[0-9a-f]{8}(-[0-9a-f]{4}){3}-[0-9a-f]{12}$|^[0-9a-f]{32}$ ", RegexOptions.IgnoreCase);
+            // Accepts the hyphenated 8-4-4-4-12 form in any case. The second alternative accepts
+            // 32 plain hex digits.
+            Match m = Regex.Match(str, @"^[0-9a-f]{8}(-[0-9a-f]{4}){3}-[0-9a-f]{12}$|^[0-9a-f]{32}$", RegexOptions.IgnoreCase);
             if ( m.Success ) {
                 isGuid = true;
             }
@@ -92,10 +92,10 @@ namespace neoXPartner {
         }
 
         /// <summary>
-        /// Equals compares values but the hash is per instance, so equal IDs can hash differently.
+        /// Equals compares values and the hash is taken from the ID text, so equal IDs hash alike.
         /// </summary>
         public override int GetHashCode() {
-            return base.GetHashCode();
+            return guid == null ? 0 : guid.GetHashCode();
         }
 
         public override string ToString() {
