@@ -500,8 +500,8 @@ namespace neoXPartner
                     continue;
                 }
                
-                // A null cell Value would throw here.
-                CellUpdateMethod(cell.Column.Key, cell.Row.Index, cell.Value.ToString());
+                // A null cell Value is written as an empty string.
+                CellUpdateMethod(cell.Column.Key, cell.Row.Index, cell.Value == null ? "" : cell.Value.ToString());
             }
 
             try
