@@ -330,9 +330,8 @@ namespace neoXPartner
             }
             cells.ForEach((c) => {
                 // Cells inside a selected row or column are skipped because that row or column is
-                // already selected. Unlike rows, the cell's row index is not range-checked, so a
-                // stale index throws.
-                if (!rdic.ContainsKey(c.Item1) && !cols.Contains(c.Item2)) {
+                // already selected. Like rows, a cell whose row index is out of range is skipped.
+                if (!rdic.ContainsKey(c.Item1) && !cols.Contains(c.Item2) && c.Item1 >= 0 && c.Item1 < this.partnerUltraGrid.Rows.Count) {
                     this.partnerUltraGrid.Rows[c.Item1].Cells[c.Item2].Selected = true;
                 }
             });
