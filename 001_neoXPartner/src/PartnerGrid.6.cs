@@ -80,13 +80,17 @@ namespace neoXPartner
                 // selected twice.
                 if (!rdic.ContainsKey(c.Item1) && !cols.Contains(c.Item2))
                 {
+                    var cellIdx = Preset.GetRowIndexFromRowFlag(c.Item1, table);
+                    if (cellIdx < 0 || cellIdx >= partnerUltraGrid.Rows.Count)
+                        return;
+
                     if (activeRowIndex >= 0)
                     {
                         partnerUltraGrid.ActiveRow = partnerUltraGrid.Rows[activeRowIndex];
                         activeRowIndex = -1;
                     }
 
-                    var cell = partnerUltraGrid.Rows[Preset.GetRowIndexFromRowFlag(c.Item1, table)].Cells[c.Item2];
+                    var cell = partnerUltraGrid.Rows[cellIdx].Cells[c.Item2];
                     cellsL.Add(cell);
                 }
             });
