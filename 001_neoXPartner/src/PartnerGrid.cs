@@ -552,26 +552,24 @@ namespace neoXPartner
 			if (readOnly)
 			{
 				cell.Activation = Activation.NoEdit;
-				// Whichever branch creates the shared appearance first sets its colour. Later
-				// calls of either branch reuse that same object.
+				// Read-only cells share one grey appearance. Editable cells get their own appearance
+				// in the control's background colour.
 				if (this.lightGrayAppearance == null)
 				{
 					this.lightGrayAppearance = (Infragistics.Win.Appearance)cell.Appearance.Clone();
 					this.lightGrayAppearance.BackColor = Color.LightGray;
 					this.lightGrayAppearance.BackColor2 = Color.LightGray;
 				}
+				cell.Appearance = this.lightGrayAppearance;
 			}
 			else
 			{
 				cell.Activation = Activation.AllowEdit;
-				if (this.lightGrayAppearance == null)
-				{
-					this.lightGrayAppearance = (Infragistics.Win.Appearance)cell.Appearance.Clone();
-					this.lightGrayAppearance.BackColor = this.BackColor;
-					this.lightGrayAppearance.BackColor2 = this.BackColor;
-				}
+				Infragistics.Win.Appearance editAppearance = (Infragistics.Win.Appearance)cell.Appearance.Clone();
+				editAppearance.BackColor = this.BackColor;
+				editAppearance.BackColor2 = this.BackColor;
+				cell.Appearance = editAppearance;
 			}
-			cell.Appearance = this.lightGrayAppearance;
 		}
 
 		public string ConvertToNarrow(int rowIndex, string columnName, bool convertLetter, bool writeCell, string value)
