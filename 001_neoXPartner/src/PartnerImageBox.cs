@@ -107,6 +107,8 @@ namespace neoXPartner
                 // Zoom is reset before ImageChanged so a new image starts at 1, or at the fit
                 // scale if smaller.
                 sizeF = new SizeF(1, 1); //回位缩放
+                boolZoomLagerFlag = true;
+                boolZoomSmallFlag = true;
                 ImageChanged();
                 this.Refresh(); //通知窗体，强制重绘
                                             
