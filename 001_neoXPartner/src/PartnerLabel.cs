@@ -192,8 +192,9 @@ namespace neoXPartner {
 						int imgSize = pb.ReadInt();
 						imageData = pb.ReadByteArray(imgSize, false); // 画像データ
 
-						using(MemoryStream ms = new MemoryStream(imageData)) {
-							backImage = (Bitmap)Bitmap.FromStream(ms);    // 背景画像データを作る
+						using(MemoryStream ms = new MemoryStream(imageData))
+						using(Image img = Bitmap.FromStream(ms)) {
+							backImage = new Bitmap(img);    // 背景画像データを作る
 						}
 					}
 
