@@ -97,6 +97,9 @@ namespace neoXPartner
 			if(ptnLbl == null){
 				DalvenexLabelManager shnLblMng = DataCenter.GetData().labelManager;
 				ptnLbl = shnLblMng.GetLabelByCaption(ProgramSetting.defaultLabelCaption);
+				if(ptnLbl != null){
+					ptnLbl = ptnLbl.Copy();
+				}
 				// Fall back to the first shared label only when no shared label has the default
 				// caption; an empty shared list yields null.
 				if(ptnLbl == null && shnLblMng.labels.Count > 0){
