@@ -63,7 +63,7 @@ namespace neoXPartner {
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this.Message == null ? 0 : this.Message.GetHashCode();
         }
 
         public PartnerMessage Copy()
