@@ -24,8 +24,8 @@ namespace neoXPartner
 
         /// <summary>
         /// Reads the old big-endian trailing format. Empty input leaves every owner setting as it
-        /// was. Byte order is switched globally and set back to little-endian only at the end, so
-        /// an exception part-way leaves big-endian in force.
+        /// was. Byte order is switched globally and set back to little-endian when the method
+        /// ends, including when an exception is thrown part-way.
         /// </summary>
         public void ReadNeo7ParnterSpecialData(byte[] data)
         {
@@ -35,6 +35,8 @@ namespace neoXPartner
             }
             EncodeTransfer et = DataCenter.GetET();
             VarToByte.DataEndian = DataEndian.BigEndian;
+            try
+            {
             PartnerBuffer buf = PartnerBuffer.MakeAPartnerBuffer(data);
             // The first 4 bytes are not used by this reader.
             buf.Position = 4;
@@ -126,7 +128,11 @@ namespace neoXPartner
             }
             
             buf.Dispose();
-            VarToByte.DataEndian = DataEndian.LittleEndian;
+            }
+            finally
+            {
+                VarToByte.DataEndian = DataEndian.LittleEndian;
+            }
         }
         /// <summary>
         /// Reads the GZip-compressed format: a 64-byte common header, then sectionCount sections.
