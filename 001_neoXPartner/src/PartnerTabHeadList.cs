@@ -74,12 +74,12 @@ namespace neoXPartner
 
         public new void AddRange(IEnumerable<PartnerTabHead> collection)
         {
+            HashSet<string> seen = new HashSet<string>();
             foreach (PartnerTabHead head in collection)
             {
-                // One existing key cancels the whole batch, so nothing is added. Duplicates within
-                // the batch itself are not checked here and make ResetDic throw after the list has
-                // already grown.
-                if (this[head.key] != null)
+                // One existing key cancels the whole batch, so nothing is added. A key repeated
+                // within the batch itself cancels it the same way.
+                if (this[head.key] != null || !seen.Add(head.key))
                 {
                     return;
                 }
