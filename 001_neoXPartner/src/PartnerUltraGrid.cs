@@ -608,7 +608,7 @@ namespace neoXPartner
                     if (temp2 == "\r\n" && temp.Length >= 2)
                      {
                         temp2 = temp.Substring(temp.Length - 2, 2);
-                        if (temp2 != "\r\n")
+                        if (temp2 == "\r\n")
                         {
                             //如果最后字符两个换行则删除最后一个换行符
                             txt = txt.Substring(0, txt.Length - 2);
