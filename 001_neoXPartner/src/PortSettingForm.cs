@@ -262,10 +262,10 @@ namespace neoXPartner
                                 }
                                 lock (lockObj)
                                 {
-                                    iplabel.Text = selPrinter == null ? "" : selPrinter.address;
-                                    idlabel.Text = selPrinter == null ? "" : selPrinter.printerId;
-                                    nameLabel.Text = selPrinter == null ? "" : selPrinter.name;
-                                    maclabel.Text = mac;
+                                    SetLabels(selPrinter == null ? "" : selPrinter.address,
+                                        selPrinter == null ? "" : selPrinter.printerId,
+                                        selPrinter == null ? "" : selPrinter.name,
+                                        mac);
                                 }
                             }
                             else
@@ -291,10 +291,10 @@ namespace neoXPartner
                                 }
                                 lock (lockObj)
                                 {
-                                    iplabel.Text = ip;
-                                    idlabel.Text = selPrinter == null ? "" : selPrinter.printerId;
-                                    nameLabel.Text = selPrinter == null ? "" : selPrinter.name;
-                                    maclabel.Text = selPrinter == null ? "" : selPrinter.mac;
+                                    SetLabels(ip,
+                                        selPrinter == null ? "" : selPrinter.printerId,
+                                        selPrinter == null ? "" : selPrinter.name,
+                                        selPrinter == null ? "" : selPrinter.mac);
                                 }
                             }
                         }
@@ -302,14 +302,22 @@ namespace neoXPartner
                     }
                     else
                     {
-                        iplabel.Text = "";
-                        idlabel.Text = "";
-                        nameLabel.Text = "";
-                        maclabel.Text = "";
+                        SetLabels("", "", "", "");
                     }
                     Thread.Sleep(1000);
                 }
             });
+        }
+
+        private void SetLabels(string ipText, string idText, string nameText, string macText)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                iplabel.Text = ipText;
+                idlabel.Text = idText;
+                nameLabel.Text = nameText;
+                maclabel.Text = macText;
+            }));
         }
 
         private void PortSettingForm_FormClosed(object sender, FormClosedEventArgs e)
