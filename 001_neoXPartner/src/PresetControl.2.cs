@@ -145,9 +145,9 @@ namespace neoXPartner
                     }
 
                     e.NewValue = val;
-                    // cell can be null if no cell is in edit mode. This line dereferences it
-                    // without the null check used at the top of the method.
-                    if ((cell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList)
+                    // cell can be null if no cell is in edit mode, so it is checked before use.
+                    if ((cell != null)
+                    && (cell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList)
                     && (cell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDown))
                     {
                         // Assigning the value below would otherwise move the caret. The saved
@@ -986,8 +986,8 @@ namespace neoXPartner
                 List<PartnerGridCell> cells = presetPartnerGrid.GetSelectedRowCells();
                 if (cells.Count <= 0)
                 {
-                    // If no rows are selected, the method returns here while the wait cursor is
-                    // still showing.
+                    // If no rows are selected, the cursor is restored and the method returns here.
+                    pfrm.Cursor = Cursors.Default;
                     return;
                 }
                 int curRowIndex = cells[0].RowIndex;
