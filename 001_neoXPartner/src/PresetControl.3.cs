@@ -662,8 +662,8 @@ namespace neoXPartner
             columnIndex = -1;
 
             // The starting cell is picked in this order: the cell the form remembers, then the
-            // grid's current cell, then cell (0,0). GetCell(0,0) is assumed to return a cell,
-            // because it is not checked for null.
+            // grid's current cell, then cell (0,0). If GetCell(0,0) returns no cell either, the
+            // remembered indexes become 0.
             UltraGridCell cell = presetPartnerGrid.GetCell(form.CurCellRowIndex, form.CurCellColumnIndex);
             if (cell == null)
             {
@@ -677,8 +677,8 @@ namespace neoXPartner
             if (cell == null || !presetPartnerGrid.HasCell(cell.Column.Key, cell.Row.Index))
             {
                 cell = presetPartnerGrid.GetCell(0, 0);
-                form.CurCellRowIndex = cell.Row.Index;
-                form.CurCellColumnIndex = cell.Column.Index;
+                form.CurCellRowIndex = cell != null ? cell.Row.Index : 0;
+                form.CurCellColumnIndex = cell != null ? cell.Column.Index : 0;
             }
             
             // 検索処理の中でMainForm更新処理が発生した時に検索起点がとんでもない場所になってしまうこと(MainFormLayoutの変更等)を無効にするためCurCellRowIndex,CurCellColumnIndexをロック
@@ -1034,9 +1034,8 @@ namespace neoXPartner
 
                 case SearchAndReplaceMode.File:
                     // File mode edits each layout's DataTable directly, without switching layouts.
-                    // The editing cell belongs to the grid that is shown, but it is matched by row
-                    // and column index alone, so it can also match a cell of another layout at the
-                    // same position.
+                    // The editing cell belongs to the grid that is shown, so it is matched by row
+                    // and column index only while the shown layout is being processed.
                     UltraGridCell editCell = presetPartnerGrid.GetEdittingCell();
 
                     PartnerData partnerData = DataCenter.GetData().GetCurrentPartnerData();
@@ -1071,7 +1070,7 @@ namespace neoXPartner
                                     resultCount++;
 
                                     // 編集中の場合は、編集中の値も更新
-                                    if (editCell != null)
+                                    if (editCell != null && layout == partnerData.layoutManager.GetCurrentLayout())
                                     {
                                         if (editCell.Row.Index == rowIndex &&
                                             editCell.Column.Index == columnIndex)
