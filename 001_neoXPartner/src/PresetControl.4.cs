@@ -273,7 +273,7 @@ namespace neoXPartner
 				}
 			}
 			//	残り
-			for (int i = presetPartnerGrid.GetRowsCount() - 1; i > curCell.Row.Index; i--)
+			for (int i = presetPartnerGrid.GetRowsCount() - 1; i >= curCell.Row.Index; i--)
 			{
 				if (form.ItemIndex != i)
 				{
