@@ -473,7 +473,7 @@ namespace neoXPartner
 
 
                 //③同一子帳票内（前回のセルまで）
-                rt = ForWardSearchEx(data, ref layoutId, ref rowIndex, ref columnIndex, fullHalf, uperLower, sameWord, isPrintData, curCell, lastC,true,false);
+                rt = ForWardSearchEx(data, ref layoutId, ref rowIndex, ref columnIndex, fullHalf, uperLower, sameWord, isPrintData, curCell, lastC,true,true);
                 if (rt == true)
                     return true;
                 else if (rt == false)
@@ -557,6 +557,8 @@ namespace neoXPartner
             if (curCell == null || curCell.Row.Index < 0 || curCell.Column.Index < 0)
             {
                 curCell = presetPartnerGrid.GetCell(0, 0);
+                if (curCell == null)
+                    return false;
             }
             bool findData = false;
             LayoutItemBaseCollection items = childLayout.items;
