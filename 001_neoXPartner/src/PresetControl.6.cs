@@ -43,8 +43,8 @@ namespace neoXPartner {
             rowIndex = -1;
             columnIndex = -1;
             // tmpc is the cell the find form last remembered. It is used to put the current cell
-            // back when the search ends without a match. Its column key also picks the layout item
-            // used for the print-image comparison.
+            // back when the search ends without a match. Its column key (or the current cell's when
+            // it is absent) also picks the layout item used for the print-image comparison.
             UltraGridCell tmpc = presetPartnerGrid.GetCell(form.CurCellRowIndex, form.CurCellColumnIndex);
             UltraGridCell curCell = presetPartnerGrid.GetCurrentCell();
             // With no valid current cell, the search starts from the top-left cell (0, 0).
@@ -52,7 +52,7 @@ namespace neoXPartner {
                 curCell = presetPartnerGrid.GetCell(0, 0);
             }
             bool hasResult = false;
-            string textId = tmpc.Column.Key;
+            string textId = (tmpc != null ? tmpc : curCell).Column.Key;
             LayoutItemBase item = ct.items[textId];
             // Despite its name, forward == true runs the reverse search, as the comments below
             // state. It walks up from the row above the current one to row 0, then wraps to the
