@@ -525,6 +525,11 @@ namespace neoXPartner
                 rows.Add(dic.Key);
             }
             rows.Sort();
+            if (rows.Count == 0)
+            {
+                form.Cursor = Cursors.Default;
+                return;
+            }
 
             // グリッドの行数を取得（初期設定より大きくしないと入らない場合がある）
             int maxRows = presetPartnerGrid.GetRowsCount();
@@ -1011,6 +1016,9 @@ namespace neoXPartner
 
             if (item == null)
             {
+                form.SetRibbonToolBarEnable(true);
+                LayoutView nlv = form.GetLayoutControl().GetLayoutView(layout.header.id, child.cid);
+                nlv?.SetMouseEnable(true);
                 return;
             }
             // printText is captured before the rename so the text item's input can be compared
