@@ -617,7 +617,7 @@ namespace neoXPartner
 
                         // Cells already in error skip the item check. PresetNo has no layout item
                         // to check against.
-                        if (!cellError && col != "PresetNo")
+                        if (!cellError && col != "PresetNo" && clyt.items[col] != null)
                         {//不正な値がないかをチェック
                             LayoutItemBase item = clyt.items[col];
                             BarcodeItem bi = item as BarcodeItem;
