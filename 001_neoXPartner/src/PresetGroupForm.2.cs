@@ -805,9 +805,8 @@ namespace neoXPartner
                         e.Cell.Value = presetPartnerGrid.ConvertToNarrow(e.Cell.RowIndex, e.Cell.ColumnName, true, false, e.NewValue);
                     }
                     e.NewValue = newValue;
-                    // editCell is dereferenced here with no null check, unlike the check at the
-                    // top of the handler.
-                    if (editCell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList && editCell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDown)
+                    // editCell is checked for null here, as at the top of the handler.
+                    if (editCell != null && editCell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDownList && editCell.Column.Style != Infragistics.Win.UltraWinGrid.ColumnStyle.DropDown)
                     {
                         editCell.EditorResolved.SelectionStart = selStart;
                     }
