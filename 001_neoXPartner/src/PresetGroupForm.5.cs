@@ -309,8 +309,8 @@ namespace neoXPartner
                 OnlineRow onlineRow = new OnlineRow();
                 string lytId = (row[LayoutId] == null) ? "" : row[LayoutId].ToString();
 
-                // If no layout id matches the row's LayoutId, the OnlineRow is still added with
-                // default lyt, data and pages, so later steps meet a null lyt for that row.
+                // If no layout id matches the row's LayoutId, the OnlineRow is not added, so
+                // later steps never meet a null lyt for that row.
                 foreach (Layout lyt in layouts)
                 {
                     if (lyt.header.id.ToString() == lytId)
@@ -339,7 +339,10 @@ namespace neoXPartner
                         break;
                     }
                 }
-                onlineRows.Add(onlineRow);
+                if (onlineRow.lyt != null)
+                {
+                    onlineRows.Add(onlineRow);
+                }
             }
             // Pass 2: bucket rows by layout id in order of first appearance; rows keep their
             // relative order inside each bucket. Example: layouts A,B,A gives A,A,B.
@@ -691,8 +694,8 @@ namespace neoXPartner
 
         /// <summary>
         /// Despite its name, this walks backward. It starts in the current row from the columns
-        /// before the current one, goes up to row 0, then wraps from the last row down to just
-        /// below the start row. The find form's stored cell marks where the wrap-around ends.
+        /// before the current one, goes up to row 0, then wraps from the last row down to the
+        /// start row. The find form's stored cell marks where the wrap-around ends.
         /// </summary>
         bool ForWardSearch(string data, ref int rowIndex, ref int columnIndex, bool fullHalf, bool uperLower, bool sameWord,  UltraGridCell cell)
         {
@@ -740,14 +743,14 @@ namespace neoXPartner
                     }
                 }
             }
-            for (int i = presetPartnerGrid.GetRowsCount() - 1; i > cell.Row.Index; i--)
+            for (int i = presetPartnerGrid.GetRowsCount() - 1; i >= cell.Row.Index; i--)
             {
                 for (int j = columns.Count - 1; j >= 0; j--)
                 {
                     UltraGridColumn column = presetPartnerGrid.GetColumn(columns[j]);
                     if (IsDataColumn(column.Index)) { continue; }
-                    // This test can never be true in this loop, because i is always greater than
-                    // the start row.
+                    // In the start row this skips columns left of the current one, so the wrap
+                    // ends at the start cell.
                     if (i == cell.Row.Index)
                     {
                         if (column.Header.VisiblePositionWithinBand < presetPartnerGrid.GetColumn(cell.Column.Index).Header.VisiblePositionWithinBand)
