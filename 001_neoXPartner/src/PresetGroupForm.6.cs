@@ -544,8 +544,10 @@ namespace neoXPartner {
             FindAndReplaceForm find = FindAndReplaceForm.GetAllPresetFindForm(this);
             if (find.CurCellRowIndex < 0) {
                 UltraGridCell curCell = presetPartnerGrid.GetCurrentCell();
-                find.CurCellRowIndex = curCell.Row.Index;
-                find.CurCellColumnName = curCell.Column.Key;
+                if (!(curCell == null)) {
+                    find.CurCellRowIndex = curCell.Row.Index;
+                    find.CurCellColumnName = curCell.Column.Key;
+                }
             }
             //検索を行うとセルが選択されてしまうので現在のセルを記憶しておく
             if (find.CurCellRowIndex < 0 || !presetPartnerGrid.HasCell(find.CurCellColumnName, find.CurCellRowIndex)) {
