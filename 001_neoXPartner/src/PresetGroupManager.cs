@@ -321,7 +321,11 @@ namespace neoXPartner
 		{
 			if (a.group.ownerId == 0) return 1;
 
-			return (byte)(GetLevelCount(GetGroup(a.group.ownerId)) + 1);
+			PresetGroup pgOwner = GetGroup(a.group.ownerId);
+
+			if (pgOwner == null) return 1;
+
+			return (byte)(GetLevelCount(pgOwner) + 1);
 		}
 
         public bool IsUsedByFormula(int groupId)
