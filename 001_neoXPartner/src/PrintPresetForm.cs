@@ -245,6 +245,7 @@ namespace neoXPartner
                     // Keeps the position just below the header so the second column can restart
                     // there.
                     int tmpprintTop = printTop;
+                    bool printedRow = false;
     RETRY:
                     //次の行の高さ
                     int printHeight = 0;
@@ -499,7 +500,7 @@ namespace neoXPartner
 
 
                         //次の行を印刷するとページの印刷可能領域をはみ出す時
-                        if (printTop + nextPrintHeight > pageHeight)
+                        if (printTop + nextPrintHeight > pageHeight && printedRow)
                         {
                             //改ページの必要あり
                             if (towColumn && tmpcolumn <= 0)
@@ -560,6 +561,7 @@ namespace neoXPartner
                             g.DrawLine(pen, left, printTop - 5 + top, left + (towColumn ? pageWidth / 2 - 10 : pageWidth), printTop - 5 + top);
                         }
 
+                        printedRow = true;
                         pos++;
                     }
 
@@ -608,6 +610,7 @@ namespace neoXPartner
                     g.DrawString(lyt.header.caption, printheaderfont, Brushes.Black, left + 20, printTop + top);
                     printTop += (int)g.MeasureString(lyt.header.caption, printheaderfont).Height + 5;
                     int tmpprintTop = printTop;
+                    bool printedRow = false;
 RETRY:
                     //次の行の高さ
                     int printHeight = 0;
@@ -756,7 +759,7 @@ RETRY:
                         
 
                         //次の行を印刷するとページの印刷可能領域をはみ出す時
-                        if (printTop + nextPrintHeight > pageHeight)
+                        if (printTop + nextPrintHeight > pageHeight && printedRow)
                         {
                             //改ページの必要あり
                             if (towColumn && tmpcolumn <= 0)
@@ -809,6 +812,7 @@ RETRY:
                             g.DrawLine(pen, left, printTop - 5 + top, left + (this.towColumn ? pageWidth / 2 - 10 : pageWidth), printTop - 5 + top);
                         }
 
+                        printedRow = true;
                         pos++;
                     }
 
