@@ -174,7 +174,14 @@ namespace neoXPartner
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int h = comType.GetHashCode();
+                h = h * 31 + (serialPortName == null ? 0 : serialPortName.GetHashCode());
+                h = h * 31 + (ip == null ? 0 : ip.GetHashCode());
+                h = h * 31 + port;
+                return h;
+            }
         }
 
         public override string ToString()
