@@ -506,14 +506,14 @@ namespace neoXPartner
             // The NULs required by the validator are removed before parsing.
             string format = log.logFileNameFormat.Replace("\0", "");
 
-            // Text before the first backslash is never consumed, so this loop assumes the format
-            // starts with a backslash, as validated formats do.
+            // Leading backslashes are skipped, so a format may also start with a token letter, as
+            // the validator allows.
             while (format.Length > 0)
             {
-                if (format[0] == '\\')
+                format = format.TrimStart('\\');
+                if (format.Length > 0)
                 {
-                    format = format.Substring(1);
-                    char c = format[0];
+                    char c = char.ToUpper(format[0]);
                     format = format.Substring(1);
                     switch (c)
                     {
@@ -532,10 +532,10 @@ namespace neoXPartner
                             // Y and D are made lowercase because DateTime format strings use yyyy
                             // and dd, while uppercase D is a different specifier; M stays
                             // uppercase for month.
-                            d = d.Replace("Y", "y").Replace("D", "d");
+                            d = d.ToUpper().Replace("Y", "y").Replace("D", "d");
                             if (d.Length > 0)
                             {
-                                completeName += DateTime.Now.ToString(d);
+                                completeName += DateTime.Now.ToString(d.Length == 1 ? "%" + d : d);
                             }
                             break;
                         case 'T':
@@ -555,7 +555,7 @@ namespace neoXPartner
                             t = t.Replace("H", "h").Replace("M", "m").Replace("S", "s");
                             if (t.Length > 0)
                             {
-                                completeName += DateTime.Now.ToString(t);
+                                completeName += DateTime.Now.ToString(t.Length == 1 ? "%" + t : t);
                             }
                             break;
                         case 'S':
@@ -676,6 +676,10 @@ namespace neoXPartner
                                 format = "";
                             }
                             completeName += c_;
+                            break;
+                        default:
+                            int n8 = format.IndexOf('\\');
+                            format = n8 >= 0 ? format.Substring(n8) : "";
                             break;
                     }
                 }
