@@ -1824,7 +1824,11 @@ namespace neoXPartner
                         e.Cancel = true;
                         return;
                     }
-                    FinishEdit();
+                    if (!FinishEdit())
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
                     LinkDiscLayoutSpecialItemToLog();
                     this.DialogResult = System.Windows.Forms.DialogResult.OK;
                     return;
@@ -2053,7 +2057,8 @@ namespace neoXPartner
                         // item linked to row 3 gets field 2.
                         for (int m = 0; m < fieldsDataGridView.Rows.Count; m++)
                         {
-                            if (bool.Parse(fieldsDataGridView.Rows[m].Cells[0].Value.ToString()))
+                            bool isChecked;
+                            if (fieldsDataGridView.Rows[m].Cells[0].Value != null && bool.TryParse(fieldsDataGridView.Rows[m].Cells[0].Value.ToString(), out isChecked) && isChecked)
                             {
                                 num++;
                                 if (copyItem[aitem] == m + 1)
