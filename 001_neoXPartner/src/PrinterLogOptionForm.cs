@@ -811,7 +811,7 @@ namespace neoXPartner
 			// Either line-end box unselected falls back to CR LF.
 			if(this.rowReturnComboBox1.SelectedIndex<0||this.rowReturnComboBox2.SelectedIndex<0)this.log.log.rowReturnString="\r\n";
 			else this.log.log.rowReturnString=Convert.ToChar(this.rowReturnComboBox1.SelectedIndex+1).ToString()+Convert.ToChar(this.rowReturnComboBox2.SelectedIndex).ToString();
-			this.log.log.maxRowInOneFile=(short)this.maxRowCountNumericUpDown.Value;
+			this.log.log.maxRowInOneFile=unchecked((short)(ushort)this.maxRowCountNumericUpDown.Value);
 			this.log.log.isPrintFieldCaptionRow=this.printFieldHeaderCheckBox.Checked;
 			this.log.log.isPageClearZero=this.pageZeroCheckBox.Checked;
 			// Refuses a second log with the same place, folder, extension and name pattern; the
@@ -878,7 +878,7 @@ namespace neoXPartner
 			this.fieldIntervalComboBox.SelectedIndex=Convert.ToInt32(this.log.log.fieldInterval);
 			this.rowReturnComboBox1.SelectedIndex=Convert.ToInt32(this.log.log.rowReturnString[0]-1);
 			this.rowReturnComboBox2.SelectedIndex=this.log.log.rowReturnString.Length>1?Convert.ToInt32(this.log.log.rowReturnString[1]):0;
-			this.maxRowCountNumericUpDown.Value=this.log.log.maxRowInOneFile;
+			this.maxRowCountNumericUpDown.Value=unchecked((ushort)this.log.log.maxRowInOneFile);
 			// Value is set before the range is narrowed; raising Minimum to 1 lifts a stored 0 to
 			// 1.
 			this.maxRowCountNumericUpDown.Minimum=1;
