@@ -595,7 +595,7 @@ namespace neoXPartner
 			List<LayoutItemBase> itms = clyt.items.ToList();
 			foreach (LayoutItemBase itm in itms)
 			{
-				if (itm.IsDataSource(DataSource.Input) && itm is BarcodeItem)
+				if (itm.IsDataSource(DataSource.Input) && itm is BarcodeItem && pst.ContainsColumn(itm.itemBase.id))
 				{
 					for (int i = 0; i < pst.data.Rows.Count; i++)
 					{
@@ -783,6 +783,7 @@ namespace neoXPartner
 				{
 					checkPresetErrorRowIndex = 0;
 					checkPresetCol = "";
+					igorn = false;
 				}
 				layoutCheckingIndex = idx;
 				int rowIndex;
