@@ -90,6 +90,7 @@ namespace neoXPartner
 				// In Neo10 a user close only hides the form, so the instance survives. If the
 				// check fails it stays open. Other close reasons close it normally.
 				e.Cancel = true;
+				ItemInput.ownerPropertyForm = this;
 				//欠陥対応
 				if (!MainFormNeoX.GetForm().CheckLayoutOrItemProperty(true))
 				{
