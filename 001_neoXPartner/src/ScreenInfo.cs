@@ -16,13 +16,21 @@ namespace neoXPartner
             Size s;
             s = new Size();
             // Gets a graphics object for the whole desktop.
-            Graphics graphics = Graphics.FromHwnd(IntPtr.Zero);
-            IntPtr hdc = graphics.GetHdc();
-
-            // Reads the device pixel size through GetDeviceCaps indexes 118 and 117, which can
-            // differ from the DPI-scaled size from SystemInformation.
-            s.Width = GetDeviceCaps(hdc, 118);
-            s.Height = GetDeviceCaps(hdc, 117);
+            using (Graphics graphics = Graphics.FromHwnd(IntPtr.Zero))
+            {
+                IntPtr hdc = graphics.GetHdc();
+                try
+                {
+                    // Reads the device pixel size through GetDeviceCaps indexes 118 and 117, which can
+                    // differ from the DPI-scaled size from SystemInformation.
+                    s.Width = GetDeviceCaps(hdc, 118);
+                    s.Height = GetDeviceCaps(hdc, 117);
+                }
+                finally
+                {
+                    graphics.ReleaseHdc(hdc);
+                }
+            }
 
             return s;
         }
