@@ -88,7 +88,8 @@ namespace neoXPartner
             layoutImages.Clear();
             for (int i = 0; i < lytlist.layouts.Count; i++)
             {
-                // A layout whose thumbnail cannot be built is left out of the list.
+                // A layout whose thumbnail cannot be built gets an empty placeholder, so the
+                // indices stay aligned.
                 try {
                     Layout lyt = lytlist.layouts[i];
                     ChildLayout child = lyt.GetCurrentChildLayout();
@@ -130,7 +131,17 @@ namespace neoXPartner
 
                     layoutlistView.Items.Add(item);
                 }
-                catch (Exception) { }
+                catch (Exception)
+                {
+                    if (layoutImages.Count <= i) layoutImages.Add(new Bitmap(1, 1));
+                    if (!imageList1.Images.ContainsKey(i.ToString())) imageList1.Images.Add(i.ToString(), new Bitmap(1, 1));
+                    if (layoutlistView.Items.Count <= i)
+                    {
+                        ListViewItem item = new ListViewItem();
+                        item.ImageKey = i.ToString();
+                        layoutlistView.Items.Add(item);
+                    }
+                }
             }
         }
         private void layoutlistView_Leave(object sender, EventArgs e)
