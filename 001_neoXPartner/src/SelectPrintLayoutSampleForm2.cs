@@ -334,9 +334,11 @@ namespace neoXPartner
 						break;
 					}
 				}
-				// Not guarded by auto, so this runs selAllCheckBox_CheckedChanged with the new
-				// value.
+				// Guarded by auto, so selAllCheckBox_CheckedChanged leaves the current ticks as they
+				// are.
+				auto = true;
 				selAllCheckBox.Checked = !ite;
+				auto = false;
 			}
 		}
 		/// <summary>
@@ -367,7 +369,9 @@ namespace neoXPartner
 						break;
 					}
 				}
+				auto = true;
 				selAllCheckBox.Checked = !ite;
+				auto = false;
 			}
 		}
 		/// <summary>
