@@ -37,7 +37,7 @@ namespace neoXPartner {
 				this.SendData(this,new EventArgs());
 			}
 			// The form closes after the handlers return, even when none are attached.
-			Close();
+			this.Invoke(new MethodInvoker(this.Close));
 		}
 		/// <summary>
 		/// Clean up any resources being used.
