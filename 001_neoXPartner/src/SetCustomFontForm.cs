@@ -298,6 +298,7 @@ namespace neoXPartner
 							// Each font is added to Fonts before the next file is read, so later
 							// files in this selection get distinct IDs.
 							int id = GetACustomFontNo();
+							while (ids.Contains(id) || Fonts.Exists(f => f.id == id)) id++;
 							newFont.id = id;		// Fontメタ部ＩＤ書き換え
 							using (MemoryStream ms = new MemoryStream(newFont.data))
 							{
