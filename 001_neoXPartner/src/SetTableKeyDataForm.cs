@@ -106,7 +106,7 @@ namespace neoXPartner
 
             startKeyNumericUpDown.Minimum = minKey;
             startKeyNumericUpDown.Maximum = MaxKey;
-            startKeyNumericUpDown.Value = 1;
+            startKeyNumericUpDown.Value = startKeyNumericUpDown.Minimum;
             
             endKeyNumericUpDown.Minimum = minKey;
             endKeyNumericUpDown.Maximum = MaxKey;
