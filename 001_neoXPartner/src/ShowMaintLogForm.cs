@@ -156,7 +156,7 @@ namespace neoXPartner
 					{                       // CSV編の長さだけ回す.
 						var footerRow = this.dataGridView1.Rows[i];
 						// A row with more fields than the four grid columns makes Cells[j] throw.
-						// The error is shown and then rethrown.
+						// The error is shown.
 						for(int j = 0; j < s[i].Length; j++)
 						{
 							footerRow.Cells[j].Value = s[i][j];               // CSVの配列を、datagridviewに記載して、#UIで見えるようにする.
@@ -171,7 +171,7 @@ namespace neoXPartner
 				catch(Exception ex)
 				{
 					System.Windows.Forms.MessageBox.Show(this, ex.Message, PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
-					throw;
+					return;
 				}
 			}
 		}
