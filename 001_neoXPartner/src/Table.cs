@@ -1293,10 +1293,10 @@ namespace neoXPartner {
 			table.header.isTempTable = false;
 			FromNeoXTable(table, et);
 			if (neo7table.header.id == 65535) {
-				table.header.type = NeoXTableType.Store;
+				this.header.type = NeoXTableType.Store;
 			}
 			if (neo7table.header.id == 65534) {
-				table.header.type = NeoXTableType.Tax;
+				this.header.type = NeoXTableType.Tax;
 			}
 
 			//印鑑テーブル取得
