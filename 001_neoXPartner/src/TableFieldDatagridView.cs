@@ -57,7 +57,7 @@ namespace neoXPartner
             }
 
             g.DrawString("Key", myFont, pen, new PointF(x, y));
-            g.Dispose();
+            myFont.Dispose();
         }
     }
 }
