@@ -217,9 +217,14 @@ namespace neoXPartner {
 		}
 
 		public List<Table> GetUsedByOtherTables(int tableId) {
+			return GetUsedByOtherTables(tableId, new HashSet<int>());
+		}
+
+		private List<Table> GetUsedByOtherTables(int tableId, HashSet<int> visited) {
 			List<Table> rt = new List<Table>();
 			Table t = GetTable(tableId);
 			if(t == null) return rt;
+			visited.Add(tableId);
 
 			foreach(Table tb in tables) {
 				if(tb.header.id == tableId)
@@ -229,7 +234,8 @@ namespace neoXPartner {
 						rt.Add(tb);
 						// Dependence is transitive. Tables that link to a dependent table are
 						// added too, so one table can appear more than once in the result.
-						rt.AddRange(GetUsedByOtherTables(tb.header.id));
+						if(!visited.Contains(tb.header.id))
+							rt.AddRange(GetUsedByOtherTables(tb.header.id, visited));
 						break;
 					}
 				}
