@@ -1444,11 +1444,9 @@ namespace neoXPartner {
 			foreach (neoXAutoFont d in afs.settings) {
 				int textBoxHeight;
 				int len = this.GetPrintSize(this.printText, out textBoxHeight, et, d);
-				if (len >= 0) {
-					if (textBoxHeight <= min) {
-						min = textBoxHeight;
-						ret = d.Copy();
-					}
+				if (textBoxHeight <= min) {
+					min = textBoxHeight;
+					ret = d.Copy();
 				}
 			}
 			if (ret != null) {
