@@ -17,6 +17,16 @@ namespace neoXPartner
             CreateParams.ExStyle |= 0x00000020; // WS_EX_TRANSPARENT
         }
 
+        protected override CreateParams CreateParams
+        {
+            get
+            {
+                CreateParams cp = base.CreateParams;
+                cp.ExStyle |= 0x00000020; // WS_EX_TRANSPARENT
+                return cp;
+            }
+        }
+
         protected override void OnPaintBackground(PaintEventArgs e)
         {
             // When isTrans is set the background is not painted, leaving what lies beneath
