@@ -477,7 +477,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
                     // The width of the last segment is the gap between the last two marks. For
                     // example, marks 7, 12 → 8, 13 keep a width of 1, but 7, 12 → 7, 14 change it
                     // from 5 to 2.
-                    if (prevMark.Count > 2 && MoveMarks.Count >= 2)
+                    if (prevMark.Count >= 2 && MoveMarks.Count >= 2)
                     {
                         if (prevMark[prevMark.Count-1] - prevMark[prevMark.Count-2] != MoveMarks[MoveMarks.Count-1] - MoveMarks[MoveMarks.Count-2])
                         {
