@@ -68,13 +68,13 @@ namespace neoXPartner.UI.PartnerControl.Layout
 
             foreach(Image image in layoutImages)
             {
-                image.Dispose();
+                if (image != null) image.Dispose();
             }
             layoutImages.Clear();
             LayoutList layouts = pData.GetLayoutList();
             // All rows are created up front, so a layout whose preview fails keeps its row.
-            // layoutImages is later indexed by row number, so it matches the rows only while every
-            // row adds its image in order.
+            // layoutImages is later indexed by row number; every row adds its image, or an empty
+            // entry, in order.
             layoutDataGridView.RowCount = layouts.layouts.Count;
 
             for(int i=0; i< layouts.layouts.Count; i++)
@@ -115,6 +115,8 @@ namespace neoXPartner.UI.PartnerControl.Layout
                 }
                 catch (Exception)
                 {
+                    // A row whose preview failed keeps an empty entry so later rows stay aligned.
+                    if (layoutImages.Count == i) layoutImages.Add(null);
                 }
 
             }
@@ -186,7 +188,7 @@ namespace neoXPartner.UI.PartnerControl.Layout
                 if (l.header.id == layoutId && i<layoutDataGridView.Rows.Count)
                 {
                     layoutDataGridView.Rows[i].Cells[0].Value = l.GetDevCaption();
-                    layoutImages[i].Dispose();
+                    if (layoutImages[i] != null) layoutImages[i].Dispose();
                     layoutImages[i] = (Image)l.GetCurrentChildLayout().GetBmp(true, l.GetCurrentChildLayout().currentDiscount);
                     Image image = layoutImages[i];
                     Graphics dg = Graphics.FromImage(image);
