@@ -695,6 +695,13 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                 lockM.Checked = false;
             }
 
+            if (childLayout.header.isFreeSize || childLayout.header.isFreeBarcode)
+            {
+                groupM.Enabled = false;
+                ungroupM.Enabled = false;
+                rotM.Enabled = false;
+            }
+
             List<HorAlign> slectItemAligns = form.method.layoutEdit.GetItemAlign();
 
             // Text alignment is enabled by the list GetItemAlign returns, not by the group count.
