@@ -277,6 +277,33 @@ namespace neoXPartner {
                     newClyt.formulas[pair.Key] = pair.Value;
                 }
 
+                // 最初の児レイアウトに基づいてソートして保存
+                // 後は続くことに合わせる
+                if(order1 == null) {
+                    order1 = GetSaveOrder();
+                }
+                else {
+                    LayoutItemBaseCollection its = new LayoutItemBaseCollection();
+                    order1.ForEach(it2 => {
+                        // Assumes every id in the first child's save order exists in this child
+                        // too. The collection indexer is read by item id.
+                        its.Add(clyt.items[it2.id]);
+                    });
+
+                    // 違うIDのものが有ったときはー
+                    clyt.items.ForEach(it2 => {
+                        // Items whose ids were not in the first child's order keep their relative
+                        // order and are appended after the ordered ones.
+                        if(its[it2.itemBase.id] == null) {
+                            its.Add(it2);
+                        }
+                    });
+
+                    // Only the working copy's item collection is replaced. The live child layout
+                    // is untouched.
+                    clyt.items = its;
+                }
+
                 foreach(LayoutItemBase clytItem1 in clyt.items) {
                     switch(clytItem1.itemBase.type) {
                     case ItemType.Text: {
@@ -375,33 +402,6 @@ namespace neoXPartner {
                             break;
                         }
                     }
-                }
-
-                // 最初の児レイアウトに基づいてソートして保存
-                // 後は続くことに合わせる
-                if(order1 == null) {
-                    order1 = GetSaveOrder();
-                }
-                else {
-                    LayoutItemBaseCollection its = new LayoutItemBaseCollection();
-                    order1.ForEach(it2 => {
-                        // Assumes every id in the first child's save order exists in this child
-                        // too. The collection indexer is read by item id.
-                        its.Add(clyt.items[it2.id]);
-                    });
-
-                    // 違うIDのものが有ったときはー
-                    clyt.items.ForEach(it2 => {
-                        // Items whose ids were not in the first child's order keep their relative
-                        // order and are appended after the ordered ones.
-                        if(its[it2.itemBase.id] == null) {
-                            its.Add(it2);
-                        }
-                    });
-
-                    // Only the working copy's item collection is replaced. The live child layout
-                    // is untouched.
-                    clyt.items = its;
                 }
 
                 // 一括値引で価格指定バーの追加
@@ -2609,6 +2609,7 @@ namespace neoXPartner {
                     t.item.caption = "URL";
                     t.item.dataSource = DataSource.Fix;
                     t.item.dataLen = 0;
+                    t.item.printLen = (ushort)et.GetLength("www.labelmaker.example");
                     t.item.fixDataNo = clyt.AddAFixData("www.labelmaker.example");
 
                     t.MakeSize(et);
