@@ -30,25 +30,28 @@ namespace neoXPartner
                 throw new Exception("Compress data size max is 10MB");
             }
             outBuffer = new byte[0];
-            // The contents of br are not zeroed by Initialize on a byte array; this works anyway
-            // because every bit is written explicitly as 0 or 1.
-            br.Initialize();
-            // Worst case is 9 bits per literal byte, plus 16 spare bytes. Example: 1000 bytes
-            // gives (9000+7)/8+16 = 1141 bytes.
-            long workLength = ((long)buffer.Length * 9 + 7) / 8 + 16;
-            // A bigger buffer is allocated only when the worst case does not fit in the shared
-            // one.
-            byte[] work = workLength > br.Length ? new byte[workLength] : br;
-            fixed (byte* pBuffer = buffer, pWork = work)
+            lock (br)
             {
-                Compress(pBuffer, (uint)buffer.Length, pWork);
-                // The header bit count is rounded up to whole bytes, and the 8 header bytes are
-                // copied as well.
-                int byteCount = (mem2int(pWork + 4) + 7) / 8;
-                outBuffer = new byte[byteCount + 8];
-                fixed (byte* pOut = outBuffer)
+                // The contents of br are not zeroed by Initialize on a byte array; this works anyway
+                // because every bit is written explicitly as 0 or 1.
+                br.Initialize();
+                // Worst case is 9 bits per literal byte, plus 16 spare bytes. Example: 1000 bytes
+                // gives (9000+7)/8+16 = 1141 bytes.
+                long workLength = ((long)buffer.Length * 9 + 7) / 8 + 16;
+                // A bigger buffer is allocated only when the worst case does not fit in the shared
+                // one.
+                byte[] work = workLength > br.Length ? new byte[workLength] : br;
+                fixed (byte* pBuffer = buffer, pWork = work)
                 {
-                    memmove(pOut, pWork, (uint)(byteCount + 8));
+                    Compress(pBuffer, (uint)buffer.Length, pWork);
+                    // The header bit count is rounded up to whole bytes, and the 8 header bytes are
+                    // copied as well.
+                    int byteCount = (mem2int(pWork + 4) + 7) / 8;
+                    outBuffer = new byte[byteCount + 8];
+                    fixed (byte* pOut = outBuffer)
+                    {
+                        memmove(pOut, pWork, (uint)(byteCount + 8));
+                    }
                 }
             }
         }
