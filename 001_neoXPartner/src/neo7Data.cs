@@ -176,9 +176,12 @@ namespace neoXPartner
             partnerData = new neo7PartnerData();
 
             // A null file leaves the object with emptied data but keeps the previous fileSys and
-            // header values. The endian setting also stays BigEndian, because the method returns
-            // before restoring it.
-            if (file == null) return;
+            // header values. The endian setting is restored before the method returns.
+            if (file == null)
+            {
+                VarToByte.DataEndian = DataEndian.LittleEndian;
+                return;
+            }
 
             fileSys = file.fileSys;
             fileType = file.header.fileType;
