@@ -50,7 +50,16 @@ namespace neoXPartner
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (firstItemKey == null ? 0 : firstItemKey.GetHashCode());
+                hash = hash * 31 + (nextItemKey == null ? 0 : nextItemKey.GetHashCode());
+                hash = hash * 31 + fillMode.GetHashCode();
+                hash = hash * 31 + fillChar.GetHashCode();
+                hash = hash * 31 + timeCompositeMode.GetHashCode();
+                return hash;
+            }
         }
 
         public neo7ItemComposite Copy()
