@@ -80,6 +80,8 @@ namespace neoXPartner
             isZeroAlign = buffer.ReadBool();
             headChar = buffer.ReadString(et, 2);
             tailChar = buffer.ReadString(et, 2);
+            // Skip the 18 reserved bytes that follow the two text fields.
+            buffer.ReadByteArray(18);
         }
     }
 
