@@ -39,7 +39,7 @@ namespace neoXPartner
                 byte[] compressData = read.ReadByteArray(dataSize, false);
                 try
                 {
-                    data = GZip.GZipDecompress(compressData);
+                    data = isCompress != 0 ? GZip.GZipDecompress(compressData) : compressData;
                 }
                 catch (Exception)
                 {
