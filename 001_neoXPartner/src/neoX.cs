@@ -997,10 +997,10 @@ namespace neoXPartner
                                 if (page == (_pages - 1))
                                 {
                                     p.cut2 = isLabelHasForbidCut ? CutMode.Cut_1 : CutMode.Cut_None;
-                                    // This uses cutOffset as it stands before it is reset to
-                                    // cutPage below. The 1 is the second half of this entry,
-                                    // already counted toward the next run.
-                                    nextStartPage = cutOffset - 1;
+                                    // This uses cutPage, the interval of the new run. The 1 is
+                                    // the second half of this entry, already counted toward the
+                                    // next run.
+                                    nextStartPage = cutPage - 1;
                                 }
                                 else
                                     p.cut2 = CutMode.Cut_None;
