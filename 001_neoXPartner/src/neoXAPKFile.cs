@@ -30,7 +30,9 @@ namespace neoXPartner
         }
         public override int GetHashCode() 
         {
-            return base.GetHashCode();
+            int hash = this.data.Length;
+            foreach (byte b in this.data) hash = unchecked(hash * 31 + b);
+            return hash;
         }
         public override string ToString() 
         {
