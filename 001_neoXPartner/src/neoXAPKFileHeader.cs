@@ -41,7 +41,16 @@ namespace neoXPartner
         }
         public override int GetHashCode() 
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = 17;
+                hash = hash * 31 + (ver == null ? 0 : ver.GetHashCode());
+                hash = hash * 31 + (date == null ? 0 : date.GetHashCode());
+                hash = hash * 31 + (time == null ? 0 : time.GetHashCode());
+                hash = hash * 31 + dataSize;
+                hash = hash * 31 + (introduce == null ? 0 : introduce.GetHashCode());
+                return hash;
+            }
         }
         public override string ToString() 
         {
