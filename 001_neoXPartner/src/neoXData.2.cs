@@ -122,7 +122,7 @@ namespace neoXPartner
         public void ReadFromNeoXFile(neoXFile file, EncodeTransfer et)
         {
             // The list-type collections are emptied so that each Layout, Preset, Table, Label,
-            // FreeFile or Vidio section found below adds one entry to an empty list. Without this,
+            // FreeFile, APK or Vidio section found below adds one entry to an empty list. Without this,
             // reading a second file into the same object would append to the first file's entries.
             layouts.Clear();
             presets.Clear();
@@ -130,6 +130,7 @@ namespace neoXPartner
             tables.Clear();
             freeFiles.Clear();
             vidios.Clear();
+            addApp.Clear();
 
             // Option sections add entries to settingManager.optionList one at a time, so the
             // manager is replaced first to start from an empty list. The other managers are not
