@@ -686,6 +686,8 @@ namespace neoXPartner
                     ret.children[i] = this.children[i];
                 }
                 ret.isPriceCheck = this.isPriceCheck;
+                ret.inheritID1 = this.inheritID1;
+                ret.inheritID2 = this.inheritID2;
                 return ret;
             }
         }
