@@ -58,6 +58,7 @@ namespace neoXPartner
         public int code = 0;
         public byte[] data = new byte[0];
         public bool isZip = false;
+        private readonly object zipLock = new object();
 
         /// <summary>
         /// Reads size, then code, then that many bytes; the order must match Write.
@@ -76,8 +77,14 @@ namespace neoXPartner
         /// </summary>
         public void Write(PartnerBuffer write, EncodeTransfer et)
         {
-            byte[] send = data;
-            if (isZip)
+            byte[] send;
+            bool zipped;
+            lock (zipLock)
+            {
+                send = data;
+                zipped = isZip;
+            }
+            if (zipped)
             {
                 send = GZip.GZipDecompress(send);
             }
@@ -102,8 +109,14 @@ namespace neoXPartner
         {
             neo7Font font = new neo7Font();
             font.code = (uint)code;
-            byte[] receive = data;
-            if (isZip)
+            byte[] receive;
+            bool zipped;
+            lock (zipLock)
+            {
+                receive = data;
+                zipped = isZip;
+            }
+            if (zipped)
             {
                 receive = GZip.GZipDecompress(receive);
             }
@@ -125,11 +138,14 @@ namespace neoXPartner
 
         private void ZipT()
         {
-            // Skips data that is already compressed so it is never gzipped twice.
-            if (isZip) return;
+            lock (zipLock)
+            {
+                // Skips data that is already compressed so it is never gzipped twice.
+                if (isZip) return;
 
-            data = GZip.GZipCompress(data);
-            isZip = true;
+                data = GZip.GZipCompress(data);
+                isZip = true;
+            }
         }
 
         public void UnZip()
@@ -140,10 +156,13 @@ namespace neoXPartner
 
         private void UnZipT()
         {
-            if (!isZip) return;
+            lock (zipLock)
+            {
+                if (!isZip) return;
 
-            data = GZip.GZipDecompress(data);
-            isZip = false;
+                data = GZip.GZipDecompress(data);
+                isZip = false;
+            }
         }
     }
 }
