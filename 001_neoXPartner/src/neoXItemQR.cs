@@ -83,7 +83,14 @@ namespace neoXPartner
         /// <returns>目前 <see cref="T:System.Object"></see> 的雜湊程式碼。</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            int hash = 17;
+            hash = hash * 31 + this.type.GetHashCode();
+            hash = hash * 31 + this.cellSize.GetHashCode();
+            hash = hash * 31 + this.maskNo.GetHashCode();
+            hash = hash * 31 + this.ecLevel.GetHashCode();
+            hash = hash * 31 + this.version.GetHashCode();
+            hash = hash * 31 + this.isUseGS1.GetHashCode();
+            return hash;
         }
         #endregion
 
