@@ -121,7 +121,17 @@ namespace neoXPartner
         /// <returns>目前 <see cref="T:System.Object"></see> 的雜湊程式碼。</returns>
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int hash = this.type.GetHashCode();
+                hash = hash * 31 + this.moduleWidth.GetHashCode();
+                hash = hash * 31 + this.height.GetHashCode();
+                hash = hash * 31 + this.cd.GetHashCode();
+                hash = hash * 31 + this.symbolsX.GetHashCode();
+                hash = hash * 31 + this.hriLoc.GetHashCode();
+                hash = hash * 31 + this.hriAlign.GetHashCode();
+                return hash;
+            }
         }
         #endregion
 
