@@ -214,7 +214,16 @@ namespace neoXPartner
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            unchecked
+            {
+                int h = 17;
+                h = h * 31 + (gid == null ? 0 : gid.GetHashCode());
+                h = h * 31 + (caption == null ? 0 : caption.GetHashCode());
+                h = h * 31 + labelType.GetHashCode();
+                h = h * 31 + userDefineValue;
+                h = h * 31 + tag;
+                return h;
+            }
         }
 
         public override string ToString()
