@@ -242,8 +242,8 @@ namespace neoXPartner
             price.pricePro.isInsertComma = this.isInsertComma;
             price.pricePro.isPrintZeroPrice = this.isPrintZeroPrice;
             price.pricePro.isMarkBeforePrice = this.isMarkBeforePrice;
-            // The default priceMin of int.MinValue becomes 2147483648 as a uint.
-            price.pricePro.priceMin = (uint)this.priceMin;
+            // A negative priceMin, including the default int.MinValue, becomes 0 as a uint.
+            price.pricePro.priceMin = this.priceMin < 0 ? 0u : (uint)this.priceMin;
             price.pricePro.priceMax = (uint)this.priceMax;
             price.pricePro.decimalBit = this.decimalBit;
             price.pricePro.decimalNotFullPrint = this.decimalNotFullPrint;
