@@ -607,6 +607,9 @@ namespace neoXPartner
                     break;
             }
 
+            area.xPrint = xPrint;
+            area.yPrint = yPrint;
+
             Reset(r);
         }
 
