@@ -59,9 +59,10 @@ namespace midaTra
                 p.StartInfo.RedirectStandardError = true;
                 p.StartInfo.CreateNoWindow = true;
                 p.Start();
-                p.WaitForExit();
+                var errTask = p.StandardError.ReadToEndAsync();
                 var result = p.StandardOutput.ReadToEnd();
-                var e = p.StandardError.ReadToEnd();
+                p.WaitForExit();
+                var e = errTask.Result;
                 err = e;
                 p.Close();
                 p.Dispose();
