@@ -106,6 +106,7 @@ namespace midaTra
                 if (nt == null) return;
                 lock (lockThreads)
                 {
+                    if (threads.Count == 0 || threads[0] != nt) return;
                     threads.RemoveAt(0);//第一个
                     if (threads.Count > 0)
                     {
