@@ -45,7 +45,7 @@ namespace midaTra
 			if(server == null || printer == null || data == null)
 			{
 				err = errStr;
-				Close();
+				Invoke(new MethodInvoker(Close));
 				return;
 			}
 			
@@ -56,7 +56,7 @@ namespace midaTra
 				err = errStr;
 			}
 			
-			Close();
+			Invoke(new MethodInvoker(Close));
 		}
 
 		protected override void Dispose(bool disposing)
