@@ -54,9 +54,12 @@ namespace midaTra
         /// </summary>
         private static void GetUDPPrinters()
         {
-            using (UdpClient udp = new UdpClient(udpListenPort))
+            try
+            {
+            using (UdpClient udp = new UdpClient())
             {
                 udp.Client.SetSocketOption(SocketOptionLevel.Socket, SocketOptionName.ReuseAddress, true);
+                udp.Client.Bind(new IPEndPoint(IPAddress.Any, udpListenPort));
                 udpClient = udp;
 
                 while (isCheckUDPPrinters)
@@ -150,6 +153,11 @@ namespace midaTra
                         System.Diagnostics.Trace.WriteLine(ex.Message);
                     }
                 }
+            }
+            }
+            catch (SocketException ex)
+            {
+                System.Diagnostics.Trace.WriteLine(ex.Message);
             }
         }
 
