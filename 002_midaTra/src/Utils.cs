@@ -232,12 +232,12 @@ namespace midaTra {
         /// </remarks>
         public static string WriteCSV(string[][] src) {
             StringBuilder buffer = new StringBuilder();
-            // Every field is quoted but embedded quotes are not doubled, so this output does not
-            // always split back to the same fields.
+            // Every field is quoted and embedded quotes are doubled, so SplitCSV reads the fields
+            // back as written.
             foreach (string[] row in src) {
                 foreach (string column in row) {
                     buffer.Append("\"");
-                    buffer.Append(column);
+                    buffer.Append(column == null ? null : column.Replace("\"", "\"\""));
                     buffer.Append("\",");
                 }
                 // Takes off the trailing comma. The check looks at the whole buffer, so for an
