@@ -217,6 +217,10 @@ namespace midaTra
                     npc.Write(data, 0, data.Length);
                     npc.Flush();
                 }
+                else
+                {
+                    return false;
+                }
             }
             catch
             {
@@ -228,8 +232,7 @@ namespace midaTra
 
         private readonly byte[] buffer = new byte[65536];
         /// <summary>
-        /// Loops until IsReadComplete; if the pipe disconnects first this loop never ends, since
-        /// nothing is read any more.
+        /// Loops until IsReadComplete; if the pipe disconnects first, null is returned.
         /// </summary>
         private byte[] ReadData()
         {
@@ -247,6 +250,14 @@ namespace midaTra
                             Array.Copy(buffer, 0, temp, 0, readCount);
                             result.AddRange(temp);
                         }
+                        else
+                        {
+                            return null;
+                        }
+                    }
+                    else
+                    {
+                        return null;
                     }
                 } while (!ComPartnerData.IsReadComplete(result.ToArray()));
             }
@@ -339,6 +350,15 @@ namespace midaTra
                             Array.Copy(buffer, 0, temp, 0, readCount);
                             result.AddRange(temp);
                         }
+                        else
+                        {
+                            npr.Close();
+                            return null;
+                        }
+                    }
+                    else
+                    {
+                        return null;
                     }
                 } while (!ComPartnerData.IsReadComplete(result.ToArray()));
 
