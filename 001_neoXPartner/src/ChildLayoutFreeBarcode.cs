@@ -2893,6 +2893,7 @@ namespace neoXPartner
                                 if (down != null && fiYs.ContainsKey(down))
                                 {
                                     baseB = fiYs[down] - fi.downDistance;
+                                    break;
                                 }
                             }
                             // The same test in the other direction: when nothing below was placed,
@@ -3043,6 +3044,7 @@ namespace neoXPartner
                                 if (up != null && fiBs.ContainsKey(up))
                                 {
                                     baseT += fiBs[up];
+                                    break;
                                 }
                             }
                             if (baseT <= fi.upDiscance)
@@ -3067,6 +3069,7 @@ namespace neoXPartner
                                 if (down != null && fiYs.ContainsKey(down))
                                 {
                                     baseB = fiYs[down] - fi.downDistance;
+                                    break;
                                 }
                             }
                             if (baseB >= owner.GetHeightD() - fi.downDistance)
@@ -3189,6 +3192,7 @@ namespace neoXPartner
                             if (up != null && fiBs.ContainsKey(up))
                             {
                                 ud = fiBs[up];
+                                break;
                             }
                         }
                         if (ud <= 0)
@@ -3301,6 +3305,7 @@ namespace neoXPartner
                             if (down != null && fiYs.ContainsKey(down))
                             {
                                 downT = fiYs[down];
+                                break;
                             }
                         }
                         if (downT >= owner.GetHeightD())
@@ -3413,6 +3418,7 @@ namespace neoXPartner
                                 if (up != null && fiBs.ContainsKey(up))
                                 {
                                     baseT += fiBs[up];
+                                    break;
                                 }
                             }
                             if (baseT <= fi.upDiscance)
@@ -3437,6 +3443,7 @@ namespace neoXPartner
                                 if (down != null && fiYs.ContainsKey(down))
                                 {
                                     baseB = fiYs[down] - fi.downDistance;
+                                    break;
                                 }
                             }
                             if (baseB >= owner.GetHeightD() - fi.downDistance)
@@ -3574,6 +3581,7 @@ namespace neoXPartner
                                 if (up != null && fiBs.ContainsKey(up))
                                 {
                                     baseT += fiBs[up];
+                                    break;
                                 }
                             }
                             if (baseT <= fi.upDiscance)
@@ -3598,6 +3606,7 @@ namespace neoXPartner
                                 if (down != null && fiYs.ContainsKey(down))
                                 {
                                     baseB = fiYs[down] - fi.downDistance;
+                                    break;
                                 }
                             }
                             if (baseB >= owner.GetHeightD() - fi.downDistance)
@@ -3979,7 +3988,7 @@ namespace neoXPartner
                     {
                         long templong;
                         // A PresetNo item whose row value is not numeric prints nothing.
-                        if (presetData["PresetNo"] != "")
+                        if (presetData.ContainsKey("PresetNo") && presetData["PresetNo"] != "")
                         {
                             if (!long.TryParse(presetData["PresetNo"], out templong))
                             {
