@@ -602,7 +602,7 @@ namespace neoXPartner
 
 				foreach (PartnerImage pi in iManager.images)
 				{
-					if (pi.img.id.ToString() == imageId)
+					if (pi.img.id.ToString() == imageId && pi.img.type == item.imageType)
 					{
 						PartnerImage pi0 = pi.Copy();
 						pi0.img.id = (short)iManager.GetImageId(pi0.img.type, null);
@@ -613,7 +613,7 @@ namespace neoXPartner
 
 						foreach (PartnerImage pi1 in iManager.orgImages)
 						{
-							if (pi1.img.id == pi.img.id)
+							if (pi1.img.id == pi.img.id && pi1.img.type == pi.img.type)
 							{
 								PartnerImage pi2 = pi1.Copy();
 								pi2.img.id = pi0.img.id;
