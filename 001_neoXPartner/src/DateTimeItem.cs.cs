@@ -1744,7 +1744,7 @@ namespace neoXPartner
                     break;
             }
             int newLen = Convert.ToInt32(percent * myFont.width);
-            int newHei = tmpHeight;
+            int newHei = (item.printProperty.rotate == ItemRotate.Rotate90 || item.printProperty.rotate == ItemRotate.Rotate270) ? tmpWidth : tmpHeight;
             int newInterval = Convert.ToInt32(percent * myFont.interval);
             // Outside the limits the preview is ignored, not clamped. Height and glyph width must
             // stay within 16–900. The interval must fit the sbyte it is stored in by EndResize.
