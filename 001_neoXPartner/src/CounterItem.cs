@@ -443,7 +443,7 @@ namespace neoXPartner
 					break;
 			}
 			int wWidth = Convert.ToInt32(wChange * myFont.width);
-			int wHeight = hTemp;
+			int wHeight = (item.printProperty.rotate == ItemRotate.Rotate90 || item.printProperty.rotate == ItemRotate.Rotate270) ? wTemp : hTemp;
 			int wInterval = Convert.ToInt32(wChange * myFont.interval);
 			// Font-scaling resizes are rejected outright when the height, the width or the
 			// interval falls outside 16..900 (interval -128..127). Nothing is stored in that case.
