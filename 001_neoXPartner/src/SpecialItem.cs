@@ -395,7 +395,7 @@ namespace neoXPartner
                     break;
             }
             int wInt = Convert.ToInt32(scale * this.myFont.width);
-            int hInt = hMod;
+            int hInt = (this.item.printProperty.rotate == ItemRotate.Rotate90 || this.item.printProperty.rotate == ItemRotate.Rotate270) ? wMod : hMod;
             int intervalInt = Convert.ToInt32(scale * this.myFont.interval);
             // If any result leaves its limit (16 to 900 for size, -128 to 127 for spacing, which
             // is the sbyte range), the drag step is ignored and the previous preview stays.
