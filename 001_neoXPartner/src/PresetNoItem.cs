@@ -346,7 +346,7 @@ namespace neoXPartner
                     break;
             }
             int _wText = Convert.ToInt32(_zoomPercent * myFont.width);
-            int _hText = _hResize;
+            int _hText = (item.printProperty.rotate == ItemRotate.Rotate90 || item.printProperty.rotate == ItemRotate.Rotate270) ? _wResize : _hResize;
             int _tInterval = Convert.ToInt32(_zoomPercent * myFont.interval);
             // When the font is scaled, the text width and height must stay within 16..900 and the
             // interval must fit in an sbyte. Otherwise the drag step is ignored and the previous
