@@ -696,5 +696,21 @@ namespace neoXPartner.Tests
                 Assert.Equal("Price", CurrentPreset().data.Columns[id].Caption);
             });
         }
+
+        // Job 45: a placed time item whose fixed value gives only hour and minute ("12:30") still gives its
+        // fixed-length text, as a composite with it asks.
+        [Fact]
+        public void FixedTimeOfHourAndMinuteGivesItsFixedLengthText()
+        {
+            w.Fresh();
+            DateTimeItem t = (DateTimeItem)Place(AddItemStatus.AddTime, 80, 80).Single();
+            w.Run(() =>
+            {
+                Assert.Equal(TimeType.Hour, t.item.timeType);
+                t.itemBase.dataSource = DataSource.Fix;
+                t.inputData = "12:30";
+                Assert.NotEqual("", t.GetFixLengthData(DataCenter.GetET()));
+            });
+        }
     }
 }
