@@ -60,14 +60,17 @@ namespace midaTra
             {
                 try
                 {
-                    File.Delete(outFile);
+                    string tmpFile = outFile + ".tmp";
+                    File.Delete(tmpFile);
                     data.Position = 0;
-                    using (ZipFile zip = new ZipFile(outFile, PartnerServer.et.ec))
+                    using (ZipFile zip = new ZipFile(tmpFile, PartnerServer.et.ec))
                     {
                         zip.Password = zipKey_LPConfig;
                         zip.AddEntry(entry_LPConfig, data);
                         zip.Save();
                     }
+                    File.Delete(outFile);
+                    File.Move(tmpFile, outFile);
                 }
                 catch
                 {
