@@ -290,5 +290,33 @@ namespace neoXPartner.Tests
             Assert.Equal("7", row[0]);
             Assert.Equal("ヘッド清掃", row[3]);
         }
+
+        // Online print of three rows of a two-page layout on a label that may be cut, cut every 3 pages, the jobs
+        // joined as the online print form joins them (each job starts where the last one left its count): the cut
+        // falls mid-entry in the second job, so the third job's two pages end the next run of 3 and it cuts after them.
+        [Fact]
+        public void TwoPageOnlinePrintCarriesTheCutIntervalIntoTheNextJob()
+        {
+            PartnerData pdata = w.Fresh();
+            List<OnlinePrintJob> jobs = w.Run(() =>
+            {
+                ChildLayout clyt = CurrentLayout(pdata).GetChildLayout(StockParam.ChildLayoutStockType.Normal);
+                clyt.header.isTowPages = true;
+                neoXLabel label = clyt.GetLabel().label;
+                label.isForbidCut = false;
+                string gid = label.gid;
+                List<OnlinePrintJob> made = new List<OnlinePrintJob>();
+                int pos = 0;
+                for (int i = 0; i < 3; i++)
+                {
+                    made.Add(OnlinePrintJob.Make(clyt, new Dictionary<string, string>(), 1, gid, pos, out int lpos, 3));
+                    pos = lpos;
+                }
+                return made;
+            });
+            Assert.Equal(CutMode.Cut_None, jobs[0].pages[0].cut2);
+            Assert.Equal(CutMode.Cut_1, jobs[1].pages[0].cut1);
+            Assert.Equal(CutMode.Cut_1, jobs[2].pages[0].cut2);
+        }
     }
 }
