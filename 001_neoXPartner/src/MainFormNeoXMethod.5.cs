@@ -62,11 +62,12 @@ namespace neoXPartner
                                 if (egp.item != null)
                                 {
                                     LayoutItemBase item = egp.item;
+                                    isActivedGroup = true;
                                     {
                                         // A discount part whose font is auto-selected is left out,
                                         // because its alignment is not set by hand. The continue
-                                        // skips the whole child, so it is also never marked as the
-                                        // active sub-selection.
+                                        // skips the whole child, which still counts as the active
+                                        // sub-selection.
                                         DiscountItem? discountItem = item as DiscountItem;
                                         if (discountItem != null)
                                         {
@@ -137,9 +138,6 @@ namespace neoXPartner
                                         }
                                     }
                                 }
-                                // This is reached only when the child was not skipped above, so a
-                                // child dropped by an auto-font or 2D-code continue never turns on
-                                // the sub-selection mode.
                                 isActivedGroup = true;
                             }
                         }
