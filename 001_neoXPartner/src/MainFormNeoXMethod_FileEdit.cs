@@ -312,9 +312,10 @@ namespace neoXPartner
                         MainFormNeoX.GetForm().ResetRibbonToolBarButton();
                         return true;
                     }
-                    catch (Exception)
+                    catch (Exception ex)
                     {
                         MainFormNeoX.GetForm().Cursor = Cursors.Default;
+                        MessageBox.Show(MainFormNeoX.GetForm(), ex.Message, PartnerRes.MessageBoxError, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return false;
                     }
                 }
