@@ -712,5 +712,25 @@ namespace neoXPartner.Tests
                 Assert.NotEqual("", t.GetFixLengthData(DataCenter.GetET()));
             });
         }
+
+        // Job 51: a group holding a group (two texts grouped, then grouped with a third) turns as a whole: the rotate
+        // button gives the inner group the top group's new rotation.
+        [Fact]
+        public void RotateTurnsTheGroupInsideAGroup()
+        {
+            TwoTexts();
+            Click(Ribbon.start, "groupButton");
+            Place(AddItemStatus.AddText, 100, 220);
+            Click(Ribbon.layout, "selAllButton");
+            Click(Ribbon.start, "groupButton");
+            Click(Ribbon.start, "rotButton");
+            w.Run(() =>
+            {
+                ItemGroup top = Tops().Single();
+                ItemGroup inner = top.groups.Single(g => g.item == null);
+                Assert.NotEqual(ItemRotate.Rotate0, top.rotate);
+                Assert.Equal(top.rotate, inner.rotate);
+            });
+        }
     }
 }
