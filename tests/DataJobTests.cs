@@ -197,5 +197,35 @@ namespace neoXPartner.Tests
             Assert.Equal("ShopFont", font.name.TrimEnd('\0'));
             w.Run(() => pdata.fontManager.UnloadCustomFont(font.id, true));
         }
+
+        [Fact]
+        public void PrintLogRowLimitAbove32767IsKeptWithTheDefinition()
+        {
+            PartnerData pdata = w.Fresh();
+            Form logs = null;
+            w.Modal(() => PartnerWindow.Click(Ribbon.data, "logButton"),
+                f =>
+                {
+                    logs = f;
+                    // Once the list has shown its new-entry row (Mono selects it again at its first paint), as a user sees it.
+                    DataGridView list = PartnerWindow.Find<DataGridView>(f, "logListDataGridView");
+                    bool painted = false;
+                    list.Paint += (s, e) => painted = true;
+                    list.Invalidate();
+                    Dialogs.When(f, () => painted, () =>
+                    {
+                        PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "売上履歴";
+                        PartnerWindow.Click(f, "optioneButton");
+                    });
+                },
+                f =>
+                {
+                    // The options' row limit box goes up to 65535.
+                    PartnerWindow.Find<NumericUpDown>(f, "maxRowCountNumericUpDown").Value = 40000;
+                    PartnerWindow.Click(f, "okButton");
+                    Dialogs.When(logs, () => f.IsDisposed, () => { PartnerWindow.Click(logs, "okButton"); logs.Close(); });
+                });
+            Assert.Equal(40000, w.Run(() => (ushort)pdata.logManager.logs.Single().log.maxRowInOneFile));
+        }
     }
 }
