@@ -982,7 +982,7 @@ namespace neoXPartner
                 tasklst.Add(task);
             }
             tasklst.ForEach(tt => { tt.Wait(); });
-            this.data = null;
+            this.data = tblDic.Count > 0 ? null : this.data.Clone();
             for (int i = 0; i < tblDic.Count; i++)
             {
                 DataTable dt = tblDic[i];
@@ -1823,7 +1823,7 @@ namespace neoXPartner
             for (int i = eIndex; i >= startIndex; i--)
             {
                 DataRow row = ndt.Rows[i];
-                if (row["Preset_Row_Flag"] != null)
+                if (ndt.Columns.Contains("Preset_Row_Flag") && !row.IsNull("Preset_Row_Flag"))
                 {
                     long lg = (long)row["Preset_Row_Flag"];
                     this.rowExtsDic.Remove(lg);
