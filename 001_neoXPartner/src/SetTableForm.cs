@@ -4244,8 +4244,8 @@ namespace neoXPartner
 				}
 
 			}
-			// Wrap-around pass from the last row back down to just below the start row.
-			for (int i = tablePartnerGrid.GetRowsCount() - 1; i > c.Row.Index; --i)
+			// Wrap-around pass from the last row back down to the start row.
+			for (int i = tablePartnerGrid.GetRowsCount() - 1; i >= c.Row.Index; --i)
 			{
 				for (int j = columns.Count - 1; j >= 0; --j)
 				{
