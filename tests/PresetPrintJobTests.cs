@@ -103,5 +103,26 @@ namespace neoXPartner.Tests
                 cupsd.WaitForExit();
             }
         }
+
+        // Job 62 with a row taller than a page (a cell of 300 lines): the print ends after a few pages, the tall row cut
+        // at a page's foot (it was put off to the next page on every page, and the pages never ended).
+        [Fact]
+        public void PresetRowTallerThanAPageEndsThePrint()
+        {
+            PresetJobTests.Rows(w, "1", string.Join("\n", Enumerable.Repeat("2", 300)), "3");
+            int pages = 0;
+            using (Cups cups = new Cups(dir, w.dir))
+            {
+                w.Modal(() => PartnerWindow.Click(Ribbon.preset, "printPresetButton"),
+                    f =>
+                    {
+                        // The pages as the form prints them, stopped at 20 (the print without an end stops there).
+                        PartnerWindow.Field<System.Drawing.Printing.PrintDocument>(f, "print").PrintPage += (s, e) => { if (++pages >= 20) e.HasMorePages = false; };
+                        f.BeginInvoke((MethodInvoker)(() => { foreach (string b in new[] { "printButton", "closeButton" }) PartnerWindow.Click(f, b); }));
+                    },
+                    d => PartnerWindow.Click((Button)d.AcceptButton));
+            }
+            Assert.InRange(pages, 1, 5);
+        }
     }
 }
