@@ -243,5 +243,28 @@ namespace neoXPartner.Tests
                 f => PartnerWindow.Answer(f, DialogResult.Yes));
             Assert.Empty(w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables));
         }
+
+        // Job 61: a value copied with two line breaks after it (a cell and an empty line), pasted from the all-preset
+        // list's menu onto the first row's preset number, fills that cell only (the empty line was pasted too and
+        // emptied the next row's number).
+        [Fact]
+        public void PasteEndingInTwoLineBreaksFillsOneRowOfTheAllPresetList()
+        {
+            Rows("10", "9", "100");
+            string[] shown = null;
+            w.Modal(() => Edit.ManagerPreset(false), f =>
+            {
+                PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid");
+                Clipboard.SetText("5\r\n\r\n");
+                grid.ClearSelected();
+                grid.SetCellState("PresetNo", 0, true);
+                // The list's menu, opened (which enables its paste for the clipboard's text), and its paste clicked.
+                f.GetType().GetMethod("presetContextMenuStrip_Opening", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+                Menu(f, "pastePToolStripMenuItem");
+                shown = Enumerable.Range(0, 3).Select(i => grid.Grid.Rows[i].Cells["PresetNo"].Value.ToString()).ToArray();
+                f.Close();
+            });
+            Assert.Equal(new[] { "5", "9", "100" }, shown);
+        }
     }
 }
