@@ -289,8 +289,9 @@ namespace neoXPartner {
 
 							imageData = pb.ReadByteArray(imgSize, false); // 画像データ
 
-							using(MemoryStream ms = new MemoryStream(imageData)) {
-								backImage = (Bitmap)Bitmap.FromStream(ms);    // 背景画像データを作る
+							using(MemoryStream ms = new MemoryStream(imageData))
+							using(Image img = Bitmap.FromStream(ms)) {
+								backImage = new Bitmap(img);    // 背景画像データを作る
 							}
 						}
 
@@ -438,8 +439,9 @@ namespace neoXPartner {
 		/// </summary>
 		public void MakeBackImage() {
 			if(isUseImage) {
-				using(MemoryStream ms = new MemoryStream(imageData)) {
-					backImage = (Bitmap)Bitmap.FromStream(ms);    // 背景画像データを作る
+				using(MemoryStream ms = new MemoryStream(imageData))
+				using(Image img = Bitmap.FromStream(ms)) {
+					backImage = new Bitmap(img);    // 背景画像データを作る
 				}
 			}
 		}
@@ -516,8 +518,9 @@ namespace neoXPartner {
 				// A bitmap created only for rotating is disposed afterwards, so backImage ends up
 				// null again as it was before.
 				if(backImage == null) {
-					using(MemoryStream ms = new MemoryStream(imageData)) {
-						backImage = (Bitmap)Bitmap.FromStream(ms);    // 背景画像データを作る
+					using(MemoryStream ms = new MemoryStream(imageData))
+					using(Image img = Bitmap.FromStream(ms)) {
+						backImage = new Bitmap(img);    // 背景画像データを作る
 					}
 					isCreate = true;
 				}
