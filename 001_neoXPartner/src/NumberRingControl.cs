@@ -521,7 +521,7 @@ namespace neoXPartner
                 {
                     if (rings[0] < 0)
                     {
-                        rings[0] = roll + rings[0] % roll;
+                        rings[0] = (roll + rings[0] % roll) % roll;
                     }
                 }
                 // A value below endRings restarts at startRings. A value equal to endRings is
