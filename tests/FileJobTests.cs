@@ -726,5 +726,43 @@ namespace neoXPartner.Tests
                 Assert.Equal(100, CurrentData.layoutManager.GetLayoutList().layouts.Count);
             });
         }
+
+        // Job 31 with the tab separator: quoted fields followed by a tab stay apart, so each line gives the preset
+        // number and the item's value.
+        [Fact]
+        public void CsvWizardSplitsQuotedTabSeparatedFields()
+        {
+            string file = TextAndCsv(out string id, "\"5\"\t\"ぶどう\"", "\"6\"\t\"もも\"");
+            bool tab = false;
+            w.Modal(() => PartnerWindow.Click(FileMenu("importControl"), "csvWizzardButton"),
+                f =>
+                {
+                    PartnerWindow.Find<DataGridView>(f, "previewDataGridView").DataSourceChanged += (s, e) => f.BeginInvoke((MethodInvoker)(() =>
+                    {
+                        // The file is read with the comma first; the tab button reads it again.
+                        if (!tab)
+                        {
+                            tab = true;
+                            PartnerWindow.Find<RadioButton>(f, "radioButton2").Checked = true;
+                            return;
+                        }
+                        PartnerWindow.Click(f, "afterButton");
+                        PartnerWindow.Find<ComboBox>(f, "appendComboBox").SelectedIndex = 1;
+                        PartnerWindow.Click(f, "allColumnsButton");
+                        PartnerWindow.Click(f, "finishButton");
+                    }));
+                    f.BeginInvoke((MethodInvoker)(() => PartnerWindow.Click(f, "openButton")));
+                },
+                d => PartnerWindow.ChooseFile(d, file),
+                m => PartnerWindow.Answer(m, DialogResult.Yes));
+            w.Run(() =>
+            {
+                System.Data.DataTable d = CurrentPreset().data;
+                Assert.Equal("5", d.Rows[0]["PresetNo"].ToString());
+                Assert.Equal("ぶどう", d.Rows[0][id].ToString());
+                Assert.Equal("6", d.Rows[1]["PresetNo"].ToString());
+                Assert.Equal("もも", d.Rows[1][id].ToString());
+            });
+        }
     }
 }
