@@ -210,7 +210,7 @@ namespace neoXPartner
                 foreach (string col in row)
                 {
                     sb.Append("\"");
-                    sb.Append(col);
+                    sb.Append(col == null ? null : col.Replace("\"", "\"\""));
                     sb.Append("\",");
                 }
                 // Removes the trailing comma; for a row with no fields it removes the CRLF of the
