@@ -13,7 +13,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Jobs 64, 72, 74-77: the data checks, the printer options and the data tab's managers (print-log definitions,
+    // The data checks, the printer options and the data tab's managers (print-log definitions,
     // label stock, shared images, custom fonts).
     [Collection(PartnerWindow.Name)]
     public class DataJobTests : WindowTests

@@ -12,7 +12,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Jobs 86-94: the dev and pro tabs' menu, script, manual and debug tools, and the help tab's links and manual.
+    // The dev and pro tabs' menu, script, manual and debug tools, and the help tab's links and manual.
     [Collection(PartnerWindow.Name)]
     public class DevJobTests : WindowTests
     {
@@ -84,7 +84,7 @@ namespace neoXPartner.Tests
             Assert.Equal(File.ReadAllBytes(png), pdata.imageManager.GetImage(menu.menu.imageId1).img.bmpData);
         }
 
-        // Job 86: Enter (as a key press travels: the button's PreProcessMessage, then the editor's dialog keys) in the
+        // Enter (as a key press travels: the button's PreProcessMessage, then the editor's dialog keys) in the
         // printer menu editor of a new file, whose boxes are disabled with no entry, runs the OK step: its message.
         [Fact]
         public void EnterInThePrinterMenuEditorWithNoEntryRunsTheOkStep()
@@ -113,7 +113,7 @@ namespace neoXPartner.Tests
             Assert.Null(closing);
         }
 
-        // Job 88: two scripts imported one after the other; deleting the first, second to last, leaves the other.
+        // Two scripts imported one after the other; deleting the first, second to last, leaves the other.
         [Fact]
         public void JavaScriptFileIsImportedIntoTheDataJSManager()
         {
@@ -147,7 +147,7 @@ namespace neoXPartner.Tests
             Assert.Equal(File.ReadAllBytes(js), jsf.js.data);
         }
 
-        // Job 93: the help tab's home page and manual items (in every edition) hand their pages to the desktop.
+        // The help tab's home page and manual items (in every edition) hand their pages to the desktop.
         [Fact]
         public void HelpLinksAreHandedToTheDesktop()
         {
@@ -157,7 +157,7 @@ namespace neoXPartner.Tests
                 Assert.Equal(new[] { url }, Opened(() => PartnerWindow.Field<ToolStripMenuItem>(Ribbon.help, item).PerformClick()));
         }
 
-        // Jobs 89 and 94: the dev tab's manual button embeds the HTML manual (a zip with its index page) chosen in its
+        // The dev tab's manual button embeds the HTML manual (a zip with its index page) chosen in its
         // dialog (load, then OK); the help tab's user's manual item, shown as its submenu opens, extracts it to the
         // user's temp folder and hands its index page to the desktop.
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 18: the printer menu and JavaScript editors (jobs 86, 88) show and edit the row the user selects;
+    // The printer menu and JavaScript editors show and edit the row the user selects;
     // Mono raises a row's state change before the grid's selection holds it.
     public class DevToolsTests
     {

@@ -10,7 +10,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 20: the file jobs (20-37) in the shared main window, through the ribbon's buttons, the file menu's
+    // The file jobs in the shared main window, through the ribbon's buttons, the file menu's
     // panels and the dialogs' own OK paths.
     [Collection(PartnerWindow.Name)]
     public class FileJobTests : WindowTests
@@ -52,7 +52,7 @@ namespace neoXPartner.Tests
             w.Run(() => PartnerWindow.Click(Ribbon, "zoomInButton"));
         }
 
-        // Job 20: the new button asks to save the changed file (No), the new-label dialog's OK makes a new file
+        // The new button asks to save the changed file (No), the new-label dialog's OK makes a new file
         // with the chosen label and no name.
         [Fact]
         public void NewButtonMakesANewFileAfterAsking()
@@ -73,7 +73,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 21: the open button's dialog takes a file name and OK opens it as the current file, remembered as recent.
+        // The open button's dialog takes a file name and OK opens it as the current file, remembered as recent.
         [Fact]
         public void OpenButtonOpensTheChosenFile()
         {
@@ -93,7 +93,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 21 for a file that another process holds (a lock as another 001's): the open warns that it is in use and
+        // Opening a file that another process holds (a lock as another 001's): the open warns that it is in use and
         // opens it.
         [Fact]
         public void FileHeldByAnotherProcessOpensWithItsWarning()
@@ -201,7 +201,7 @@ namespace neoXPartner.Tests
             f.WritePartnerBuffer(data, 0, data.Length);
         }
 
-        // Job 21 for an .lp7 (neo7 Std): ReadFile, as the open button reads the chosen file, converts it into the
+        // Opening an .lp7 (neo7 Std): ReadFile, as the open button reads the chosen file, converts it into the
         // current data.
         [Fact]
         public void Lp7IsOpenedAndConverted()
@@ -225,7 +225,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 21 for a corrupt .lp7: the open button says it can't be opened, and a good file opens after it (the old
+        // Opening a corrupt .lp7: the open button says it can't be opened, and a good file opens after it (the old
         // format's byte order is set back also when its read throws).
         [Fact]
         public void CorruptLp7FailsAndAGoodFileStillOpens()
@@ -246,7 +246,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 22: the file menu's open panel lists an opened file; its button opens it, its lock pins it, and the pin is
+        // The file menu's open panel lists an opened file; its button opens it, its lock pins it, and the pin is
         // kept in the setting and shown when the menu is opened again. A listed file deleted meanwhile: its button
         // says it can't be opened and drops it, and the file that stays open keeps its lock.
         [Fact]
@@ -287,7 +287,7 @@ namespace neoXPartner.Tests
             using (System.Diagnostics.Process p = System.Diagnostics.Process.Start("flock", "-n -x \"" + file + "\" true")) { p.WaitForExit(); Assert.Equal(1, p.ExitCode); }
         }
     
-        // Job 23: a file dropped on the window replaces the current file (mode 1) or adds its layouts (mode 2).
+        // A file dropped on the window replaces the current file (mode 1) or adds its layouts (mode 2).
         // Mode 0 starts a new instance for each file (Program.Restart), which the test process can't be.
         [Fact]
         public void DroppedFileReplacesOrIsAppended()
@@ -318,7 +318,7 @@ namespace neoXPartner.Tests
             finally { MainSetting.dragOpenFileMode = mode; }
         }
 
-        // Job 24: the save button asks a name for a new file and writes it; after a change Ctrl+S writes the
+        // The save button asks a name for a new file and writes it; after a change Ctrl+S writes the
         // change to that file without asking; the file read again and saved again holds the same sections.
         [Fact]
         public void SaveButtonAndCtrlSWriteTheFile()
@@ -348,7 +348,7 @@ namespace neoXPartner.Tests
                 Assert.True(written.dataSecs[i].Equals(again.dataSecs[i]), "section " + written.dataSecs[i]);
         }
 
-        // Job 24 with the keys a user presses (xdotool, to the test's X display): Ctrl+S while a preset cell of a file
+        // Saving with the keys a user presses (xdotool, to the test's X display): Ctrl+S while a preset cell of a file
         // with no name is being edited asks a name and saves; the key, handled, types no "s" into the cell and leaves
         // the grid nothing to swallow of the next typing.
         [Fact]
@@ -376,7 +376,7 @@ namespace neoXPartner.Tests
             finally { w.Run(() => PartnerWindow.Field<TextBox>(g, "editText").ResetText()); PartnerWindow.Xdo("key Escape"); ServerTests.WaitFor(() => w.Run(() => PartnerWindow.Field<Control>(g, "editCtl")) == null, 5000); }
         }
 
-        // Job 25: closing a changed file asks; Cancel keeps the window open, Yes saves (asking a name) and closes.
+        // Closing a changed file asks; Cancel keeps the window open, Yes saves (asking a name) and closes.
         [Fact]
         public void ClosingAChangedFileAsksToSave()
         {
@@ -393,7 +393,7 @@ namespace neoXPartner.Tests
             Assert.True(File.Exists(file));
         }
 
-        // Job 26: the auto-save writes the current data to this run's recovery file; a recovery file no running
+        // The auto-save writes the current data to this run's recovery file; a recovery file no running
         // instance owns is offered at start (over the splash form) and, answered Yes, loaded as the current data
         // and removed.
         [Fact]
@@ -467,7 +467,7 @@ namespace neoXPartner.Tests
             return file;
         }
 
-        // Job 29: the import panel's layout button takes a file in the open dialog; its layout is added after
+        // The import panel's layout button takes a file in the open dialog; its layout is added after
         // the current one with a new id and, as its caption is taken, a caption of its own. The quick bar's undo
         // takes it back: the grid's item columns and the item tree are the first layout's again, and a value typed
         // into a cell (then Return) goes to its preset.
@@ -512,7 +512,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 30: the CSV button asks whether to overwrite or append the rows present, then reads the CSV into
+        // The CSV button asks whether to overwrite or append the rows present, then reads the CSV into
         // the preset rows (first column the preset number, then the items in input order).
         [Fact]
         public void ImportCsvFillsThenAppendsPresetRows()
@@ -533,7 +533,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 31: the CSV wizard opens the file, goes to the layout's page, replaces (the default appends after
+        // The CSV wizard opens the file, goes to the layout's page, replaces (the default appends after
         // every row present), moves all columns over and finishes (Yes): the rows become the layout's preset rows, shown
         // in the grid. A first visit to the page, all columns moved and Previous go before; the page shows the preset
         // number and the item under their captions and column letters.
@@ -572,7 +572,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 32: the table button adds the chosen table file as a table named after the file.
+        // The table button adds the chosen table file as a table named after the file.
         [Fact]
         public void ImportTableAddsTheFilesTable()
         {
@@ -587,7 +587,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 33: the menu button replaces the printer menus with those of the chosen .mn10 file.
+        // The menu button replaces the printer menus with those of the chosen .mn10 file.
         [Fact]
         public void ImportMenuReplacesThePrinterMenus()
         {
@@ -609,7 +609,7 @@ namespace neoXPartner.Tests
             Assert.Equal("取込メニュー", w.Run(() => CurrentData.printerMenuManager.menus.Last().menu.name));
         }
 
-        // Job 34: the export panel's CSV button writes the current layout's preset rows to the file chosen.
+        // The export panel's CSV button writes the current layout's preset rows to the file chosen.
         [Fact]
         public void ExportCsvWritesThePresetRows()
         {
@@ -628,7 +628,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "\"1\",\"りんご\"", "\"2\",\"みかん\"" }, lines.Take(2));
         }
 
-        // Job 35: the export panel's table button writes the table picked in its dialog to the file chosen.
+        // The export panel's table button writes the table picked in its dialog to the file chosen.
         [Fact]
         public void ExportTableWritesThePickedTable()
         {
@@ -648,7 +648,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "1,静岡", "2,宮崎" }, Rows(read));
         }
 
-        // Job 36: the menu's protection sets a password (the file turns read-only); asked again it takes the
+        // The menu's protection sets a password (the file turns read-only); asked again it takes the
         // password back in the unlock dialog and, answered No, clears it.
         [Fact]
         public void ProtectionSetsAndClearsThePassword()
@@ -679,7 +679,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 37: the data version shows the least program and printer versions the file needs, for a new file the
+        // The data version shows the least program and printer versions the file needs, for a new file the
         // first ones.
         [Fact]
         public void DataVersionIsShown()

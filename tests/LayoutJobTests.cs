@@ -12,7 +12,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 20: the layout editing jobs (28, 38-56) in the shared main window, through the ribbon's buttons and
+    // The layout editing jobs in the shared main window, through the ribbon's buttons and
     // the label view's mouse handlers.
     [Collection(PartnerWindow.Name)]
     public class LayoutJobTests : WindowTests
@@ -62,7 +62,7 @@ namespace neoXPartner.Tests
             w.Run(() => PartnerWindow.Click(page, button));
         }
 
-        // Job 28: the quick bar's zoom buttons step the label view's scale.
+        // The quick bar's zoom buttons step the label view's scale.
         [Fact]
         public void ZoomButtonsStepTheScale()
         {
@@ -75,7 +75,7 @@ namespace neoXPartner.Tests
             Assert.Equal(before - 3.33333325f, w.Run(() => Current().vop.scalePercent), 3);
         }
 
-        // Job 45: an add-bar button picks the kind, a click on the label places it there (with its preset column);
+        // An add-bar button picks the kind, a click on the label places it there (with its preset column);
         // a barcode kind places a barcode of that type, a rectangle gets its least size.
         [Fact]
         public void AddBarAndClickPlaceItems()
@@ -120,7 +120,7 @@ namespace neoXPartner.Tests
             return Current().groups.Where(g => g.isTopGroup).ToList();
         }
 
-        // Job 27: the quick bar's undo takes back a placed item, redo puts it back.
+        // The quick bar's undo takes back a placed item, redo puts it back.
         [Fact]
         public void UndoAndRedoButtonsTakeBackAndRedoAPlacement()
         {
@@ -132,7 +132,7 @@ namespace neoXPartner.Tests
             Assert.NotNull(w.Run(() => Current().items[id]));
         }
 
-        // Job 47: clone doubles the selection; copy then paste adds a copy; cut removes it and a paste brings it back.
+        // Clone doubles the selection; copy then paste adds a copy; cut removes it and a paste brings it back.
         // Cut of the first item (its preset column not the last, its cell the active one, an input order set, after an
         // undo and redo): each grid column still shows its own column's values, the others keep their order, and the
         // pasted item (under the freed id) gets the active cell and its place in the input order.
@@ -170,7 +170,7 @@ namespace neoXPartner.Tests
             Assert.Equal(w.Run(() => Current().GetInputOrder().Select(o => o.id).ToList()), ItemColumnsShown());
         }
 
-        // Job 48: align left brings both to the leftmost x, align top to the topmost y; equal width gives the first's width.
+        // Align left brings both to the leftmost x, align top to the topmost y; equal width gives the first's width.
         [Fact]
         public void AlignButtonsLineUpTheSelection()
         {
@@ -185,7 +185,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 49: bring to front puts the first item's group last (drawn on top), send to back first again.
+        // Bring to front puts the first item's group last (drawn on top), send to back first again.
         [Fact]
         public void ZOrderButtonsMoveTheGroup()
         {
@@ -197,7 +197,7 @@ namespace neoXPartner.Tests
             Assert.Same(items[0], w.Run(() => Tops().First().item));
         }
 
-        // Job 50: the text align buttons set the selected text's alignment.
+        // The text align buttons set the selected text's alignment.
         [Fact]
         public void TextAlignButtonsSetTheAlignment()
         {
@@ -209,7 +209,7 @@ namespace neoXPartner.Tests
             Assert.Equal(HorAlign.Center, w.Run(() => w.Form.method.layoutEdit.GetItemAlign().Single()));
         }
 
-        // Job 51: lock, key, rotate, hide, group and ungroup act on the selection.
+        // Lock, key, rotate, hide, group and ungroup act on the selection.
         [Fact]
         public void LockKeyRotateHideAndGroupTheSelection()
         {
@@ -234,7 +234,7 @@ namespace neoXPartner.Tests
             Assert.False(w.Run(() => items[0].itemBase.printProperty.isPrintOut));
         }
 
-        // Job 52: the key text and key barcode set from the selection are found again by the find buttons.
+        // The key text and key barcode set from the selection are found again by the find buttons.
         [Fact]
         public void SearchKeysAreSetAndFound()
         {
@@ -255,7 +255,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { bar }, w.Run(() => Current().GetActiveItems()));
         }
 
-        // Job 53: select all, lock all and delete all act on every item of the layout.
+        // Select all, lock all and delete all act on every item of the layout.
         [Fact]
         public void WholeLayoutButtonsSelectLockAndDeleteAll()
         {
@@ -267,7 +267,7 @@ namespace neoXPartner.Tests
             Assert.Empty(w.Run(() => Current().items.ToList()));
         }
 
-        // Job 56: the label turns (after its question) without its items; label and items turn together; reset turns back.
+        // The label turns (after its question) without its items; label and items turn together; reset turns back.
         [Fact]
         public void RotateLabelAndItemsAndReset()
         {
@@ -290,7 +290,7 @@ namespace neoXPartner.Tests
             Assert.Equal(rot, w.Run(() => t.itemBase.printProperty.rotate));
         }
     
-        // Job 38: the layout list's new layout adds an empty layout after the current one and makes it current.
+        // The layout list's new layout adds an empty layout after the current one and makes it current.
         [Fact]
         public void NewLayoutIsAddedAndCurrent()
         {
@@ -304,7 +304,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 40: the layout list's new copy-issue layout adds a copy layout.
+        // The layout list's new copy-issue layout adds a copy layout.
         [Fact]
         public void NewCopyLayoutIsAdded()
         {
@@ -317,7 +317,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 43: clone with presets adds a copy of the current layout (items, own id and caption); delete removes the
+        // Clone with presets adds a copy of the current layout (items, own id and caption); delete removes the
         // source and undo brings it back with its own preset in the grid; redo deletes it again.
         [Fact]
         public void CloneAndDeleteLayout()
@@ -345,7 +345,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { clone }, w.Run(() => Layouts()));
         }
 
-        // Job 44: a layout copied for another instance (files in the user's copy-data folder) is pasted back as a
+        // A layout copied for another instance (files in the user's copy-data folder) is pasted back as a
         // new layout with its items.
         [Fact]
         public void LayoutCopiedToAnotherInstanceIsPasted()
@@ -382,7 +382,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 54: in the input order dialog the first item moved down and Enter on the focused ↓ button makes it second
+        // In the input order dialog the first item moved down and Enter on the focused ↓ button makes it second
         // in the input order.
         // A cut of the item now first (the other's column left alone, in order) and a paste put it last in the input
         // order, and the grid's item columns follow the input order.
@@ -401,7 +401,7 @@ namespace neoXPartner.Tests
             Assert.Equal(inputOrder, ItemColumnsShown());
         }
     
-        // Job 55: the settings menu's common tax/decimal dialog, with common use checked, rounding and one
+        // The settings menu's common tax/decimal dialog, with common use checked, rounding and one
         // decimal, stores them as the file's common treatment.
         [Fact]
         public void SettingsMenuSetsTheCommonTaxDecimal()
@@ -450,7 +450,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 46, style Neo7: the floating property window closed with its × (disposed) keeps LayoutControl's
+        // Style Neo7: the floating property window closed with its × (disposed) keeps LayoutControl's
         // panel alive, so the next double-click on the item in the item tree shows that panel in a new window.
         [Fact]
         public void ClosedPropertyWindowShowsThePanelAgain()
@@ -522,7 +522,7 @@ namespace neoXPartner.Tests
             return ItemNodes(w).Single(n => n.key == id);
         }
     
-        // Job 46: the floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
+        // The floating property window (style Neo7) of a placed barcode takes a new name (Enter, sent as a key
         // press travels: the box's PreProcessMessage, then the window's dialog keys) into the item, and the text and
         // then the barcode, picked in the item tree, a rotation. Then the barcode, then the text, picked in the item tree
         // gets a name typed without Enter and the quick bar's undo replaces the items and shows the other's panel: the
@@ -579,7 +579,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 24's frame: a fresh file saved as name, edit made, then Ctrl+S (its question on the empty data answered OK);
+        // The save tests' frame: a fresh file saved as name, edit made, then Ctrl+S (its question on the empty data answered OK);
         // the file as read back. The recent-file list is put back after.
         PartnerData SavedAfter(string name, Action edit)
         {
@@ -602,7 +602,7 @@ namespace neoXPartner.Tests
             }
         }
 
-        // Job 24 in a layout with two child layouts: property panel edits of input items (a barcode's bar height, a
+        // Saving in a layout with two child layouts: property panel edits of input items (a barcode's bar height, a
         // text's print check box) keep their ids in both children, and Ctrl+S writes the file with those ids.
         [Fact]
         public void PropertyEditsWithTwoChildLayoutsAreSaved()
@@ -631,7 +631,7 @@ namespace neoXPartner.Tests
             Assert.All(children, c => Assert.Equal(ids.OrderBy(id => id), c.items.Select(i => i.itemBase.id).OrderBy(id => id)));
         }
 
-        // Job 24 after a data source change: a barcode and a text made fixed in their property panels lose their preset
+        // Saving after a data source change: a barcode and a text made fixed in their property panels lose their preset
         // columns when another item is deleted; made input again they get their columns back, and Ctrl+S writes the
         // file with the values typed in them.
         [Fact]
@@ -669,7 +669,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new object[] { "4901234567894", "りんご" }, new[] { row[bar.itemBase.id], row[fixedText.itemBase.id] });
         }
 
-        // Job 46 with the clicks and keys a user makes (xdotool, to the test's X display): a text's node in the item tree
+        // Renaming with the clicks and keys a user makes (xdotool, to the test's X display): a text's node in the item tree
         // clicked, then clicked again 1.5 s later, and once the edit box shows, a name typed and Return: the item, its
         // node and its preset column take the name.
         [Fact]

@@ -6,7 +6,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 10: the discount wizard's .ini template.
+    // The discount wizard's .ini template.
     public class PartnerRenderTests
     {
         [Fact]

@@ -71,7 +71,7 @@ namespace neoXPartner.Tests
         }
     }
 
-    // Issue 11: 001 started as its users start it (Program.Main of the built exe), each with its own user folder.
+    // 001 started as its users start it (Program.Main of the built exe), each with its own user folder.
     public class PartnerStartTests : IDisposable
     {
         static readonly string exe = Path.Combine(Path.GetDirectoryName(typeof(DataCenter).Assembly.Location), "neo10Partner.exe");

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Jobs 57-61, 63: the preset list of the current layout (the grid beside the label), the all-preset list and
+    // The preset list of the current layout (the grid beside the label), the all-preset list and
     // tables.
     [Collection(PartnerWindow.Name)]
     public class PresetJobTests : WindowTests
@@ -98,7 +98,7 @@ namespace neoXPartner.Tests
             w.Run(() => Edit.DeleteRow());
             Assert.Equal(before + 1, w.Run(() => CurrentPreset().data.Rows.Count));
             Assert.Equal(new[] { "1", "3" }, PresetNos(2));
-            // Job 59: the bad cell keeps its error colour in its new place.
+            // The bad cell keeps its error colour in its new place.
             Assert.Equal(w.Run(() => Grid.presetPartnerGrid.errorCellColor), w.Run(() => Grid.presetPartnerGrid.Grid.Rows[1].Cells[bar].Appearance.BackColor));
         }
 
@@ -129,7 +129,7 @@ namespace neoXPartner.Tests
             LayoutJobTests.Mouse(g, "OnMouseUp", to.X + 5, to.Y + 5);
         }
 
-        // Job 60: 一括入力 over cells the mouse drag-selected fills each of them.
+        // 一括入力 over cells the mouse drag-selected fills each of them.
         [Fact]
         public void InputDataFillsTheDragSelectedCells()
         {
@@ -148,7 +148,7 @@ namespace neoXPartner.Tests
             Assert.Equal(new[] { "ab", "ab", "ab", "" }, w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(4).Select(r => r[text].ToString()).ToArray()));
         }
 
-        // Job 60's grid: a placed item's column header reads the item's caption, and after a rename in the header's edit
+        // The preset grid: a placed item's column header reads the item's caption, and after a rename in the header's edit
         // box (a double-click on the header, a name typed, Return) the new one.
         [Fact]
         public void ColumnHeadersReadTheItemCaptions()
@@ -170,7 +170,7 @@ namespace neoXPartner.Tests
             Assert.Equal("NAMEX", w.Run(() => LayoutJobTests.ItemNode(w, item.itemBase.id).Text));
         }
 
-        // Job 61: rows selected by their headers and held under the mouse, with a group made, take the hand that
+        // Rows selected by their headers and held under the mouse, with a group made, take the hand that
         // drags them onto a group node (the drag itself is Mono's X drag loop, which only a real pointer ends).
         [Fact]
         public void SelectedRowsUnderTheMouseAreReadyToDragOntoAGroup()
@@ -198,7 +198,7 @@ namespace neoXPartner.Tests
             }
         }
 
-        // Job 61: the all-preset list heads its input columns with the item names and takes its sorted rows back.
+        // The all-preset list heads its input columns with the item names and takes its sorted rows back.
         [Fact]
         public void RowsSortedInTheAllPresetListAreTakenBack()
         {

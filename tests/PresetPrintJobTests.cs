@@ -11,7 +11,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Job 62: the preset list printed on a printer, through a private CUPS spooler (Mono prints through libcups).
+    // The preset list printed on a printer, through a private CUPS spooler (Mono prints through libcups).
     [Collection(PartnerWindow.Name)]
     public class PresetPrintJobTests : WindowTests
     {

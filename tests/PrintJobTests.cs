@@ -62,7 +62,7 @@ namespace neoXPartner.Tests
         }
     }
 
-    // Jobs 65-74: the com tab's jobs through the server 002 to the printer stand-in and back.
+    // The com tab's jobs through the server 002 to the printer stand-in and back.
     [Collection(PartnerWindow.Name)]
     public class PrintJobTests : WindowTests, IClassFixture<PrintRig>
     {
@@ -170,7 +170,7 @@ namespace neoXPartner.Tests
             w.Fresh();
         }
 
-        // Job 72's printer side: the options dialog's get reads both sets the printer holds into the tree (the current
+        // The printer options' printer side: the options dialog's get reads both sets the printer holds into the tree (the current
         // set, then the factory set when chosen).
         [Fact]
         public void PrinterOptionsGotFromThePrinterFillTheTree()

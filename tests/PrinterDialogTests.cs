@@ -7,7 +7,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 15: the printer options dialog (job 72) treats owner group 0 as the top level.
+    // The printer options dialog treats owner group 0 as the top level.
     public class PrinterDialogTests
     {
         [Fact]

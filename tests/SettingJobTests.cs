@@ -38,7 +38,7 @@ namespace neoXPartner.Tests
         }
     }
 
-    // Jobs 78-82, 87, 90: data settings, FTP mode, options, the upgrade check, black pixels, shared counters,
+    // Data settings, FTP mode, options, the upgrade check, black pixels, shared counters,
     // the UI colours.
     [Collection(PartnerWindow.Name)]
     public class SettingJobTests : WindowTests
@@ -47,7 +47,7 @@ namespace neoXPartner.Tests
 
         static T Find<T>(Control c, string name) where T : Control => PartnerWindow.Find<T>(c, name);
 
-        // Job 80: the option dialog's auto-save interval and Enter direction, OK, written to MainSetting and read back.
+        // The option dialog's auto-save interval and Enter direction, OK, written to MainSetting and read back.
         [Fact]
         public void OptionsAreWrittenAndReadBack()
         {
@@ -102,7 +102,7 @@ namespace neoXPartner.Tests
             Assert.Equal("Auto save time range error: 60", said);
         }
 
-        // Job 78: the era sent in common and a tax rate not sent: the data holds both, the rate not sent is also
+        // The era sent in common and a tax rate not sent: the data holds both, the rate not sent is also
         // written to DataSetting.
         [Fact]
         public void DataSettingsAreHeldByTheData()
@@ -135,7 +135,7 @@ namespace neoXPartner.Tests
 
         static neoXDataSystem FtpData(PartnerData pdata) => pdata.GetCurrentDataSystem().system;
 
-        // Job 79: the FTP-mode dialog's file name, OK: stored in the current data; a name over 32 bytes (17 full-width
+        // The FTP-mode dialog's file name, OK: stored in the current data; a name over 32 bytes (17 full-width
         // characters) is refused with a message and the data keeps its name.
         [Fact]
         public void FtpFileNameIsStoredAndOneOver32BytesRefused()
@@ -157,7 +157,7 @@ namespace neoXPartner.Tests
             Assert.Equal("shelf.csv", FtpData(pdata).ftpLPFileName);
         }
 
-        // Job 87: a counter added and named in the shared counter dialog is stored in the data's manager.
+        // A counter added and named in the shared counter dialog is stored in the data's manager.
         [Fact]
         public void SharedCounterIsAddedToTheData()
         {
@@ -179,7 +179,7 @@ namespace neoXPartner.Tests
             Assert.Equal((byte)ring.ring.id, ring.ring.numberRing.comNumberRingId);
         }
 
-        // Job 90: a colour changed in the colour dialog (double click on its row, a colour chosen, OK): the style
+        // A colour changed in the colour dialog (double click on its row, a colour chosen, OK): the style
         // becomes Custom, UIAPPSettingManager holds the colour, UIColorSetting writes it and reads it back.
         [Fact]
         public void UIColorIsChangedHeldAndWritten()
@@ -222,7 +222,7 @@ namespace neoXPartner.Tests
                 }
         }
 
-        // Job 82: in an edition that has the black-pixel tool, its dialog counts the black dots of the current label:
+        // In an edition that has the black-pixel tool, its dialog counts the black dots of the current label:
         // a black-filled box of 40x20 dots on an empty label.
         [Fact]
         public void BlackPixelToolCountsTheBlackDotsOfTheLabel()
@@ -266,7 +266,7 @@ namespace neoXPartner.Tests
             Assert.True(Shown(ProgramAddVer.Business));
         }
 
-        // Job 81: the option dialog's upgrade button against the update server stand-in (stubs/updateserver; the code's
+        // The option dialog's upgrade button against the update server stand-in (stubs/updateserver; the code's
         // host pointed at 127.0.0.1 by a copy of /etc/hosts mounted over it for the test): the setup it names is
         // downloaded and 003 runs it, the stand-in setup adding a line to ~/neo10PartnerSetup.txt (003 waits for no
         // neo10Partner: the window runs in the test host). What the job writes is put back as found.

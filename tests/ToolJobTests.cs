@@ -75,7 +75,7 @@ namespace neoXPartner.Tests
         }
     }
 
-    // Jobs 83-85, 91, 95: the dev tab's upgrade pack, APK wrap and app install, the pro tab's screen capture and the
+    // The dev tab's upgrade pack, APK wrap and app install, the pro tab's screen capture and the
     // version info.
     [Collection(PartnerWindow.Name)]
     public class ToolJobTests : WindowTests
@@ -127,7 +127,7 @@ namespace neoXPartner.Tests
             }
         }
 
-        // Job 85: adb installs the chosen file (copied to temp.apk); its failure message names the chosen file.
+        // adb installs the chosen file (copied to temp.apk); its failure message names the chosen file.
         [Fact]
         public void InstallAppRunsAdbInstallAndTellsItsResult()
         {
@@ -154,7 +154,7 @@ namespace neoXPartner.Tests
             }
         }
 
-        // Job 91: the 営業 tab's screen capture pulls the printer's screen into img, stretched to the set size, with
+        // The 営業 tab's screen capture pulls the printer's screen into img, stretched to the set size, with
         // its WebP there and in the chosen folder; it ends on its notice.
         [Fact]
         public void ScreenCaptureIsSavedResizedAsPngAndWebp()

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // Issue 20: the layout jobs through wizards (39, 41), from the layout list's menu handlers in the shared main
+    // The layout jobs through wizards, from the layout list's menu handlers in the shared main
     // window.
     [Collection(PartnerWindow.Name)]
     public class WizardJobTests : WindowTests
@@ -38,7 +38,7 @@ namespace neoXPartner.Tests
             return DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout();
         }
 
-        // Job 39: the markdown wizard, with the new price (old price shown) style checked besides its first
+        // The markdown wizard, with the new price (old price shown) style checked besides its first
         // choices, Next to the last page and 終了, replaces the empty layout with a discount layout of those
         // styles holding discount items, listed in the item tree. Enter on page 1 does not finish the wizard.
         [Fact]
@@ -76,7 +76,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 41: the traceability wizard, with AI 01 and AI 10 checked for the barcode and its other first
+        // The traceability wizard, with AI 01 and AI 10 checked for the barcode and its other first
         // choices, adds a beef layout reading those AIs, with its items.
         [Fact]
         public void BeefWizardAddsABeefLayout()
