@@ -979,7 +979,7 @@ namespace neoXPartner
         /// <summary>
         /// 整理データからパートナー特有のデータを再構築
         /// </summary>
-        void ReadPartnerSpecialData(neoTallaZa partnerData, EncodeTransfer et, bool isFromNeo7 = false)
+        void ReadPartnerSpecialData(neoXPartnerData partnerData, EncodeTransfer et, bool isFromNeo7 = false)
         {
             if (isFromNeo7)
             {
@@ -1255,7 +1255,7 @@ namespace neoXPartner
         /// <summary>
         /// パートナー特有のデータを送信する
         /// </summary>
-        void WritePartnerSpecialData(neoTallaZa partnerData, EncodeTransfer et)
+        void WritePartnerSpecialData(neoXPartnerData partnerData, EncodeTransfer et)
         {
             partnerData.data = partnerSpecialData.WriteNeoXPartnerSpecialData(et);
         }

@@ -1,7 +1,7 @@
 
 namespace neoXPartner;
 
-public class neoTallaZa
+public class neoXPartnerData
 {
     /// <summary>
     /// A 64-byte header sits in front of the raw bytes. On write it holds only version 1, and on

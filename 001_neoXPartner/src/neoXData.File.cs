@@ -21,7 +21,7 @@ namespace neoXPartner
         public neoXSettingManager settingManager = new neoXSettingManager();
         public neoXMenuManager menuManager = new neoXMenuManager();
         public neoXLogManager logManager = new neoXLogManager();
-        public neoTallaZa partnerData = new neoTallaZa();
+        public neoXPartnerData partnerData = new neoXPartnerData();
         public neoXPrinterData printerData = new neoXPrinterData();
         public neoXFontManager fontManager = new neoXFontManager();
         public neoXImageManager imageManager = new neoXImageManager();
@@ -90,7 +90,7 @@ namespace neoXPartner
             settingManager = new neoXSettingManager();
             menuManager = new neoXMenuManager();
             logManager = new neoXLogManager();
-            partnerData = new neoTallaZa();
+            partnerData = new neoXPartnerData();
             printerData = new neoXPrinterData();
             fontManager = new neoXFontManager();
             imageManager = new neoXImageManager();
