@@ -129,29 +129,29 @@ namespace neoXPartner
         {
             PartnerBuffer log = PartnerBuffer.MakeAPartnerBuffer(size);
             {
-                PartnerBuffer logstent = PartnerBuffer.MakeAPartnerBuffer(headerSize);
+                PartnerBuffer logdata = PartnerBuffer.MakeAPartnerBuffer(headerSize);
 
-                logstent.WriteUint(this.id);
-                logstent.WriteString(this.caption, et, 32);
+                logdata.WriteUint(this.id);
+                logdata.WriteString(this.caption, et, 32);
                 // The count is cast to a byte, so more than 255 fields would wrap; Read relies on
                 // this count to know how many fields follow.
-                logstent.WriteByte((byte)this.fields.Count);
-                logstent.WriteByte((byte)this.savePlace);
-                logstent.WriteBool(this.isNotUploadWhenFTPDownLoad);
+                logdata.WriteByte((byte)this.fields.Count);
+                logdata.WriteByte((byte)this.savePlace);
+                logdata.WriteBool(this.isNotUploadWhenFTPDownLoad);
                 // The order and widths here must match Read exactly, since the record holds no
                 // tags.
-                logstent.WriteUint((uint)this.type);
+                logdata.WriteUint((uint)this.type);
 
-                logstent.WriteString(this.logFileNameFormat, et, 48);
-                logstent.WriteString(this.logFileDirectoryName, et, 32);
-                logstent.WriteString(this.logFileExtName, et, 4);
-                logstent.WriteBool(this.isPrintFieldCaptionRow);
-                logstent.WriteByte(this.fieldInterval);
-                logstent.WriteString(this.rowReturnString, et, 2);
-                logstent.WriteUshort(this.maxRowInOneFile);
+                logdata.WriteString(this.logFileNameFormat, et, 48);
+                logdata.WriteString(this.logFileDirectoryName, et, 32);
+                logdata.WriteString(this.logFileExtName, et, 4);
+                logdata.WriteBool(this.isPrintFieldCaptionRow);
+                logdata.WriteByte(this.fieldInterval);
+                logdata.WriteString(this.rowReturnString, et, 2);
+                logdata.WriteUshort(this.maxRowInOneFile);
 
-                log.WritePartnerBuffer(logstent);
-                logstent.Dispose();
+                log.WritePartnerBuffer(logdata);
+                logdata.Dispose();
             }
 
             {
@@ -175,9 +175,9 @@ namespace neoXPartner
         /// </summary>
         public void Read(PartnerBuffer read, EncodeTransfer et)
         {
-            PartnerBuffer logstent = PartnerBuffer.MakeAPartnerBuffer(read, size, false);
+            PartnerBuffer log = PartnerBuffer.MakeAPartnerBuffer(read, size, false);
             {
-                PartnerBuffer logdata = PartnerBuffer.MakeAPartnerBuffer(logstent, headerSize, false);
+                PartnerBuffer logdata = PartnerBuffer.MakeAPartnerBuffer(log, headerSize, false);
 
                 this.id = logdata.ReadUint();
                 this.caption = logdata.ReadString(et, 32);
@@ -200,7 +200,7 @@ namespace neoXPartner
             
                 // The field area is always taken at full size, matching Write, so the reader stays
                 // aligned to the record layout.
-                PartnerBuffer logfielddata = PartnerBuffer.MakeAPartnerBuffer(logstent, maxFieldCount * neo7LogField.size, false);
+                PartnerBuffer logfielddata = PartnerBuffer.MakeAPartnerBuffer(log, maxFieldCount * neo7LogField.size, false);
 
                 this.fields.Clear();
                 for (int i = 0; i < fieldCount; i++)
@@ -212,7 +212,7 @@ namespace neoXPartner
 
                 logfielddata.Dispose();
             }
-            logstent.Dispose();
+            log.Dispose();
         }
     }
 

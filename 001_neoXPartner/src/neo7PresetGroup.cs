@@ -31,14 +31,14 @@ namespace neoXPartner
             PartnerBuffer data = PartnerBuffer.MakeAPartnerBuffer(read, (long)totalSize, false);
 
             {
-                PartnerBuffer stent = PartnerBuffer.MakeAPartnerBuffer(data, headerSize, false);
+                PartnerBuffer header = PartnerBuffer.MakeAPartnerBuffer(data, headerSize, false);
 
-                uint dataVer = stent.ReadUint();
-                uint dataCount = stent.ReadUint();
+                uint dataVer = header.ReadUint();
+                uint dataCount = header.ReadUint();
                 // Read but not used; the group hierarchy is rebuilt from each group's ownerId.
-                uint parentLevel = stent.ReadUint();
+                uint parentLevel = header.ReadUint();
 
-                stent.Dispose();
+                header.Dispose();
 
                 this.presetGroups.Clear();
                 // Each group reads its own fixed 128-byte slot, so the count alone decides how
@@ -58,15 +58,15 @@ namespace neoXPartner
         {
             PartnerBuffer data = PartnerBuffer.MakeAPartnerBuffer();
             {
-                PartnerBuffer stent = PartnerBuffer.MakeAPartnerBuffer(headerSize);
+                PartnerBuffer header = PartnerBuffer.MakeAPartnerBuffer(headerSize);
 
                 // Header: version 1, group count, and the depth of the deepest chain of groups.
-                stent.WriteUint(1);
-                stent.WriteUint((uint)this.presetGroups.Count);
-                stent.WriteUint(GetParentLever());
+                header.WriteUint(1);
+                header.WriteUint((uint)this.presetGroups.Count);
+                header.WriteUint(GetParentLever());
 
-                data.WritePartnerBuffer(stent);
-                stent.Dispose();
+                data.WritePartnerBuffer(header);
+                header.Dispose();
             }
 
             foreach (var group in this.presetGroups)
