@@ -1102,14 +1102,14 @@ namespace neoXPartner
                 freeSize.ResetItemLoc();
                 freeSize.ResetVLine();
 
-                foreach (LayoutItemBase asanItem in freeItems)
+                foreach (LayoutItemBase freeItem in freeItems)
                 {
-                    TextItem easanItem = asanItem as TextItem;
-                    if (easanItem == null) continue;
+                    TextItem freeTextItem = freeItem as TextItem;
+                    if (freeTextItem == null) continue;
 
                     // The text-box height goes back to the saved value so that the next pass
                     // measures from the original size rather than the grown one.
-                    easanItem.item.textBox.height = (short)easanItem.textBoxExFreeHeight;
+                    freeTextItem.item.textBox.height = (short)freeTextItem.textBoxExFreeHeight;
                 }
             }
             else if (this.header.isFreeBarcode)
@@ -1152,12 +1152,12 @@ namespace neoXPartner
                 //      上の行が３行になったら下の行も表示するとして調整
                 freeBarcode.ResetItemLoc();
 
-                foreach (LayoutItemBase asanItem in freeItems)
+                foreach (LayoutItemBase freeItem in freeItems)
                 {
-                    TextItem easanItem = asanItem as TextItem;
-                    if (easanItem == null) continue;
+                    TextItem freeTextItem = freeItem as TextItem;
+                    if (freeTextItem == null) continue;
 
-                    easanItem.item.textBox.height = (short)easanItem.textBoxExFreeHeight;
+                    freeTextItem.item.textBox.height = (short)freeTextItem.textBoxExFreeHeight;
                 }
             }
             else

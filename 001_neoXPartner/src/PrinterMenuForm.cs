@@ -984,21 +984,21 @@ namespace neoXPartner
             MainFormNeoX mainForm = MainFormNeoX.GetForm();
             PartnerData dt = DataCenter.GetData().GetCurrentPartnerData();
             PrinterMenu menu = GetCurrentMenu();
-            using FormulaInputForm mbsr = new FormulaInputForm();
+            using FormulaInputForm formulaInputForm = new FormulaInputForm();
             // A formula is at most 64 characters.
-            mbsr.maxLength = 64;
-            mbsr.isFormulaCheck = true;
-            mbsr.isUseLayoutItem = false;
-            mbsr.numberRingManager = dt.comNumberRingManager;
-            mbsr.presetGroupManager = dt.presetGroupManager;
-            mbsr.Init();
-            mbsr.SetFormula(menu.menu.formula);
+            formulaInputForm.maxLength = 64;
+            formulaInputForm.isFormulaCheck = true;
+            formulaInputForm.isUseLayoutItem = false;
+            formulaInputForm.numberRingManager = dt.comNumberRingManager;
+            formulaInputForm.presetGroupManager = dt.presetGroupManager;
+            formulaInputForm.Init();
+            formulaInputForm.SetFormula(menu.menu.formula);
 
-            if (mbsr.ShowDialog() == DialogResult.OK)
+            if (formulaInputForm.ShowDialog() == DialogResult.OK)
             {
-                menu.menu.formula = mbsr.GetFormula();
+                menu.menu.formula = formulaInputForm.GetFormula();
                 // The button colour marks whether a formula is set.
-                formulaButton.ResetFormulaColor(mbsr.GetFormula() != "");
+                formulaButton.ResetFormulaColor(formulaInputForm.GetFormula() != "");
             }
 
 
