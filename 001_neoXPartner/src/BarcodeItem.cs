@@ -841,7 +841,7 @@ namespace neoXPartner
             // handles 1..4 follow the dominant axis, and edge handles check each axis.
             if (IsQR())
             {
-                if ((int)resizeTo >= 1 && (int)resizeTo <= 4)
+                if (resizeTo >= 1 && resizeTo <= 4)
                 {
                     if (deltaWByZoom >= deltaHByZoom)
                     {

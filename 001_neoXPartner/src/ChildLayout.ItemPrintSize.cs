@@ -439,7 +439,7 @@ namespace neoXPartner{
                                 CounterItem tmpCounter = item as CounterItem;
                                 if (tmpCounter != null) {
                                     item.inputData = retData;
-                                    retData = ((CounterItem)tmpCounter).MakeItemString(et);
+                                    retData = tmpCounter.MakeItemString(et);
                                 }
                                 if (item is PriceItem) {
                                     item.inputData = retData;
@@ -554,7 +554,7 @@ namespace neoXPartner{
                                 CounterItem tmpCounter = item as CounterItem;
                                 if (tmpCounter != null) {
                                     item.inputData = retData;
-                                    retData = ((CounterItem)tmpCounter).MakeItemString(et);
+                                    retData = tmpCounter.MakeItemString(et);
                                 }
                                 if (item is PriceItem) {
                                     item.inputData = retData;
@@ -877,7 +877,7 @@ namespace neoXPartner{
             LayoutItemBase tmpItem = this.items[item.itemBase.comProperty.firstItemKey];
             if (tmpItem == null) return ret;
             while (tmpItem != null) {
-                ret.Add((LayoutItemBase)tmpItem.Copy());
+                ret.Add(tmpItem.Copy());
                 ret.AddRange(GetComChildrenListEx(tmpItem));
                 tmpItem = this.items[tmpItem.itemBase.comProperty.nextItemKey];
             }

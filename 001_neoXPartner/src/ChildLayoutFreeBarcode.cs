@@ -823,7 +823,7 @@ namespace neoXPartner
             // Converts the visible panel height to label units. The 26 units are subtracted from
             // the panel height first. Example: panel 600, rulerZeroY 40, scale 200 % gives (600 -
             // 40 - 26) / 2 = 267.
-            ret = (uint)Math.Abs((panelHeight - rulerZeroY - 26) / ((float)owner.vop.scalePercent / 100f));
+            ret = (uint)Math.Abs((panelHeight - rulerZeroY - 26) / (owner.vop.scalePercent / 100f));
             // The result is never smaller than tmpLabelHeight, so a label that was grown stays
             // visible.
             return Math.Max(tmpLabelHeight, ret);
@@ -2452,8 +2452,8 @@ namespace neoXPartner
                 var y = Math.Max(line.itemBase.y, line.item.endY);
                 // Makes the line run top to bottom before the snapping tests, which compare y to
                 // the line above and endY to the line below.
-                line.itemBase.y = (short)y2;
-                line.item.endY = (short)y;
+                line.itemBase.y = y2;
+                line.item.endY = y;
                 foreach (LayoutItemBase item in alls)
                 {
                     LineItem near = item as LineItem;

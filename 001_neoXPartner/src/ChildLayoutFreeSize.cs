@@ -1692,8 +1692,8 @@ namespace neoXPartner
                             var rh = Math.Abs(line2.item.y - line2.item.endY);
                             itemt = (int)line2.item.y + rh;
                         }
-                        iteml = (int)Math.Min((int)line2.item.x, (int)line2.item.endX);
-                        itemr = (int)Math.Max((int)line2.item.x, (int)line2.item.endX);
+                        iteml = Math.Min((int)line2.item.x, (int)line2.item.endX);
+                        itemr = Math.Max((int)line2.item.x, (int)line2.item.endX);
                     }
                     else
                     {

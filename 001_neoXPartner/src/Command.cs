@@ -201,23 +201,23 @@ namespace neoXPartner
                                                      (UInt16)partnerLabel.widthD,
                                                      (UInt16)partnerLabel.gapD,
                                                      labelMarkLocation,
-                                                     (UInt16)labelPostAdjust,
-                                                     (UInt16)labelTearOffPosAdjust,
-                                                     (UInt16)labelPeelOffPosAdjust,
-                                                     (UInt16)labelCutPosAdjust,
+                                                     labelPostAdjust,
+                                                     labelTearOffPosAdjust,
+                                                     labelPeelOffPosAdjust,
+                                                     labelCutPosAdjust,
                                                      (UInt16)0, // CutTearOffSize
-                                                     (byte)partnerLabel.label.markDCP,
-                                                     (byte)partnerLabel.label.gapDCP,
-                                                     (byte)partnerLabel.label.markSensitivity,
-                                                     (byte)partnerLabel.label.gapSensitivity, // GAP Sense
+                                                     partnerLabel.label.markDCP,
+                                                     partnerLabel.label.gapDCP,
+                                                     partnerLabel.label.markSensitivity,
+                                                     partnerLabel.label.gapSensitivity, // GAP Sense
                                                      0, // PeelOffDCP
                                                      0, // PeelOffPaperDCP
                                                      0, // peelOffSens
                                                      0, // peelOffPaperSens
-                                                     (byte)partnerLabel.label.printSpeedAC,
-                                                     (byte)partnerLabel.label.printSpeedDC,
-                                                     (byte)partnerLabel.label.printDark,
-                                                     (byte)partnerLabel.label.checkNoLabelWithPaper
+                                                     partnerLabel.label.printSpeedAC,
+                                                     partnerLabel.label.printSpeedDC,
+                                                     partnerLabel.label.printDark,
+                                                     partnerLabel.label.checkNoLabelWithPaper
                                                     );
             #endregion
 
@@ -236,7 +236,7 @@ namespace neoXPartner
                 {
                     var onlinePrintData = cl.MakeOnlinePrintTestData(clp.presetData, clp.additionalData, clp.pageIndex, clp.totalPage, clp.discountGroup);
                     float height = cl.GetHeightD();
-                    byte[] page = OnlinePrintCommand.MakePage((byte)OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
+                    byte[] page = OnlinePrintCommand.MakePage(OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
                                                             , OnlinePrintCommand.PAGEHEADER_ISTEST //test (1byte)
                                                             , (UInt16)clp.printPages //page (2byte)
                                                             , (UInt16)clp.cut1 //cutType
@@ -293,7 +293,7 @@ namespace neoXPartner
                                 using (var pb = PartnerBuffer.MakeAPartnerBuffer(onlinePrintData, s * bytesInLine, (e - s) * bytesInLine))
                                     pageData = pb.ReadByteArray();
 
-                                byte[] page2 = OnlinePrintCommand.MakePage((byte)OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
+                                byte[] page2 = OnlinePrintCommand.MakePage(OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
                                                                           , OnlinePrintCommand.PAGEHEADER_ISNOTTEST //test (1byte)
                                                                           , (UInt16)clp.printPages //page (2byte)
                                                                           , (UInt16)clp.cut1 //cutType
@@ -337,7 +337,7 @@ namespace neoXPartner
 
                             // Each half gets its own block with half the height. The first uses
                             // cut1 and the second uses cut2.
-                            var pageAB = OnlinePrintCommand.MakePage((byte)OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
+                            var pageAB = OnlinePrintCommand.MakePage(OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
                                                                          , OnlinePrintCommand.PAGEHEADER_ISNOTTEST //test (1byte)
                                                                          , (UInt16)clp.printPages //page (2byte)
                                                                          , (UInt16)clp.cut1 //cutType
@@ -346,7 +346,7 @@ namespace neoXPartner
                                                                          );
                             pages.Add(pageAB);
 
-                            pageAB = OnlinePrintCommand.MakePage((byte)OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
+                            pageAB = OnlinePrintCommand.MakePage(OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
                                                                     , OnlinePrintCommand.PAGEHEADER_ISNOTTEST //test (1byte)
                                                                     , (UInt16)clp.printPages //page (2byte)
                                                                     , (UInt16)clp.cut2 //cutType
@@ -357,7 +357,7 @@ namespace neoXPartner
                         }
                         else
                         {
-                            byte[] page = OnlinePrintCommand.MakePage((byte)OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
+                            byte[] page = OnlinePrintCommand.MakePage(OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
                                                                          , OnlinePrintCommand.PAGEHEADER_ISNOTTEST //test (1byte)
                                                                          , (UInt16)clp.printPages //page (2byte)
                                                                          , (UInt16)clp.cut1 //cutType
@@ -376,7 +376,7 @@ namespace neoXPartner
             // job header. Those sizes do not depend on the body, so they also hold for the other
             // pages.
             var height2 = cl.GetHeightD();
-            var footer = OnlinePrintCommand.MakePage((byte)OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
+            var footer = OnlinePrintCommand.MakePage(OnlinePrintCommand.PAGEHEADER_JOBCONTINUE //jobEnd (1byte)
                                                     , OnlinePrintCommand.PAGEHEADER_ISNOTTEST //test (1byte)
                                                     , (UInt16)0 //page (2byte)
                                                     , (UInt16)2 //cutType
@@ -1095,7 +1095,7 @@ namespace neoXPartner
                 if (pb.Position >= pb.Length) throw new Exception();
                 {
                     Byte cmd = pb.ReadByte();
-                    if (cmd != (Byte)Command.STX)
+                    if (cmd != Command.STX)
                     {
                         throw new Exception();
                     }
@@ -1106,16 +1106,16 @@ namespace neoXPartner
                     if (pb.Position >= pb.Length) throw new Exception();
                     {
                         Byte cmd = pb.ReadByte();
-                        if (cmd == (Byte)Command.ETX)
+                        if (cmd == Command.ETX)
                         {
                             break;
                         }
-                        else if (cmd == (Byte)US)
+                        else if (cmd == US)
                         {
                             if (pb.Position >= pb.Length) throw new Exception();
                             {
                                 cmd = pb.ReadByte();
-                                if (cmd == (Byte)Command.BN)
+                                if (cmd == Command.BN)
                                 {
                                     // Checks that the four-byte length and then its payload lie
                                     // within the buffer, so a damaged reply ends the parse instead
@@ -1132,7 +1132,7 @@ namespace neoXPartner
                                     List<Byte> buff = new List<Byte>();
                                     // Text runs until the next US or ETX. The position is then
                                     // moved back one byte so the outer loop reads that separator.
-                                    while (cmd != (Byte)Command.ETX && cmd != (Byte)Command.US)
+                                    while (cmd != Command.ETX && cmd != Command.US)
                                     {
                                         buff.Add(cmd);
                                         if (pb.Position >= pb.Length) throw new Exception();

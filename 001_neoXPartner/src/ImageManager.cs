@@ -191,7 +191,7 @@ namespace neoXPartner
             img.img.height = (short)h;
             img.img.width = (short)w;
             img.img.id = id;
-            img.img.type = (int)neoXImageType.Mark;
+            img.img.type = neoXImageType.Mark;
             images.Add(img);
             // The same object goes into both lists, unlike AddImage, which stores a copy in
             // orgImages. Editing the mark therefore changes both lists.
@@ -223,7 +223,7 @@ namespace neoXPartner
         {
             var t = imageType;
 
-            if (imageType == (int)neoXImageType.Mark)
+            if (imageType == neoXImageType.Mark)
             {
                 return GetMarkNo();
             }
@@ -632,32 +632,32 @@ namespace neoXPartner
 
         public bool IsMark()
         {
-            return img.type == (int)neoXImageType.Mark;
+            return img.type == neoXImageType.Mark;
         }
 
         public bool IsImage()
         {
-            return img.type == (int)neoXImageType.Normal;
+            return img.type == neoXImageType.Normal;
         }
 
         public bool IsTeltavikImage()
         {
-            return img.type == (int)neoXImageType.TeltavikImage;
+            return img.type == neoXImageType.TeltavikImage;
         }
 
         public bool IsTeltavikMark()
         {
-            return img.type == (int)neoXImageType.TeltavikMark;
+            return img.type == neoXImageType.TeltavikMark;
         }
 
         public bool IsTeltavikPop()
         {
-            return img.type == (int)neoXImageType.TeltavikPop;
+            return img.type == neoXImageType.TeltavikPop;
         }
 
         public bool IsMenuImage()
         {
-            return img.type == (int)neoXImageType.Menu;
+            return img.type == neoXImageType.Menu;
         }
 
         /// <summary>

@@ -248,7 +248,7 @@ namespace neoXPartner
                         if (extendFlag == 0 || itemDsEx != DataSource.Fix)
                         {
                             //新規追加する時、
-                            item.itemBase.fixDataNo = (short)item.owner.AddAFixData(fixTextBox.Text);
+                            item.itemBase.fixDataNo = item.owner.AddAFixData(fixTextBox.Text);
                         }
                         else
                         {
@@ -354,7 +354,7 @@ namespace neoXPartner
                         if (extendFlag == 0 || itemDsEx != DataSource.Fix)
                         {
                             //新規追加する時、
-                            item.itemBase.fixDataNo = (short)item.owner.AddAFixData(
+                            item.itemBase.fixDataNo = item.owner.AddAFixData(
                                 timeText
                             );
                         }
@@ -457,7 +457,7 @@ namespace neoXPartner
                     }
                     else
                     {
-                        item.itemBase.formulaNo = (short)item.owner.AddAFormula(forMula.formula);
+                        item.itemBase.formulaNo = item.owner.AddAFormula(forMula.formula);
                     }
                 }
                 else

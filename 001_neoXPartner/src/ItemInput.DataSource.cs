@@ -1125,7 +1125,7 @@ namespace neoXPartner
                 // The children follow the order of toList, which is the composite order.
                 for (int ii = 0; ii < toList.Count; ii++)
                 {
-                    ItemKeyProperty ip = (ItemKeyProperty)toList[ii];
+                    ItemKeyProperty ip = toList[ii];
                     list.Add(item.owner.items[ip.Key]);
                 }
             }

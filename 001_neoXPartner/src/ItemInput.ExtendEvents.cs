@@ -420,7 +420,7 @@ namespace neoXPartner
 
                     // The value is set after Minimum and Maximum, so it always lies inside the new
                     // range.
-                    linkDataLenNumericUpDown.Value = (int)dateTimeLinkLen;
+                    linkDataLenNumericUpDown.Value = dateTimeLinkLen;
 
                     SetLinkDatalenNumericUpDownEnable( dateTimeLinkLenEnable );
                 }
@@ -980,7 +980,7 @@ namespace neoXPartner
 
                 autoLenButton.Enabled = !readOnly && !isRowReadOnly;
 
-                ItemKeyProperty ip = (ItemKeyProperty)toList[e.Row.Index];
+                ItemKeyProperty ip = toList[e.Row.Index];
                 RefreshItemComProperty(ip);
 
                 isAutoSet = bk;
@@ -1223,7 +1223,7 @@ namespace neoXPartner
 
             int i = toDataGridView.SelectedRows[0].Index;
             if (i < 0 || i > toList.Count - 1) return;
-            ItemKeyProperty ip = (ItemKeyProperty)toList[i];
+            ItemKeyProperty ip = toList[i];
 
             toList.Remove(ip);
             fromListBox.Items.Add(ip);

@@ -347,7 +347,7 @@ namespace neoXPartner
                 if (mes == "")
                 {
                     // 检查价格的计算定义
-                    if ((LayoutItemBase)clyt.items[key] is PriceItem)
+                    if (clyt.items[key] is PriceItem)
                     {
                         PriceItem curPriceItem = (PriceItem)clyt.items[key] as PriceItem;
                         if (curPriceItem.item.tax.type != PriceType.None)
@@ -379,14 +379,14 @@ namespace neoXPartner
                     }
 
                     // 检查时间元素动态的计算定义
-                    if ((LayoutItemBase)clyt.items[key] is DateTimeItem && parent is DateTimeItem)
+                    if (clyt.items[key] is DateTimeItem && parent is DateTimeItem)
                     {
                         DateTimeItem parentItem = parent as DateTimeItem;
                         if (parentItem.item.timeType == TimeType.Date)
                         {
-                            if (parentItem.item.date.hourItem == ((LayoutItemBase)clyt.items[key] as DateTimeItem).itemBase.id)
+                            if (parentItem.item.date.hourItem == (clyt.items[key] as DateTimeItem).itemBase.id)
                             {
-                                mes = parent.itemBase.caption + tabStr + ((LayoutItemBase)clyt.items[key] as DateTimeItem).itemBase.caption;
+                                mes = parent.itemBase.caption + tabStr + (clyt.items[key] as DateTimeItem).itemBase.caption;
                             }
                         }
                     }
@@ -844,7 +844,7 @@ namespace neoXPartner
                             // = 14.
                             if (i < toList.Count - 1)
                             {
-                                len += (int)et.GetLength(GetControlChar(comIntervalTextBox.Text));
+                                len += et.GetLength(GetControlChar(comIntervalTextBox.Text));
                             }
                         }
                     }

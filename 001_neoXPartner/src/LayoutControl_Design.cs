@@ -725,7 +725,7 @@ namespace neoXPartner
                         //java neoXPartner 保留输入检查左右两侧的项目添加
                         if (MainForm.bJavaModKind)
                         {
-                            if (!((LayoutItemBase)item is CounterItem) &&
+                            if (!(item is CounterItem) &&
                                 item.itemBase.caption != "__%digitOfCheckStart_input__%" && item.itemBase.caption != "__%digitOfCheckEnd_input__%")
                             {
                                 item.itemBase.caption = "__0";

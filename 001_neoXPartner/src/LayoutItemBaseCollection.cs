@@ -62,7 +62,7 @@ namespace neoXPartner
                 list[index] = value;
                 dict[value.itemBase.id] = value;
             }
-            get => (LayoutItemBase)list[index];
+            get => list[index];
         }
         public LayoutItemBase this[string id]
         {

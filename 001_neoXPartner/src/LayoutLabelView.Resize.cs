@@ -124,7 +124,7 @@ namespace neoXPartner
                                                 // and at 50 it is 4 / 0.5 = 8. scalePercent must not
                                                 // be zero: 4 / 0 gives infinity, and Convert.ToInt32
                                                 // throws an OverflowException on it.
-                                                int s = System.Convert.ToInt32(4 / ((float)ownerChildLayout.vop.scalePercent / 100));
+                                                int s = System.Convert.ToInt32(4 / (ownerChildLayout.vop.scalePercent / 100));
                                                 // Corners are tested before edges, so a point near
                                                 // both a corner and an edge takes the corner. Edges
                                                 // only match inside the frame's span, which gets no
@@ -211,7 +211,7 @@ namespace neoXPartner
                                         // For ruled lines only the two end points are handles. The
                                         // start point is tested first, so on a line shorter than 2
                                         // * s the start point wins.
-                                        int s = System.Convert.ToInt32(4 / ((float)ownerChildLayout.vop.scalePercent / 100));
+                                        int s = System.Convert.ToInt32(4 / (ownerChildLayout.vop.scalePercent / 100));
                                         //The cursor is located on the original point
                                         if (x >= leftBK - s && y >= topBK - s && x <= leftBK + s && y <= topBK + s)
                                         {
@@ -591,7 +591,7 @@ namespace neoXPartner
 
                                 if (!resizing)
                                 {
-                                        int s = System.Convert.ToInt32(4 / ((float)ownerChildLayout.vop.scalePercent / 100));
+                                        int s = System.Convert.ToInt32(4 / (ownerChildLayout.vop.scalePercent / 100));
                                         // Corners are offered only when resizing is unrestricted,
                                         // because dragging a corner would scale both directions at
                                         // once.

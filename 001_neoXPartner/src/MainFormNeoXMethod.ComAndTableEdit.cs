@@ -801,7 +801,7 @@ namespace neoXPartner
 						}
 						modifiedPresets.ForEach(delegate (Preset pst)
 						{
-							datas.Add((Preset)pst);
+							datas.Add(pst);
 						});
 						// The undo step is recorded on a worker thread while the UI refreshes, and
 						// it is waited on before returning.

@@ -815,35 +815,35 @@ namespace neoXPartner
                             // Both the alignment width and the item width are set, so the drawn
                             // bounds match the alignment box. For example, texts 120 and 80 wide
                             // both become 120.
-                            priceItem.align.width = (short)(width);
-                            priceItem.width = (short)(width);
+                            priceItem.align.width = width;
+                            priceItem.width = width;
                         }
                         if (item is PresetNoItem)
                         {
                             PresetNoItem presetNoItem = (PresetNoItem)item;
 
-                            presetNoItem.align.width = (short)(width);
-                            presetNoItem.width = (short)(width);
+                            presetNoItem.align.width = width;
+                            presetNoItem.width = width;
                         }
                         if (item is CounterItem)
                         {
                             CounterItem counterItem = (CounterItem)item;
 
-                            counterItem.align.width = (short)(width);
-                            counterItem.width = (short)(width);
+                            counterItem.align.width = width;
+                            counterItem.width = width;
                         }
                         if (item is TextItem)
                         {
                             TextItem textItem = (TextItem)item;
                             if (textItem.item.isTextBox == true)
                             {
-                                textItem.item.textBox.width = (short)(width);
-                                textItem.width = (short)(width);
+                                textItem.item.textBox.width = width;
+                                textItem.width = width;
                             }
                             else
                             {
-                                textItem.align.width = (short)(width);
-                                textItem.width = (short)(width);
+                                textItem.align.width = width;
+                                textItem.width = width;
                             }
                         }
                     }
@@ -966,35 +966,35 @@ namespace neoXPartner
                         {
                             PriceItem priceItem = (PriceItem)item;
 
-                            priceItem.align.width = (short)(width);
-                            priceItem.width = (short)(width);
+                            priceItem.align.width = width;
+                            priceItem.width = width;
                         }
                         if (item is PresetNoItem)
                         {
                             PresetNoItem presetNoItem = (PresetNoItem)item;
 
-                            presetNoItem.align.width = (short)(width);
-                            presetNoItem.width = (short)(width);
+                            presetNoItem.align.width = width;
+                            presetNoItem.width = width;
                         }
                         if (item is CounterItem)
                         {
                             CounterItem counterItem = (CounterItem)item;
 
-                            counterItem.align.width = (short)(width);
-                            counterItem.width = (short)(width);
+                            counterItem.align.width = width;
+                            counterItem.width = width;
                         }
                         if (item is TextItem)
                         {
                             TextItem textItem = (TextItem)item;
                             if (textItem.item.isTextBox == true)
                             {
-                                textItem.item.textBox.width = (short)(width);
-                                textItem.width = (short)(width);
+                                textItem.item.textBox.width = width;
+                                textItem.width = width;
                             }
                             else
                             {
-                                textItem.align.width = (short)(width);
-                                textItem.width = (short)(width);
+                                textItem.align.width = width;
+                                textItem.width = width;
                             }
                         }
                     }

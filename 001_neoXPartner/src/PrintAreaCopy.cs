@@ -797,30 +797,30 @@ namespace neoXPartner
                         // Moving back snaps to the grid line at or behind the current position;
                         // when already on a line it steps a whole cell. With a cell of 118 and
                         // xStart=250, xs becomes -14.
-                        xs = -(xStart % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f));
+                        xs = -(xStart % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f));
                         if (xs == 0)
                         {
-                            xs = -Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                            xs = -Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                         }
                     }
                     else if (xs > 0)
                     {
                         // Moving forward steps to the next grid line: with a cell of 118 and
                         // xStart=250, xs becomes 104.
-                        xs = Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f) - xStart % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                        xs = Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f) - xStart % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                     }
 
                     if (ys < 0)
                     {
-                        ys = -(yStart % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f));
+                        ys = -(yStart % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f));
                         if (ys == 0)
                         {
-                            ys = -Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                            ys = -Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                         }
                     }
                     else if (ys > 0)
                     {
-                        ys = Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f) - yStart % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                        ys = Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f) - yStart % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                     }
                 }
 
@@ -843,28 +843,28 @@ namespace neoXPartner
                 {
                     if (xs < 0)
                     {
-                        xs = -(xPrint % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f));
+                        xs = -(xPrint % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f));
                         if (xs == 0)
                         {
-                            xs = -Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                            xs = -Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                         }
                     }
                     else if (xs > 0)
                     {
-                        xs = Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f) - xPrint % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                        xs = Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f) - xPrint % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                     }
 
                     if (ys < 0)
                     {
-                        ys = -(yPrint % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f));
+                        ys = -(yPrint % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f));
                         if (ys == 0)
                         {
-                            ys = -Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                            ys = -Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                         }
                     }
                     else if (ys > 0)
                     {
-                        ys = Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f) - yPrint % Convert.ToInt32((float)MainUISetting.layoutGridWidth * 11.8f);
+                        ys = Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f) - yPrint % Convert.ToInt32(MainUISetting.layoutGridWidth * 11.8f);
                     }
                 }
 

@@ -270,7 +270,7 @@ namespace neoXPartner
                     layoutlistView.Items[i].Text = lyt.GetDevCaption();
                     layoutImages[i].Dispose();
                     layoutImages[i] = lyt.GetCurrentChildLayout().GetBmp(true, lyt.GetCurrentChildLayout().currentDiscount);
-                    Image img = (Image)layoutImages[i];
+                    Image img = layoutImages[i];
                     Graphics g = Graphics.FromImage(img);
                     Pen pen = new Pen(this.ForeColor);
                     g.DrawRectangle(pen, new Rectangle(0, 0, img.Width - 1, img.Height - 1));

@@ -1073,7 +1073,7 @@ namespace neoXPartner
 			}
 
 			// The limit is 32 as counted by et.GetLength, not by string.Length.
-			int capLength = (int)et.GetLength(cap);
+			int capLength = et.GetLength(cap);
 			if (capLength > 32)
 			{
 				string format = string.Format(MessageRes.TableCaptionLenError, 16, 32);

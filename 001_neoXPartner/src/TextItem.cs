@@ -370,7 +370,7 @@ namespace neoXPartner {
 			base.CopyTo(txt);
 			// The data object is deep-copied, and itemBase is pointed at the copy so base-class
 			// code never touches the source item's data.
-			txt.item = (neoXTextItem) this.item.Copy();
+			txt.item = this.item.Copy();
 			txt.itemBase = txt.item;
 
 			// The target's cached image is dropped, not copied. It is rebuilt from the copied

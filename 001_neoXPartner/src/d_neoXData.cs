@@ -480,7 +480,7 @@ namespace neoXPartner
         {
             var write1 = PartnerBuffer.MakeAPartnerBuffer();
             var write2 = PartnerBuffer.MakeAPartnerBuffer(headerSize);
-            write2.WriteInt((int)1);
+            write2.WriteInt(1);
             write2.WriteInt(logs.Count);
             write1.WritePartnerBuffer(write2);
             write2.Dispose();
@@ -689,7 +689,7 @@ namespace neoXPartner
             var write1 = PartnerBuffer.MakeAPartnerBuffer(size);
             var write2 = PartnerBuffer.MakeAPartnerBuffer(headerSize);
 
-            write2.WriteInt((int)id);
+            write2.WriteInt(id);
             write2.WriteString(caption, et, 32);
             // The count is stored as a byte; Read uses it to decide how many field records to take
             // from the fixed area.
@@ -703,7 +703,7 @@ namespace neoXPartner
             write2.WriteBool(isPrintFieldCaptionRow);
             write2.WriteByte(fieldInterval);
             write2.WriteString(rowReturnString, et, 2);
-            write2.WriteShort((short)maxRowInOneFile);
+            write2.WriteShort(maxRowInOneFile);
             write2.WriteBool(isPageClearZero);
 
             write1.WritePartnerBuffer(write2);
@@ -891,7 +891,7 @@ namespace neoXPartner
             var write1 = PartnerBuffer.MakeAPartnerBuffer(size);
 
             write1.WriteString(caption, et, 32);
-            write1.WriteInt((int)logType);
+            write1.WriteInt(logType);
             write1.WriteBool(isUsePrintData);
 
             write.WritePartnerBuffer(write1);
@@ -1116,21 +1116,21 @@ namespace neoXPartner
             var write1 = PartnerBuffer.MakeAPartnerBuffer(size);
             var write2 = PartnerBuffer.MakeAPartnerBuffer(headerSize);
 
-            write2.WriteInt((int)id);
+            write2.WriteInt(id);
             write2.WriteBool(isVisible);	// 1 - Visible
-            write2.WriteInt((int)funcId);	//  Func ID
+            write2.WriteInt(funcId);	//  Func ID
             write2.WriteInt((int)systemDisp);
-            write2.WriteInt((int)departmentIdDisp);
+            write2.WriteInt(departmentIdDisp);
             write2.WriteInt((int)systemData);
-            write2.WriteInt((int)departmentIdData);
-            write2.WriteInt((int)imageId1);
+            write2.WriteInt(departmentIdData);
+            write2.WriteInt(imageId1);
             write2.WriteString(name, et, 16);
             write2.WriteString(formula, et, 64);
             write2.WriteByte((byte)dispayMode);
             // 2 padding bytes after the display mode byte, so that imageId2 is at the offset Read
             // expects.
             write2.WriteShort((short)0);
-            write2.WriteInt((int)imageId2);
+            write2.WriteInt(imageId2);
 
             write1.WritePartnerBuffer(write2);
 

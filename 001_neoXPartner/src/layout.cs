@@ -331,24 +331,24 @@ namespace neoXPartner {
                                     item.printProperty.rotate = ItemRotate.Rotate270;
                                     // The casts to short truncate when a position or size is
                                     // outside the short range.
-                                    item.x += (short)height;
+                                    item.x += height;
                                     break;
                                 // Rotate90 becomes Rotate0 and y moves up by the swapped height.
                                 case ItemRotate.Rotate90:
                                     item.printProperty.rotate = ItemRotate.Rotate0;
-                                    item.y -= (short)height;
+                                    item.y -= height;
                                     break;
                                 // Rotate180 becomes Rotate90 and x moves left by the swapped
                                 // height.
                                 case ItemRotate.Rotate180:
                                     item.printProperty.rotate = ItemRotate.Rotate90;
-                                    item.x -= (short)height;
+                                    item.x -= height;
                                     break;
                                 // Rotate270 becomes Rotate180 and y moves down by the swapped
                                 // height.
                                 case ItemRotate.Rotate270:
                                     item.printProperty.rotate = ItemRotate.Rotate180;
-                                    item.y += (short)height;
+                                    item.y += height;
                                     break;
                                 }
                             }

@@ -342,7 +342,7 @@ namespace neoXPartner
             uint value = x - 1;
             uint quotient = value >> 3;
             uint remainder = value - (quotient << 3);
-            for (k = 0; k < ((uint)quotient); k++, ulBitOffset++)
+            for (k = 0; k < quotient; k++, ulBitOffset++)
             {
                 Write1ToBitStream(pBuffer, ulBitOffset);
             }

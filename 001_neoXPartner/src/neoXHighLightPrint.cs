@@ -141,7 +141,7 @@ namespace neoXPartner
             id = area.ReadShort();
             caption = area.ReadString(et, 32);
             short highCount = area.ReadShort();
-            style = (byte)area.ReadByte();
+            style = area.ReadByte();
             area.ReadByte();          // reverse
             short intervalCount = area.ReadShort();
             area.Dispose();

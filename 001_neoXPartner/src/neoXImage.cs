@@ -202,7 +202,7 @@ namespace neoXPartner
         /// <summary>
         /// 分类id
         /// </summary>
-        public int linkNo = (int)0;
+        public int linkNo = 0;
         /// <summary>
         /// 数据类型
         /// </summary>
@@ -210,7 +210,7 @@ namespace neoXPartner
         /// <summary>
         /// 部署ID
         /// </summary>
-        public int departmentId = (int)0;
+        public int departmentId = 0;
         /// <summary>
         /// PNG 数据
         /// </summary>

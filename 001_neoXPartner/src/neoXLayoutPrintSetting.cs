@@ -93,7 +93,7 @@ namespace neoXPartner
             this.printMode = (neoXPrintMode)pr.ReadByte();
             this.peelType = (PeelType)pr.ReadByte();
             this.pageDir = (PageDir)pr.ReadByte();
-            this.xOffset = (sbyte)pr.ReadSbyte();
+            this.xOffset = pr.ReadSbyte();
             this.realTimer = pr.ReadByte();
             this.isTestPattern = pr.ReadBool();
             this.cutPage = pr.ReadShort();

@@ -794,7 +794,7 @@ namespace neoXPartner
 			PartnerBuffer buf = PartnerBuffer.MakeAPartnerBuffer(size);
 			// The leading 1 is the record type Read dispatches on for the header. Read skips it,
 			// because Read already routes by it.
-			buf.WriteInt((int)1);
+			buf.WriteInt(1);
 			buf.WriteInt(id);
 			buf.WriteInt((int)dataSystem);
 			buf.WriteString(caption, et, 32);

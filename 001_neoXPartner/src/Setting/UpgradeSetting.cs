@@ -60,7 +60,7 @@ namespace neoXPartner.Setting
 
             // The cast assumes Xml.WriteStream returns a MemoryStream; any other stream type
             // throws InvalidCastException here.
-            MemoryStream stream_Pos = (MemoryStream)Xml.WriteStream(returnXMLClass);
+            MemoryStream stream_Pos = Xml.WriteStream(returnXMLClass);
 
             try
             {

@@ -1310,7 +1310,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                         scf.width = 0;
                         scf.height = 0;
                     }
-                    scf.fileSize = (int)File.ReadAllBytes(scf.fileName).Length;
+                    scf.fileSize = File.ReadAllBytes(scf.fileName).Length;
                     scf.id = f.id;
 
                     frmt.Fonts.Add(scf);

@@ -615,7 +615,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
             // stay hidden.
             for (int i = 0; i < 4; i++)
             {
-                ((ToolStripMenuItem)ctrlOrderM).DropDownItems[i].Enabled = enableEdit && slctGroups.Count > 0;
+                ctrlOrderM.DropDownItems[i].Enabled = enableEdit && slctGroups.Count > 0;
             }
 
             // With two or more groups every selection action is offered, including group and both
