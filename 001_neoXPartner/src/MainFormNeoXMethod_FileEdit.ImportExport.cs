@@ -422,7 +422,7 @@ namespace neoXPartner
                     // collide with ids that are still waiting to be renumbered.
                     imgMng.images.ForEach((neoXImage img) =>
                     {
-                        if (img.type == 1000)
+                        if (img.type == neoXImageType.Menu)
                         {
                             imgIds.Add(img.id);
                         }
@@ -435,7 +435,7 @@ namespace neoXPartner
                     imgMng.images.ForEach((neoXImage img) =>
                     {
                         int srcId = img.id;
-                        img.id = pdata.imageManager.GetImageId(1000, imgIds);
+                        img.id = pdata.imageManager.GetImageId(neoXImageType.Menu, imgIds);
                         imgIds.Add(img.id);
                         //IDを変換する必要があるとき用にDictionaryをとっておく
                         imgIdConvertDic[srcId] = img.id;
@@ -446,7 +446,7 @@ namespace neoXPartner
                     {
                         // Only type 1000 images are added to the document, even though all of them
                         // were renumbered.
-                        if (img.type == 1000)
+                        if (img.type == neoXImageType.Menu)
                         {
                             PartnerImage pimg = new PartnerImage();
                             pimg.img = img;

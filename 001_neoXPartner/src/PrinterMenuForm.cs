@@ -1096,12 +1096,12 @@ namespace neoXPartner
                 }
 
                 PartnerImage img1 = new PartnerImage();
-                img1.img.id = imageManager.GetImageId(1000, null);
+                img1.img.id = imageManager.GetImageId(neoXImageType.Menu, null);
                 img1.img.departmentId = menu.menu.departmentIdData;
                 img1.img.system = menu.menu.systemData;
                 img1.img.width = (short)img.Width;
                 img1.img.height = (short)img.Height;
-                img1.img.type = 1000;
+                img1.img.type = neoXImageType.Menu;
                 // The file's raw bytes are stored, not the decoded bitmap.
                 byte[] imgByteAry = System.IO.File.ReadAllBytes(fileName);
                 img1.img.bmpData = imgByteAry;
@@ -1504,12 +1504,12 @@ namespace neoXPartner
                 }
 
                 PartnerImage img1 = new PartnerImage();
-                img1.img.id = imageManager.GetImageId(1000, null);
+                img1.img.id = imageManager.GetImageId(neoXImageType.Menu, null);
                 img1.img.departmentId = menu.menu.departmentIdData;
                 img1.img.system = menu.menu.systemData;
                 img1.img.width = (short)img.Width;
                 img1.img.height = (short)img.Height;
-                img1.img.type = 1000;
+                img1.img.type = neoXImageType.Menu;
                 byte[] imgByteAry = System.IO.File.ReadAllBytes(fileName);
                 img1.img.bmpData = imgByteAry;
 

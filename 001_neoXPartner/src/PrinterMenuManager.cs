@@ -189,7 +189,7 @@ namespace neoXPartner
                         var oldId = p.img.id;
                         // Default-file images get fresh ids from 1000 upward so they do not clash
                         // with ids already in imgMng; old_ids maps each file id to its new one.
-                        p.img.id = imgMng.GetImageId(1000, null);//neo10 init images id greater than one thousand
+                        p.img.id = imgMng.GetImageId(neoXImageType.Menu, null);//neo10 init images id greater than one thousand
                         old_ids.Add(oldId, p.img.id);
                         imgMng.AddImage(p);
                     });

@@ -172,7 +172,7 @@ namespace neoXPartner.UI.PartnerControl.Ribbon
                     // Each image from the dialog gets a fresh id from the project's manager. Its
                     // old id is recorded so menus that referred to it can be pointed at the new
                     // one.
-                    int newId = pdata.imageManager.GetImageId(1000);
+                    int newId = pdata.imageManager.GetImageId(neoXImageType.Menu);
                     old_new_imageId[img.img.id] = newId;
                     // This also changes the id on the dialog's own image object. Its copy is what
                     // gets stored.
