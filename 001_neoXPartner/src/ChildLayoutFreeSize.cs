@@ -310,8 +310,7 @@ namespace neoXPartner
             if (_item.IsDataSource(DataSource.Fix))
             {
                 //是固定框架的纯文本框时，如果不设置高度自适应时，什么时候都应该用自由格子
-                var re = (_item.isFreeItem ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem);
-                return re;
+                return (_item.isFreeItem ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem);
             }
             if (_item is ImageItem)
             {
@@ -329,8 +328,7 @@ namespace neoXPartner
                 {
                     return FreeSizeItemType.FreeSizeItem;
                 }
-                var type = (_item.isFreeItem ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem);
-                return type;
+                return (_item.isFreeItem ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem);
             }
             if (_item is DateTimeItem)
             {
@@ -341,14 +339,12 @@ namespace neoXPartner
                 }
                 else
                 {
-                    var type = ((_item as DateTimeItem).isFreeItem) ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem;
-                    return type;
+                    return ((_item as DateTimeItem).isFreeItem) ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem;
                 }
             }
             if (_item is TextItem || _item is PriceItem)
             {
-                var type = (_item.isFreeItem ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem);
-                return type;
+                return (_item.isFreeItem ? FreeSizeItemType.FreeSizeItem : FreeSizeItemType.FixItem);
             }
             return FreeSizeItemType.FixItem;
         }

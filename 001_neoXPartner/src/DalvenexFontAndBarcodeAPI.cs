@@ -1931,8 +1931,7 @@ namespace neoXPartner
                     byte[] str = et.GetBytes(data);
                     int uiLen = str.Length;
 
-                    BarcodeResult iii = (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
-                    return iii;
+                    return (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
                 }
 
                 if (item.IsQR())
@@ -1962,8 +1961,7 @@ namespace neoXPartner
                     byte[] str = et.GetBytes(data);
                     int uiLen = str.Length;
 
-                    BarcodeResult iii = (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
-                    return iii;
+                    return (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
                 }
                 if (item.item.barType == BarcodeType.RSS)
                 {
@@ -1991,8 +1989,7 @@ namespace neoXPartner
                     byte[] str = et.GetBytes(data);
                     int uiLen = str.Length;
 
-                    BarcodeResult iii = (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
-                    return iii;
+                    return (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
 
                 }
 
@@ -2024,8 +2021,7 @@ namespace neoXPartner
                     byte[] str = et.GetBytes(data);
                     int uiLen = str.Length;
 
-                    BarcodeResult iii = (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
-                    return iii;
+                    return (BarcodeResult)dalvenexCheckBarcodeData(barType, pBar, str, uiLen);
                 }
 
                 // Reached only when no branch above matched the type.

@@ -867,8 +867,7 @@ namespace neoXPartner
         /// </summary>
         public neoX_BoolOption GetBoolOption()
         {
-            neoX_BoolOption o = option as neoX_BoolOption;
-            return o;
+            return option as neoX_BoolOption;
         }
 
         public bool IsStringOption()
@@ -878,8 +877,7 @@ namespace neoXPartner
 
         public neoX_StringOption GetStringOption()
         {
-            neoX_StringOption o = option as neoX_StringOption;
-            return o;
+            return option as neoX_StringOption;
         }
 
         public bool IsIpOption()
@@ -889,8 +887,7 @@ namespace neoXPartner
 
         public neoX_IpOption GetIpOption()
         {
-            neoX_IpOption o = option as neoX_IpOption;
-            return o;
+            return option as neoX_IpOption;
         }
 
         public bool IsDecimalOption()
@@ -900,8 +897,7 @@ namespace neoXPartner
 
         public neoX_DecimalOption GetDecimalOption()
         {
-            neoX_DecimalOption o = option as neoX_DecimalOption;
-            return o;
+            return option as neoX_DecimalOption;
         }
 
         public bool IsChoiceOption()
@@ -911,8 +907,7 @@ namespace neoXPartner
 
         public neoX_ChoiceOption GetChoiceOption()
         {
-            neoX_ChoiceOption o = option as neoX_ChoiceOption;
-            return o;
+            return option as neoX_ChoiceOption;
         }
 
         public bool IsMenuOption()
@@ -922,8 +917,7 @@ namespace neoXPartner
 
         public neoX_MenuOption GetMenuOption()
         {
-            neoX_MenuOption o = option as neoX_MenuOption;
-            return o;
+            return option as neoX_MenuOption;
         }
 
         public bool IsGroupOption()
@@ -933,8 +927,7 @@ namespace neoXPartner
 
         public neoX_GroupOption GetGroupOption()
         {
-            neoX_GroupOption o = option as neoX_GroupOption;
-            return o;
+            return option as neoX_GroupOption;
         }
 
         public bool IsNumberOption()
@@ -944,8 +937,7 @@ namespace neoXPartner
 
         public neoX_NumberOption GetNumberOption()
         {
-            neoX_NumberOption o = option as neoX_NumberOption;
-            return o;
+            return option as neoX_NumberOption;
         }
 
         public bool IsNumberDotOption()
