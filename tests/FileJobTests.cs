@@ -727,7 +727,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 31 with the tab separator: quoted fields followed by a tab stay apart, so each line gives the preset
+        // The CSV import with the tab separator: quoted fields followed by a tab stay apart, so each line gives the preset
         // number and the item's value.
         [Fact]
         public void CsvWizardSplitsQuotedTabSeparatedFields()

@@ -697,7 +697,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 45: a placed time item whose fixed value gives only hour and minute ("12:30") still gives its
+        // A placed time item whose fixed value gives only hour and minute ("12:30") still gives its
         // fixed-length text, as a composite with it asks.
         [Fact]
         public void FixedTimeOfHourAndMinuteGivesItsFixedLengthText()
@@ -713,7 +713,7 @@ namespace neoXPartner.Tests
             });
         }
 
-        // Job 51: a group holding a group (two texts grouped, then grouped with a third) turns as a whole: the rotate
+        // A group holding a group (two texts grouped, then grouped with a third) turns as a whole: the rotate
         // button gives the inner group the top group's new rotation.
         [Fact]
         public void RotateTurnsTheGroupInsideAGroup()

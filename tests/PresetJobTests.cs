@@ -244,7 +244,7 @@ namespace neoXPartner.Tests
             Assert.Empty(w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables));
         }
 
-        // Job 61: a value copied with two line breaks after it (a cell and an empty line), pasted from the all-preset
+        // A value copied with two line breaks after it (a cell and an empty line), pasted from the all-preset
         // list's menu onto the first row's preset number, fills that cell only (the empty line was pasted too and
         // emptied the next row's number).
         [Fact]

@@ -104,7 +104,7 @@ namespace neoXPartner.Tests
             }
         }
 
-        // Job 62 with a row taller than a page (a cell of 300 lines): the print ends after a few pages, the tall row cut
+        // The preset list print with a row taller than a page (a cell of 300 lines): the print ends after a few pages, the tall row cut
         // at a page's foot (it was put off to the next page on every page, and the pages never ended).
         [Fact]
         public void PresetRowTallerThanAPageEndsThePrint()
