@@ -192,10 +192,7 @@ namespace neoXPartner {
 						int imgSize = pb.ReadInt();
 						imageData = pb.ReadByteArray(imgSize, false); // 画像データ
 
-						using(MemoryStream ms = new MemoryStream(imageData))
-						using(Image img = Bitmap.FromStream(ms)) {
-							backImage = new Bitmap(img);    // 背景画像データを作る
-						}
+						MakeBackImage();
 					}
 
 					label.printDark = pb.ReadByte();           // 印字濃度
@@ -289,10 +286,7 @@ namespace neoXPartner {
 
 							imageData = pb.ReadByteArray(imgSize, false); // 画像データ
 
-							using(MemoryStream ms = new MemoryStream(imageData))
-							using(Image img = Bitmap.FromStream(ms)) {
-								backImage = new Bitmap(img);    // 背景画像データを作る
-							}
+							MakeBackImage();
 						}
 
 						// Each trailing section is optional so shorter files still load; fields
@@ -518,10 +512,7 @@ namespace neoXPartner {
 				// A bitmap created only for rotating is disposed afterwards, so backImage ends up
 				// null again as it was before.
 				if(backImage == null) {
-					using(MemoryStream ms = new MemoryStream(imageData))
-					using(Image img = Bitmap.FromStream(ms)) {
-						backImage = new Bitmap(img);    // 背景画像データを作る
-					}
+					MakeBackImage();
 					isCreate = true;
 				}
 
