@@ -119,9 +119,9 @@ namespace neoXPartner
         }
 
         /// <summary>
-        /// Runs on its own thread so that the one-second wait below does not block the UI; the edit
-        /// itself begins on the tree's thread (Mono makes the edit box on the thread that calls
-        /// BeginEdit). It does nothing when full editing is not permitted or when a rename is
+        /// Runs on its own thread so that the one-second wait below does not block the UI; all after
+        /// the wait (the double-click flag, the selected node and the edit itself) runs on the
+        /// tree's thread (Mono makes the edit box on the thread that calls BeginEdit). It does nothing when full editing is not permitted or when a rename is
         /// already in progress.
         /// </summary>
         void BeginEditThread()
@@ -140,28 +140,28 @@ namespace neoXPartner
                 // This wait gives a double-click the chance to set isDClick, so a double-click is
                 // never treated as the start of a rename.
                 System.Threading.Thread.Sleep(1000);
-                if (isDClick)
-                {
-                    isDClick = false;
-                    return;
-                }
-
-                var _node = this.itemsTreeView.SelectedNode;
-                // Group headings (level 0) are never renamed.
-                if (_node == null || _node.Level == 0)
-                {
-                    return;
-                }
-
-                var node = _node as ItemTreeNode;
-                var clyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout().GetCurrentChildLayout();
-                if (clyt.items[node.key] == null)
-                {
-                    node = null;
-                    return;
-                }
                 this.itemsTreeView.Invoke((MethodInvoker)(() =>
                 {
+                    if (isDClick)
+                    {
+                        isDClick = false;
+                        return;
+                    }
+
+                    var _node = this.itemsTreeView.SelectedNode;
+                    // Group headings (level 0) are never renamed.
+                    if (_node == null || _node.Level == 0)
+                    {
+                        return;
+                    }
+
+                    var node = _node as ItemTreeNode;
+                    var clyt = DataCenter.GetData().GetCurrentPartnerData().layoutManager.GetCurrentLayout().GetCurrentChildLayout();
+                    if (clyt.items[node.key] == null)
+                    {
+                        node = null;
+                        return;
+                    }
                     // LabelEdit stays on only for this edit. AfterLabelEdit turns it off again and
                     // clears editNodeKey.
                     this.itemsTreeView.LabelEdit = true;
