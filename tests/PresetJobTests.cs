@@ -244,6 +244,29 @@ namespace neoXPartner.Tests
             Assert.Empty(w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables));
         }
 
+        // A table's edit window closed without changes is disposed on the window's UI thread, the thread that made it.
+        [Fact]
+        public void TableEditClosedUnchangedIsDisposedOnTheUIThread()
+        {
+            w.Fresh();
+            w.Modal(() => PartnerWindow.Click(w.Form.GetRibbon().data, "tableButton"),
+                f =>
+                {
+                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Click(f, "finishButton");
+                },
+                f => PartnerWindow.Click(f, "okButton"));
+            Table table = w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables.Single());
+            int ui = w.Run(() => System.Threading.Thread.CurrentThread.ManagedThreadId), disposedOn = 0;
+            w.Modal(() => w.Form.method.tableEdit.SetTable(table),
+                f => { f.Disposed += (s, e) => disposedOn = System.Threading.Thread.CurrentThread.ManagedThreadId; f.Close(); });
+            ServerTests.WaitFor(() => disposedOn != 0, 5000);
+            Assert.Equal(ui, disposedOn);
+        }
+
         // A value copied with two line breaks after it (a cell and an empty line), pasted from the all-preset
         // list's menu onto the first row's preset number, fills that cell only (the empty line was pasted too and
         // emptied the next row's number).

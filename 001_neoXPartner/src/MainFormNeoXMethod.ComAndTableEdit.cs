@@ -833,11 +833,12 @@ namespace neoXPartner
 				//格納項目検索スレッドを破棄する
 				if (frm != null)
 				{
-					// A form that was not modified is disposed of in the background.
+					// A form that was not modified is disposed of here, on the UI thread that made
+					// it; only the collection runs in the background.
+					frm.Dispose();
+					frm = null;
 					Task.Run(() =>
 					{
-						frm.Dispose();
-						frm = null;
 						GC.Collect();
 						GC.WaitForPendingFinalizers();
 						GC.Collect();
