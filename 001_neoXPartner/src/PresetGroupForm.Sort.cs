@@ -44,18 +44,17 @@ namespace neoXPartner
                 tmpD.Dispose();
             });
 
-            // The undo snapshot runs in parallel with the grid rebuild. task.Wait holds the UI
-            // thread until both are done, so the next click cannot see a half-recorded state.
+            // The undo snapshot is waited for before the grid is rebuilt from the table, so the
+            // two never use the table at once and the next click cannot see a half-recorded state.
             var task = Task.Run(() =>
             {
                 undo.ModifyPreset();
                 ResetUndoRedoButton();
             });
+            task.Wait();
 
             SetPresetToGridEx(true);
             InitAllCellEx();
-
-            task.Wait();
 
             // isPresetSortNumber is a global setting. It is switched only for the duration of this
             // sort and then given back its previous value, so other sorts are not affected.
@@ -91,11 +90,10 @@ namespace neoXPartner
                 undo.ModifyPreset();
                 ResetUndoRedoButton();
             });
+            task.Wait();
 
             SetPresetToGridEx(true);
             InitAllCellEx();
-
-            task.Wait();
 
             MainSetting.isPresetSortNumber = bkP;
 
@@ -140,11 +138,10 @@ namespace neoXPartner
                 undo.ModifyPreset();
                 ResetUndoRedoButton();
             });
+            task.Wait();
 
             SetPresetToGridEx(true);
             InitAllCellEx();
-
-            task.Wait();
 
             MainSetting.isPresetSortNumber = bkP;
         }
@@ -186,11 +183,10 @@ namespace neoXPartner
                 undo.ModifyPreset();
                 ResetUndoRedoButton();
             });
+            task.Wait();
 
             SetPresetToGridEx(true);
             InitAllCellEx();
-
-            task.Wait();
 
             MainSetting.isPresetSortNumber = bkP;
         }
@@ -290,6 +286,7 @@ namespace neoXPartner
                     undo.ModifyPreset();
                     ResetUndoRedoButton();
                 });
+                task.Wait();
 
                 // The scroll position is read before the grid is reloaded and set back afterwards,
                 // so the view does not jump to the top after sorting.
@@ -310,8 +307,6 @@ namespace neoXPartner
                     GC.WaitForPendingFinalizers();
                     GC.Collect();
                 });
-
-                task.Wait();
             }
 
             Cursor = Cursors.Default;
