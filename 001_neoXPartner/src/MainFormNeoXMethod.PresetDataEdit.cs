@@ -431,18 +431,19 @@ namespace neoXPartner
 
                         #region < 8705 >2020/09/09「問い合わせ」
 
+                        // The new length is stored before the check and before the print items
+                        // are changed; the value comes from the dialog and is cast to byte.
+                        pd.SetCurrentPresetNoLength((byte)frm.presetNoLength);
+
                         // The preset-number check runs on a worker thread while the layouts are
                         // updated below; the wait before the final refresh makes sure it has
-                        // finished.
+                        // finished. Its cell colours are painted on the UI thread, once the UI
+                        // thread is free again.
                         Task taskCheckData = Task.Run(() =>
                         {
                             pst.CheckPresetNo();
-                            pstC.ShowPresetNoCell(true);
+                            pstC.BeginInvoke((MethodInvoker)(() => pstC.ShowPresetNoCell(true)));
                         });
-
-                        // The new length is stored before the print items are changed; the value
-                        // comes from the dialog and is cast to byte.
-                        pd.SetCurrentPresetNoLength((byte)frm.presetNoLength);
 
                         LayoutList lytList = pd.GetLayoutList();
                         List<IUndoData> undoDatas = new List<IUndoData>();
