@@ -267,6 +267,26 @@ namespace neoXPartner.Tests
             Assert.Equal(ui, disposedOn);
         }
 
+        // The all-preset list's menu opened with no cell selected opens with its sorts disabled (it threw, so the
+        // menu did not open).
+        [Fact]
+        public void AllPresetListMenuOpensWithNoColumnSelected()
+        {
+            Rows("10", "9");
+            bool[] sorts = null;
+            w.Modal(() => Edit.ManagerPreset(false), f =>
+            {
+                try
+                {
+                    PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid").ClearSelected();
+                    f.GetType().GetMethod("presetContextMenuStrip_Opening", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+                    sorts = new[] { "ascSortPToolStripMenuItem", "decSortPToolStripMenuItem" }.Select(m => PartnerWindow.Field<ToolStripItem>(f, m).Enabled).ToArray();
+                }
+                finally { f.Close(); }
+            });
+            Assert.Equal(new[] { false, false }, sorts);
+        }
+
         // A value copied with two line breaks after it (a cell and an empty line), pasted from the all-preset
         // list's menu onto the first row's preset number, fills that cell only (the empty line was pasted too and
         // emptied the next row's number).

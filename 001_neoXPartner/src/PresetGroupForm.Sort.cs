@@ -488,9 +488,9 @@ namespace neoXPartner
 
 
             List<string> keys = presetPartnerGrid.GetSelectedColumnKeys();
-            // Sorting needs exactly one selected column. With no column selected, keys[0] throws
-            // in the else branch.
-            if (keys.Count > 1)
+            // Sorting needs exactly one selected column, so with none or several selected the
+            // sort items are disabled (the else branch reads keys[0]).
+            if (keys.Count != 1)
             {
                 ascSortPToolStripMenuItem.Enabled = false;
                 decSortPToolStripMenuItem.Enabled = false;
