@@ -218,6 +218,26 @@ namespace neoXPartner.Tests
             Assert.Equal(item.itemBase.caption, header);
         }
 
+        // The all-preset list closed after a sort (its rows taken back) is disposed on the window's UI thread, the
+        // thread that made it.
+        [Fact]
+        public void AllPresetListClosedAfterASortIsDisposedOnTheUIThread()
+        {
+            Rows("10", "9", "100");
+            int ui = w.Run(() => System.Threading.Thread.CurrentThread.ManagedThreadId), disposedOn = 0;
+            w.Modal(() => Edit.ManagerPreset(false), f =>
+            {
+                PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid");
+                grid.ClearSelected();
+                grid.SetCellState("PresetNo", 0, true);
+                Menu(f, "ascNumberToolStripMenuItem");
+                f.Disposed += (s, e) => disposedOn = System.Threading.Thread.CurrentThread.ManagedThreadId;
+                f.Close();
+            });
+            ServerTests.WaitFor(() => disposedOn != 0, 5000);
+            Assert.Equal(ui, disposedOn);
+        }
+
         [Fact]
         public void TableIsMadeAndDeleted()
         {

@@ -250,13 +250,14 @@ namespace neoXPartner
                             AllPresetDataTable frmPreset = frm.Preset.Copy();
 
 
-                            // The dialog is disposed on a worker thread while the presets are
-                            // rebuilt, so frm must not be touched after this point; the wait at
-                            // the end of this block is what makes it safe to test frm below.
+                            // The dialog is disposed here, on the UI thread that made it, so frm
+                            // is null from this point; only the collection runs on a worker thread
+                            // while the presets are rebuilt, and is waited on at the end of this
+                            // block.
+                            frm.Dispose();
+                            frm = null;
                             Task taskFrmDispose = Task.Run(() =>
                             {
-                                frm.Dispose();
-                                frm = null;
                                 GC.Collect();
                                 GC.WaitForPendingFinalizers();
                                 GC.Collect();
