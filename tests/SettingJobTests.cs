@@ -133,6 +133,26 @@ namespace neoXPartner.Tests
                 finally { DataSetting.taxRate2 = rate2; }
         }
 
+        // NONPLU flags sent in common (PLU and JAN8 typed in the data dialog, OK), then undo and redo: the data holds
+        // them again.
+        [Fact]
+        public void NonpluFlagsComeBackWithRedo()
+        {
+            PartnerData pdata = w.Fresh();
+            using (new ConfigFiles("dataSetting.config"))
+                w.Modal(() => PartnerWindow.Click(Ribbon.data, "neoXButton"), f =>
+                {
+                    Find<CheckBox>(f, "sendNonpluCheckBox").Checked = true;
+                    TextBox[] jans = PartnerWindow.Field<TextBox[]>(f, "janTextBoxes");
+                    jans[4].Text = "2,4";
+                    jans[5].Text = "4,9";
+                    PartnerWindow.Click(f, "okButton");
+                });
+            w.Run(() => PartnerWindow.Click(Ribbon, "undoButton"));
+            w.Run(() => PartnerWindow.Click(Ribbon, "redoButton"));
+            Assert.Equal(new[] { "2,4", "4,9" }, new[] { pdata.commData.jan13_plu, pdata.commData.jan8 });
+        }
+
         static neoXDataSystem FtpData(PartnerData pdata) => pdata.GetCurrentDataSystem().system;
 
         // The FTP-mode dialog's file name, OK: stored in the current data; a name over 32 bytes (17 full-width

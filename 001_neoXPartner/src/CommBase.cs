@@ -38,7 +38,7 @@ namespace neoXPartner
         /// <summary>
         /// 不明なデータサイズ
         /// </summary>
-        public const int size = 256;
+        public const int size = 512;
 
         /// <summary>
         /// 和暦、西暦の変更（強制的に共通に設定されるもの、例：2018年を令和0年として和暦で印字する => 0年印字を \0 とした場合 \0 が1728に変換されて印字されます）
@@ -214,7 +214,7 @@ namespace neoXPartner
 
 
         /// <summary>
-        /// Undoの読み込みData[0～257]
+        /// Undoの読み込みData[0～511]
         /// </summary>
         /// <param name="read">読み込みするPartnerBufferインスタンスが指すデータを含む領域</param>
         public void UndoRead(PartnerBuffer read, EncodeTransfer et)
@@ -242,7 +242,7 @@ namespace neoXPartner
         }
 
         /// <summary>
-        /// Undoの書き出しData[0～257]
+        /// Undoの書き出しData[0～511]
         /// </summary>
         /// <param name="write">書き込みするPartnerBufferインスタンスが指すデータを含む領域</param>
         public void UndoWrite(PartnerBuffer write, EncodeTransfer et)
