@@ -697,6 +697,28 @@ namespace neoXPartner.Tests
             });
         }
 
+        // A text that another text's print formula compares, given a new id (as a non-PLU member made input or a discount
+        // layout's reserved field is): the formula follows the text to its new id; the text's own formula, naming an item
+        // no longer on the label, is kept as it was.
+        [Fact]
+        public void FormulaFollowsTheItemToItsNewId()
+        {
+            w.Fresh();
+            LayoutItemBase a = Place(AddItemStatus.AddText, 60, 60).Single(), b = Place(AddItemStatus.AddText, 160, 140).Single();
+            w.Run(() =>
+            {
+                ChildLayout cl = Current();
+                // "If the text's input is 1, X, else Y."
+                Func<string, string> formula = id => "I" + id + "\x1f==\"1\"\x1d\"X\"\x1d\"Y\"";
+                string old = a.itemBase.id, key = cl.owner.GetAEmptyKey(a.itemBase.type);
+                b.itemBase.formulaPrintOut = cl.AddAFormula(formula(old));
+                a.itemBase.formulaPrintOut = cl.AddAFormula(formula("T999"));
+                cl.ChangeItemId(old, key);
+                Assert.Equal(formula(key), cl.formulas[b.itemBase.formulaPrintOut]);
+                Assert.Equal(formula("T999"), cl.formulas[a.itemBase.formulaPrintOut]);
+            });
+        }
+
         // A placed time item whose fixed value gives only hour and minute ("12:30") still gives its
         // fixed-length text, as a composite with it asks.
         [Fact]

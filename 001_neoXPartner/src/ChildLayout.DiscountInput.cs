@@ -536,14 +536,6 @@ namespace neoXPartner
             // every formula rewritten below.
             Dictionary<string, string> keyPire = new Dictionary<string, string>();
             keyPire[oldId] = newId;
-            // The item is removed from items and keys before its id changes and added back
-            // afterwards. Both collections are looked up by id, so changing the id in place would
-            // leave them indexed under the old id.
-            items.Remove(oldItem);
-            keys.RemoveItemKey(oldItem);
-            oldItem.itemBase.id = newId;
-            keys.AddItemKey(oldItem);
-            items.Add(oldItem);
             if (header.firstItem == oldId)
             {
                 header.firstItem = newId;
@@ -747,9 +739,18 @@ namespace neoXPartner
             }
             freeSize.ChangeItemId(oldId, newId);
             freeBarcode.ChangeItemId(oldId, newId);
-            // The header print formula goes through the same rewrite, so it becomes empty when it
+            // The header print formula goes through the same rewrite, so it is kept as it is when it
             // cannot be parsed.
             header.printFormula = ReplaceItemInFormula(header.printFormula, keyPire);
+            // The item is removed from items and keys before its id changes and added back
+            // afterwards. Both collections are looked up by id, so changing the id in place would
+            // leave them indexed under the old id. This comes after the formulas are rewritten,
+            // because parsing a formula looks up the items it names under their old ids.
+            items.Remove(oldItem);
+            keys.RemoveItemKey(oldItem);
+            oldItem.itemBase.id = newId;
+            keys.AddItemKey(oldItem);
+            items.Add(oldItem);
             foreach (DateTimeColor dateTimeColor in dateTimeColorList)
             {
                 if (dateTimeColor.id1 == oldId)
@@ -771,7 +772,7 @@ namespace neoXPartner
         {
             try
             {
-                string ret = "";
+                string ret = p;
                 // The formula is parsed against this layout together with the preset group and
                 // number-ring managers.
                 Formula fm = Formula.FromFormulaString(p, owner.owner.owner.presetGroupManager, owner.owner.owner.comNumberRingManager, this);
@@ -819,14 +820,14 @@ namespace neoXPartner
                     }
                     ret = fm.ToFormulaString();
                 }
-                // This is an empty string when parsing yields null.
+                // This is the formula as given when parsing yields null.
                 return ret;
             }
             catch
             {
-                // Any failure while parsing or rebuilding also returns an empty string, and
-                // callers store that result as the formula.
-                return "";
+                // Any failure while parsing or rebuilding also returns the formula as given, so
+                // callers store it unchanged.
+                return p;
             }
         }
 
