@@ -238,6 +238,26 @@ namespace neoXPartner.Tests
             Assert.Equal(ui, disposedOn);
         }
 
+        // A file's preset tail holding a record for a layout that has no preset here: the record is passed over and
+        // the next layout's preset still reads its own record.
+        [Fact]
+        public void PresetTailSkipsARecordWithoutItsPreset()
+        {
+            EncodeTransfer et = PartnerInit.Start();
+            ChildLayout chl = PartnerInit.NewLabel(out PartnerData pdata);
+            Preset first = pdata.presetManager.presets.Single();
+            Preset second = pdata.presetManager.NewPreset(pdata.layoutManager.NewLayout(chl.header.labelGid, DataSystemEnum.Std).header.id);
+            second.curRowIndex = 7;
+            PartnerBuffer buf = PartnerBuffer.MakeAPartnerBuffer();
+            pdata.presetManager.WriteTail(buf, et);
+
+            pdata.presetManager.presets.Remove(first);
+            second.curRowIndex = 0;
+            buf.Position = 0;
+            pdata.presetManager.ReadTail(buf, et);
+            Assert.Equal(7, second.curRowIndex);
+        }
+
         [Fact]
         public void TableIsMadeAndDeleted()
         {

@@ -221,12 +221,18 @@ namespace neoXPartner
             for (int i = 0; i < presetCount; i++)
             {
                 int preid = newBuffer.ReadInt();
-                // A preset whose layout id has no preset here is not read. Its bytes are left
-                // unconsumed, and reading relies on the enclosing length-bounded buffer.
+                // A preset whose layout id has no preset here is not read. Its record is skipped by
+                // the length prefix Preset.WriteTail puts first, so the records after it are still
+                // read from the right position.
                 Preset p = GetPreset(preid);
                 if (p != null)
                 {
                     p.ReadTail(newBuffer, et);
+                }
+                else
+                {
+                    int preLength = newBuffer.ReadInt();
+                    newBuffer.Position += preLength;
                 }
             }
             newBuffer.Dispose();
