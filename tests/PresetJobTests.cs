@@ -258,6 +258,30 @@ namespace neoXPartner.Tests
             Assert.Equal(7, second.curRowIndex);
         }
 
+        // A master layout's preset taken for a new data system: the data gets its own preset with the layout-name
+        // column, and the master data's preset stays as it was.
+        [Fact]
+        public void NewDataSystemLeavesTheMasterPresetAlone()
+        {
+            PartnerInit.NewLabel(out PartnerData pdata);
+            Layout lyt = pdata.layoutManager.layouts.Single();
+            lyt.header.dataSystem = DataSystemEnum.Teltavik;
+            lyt.header.type = LayoutType.MasterLayout;
+            MasterData master = new MasterData { masterSystem = DataSystemEnum.Teltavik };
+            Preset masterPreset = new Preset { layoutid = lyt.header.id, owner = master.presetManager };
+            master.presetManager.presets.Add(masterPreset);
+            w.Run(() =>
+            {
+                DataCenter.GetData().partnerDatas.Add(master);
+                try { pdata.presetManager.NewDataSystem(DataSystemEnum.Teltavik); }
+                finally { DataCenter.GetData().partnerDatas.Remove(master); }
+            });
+
+            Assert.True(pdata.presetManager.presets.Last().data.Columns.Contains("LayoutName"));
+            Assert.False(masterPreset.data.Columns.Contains("LayoutName"));
+            Assert.Same(master.presetManager, masterPreset.owner);
+        }
+
         [Fact]
         public void TableIsMadeAndDeleted()
         {

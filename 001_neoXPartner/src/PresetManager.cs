@@ -97,15 +97,15 @@ namespace neoXPartner
                     //レイアウトの数分作成する
                     foreach (Layout l in data.layoutManager.layouts)
                     {
-                        // The preset comes from the master data. pst is reused without a copy, so
-                        // the inserted columns and new owner also apply to the object in that
-                        // master data.
+                        // The preset comes from the master data. A copy of pst is taken, so the
+                        // inserted columns and new owner stay out of the object in that master
+                        // data.
                         if (l.header.dataSystem == sys && l.IsMasterLayout())
                         {
                             Preset pst = teltavikData.GetPreset(l.header.id);
                             if (pst != null)
                             {
-                                Preset newPreset = pst;
+                                Preset newPreset = pst.Copy();
                                 // LayoutName goes in at column 1, shifting user-defined columns by
                                 // one. Department goes at column 2 only when departments exist, so
                                 // a column's position depends on that count.
