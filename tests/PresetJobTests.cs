@@ -282,6 +282,27 @@ namespace neoXPartner.Tests
             Assert.Same(master.presetManager, masterPreset.owner);
         }
 
+        // A store table whose area field (the last) is moved in front of the other two: on save the area number
+        // follows it to field 2, just after the fixed first column.
+        [Fact]
+        public void AreaFieldMovedFirstKeepsItsNumberOnSave()
+        {
+            byte area = w.Run(() =>
+            {
+                Table t = new Table();
+                t.header.type = NeoXTableType.Store;
+                for (int i = 0; i < 4; i++) { t.NewField(); t.columnWidths.Add(60); }
+                t.header.areaFieldIndex = 4;
+                using (SetTableForm f = new SetTableForm(t, DataCenter.GetData().GetCurrentPartnerData().tableManager))
+                {
+                    PartnerWindow.Field<System.Collections.Generic.List<string>>(f, "columnOrder").AddRange(new[] { "Column4", "Column2", "Column3" });
+                    typeof(SetTableForm).GetMethod("SaveColumnOrder", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
+                }
+                return t.header.areaFieldIndex;
+            });
+            Assert.Equal(2, area);
+        }
+
         [Fact]
         public void TableIsMadeAndDeleted()
         {

@@ -998,7 +998,7 @@ namespace neoXPartner
 						{
 							// 入力の際に常に最初になるため
 							newTable.header.areaFieldIndex = ((byte)(i + 2));
-                            IsSetAreaIndex = true;
+                            IsSetAreaIndex = isCdAreaIndex = isAreaColIndex = true;
 						}
                         if (newTable.header.areaFieldIndex == j + 1 && !isCdAreaIndex)
                         {
