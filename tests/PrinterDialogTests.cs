@@ -7,9 +7,44 @@ using Xunit;
 
 namespace neoXPartner.Tests
 {
-    // The printer options dialog treats owner group 0 as the top level.
+    // The printer options dialog's tree: owner group 0 is the top level, any other puts a node under the group of
+    // that groupId.
     public class PrinterDialogTests
     {
+        // A shown options dialog with groups A (groupId 1) holding B (2) and D (4), and C (3) at the top level; the
+        // tree's nodes by name.
+        static PrinterSettingForm Groups(out Dictionary<string, TreeNode> nodes)
+        {
+            PartnerInit.Start();
+            string group(string name, int id, int owner) => "{\"type\":\"" + PrinterSettingItem.typeText_GroupOption + "\",\"menuName\":\"" + name + "\",\"groupId\":" + id + ",\"ownerGroupId\":" + owner + "}";
+            PrinterSettingForm form = new PrinterSettingForm { currentOption = "[" + string.Join(",", group("A", 1, 0), group("B", 2, 1), group("C", 3, 0), group("D", 4, 1)) + "]" };
+            form.Show();
+            var found = new Dictionary<string, TreeNode>();
+            void add(TreeNodeCollection c) { foreach (TreeNode n in c) { found[n.Text] = n; add(n.Nodes); } }
+            add(PartnerWindow.Field<TreeView>(form, "optionTreeView").Nodes);
+            nodes = found;
+            return form;
+        }
+
+        // The owner group box of the options panel, as a user sets it for the node selected.
+        static void OwnerGroup(PrinterSettingForm form, TreeNode node, int ownerGroupId)
+        {
+            PartnerWindow.Field<TreeView>(form, "optionTreeView").SelectedNode = node;
+            ((NumericUpDown)PartnerWindow.Field<List<Control>>(PartnerWindow.Field<object>(form, "opCtrl"), "commons")[4]).Value = ownerGroupId;
+        }
+
+        // A nested group given another owner group in the options panel moves under that group (it stayed, as its
+        // stored owner group was already the new one when the tree was checked).
+        [Fact]
+        public void NestedGroupMovesUnderTheOwnerGroupTyped()
+        {
+            using (PrinterSettingForm form = Groups(out var nodes))
+            {
+                OwnerGroup(form, nodes["D"], 3);
+                Assert.Same(nodes["C"], nodes["D"].Parent);
+            }
+        }
+
         [Fact]
         public void NewGroupStaysAtTopLevelWhenItsTitleIsTyped()
         {

@@ -1501,8 +1501,8 @@ namespace neoXPartner
         /// <summary>
         /// The target is the first group in the edited set whose groupId equals ownerGroupId.
         /// Without one, or with ownerGroupId 0 (as in AddItemToTree), the node goes to the top level.
-        /// A top-level node moves only when such a group exists. A nested node moves when the target is the top level, or when its stored
-        /// ownerGroupId differs from the target's groupId. A removed TreeNode keeps its children,
+        /// A top-level node moves only when such a group exists. A nested node moves when the target is the top level, or when the
+        /// groupId of the group it sits under differs from the target's groupId. A removed TreeNode keeps its children,
         /// so a group moves with its subtree and lands as the last child.
         /// </summary>
         void MoveItemToGroup(ItemNode item,int ownerGroupId,bool selectNode=true)
@@ -1530,7 +1530,7 @@ namespace neoXPartner
                 optionTreeView.Nodes.Remove(nd);
                 canMove = true;
             }
-            else if(parent!=null && (parentOwner == null || item.item.option.ownerGroupId != parentOwnerItem.item.option.groupId))
+            else if(parent!=null && (parentOwner == null || ItemNodeView.GetNode(parent.Tag.ToString()).item.option.groupId != parentOwnerItem.item.option.groupId))
             {
                 parent.Nodes.Remove(nd);
                 canMove = true;
