@@ -1,5 +1,6 @@
 extern alias partner;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using partner::neoXPartner;
@@ -42,6 +43,23 @@ namespace neoXPartner.Tests
             {
                 OwnerGroup(form, nodes["D"], 3);
                 Assert.Same(nodes["C"], nodes["D"].Parent);
+            }
+        }
+
+        // A group is not offered the groups under it in its MoveTo menu, and one of them typed as its owner group
+        // leaves it where it is (it went into its own subtree and out of the tree).
+        [Fact]
+        public void GroupDoesNotMoveIntoAGroupUnderIt()
+        {
+            using (PrinterSettingForm form = Groups(out var nodes))
+            {
+                PartnerWindow.Field<TreeView>(form, "optionTreeView").SelectedNode = nodes["A"];
+                typeof(PrinterSettingForm).GetMethod("itemTreeContextMenuStrip_Opening", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, new System.ComponentModel.CancelEventArgs() });
+                Assert.Equal(new[] { "NULL", "C" }, PartnerWindow.Field<ToolStripMenuItem>(form, "moveToToolStripMenuItem").DropDownItems.Cast<ToolStripItem>().Select(i => i.Text));
+
+                OwnerGroup(form, nodes["A"], 2);
+                Assert.Contains(nodes["A"], PartnerWindow.Field<TreeView>(form, "optionTreeView").Nodes.Cast<TreeNode>());
             }
         }
 

@@ -1446,7 +1446,7 @@ namespace neoXPartner
         /// <summary>
         /// The MoveTo list is rebuilt on every open. It starts with a "NULL" entry whose Tag is
         /// null, for the top level. Then comes every group in the edited set except the selected
-        /// item, each with its ItemNode in Tag.
+        /// item and the groups under it, each with its ItemNode in Tag.
         /// </summary>
         private void itemTreeContextMenuStrip_Opening(object sender, CancelEventArgs e)
         {
@@ -1474,7 +1474,7 @@ namespace neoXPartner
             var itemList = GetEditItemList();
             foreach(var c in itemList)
             {
-                if(c.item.IsGroupOption() && !c.guid.Equals(it.guid))
+                if(c.item.IsGroupOption() && !c.guid.Equals(it.guid) && !ItemNodeView.GetAllChildNode(it).Contains(c))
                 {
                     itm1 = new ToolStripMenuItem();
                     itm1.Tag = c;
@@ -1503,7 +1503,7 @@ namespace neoXPartner
         /// Without one, or with ownerGroupId 0 (as in AddItemToTree), the node goes to the top level.
         /// A top-level node moves only when such a group exists. A nested node moves when the target is the top level, or when the
         /// groupId of the group it sits under differs from the target's groupId. A removed TreeNode keeps its children,
-        /// so a group moves with its subtree and lands as the last child.
+        /// so a group moves with its subtree and lands as the last child. A group does not move into itself or a group under it.
         /// </summary>
         void MoveItemToGroup(ItemNode item,int ownerGroupId,bool selectNode=true)
         {
@@ -1523,6 +1523,7 @@ namespace neoXPartner
                     break;
                 }
             }
+            if (parentOwner != null && (parentOwner == nd || ItemNodeView.GetAllChildNode(item).Contains(parentOwnerItem))) return;
             bool canMove = false;
             if (parent == null && parentOwner != null)
             {
