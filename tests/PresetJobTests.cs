@@ -238,24 +238,30 @@ namespace neoXPartner.Tests
             Assert.Equal(ui, disposedOn);
         }
 
-        // A file's preset tail holding a record for a layout that has no preset here: the record is passed over and
-        // the next layout's preset still reads its own record.
+        // A file's preset and layout tails holding a record for a layout that has no preset or layout here: the record
+        // is passed over and the next layout's preset and layout still read their own records.
         [Fact]
         public void PresetTailSkipsARecordWithoutItsPreset()
         {
             EncodeTransfer et = PartnerInit.Start();
             ChildLayout chl = PartnerInit.NewLabel(out PartnerData pdata);
             Preset first = pdata.presetManager.presets.Single();
-            Preset second = pdata.presetManager.NewPreset(pdata.layoutManager.NewLayout(chl.header.labelGid, DataSystemEnum.Std).header.id);
+            Layout firstLayout = pdata.layoutManager.layouts.Single();
+            Layout secondLayout = pdata.layoutManager.NewLayout(chl.header.labelGid, DataSystemEnum.Std);
+            Preset second = pdata.presetManager.NewPreset(secondLayout.header.id);
             second.curRowIndex = 7;
+            secondLayout.currentChildLayoutCid = 7;
             PartnerBuffer buf = PartnerBuffer.MakeAPartnerBuffer();
             pdata.presetManager.WriteTail(buf, et);
+            pdata.layoutManager.WriteTail(buf, et);
 
             pdata.presetManager.presets.Remove(first);
-            second.curRowIndex = 0;
+            pdata.layoutManager.layouts.Remove(firstLayout);
+            second.curRowIndex = secondLayout.currentChildLayoutCid = 0;
             buf.Position = 0;
             pdata.presetManager.ReadTail(buf, et);
-            Assert.Equal(7, second.curRowIndex);
+            pdata.layoutManager.ReadTail(buf, et);
+            Assert.Equal(new[] { 7, 7 }, new[] { second.curRowIndex, secondLayout.currentChildLayoutCid });
         }
 
         // A master layout's preset taken for a new data system: the data gets its own preset with the layout-name

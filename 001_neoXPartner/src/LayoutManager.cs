@@ -1040,9 +1040,9 @@ namespace neoXPartner
             //レイアウトの数
             int layoutCount = buffer.ReadInt();
             buffer.Dispose();
-            // Records whose id has no matching layout in this.layouts are not skipped by length;
-            // the next ReadInt starts where that record would begin, so the layouts must already
-            // be loaded before ReadTail runs.
+            // A record whose id has no matching layout in this.layouts is skipped by the length
+            // prefix Layout.WriteTail puts first, so the records after it are still read from the
+            // right position.
             for (int i = 0; i < layoutCount; i++)
             {
                 int id = head.ReadInt();
@@ -1050,6 +1050,11 @@ namespace neoXPartner
                 if(lyt != null)
                 {
                     lyt.ReadTail(head,et);
+                }
+                else
+                {
+                    int lytLength = head.ReadInt();
+                    head.Position += lytLength;
                 }
             }
 

@@ -1181,11 +1181,15 @@ namespace neoXPartner {
 
             for(int i = 0; i < childLayoutsNum; i++) {
                 // Each child tail is preceded by its cid. It is read only when a child with that
-                // cid already exists.
+                // cid already exists; else it is skipped by the length prefix ChildLayout.WriteTail
+                // puts first.
                 int cid = pp.ReadInt();
                 ChildLayout child = GetChildLayout(cid);
                 if(child != null) {
                     child.ReadTail(pp, et);
+                } else {
+                    int childLength = pp.ReadInt();
+                    pp.Position += childLength;
                 }
             }
 
