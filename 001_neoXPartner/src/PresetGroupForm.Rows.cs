@@ -1101,10 +1101,12 @@ namespace neoXPartner
                 this.undo.ModifyPreset();
                 this.ResetUndoRedoButton();
             });
+            // The undo snapshot is waited for before the grid is rebuilt from the table, so the
+            // two never use the table at once.
+            Task.Wait();
 
             this.SetPresetToGridEx(true);
             this.InitAllCellEx();
-            Task.Wait();
             MainSetting.isPresetSortNumber = bak;
         }
 
@@ -1138,10 +1140,12 @@ namespace neoXPartner
                 this.undo.ModifyPreset();
                 this.ResetUndoRedoButton();
             });
+            // The undo snapshot is waited for before the grid is rebuilt from the table, so the
+            // two never use the table at once.
+            Task.Wait();
 
             this.SetPresetToGridEx(true);
             this.InitAllCellEx();
-            Task.Wait();
             MainSetting.isPresetSortNumber = bak;
         }
     }
