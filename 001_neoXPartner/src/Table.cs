@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Text;
 using System.Text.RegularExpressions;
@@ -68,6 +69,7 @@ namespace neoXPartner {
 			if (isTmpFile) {
 				using (MemoryStream ms = new MemoryStream(tbl.data)) {
 					BinaryFormatter bf = new BinaryFormatter();
+					bf.Binder = new DataTableBinder();
 					this.table.RemotingFormat = System.Data.SerializationFormat.Binary;
 					this.table = (DataTable)bf.Deserialize(ms);
 				}
@@ -577,6 +579,7 @@ namespace neoXPartner {
 			using (MemoryStream ms = pb.ReadMemoryStream(tbLength, false)) {
 				this.table = new DataTable("table");
 				BinaryFormatter bf = new BinaryFormatter();
+				bf.Binder = new DataTableBinder();
 				this.table.RemotingFormat = System.Data.SerializationFormat.Binary;
 				this.table = (DataTable)bf.Deserialize(ms);
 			}
@@ -1330,6 +1333,30 @@ namespace neoXPartner {
 
 		public bool IsVoiceTable() {
 			return this.header.type == NeoXTableType.Voice;
+		}
+	}
+
+	/// <summary>
+	/// Lets BinaryFormatter build only the types that a DataTable saved with SerializationFormat.Binary holds (the
+	/// tables, templates and undo data keep their rows so), so bytes from a file cannot make it build any other type.
+	/// The assembly version is not compared, so tables written under another framework version still read.
+	/// </summary>
+	internal sealed class DataTableBinder : SerializationBinder {
+		private static readonly Type[] allowedTypes = {
+			typeof(DataTable), typeof(SerializationFormat), typeof(MappingType), typeof(DataSetDateTime), typeof(PropertyCollection),
+			typeof(Version), typeof(System.Collections.ArrayList), typeof(System.Collections.BitArray), typeof(System.Collections.Hashtable),
+			// Column types and DBNull default values are written as this holder.
+			typeof(DBNull).Assembly.GetType("System.UnitySerializationHolder")
+		};
+
+		public override Type BindToType(string assemblyName, string typeName) {
+			string assembly = new System.Reflection.AssemblyName(assemblyName).Name;
+			foreach (Type t in allowedTypes) {
+				if (t != null && t.FullName == typeName && t.Assembly.GetName().Name == assembly) {
+					return t;
+				}
+			}
+			throw new SerializationException("Type not allowed in a table: " + typeName);
 		}
 	}
 }
