@@ -968,6 +968,7 @@ namespace neoXPartner
                         //read Data
                         var tb = this.data.Clone();
                         BinaryFormatter bf = new BinaryFormatter();
+                        bf.Binder = new DataTableBinder();
                         tb.RemotingFormat = SerializationFormat.Binary;
                         tb = (DataTable)bf.Deserialize(mem);
 
@@ -1247,6 +1248,7 @@ namespace neoXPartner
             {
                 this.data = new DataTable("preset");
                 BinaryFormatter bf = new BinaryFormatter();
+                bf.Binder = new DataTableBinder();
                 this.data.RemotingFormat = SerializationFormat.Binary;
                 this.data = (DataTable)bf.Deserialize(mem);
 
