@@ -102,6 +102,16 @@ namespace neoXPartner.Tests
             Assert.Equal(w.Run(() => Grid.presetPartnerGrid.errorCellColor), w.Run(() => Grid.presetPartnerGrid.Grid.Rows[1].Cells[bar].Appearance.BackColor));
         }
 
+        // The group filter given an empty group list shows all rows again, as group 0 does.
+        [Fact]
+        public void EmptyGroupListShowsAllRows()
+        {
+            Rows("1", "2", "3");
+            int before = w.Run(() => CurrentPreset().data.Rows.Count);
+            w.Run(() => CurrentPreset().SetPresetGroupData(new System.Collections.Generic.List<int>()));
+            Assert.Equal(before, w.Run(() => CurrentPreset().data.Rows.Count));
+        }
+
         static void Menu(object owner, string item) => PartnerWindow.Field<ToolStripItem>(owner, item).PerformClick();
 
         [Fact]

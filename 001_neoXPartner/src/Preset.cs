@@ -3044,6 +3044,7 @@ namespace neoXPartner
                         preset_rowHeights[t.Key] = t.Value;
                     });
                 }
+                return;
             }
             if (this.backupPresetData == null)
             {
