@@ -102,6 +102,22 @@ namespace neoXPartner.Tests
             Assert.Equal(w.Run(() => Grid.presetPartnerGrid.errorCellColor), w.Run(() => Grid.presetPartnerGrid.Grid.Rows[1].Cells[bar].Appearance.BackColor));
         }
 
+        // The data check that meets a bad cell (a letter in a JAN barcode) leaves a free-size layout in the edit mode it was in.
+        [Fact]
+        public void DataCheckFindingABadCellKeepsFreeSizeEditing()
+        {
+            Rows("1");
+            string bar = LayoutJobTests.Place(w, AddItemStatus.AddBarcodeJan13, 60, 160).Single().itemBase.id;
+            ChildLayout cl = w.Run(() => LayoutJobTests.Current());
+            try
+            {
+                w.Run(() => { CurrentPreset().data.Rows[0][bar] = "x"; cl.header.isFreeSize = true; cl.freeSize.SetEditting(true); });
+                Assert.False(w.Run(() => CurrentPreset().CheckItemData(out _, out _, out _, DataCenter.GetET())));
+                Assert.True(w.Run(() => cl.freeSize.isEdit));
+            }
+            finally { w.Run(() => { cl.header.isFreeSize = false; cl.freeSize.SetEditting(false); }); }
+        }
+
         // The group filter given an empty group list shows all rows again, as group 0 does.
         [Fact]
         public void EmptyGroupListShowsAllRows()

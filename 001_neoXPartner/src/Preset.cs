@@ -1901,99 +1901,105 @@ namespace neoXPartner
                 cLyt.freeBarcode.SetEditting(false);
             }
 
-            foreach (DataColumn col in data.Columns)
+            try
             {
-                LayoutItemBase item = cLyt.items[col.ColumnName];
-
-                Table tbl = null;
-                List<ulong> kl = null;
-                //キーリストを得る
-                if (item != null)
+                foreach (DataColumn col in data.Columns)
                 {
-                    if (item.IsDataSource(DataSource.Table) && item.IsDataSource(DataSource.Input))
-                    {
-                        tbl = tblMana.GetTable(item.itemBase.tableId);
-                        if (tbl != null)
-                        {
-                            if (!tbl.header.isAllowErrorNo)
-                            {
-                                kl = tbl.GetKeyList();
-                            }
-                        }
-                    }
-                }
+                    LayoutItemBase item = cLyt.items[col.ColumnName];
 
-                //ゼロキーの扱い
-                if (kl != null)
-                {
-                    if (!tbl.header.isZeroKeyToNormalData || tbl.header.isAllowErrorNo)
-                    {
-                        kl.Insert(0, 0);
-                    }
-                }
-
-                // 列名がPresetNoの場合は、チェック不要
-                if (col.ColumnName == "PresetNo") continue;
-                for (int i = 0; i < data.Rows.Count; i++)
-                {
-                    DataRow row = data.Rows[i];
-
+                    Table tbl = null;
+                    List<ulong> kl = null;
+                    //キーリストを得る
                     if (item != null)
                     {
-                        if (!item.CheckData(row[col].ToString(), out ret, et))
+                        if (item.IsDataSource(DataSource.Table) && item.IsDataSource(DataSource.Input))
                         {
-                            rowIndex = i;
-                            columnName = col.ColumnName;
-                            return false;
-                        }
-                        if (tbl != null && kl != null)
-                        {
-                            string v = row[col].ToString();
-                            if (v != "")
+                            tbl = tblMana.GetTable(item.itemBase.tableId);
+                            if (tbl != null)
                             {
-                                ulong vl;
-                                if (!ulong.TryParse(v, out vl) || !kl.Contains(vl))
+                                if (!tbl.header.isAllowErrorNo)
                                 {
-                                    rowIndex = i;
-                                    columnName = col.ColumnName;
-                                    ret = MessageRes.CheckItemDataFormatError;
-                                    return false;
+                                    kl = tbl.GetKeyList();
                                 }
                             }
                         }
                     }
 
-
-                    SpecialItem si = item as SpecialItem;
-                    if (si != null
-                      && si.item.specialType == SpecialItemTypeEnum.Tax)//軽減税率
+                    //ゼロキーの扱い
+                    if (kl != null)
                     {
-                        if (row["PresetNo"] != null)
+                        if (!tbl.header.isZeroKeyToNormalData || tbl.header.isAllowErrorNo)
                         {
-                            string presetNo = row["PresetNo"].ToString();
-                            // プリセットNoが入力して、税率が未入力の場合エラー
-                            if (presetNo != "")
+                            kl.Insert(0, 0);
+                        }
+                    }
+
+                    // 列名がPresetNoの場合は、チェック不要
+                    if (col.ColumnName == "PresetNo") continue;
+                    for (int i = 0; i < data.Rows.Count; i++)
+                    {
+                        DataRow row = data.Rows[i];
+
+                        if (item != null)
+                        {
+                            if (!item.CheckData(row[col].ToString(), out ret, et))
                             {
-                                if (row[col] == null || row[col].ToString() == "")
+                                rowIndex = i;
+                                columnName = col.ColumnName;
+                                return false;
+                            }
+                            if (tbl != null && kl != null)
+                            {
+                                string v = row[col].ToString();
+                                if (v != "")
                                 {
-                                    // 税率を必ず入力してくださいを表示
-                                    rowIndex = i;
-                                    columnName = col.ColumnName;
-                                    ret = "税率項目は入力必須です！";
-                                    return false;
+                                    ulong vl;
+                                    if (!ulong.TryParse(v, out vl) || !kl.Contains(vl))
+                                    {
+                                        rowIndex = i;
+                                        columnName = col.ColumnName;
+                                        ret = MessageRes.CheckItemDataFormatError;
+                                        return false;
+                                    }
+                                }
+                            }
+                        }
+
+
+                        SpecialItem si = item as SpecialItem;
+                        if (si != null
+                          && si.item.specialType == SpecialItemTypeEnum.Tax)//軽減税率
+                        {
+                            if (row["PresetNo"] != null)
+                            {
+                                string presetNo = row["PresetNo"].ToString();
+                                // プリセットNoが入力して、税率が未入力の場合エラー
+                                if (presetNo != "")
+                                {
+                                    if (row[col] == null || row[col].ToString() == "")
+                                    {
+                                        // 税率を必ず入力してくださいを表示
+                                        rowIndex = i;
+                                        columnName = col.ColumnName;
+                                        ret = "税率項目は入力必須です！";
+                                        return false;
+                                    }
                                 }
                             }
                         }
                     }
                 }
             }
-            if (cLyt.header.isFreeSize)
+            finally
             {
-                cLyt.freeSize.SetEditting(fs);
-            }
-            if (cLyt.header.isFreeBarcode)
-            {
-                cLyt.freeBarcode.SetEditting(fb);
+                if (cLyt.header.isFreeSize)
+                {
+                    cLyt.freeSize.SetEditting(fs);
+                }
+                if (cLyt.header.isFreeBarcode)
+                {
+                    cLyt.freeBarcode.SetEditting(fb);
+                }
             }
             return true;
         }
