@@ -118,6 +118,22 @@ namespace neoXPartner.Tests
             finally { w.Run(() => { cl.header.isFreeSize = false; cl.freeSize.SetEditting(false); }); }
         }
 
+        // The full data check, whose column checks run at once, leaves a free-size layout in the edit mode it was in.
+        [Fact]
+        public void FullDataCheckKeepsFreeSizeEditing()
+        {
+            Rows("1");
+            for (int i = 0; i < 4; i++) LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60 + 40 * i);
+            ChildLayout cl = w.Run(() => LayoutJobTests.Current());
+            try
+            {
+                w.Run(() => { cl.header.isFreeSize = true; cl.freeSize.SetEditting(true); });
+                for (int i = 0; i < 20; i++) w.Run(() => CurrentPreset().CheckAllData());
+                Assert.True(w.Run(() => cl.freeSize.isEdit));
+            }
+            finally { w.Run(() => { cl.header.isFreeSize = false; cl.freeSize.SetEditting(false); }); }
+        }
+
         // The group filter given an empty group list shows all rows again, as group 0 does.
         [Fact]
         public void EmptyGroupListShowsAllRows()

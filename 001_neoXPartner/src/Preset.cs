@@ -2136,6 +2136,21 @@ namespace neoXPartner
             if (lyt == null) return;
             ChildLayout cLyt = lyt.GetCurrentChildLayout();
             errCellDics.Clear();
+            // The column tasks below run at once and each one turns the edit flags off and back, so one could
+            // read the flag another had turned off and put it back off; they are turned off here for all of
+            // them and put back when all have ended.
+            bool fs = false;
+            if (cLyt.header.isFreeSize)
+            {
+                fs = cLyt.freeSize.isEdit;
+                cLyt.freeSize.SetEditting(false);
+            }
+            bool fb = false;
+            if (cLyt.header.isFreeBarcode)
+            {
+                fb = cLyt.freeBarcode.isEdit;
+                cLyt.freeBarcode.SetEditting(false);
+            }
             List<Task> taskList = new List<Task>();
             foreach (DataColumn col in data.Columns)
             {
@@ -2168,6 +2183,14 @@ namespace neoXPartner
                 }
             }
             taskList.ForEach(t => { t.Wait(); });
+            if (cLyt.header.isFreeSize)
+            {
+                cLyt.freeSize.SetEditting(fs);
+            }
+            if (cLyt.header.isFreeBarcode)
+            {
+                cLyt.freeBarcode.SetEditting(fb);
+            }
         }
         #endregion
 
