@@ -669,6 +669,43 @@ namespace neoXPartner.Tests
             Assert.Equal(new object[] { "4901234567894", "りんご" }, new[] { row[bar.itemBase.id], row[fixedText.itemBase.id] });
         }
 
+        // A text's default value joined from two other texts in its property panel: the first part, given a fill and
+        // then taken out of the list, loses its joining settings (the check before the save had moved the chain's
+        // head past it, so the save did not reach it).
+        [Fact]
+        public void PartTakenOutOfAJoinedDefaultLosesItsJoinSettings()
+        {
+            w.Fresh();
+            LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
+            LayoutItemBase[] parts = { Place(AddItemStatus.AddText, 160, 60).Single(), Place(AddItemStatus.AddText, 60, 140).Single() };
+            Select(text);
+            w.Run(() =>
+            {
+                w.Form.GetLayoutControl().ShowProperty(null);
+                ItemInput input = PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput");
+                PartnerWindow.Find<NumericUpDown>(input, "dataLengthNumericUpDown").Value = 100;
+                PartnerWindow.Find<CheckBox>(input, "inputDefaultCheckBox").Checked = true;
+                PartnerWindow.Find<RadioButton>(input, "input_defaultComRadioButton").Checked = true;
+                ListBox from = PartnerWindow.Find<ListBox>(input, "fromListBox");
+                foreach (LayoutItemBase part in parts)
+                {
+                    from.SelectedItem = from.Items.Cast<ItemKeyProperty>().Single(i => i.Key == part.itemBase.id);
+                    PartnerWindow.Click(input, "toButton");
+                }
+                DataGridView to = PartnerWindow.Find<DataGridView>(input, "toDataGridView");
+                to.ClearSelection();
+                to.Rows[0].Selected = true;
+                PartnerWindow.Find<ComboBox>(input, "fullComboBox").SelectedIndex = 1;
+                Assert.Equal(CompositeFillMode.FillLeft, parts[0].itemBase.comProperty.fillMode);
+                Assert.Equal(parts[0].itemBase.id, text.itemBase.comProperty.firstItemKey);
+                to.ClearSelection();
+                to.Rows[0].Selected = true;
+                PartnerWindow.Click(input, "backButton");
+                Assert.Equal(parts[1].itemBase.id, text.itemBase.comProperty.firstItemKey);
+                Assert.Equal(new neoXItemComposite().fillMode, parts[0].itemBase.comProperty.fillMode);
+            });
+        }
+
         // Renaming with the clicks and keys a user makes (xdotool, to the test's X display): a text's node in the item tree
         // clicked, then clicked again 1.5 s later, and once the edit box shows, a name typed and Return: the item, its
         // node and its preset column take the name.

@@ -900,16 +900,13 @@ namespace neoXPartner
                     }
                 }
 
-                // This loop also writes the chain links and fill settings into the children while
-                // it checks. If a listed key has no item, ipa is null and printLen throws.
+                // This loop also writes the fill settings into the children while it checks. The
+                // chain links are left to the save, which first walks the old chain from them to
+                // clear it. If a listed key has no item, ipa is null and printLen throws.
                 int len_n = 0;
                 for (int i = 0; i < toList.Count; i++)
                 {
                     ItemKeyProperty it = toList[i];
-                    if (i == 0)
-                    {
-                        item.itemBase.comProperty.firstItemKey = it.Key;
-                    }
 
                     LayoutItemBase ipa = item.owner.items[it.Key];
                     if (ipa != null)
@@ -917,11 +914,6 @@ namespace neoXPartner
                         ipa.itemBase.comProperty.fillMode = it.FillMode;
                         ipa.itemBase.comProperty.fillChar = it.FillChar;
                         ipa.isFixDataLength = true;
-                        if (i < toList.Count - 1)
-                        {
-                            ItemKeyProperty itn = toList[i + 1];
-                            ipa.itemBase.comProperty.nextItemKey = itn.Key;
-                        }
                     }
                     if (ipa is DateTimeItem)
                     {
