@@ -706,6 +706,42 @@ namespace neoXPartner.Tests
             });
         }
 
+        // A text taken from a table, made a link, typed in again with a data length of 150 (its input allows up to
+        // 2000 after the table), then taken from the table again with extra data linked from another item: the link
+        // length takes the 150 (it was set before the link length's range, still 0 to 100 from the first link, and
+        // threw).
+        [Fact]
+        public void TableTextWithExtraLinkTakesItsDataLength()
+        {
+            w.Fresh();
+            w.Modal(() => PartnerWindow.Click(w.Form.GetRibbon().data, "tableButton"),
+                f =>
+                {
+                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Click(f, "finishButton");
+                },
+                f => PartnerWindow.Click(f, "okButton"));
+            Place(AddItemStatus.AddText, 160, 60);
+            Select(Place(AddItemStatus.AddText, 60, 60).Single());
+            w.Run(() =>
+            {
+                w.Form.GetLayoutControl().ShowProperty(null);
+                ItemInput input = PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput");
+                Func<string, RadioButton> radio = name => PartnerWindow.Find<RadioButton>(input, name);
+                radio("tableRadioButton").Checked = true;
+                radio("linkRadioButton").Checked = true;
+                radio("inputRadioButton").Checked = true;
+                PartnerWindow.Find<NumericUpDown>(input, "dataLengthNumericUpDown").Value = 150;
+                radio("tableRadioButton").Checked = true;
+                PartnerWindow.Find<CheckBox>(input, "tableExtendCheckBox").Checked = true;
+                radio("table_extendLinkRadioButton").Checked = true;
+                Assert.Equal(150, PartnerWindow.Find<NumericUpDown>(input, "linkDataLenNumericUpDown").Value);
+            });
+        }
+
         // Renaming with the clicks and keys a user makes (xdotool, to the test's X display): a text's node in the item tree
         // clicked, then clicked again 1.5 s later, and once the edit box shows, a name typed and Return: the item, its
         // node and its preset column take the name.

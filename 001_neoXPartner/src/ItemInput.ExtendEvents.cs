@@ -426,11 +426,11 @@ namespace neoXPartner
                 }
                 else
                 {
-                    // For other items, Value is copied before the range. If the range is narrower
-                    // than the current one, setting Value first can throw.
-                    linkDataLenNumericUpDown.Value = dataLengthNumericUpDown.Value;
+                    // For other items, the range is copied before the value, as above, so the
+                    // value always lies inside it.
                     linkDataLenNumericUpDown.Minimum = dataLengthNumericUpDown.Minimum;
                     linkDataLenNumericUpDown.Maximum = dataLengthNumericUpDown.Maximum;
+                    linkDataLenNumericUpDown.Value = dataLengthNumericUpDown.Value;
                     SetLinkDatalenNumericUpDownEnable( true );
                 }
                 SetParentLenLabel();
