@@ -1,5 +1,6 @@
 extern alias partner;
 using System;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using partner::neoXPartner;
@@ -74,6 +75,48 @@ namespace neoXPartner.Tests
                 Assert.Equal(l.GetCurrentChildLayout().items.Where(i => !i.IsDiscountHideInputItem()).Select(i => i.itemBase.id),
                     LayoutJobTests.ItemNodes(w).Select(n => n.key));
             });
+        }
+
+        // The markdown wizard's barcode page, opened again on a barcode of the user's own (not a saved template): made
+        // shorter than its parts, or given another price length, it stays the user's barcode (it took the last saved
+        // template, whose settings the page then locked).
+        [Fact]
+        public void ChangedUserBarcodeStaysTheUsersOwn()
+        {
+            string dir = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Discount", "BarcodeTemplate");
+            string file = Path.Combine(dir, "saved" + Guid.NewGuid().ToString("N") + ".ini");
+            Directory.CreateDirectory(dir);
+            Step5Option saved = new Step5Option();
+            saved.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.FixText, FixText = "29", DataLen = 2 });
+            saved.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.DiscountValue, DataLen = 5 });
+            saved.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.FixText, FixText = "12345", DataLen = 5 });
+            saved.WriteToIni(file, true, "saved", false);
+            try
+            {
+                foreach ((string box, decimal value) in new[] { ("barcodeLegthNumericUpDown", 14m), ("priceLengthNumericUpDown", 4m) })
+                {
+                    w.Run(() =>
+                    {
+                        Step5Option own = new Step5Option();
+                        own.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.FixText, FixText = "290000", DataLen = 6 });
+                        own.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.DiscountValue, DataLen = 5 });
+                        own.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.FixText, FixText = "1234", DataLen = 4 });
+                        using (Step4 page = new Step4 { Option = new Step4Option { BarLength = 16, PriceLength = 5 }, Showop = own })
+                        {
+                            page.InitEx();
+                            ComboBox types = PartnerWindow.Find<ComboBox>(page, "outputBarTypeComboBox");
+                            Assert.Equal(types.Items.Count - 1, types.SelectedIndex);
+                            PartnerWindow.Find<NumericUpDown>(page, box).Value = value;
+                            Assert.Equal(types.Items.Count - 1, types.SelectedIndex);
+                            Assert.Equal(OutputBarTypeEnum.Custom, page.Option.BarType);
+                        }
+                    });
+                }
+            }
+            finally
+            {
+                File.Delete(file);
+            }
         }
 
         // The traceability wizard, with AI 01 and AI 10 checked for the barcode and its other first

@@ -592,7 +592,7 @@ namespace neoXPartner
                     // Clearing first makes the next assignment raise SelectedIndexChanged even
                     // when the index would not change.
                     outputBarTypeComboBox.SelectedIndex = -1;
-                    outputBarTypeComboBox.SelectedIndex = outputBarTypeComboBox.Items.Count - 2;
+                    outputBarTypeComboBox.SelectedIndex = outputBarTypeComboBox.Items.Count - 1;
                     option.PriceLength = priceLength;
                     option.BarLength = barLength;
                     barcodeLegthNumericUpDown.Value = barLength;
@@ -676,7 +676,7 @@ namespace neoXPartner
                             }
                             else
                             {
-                                outputBarTypeComboBox.SelectedIndex = outputBarTypeComboBox.Items.Count - 2;
+                                outputBarTypeComboBox.SelectedIndex = outputBarTypeComboBox.Items.Count - 1;
                             }
                             showop = new Step5Option();
                             autoset = true;
