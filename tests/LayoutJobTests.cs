@@ -742,6 +742,50 @@ namespace neoXPartner.Tests
             });
         }
 
+        // The same text (table, link, typed in again with 150) given a default value linked from another item: the link
+        // length takes the 150 (it was set before the link length's range, still 0 to 100 from the first link, and
+        // threw).
+        [Fact]
+        public void TextWithDefaultLinkTakesItsDataLength()
+        {
+            TableLinkAndInputAgain((input, radio) =>
+            {
+                PartnerWindow.Find<CheckBox>(input, "inputDefaultCheckBox").Checked = true;
+                radio("input_defaultLinkRadioButton").Checked = true;
+                Assert.Equal(150, PartnerWindow.Find<NumericUpDown>(input, "linkDataLenNumericUpDown").Value);
+            });
+        }
+
+        // A text taken from a table, made a link, then typed in again with a data length of 150, in its property panel;
+        // then step.
+        void TableLinkAndInputAgain(Action<ItemInput, Func<string, RadioButton>> step)
+        {
+            w.Fresh();
+            w.Modal(() => PartnerWindow.Click(w.Form.GetRibbon().data, "tableButton"),
+                f =>
+                {
+                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
+                    PartnerWindow.Click(f, "nextButton");
+                    PartnerWindow.Click(f, "finishButton");
+                },
+                f => PartnerWindow.Click(f, "okButton"));
+            Place(AddItemStatus.AddText, 160, 60);
+            Select(Place(AddItemStatus.AddText, 60, 60).Single());
+            w.Run(() =>
+            {
+                w.Form.GetLayoutControl().ShowProperty(null);
+                ItemInput input = PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput");
+                Func<string, RadioButton> radio = name => PartnerWindow.Find<RadioButton>(input, name);
+                radio("tableRadioButton").Checked = true;
+                radio("linkRadioButton").Checked = true;
+                radio("inputRadioButton").Checked = true;
+                PartnerWindow.Find<NumericUpDown>(input, "dataLengthNumericUpDown").Value = 150;
+                step(input, radio);
+            });
+        }
+
         // Renaming with the clicks and keys a user makes (xdotool, to the test's X display): a text's node in the item tree
         // clicked, then clicked again 1.5 s later, and once the edit box shows, a name typed and Return: the item, its
         // node and its preset column take the name.

@@ -627,10 +627,10 @@ namespace neoXPartner
 				SetLinkDatalenNumericUpDownEnable(dateTimeLinkLenEnable);
 			}
 			else {
-				// Value is set before Minimum and Maximum, so it must already fit the old range.
-				linkDataLenNumericUpDown.Value = dataLengthNumericUpDown.Value;
+				// The range is copied before the value, as above, so the value always lies inside it.
 				linkDataLenNumericUpDown.Minimum = dataLengthNumericUpDown.Minimum;
 				linkDataLenNumericUpDown.Maximum = dataLengthNumericUpDown.Maximum;
+				linkDataLenNumericUpDown.Value = dataLengthNumericUpDown.Value;
 				SetLinkDatalenNumericUpDownEnable(true);
 			}
 
