@@ -756,6 +756,20 @@ namespace neoXPartner.Tests
             });
         }
 
+        // The same text (table, link, typed in again with 150) made a link again: the link length takes the 150 held to
+        // the link's upper limit (100 when the panel's data length still had its first range of 0 to 100 at the table;
+        // the 150 was set before that limit and threw).
+        [Fact]
+        public void TextLinkedAgainTakesItsDataLengthUpToTheLinkLimit()
+        {
+            TableLinkAndInputAgain((input, radio) =>
+            {
+                radio("linkRadioButton").Checked = true;
+                NumericUpDown link = PartnerWindow.Find<NumericUpDown>(input, "linkDataLenNumericUpDown");
+                Assert.Equal(Math.Min(150, link.Maximum), link.Value);
+            });
+        }
+
         // A text taken from a table, made a link, then typed in again with a data length of 150, in its property panel;
         // then step.
         void TableLinkAndInputAgain(Action<ItemInput, Func<string, RadioButton>> step)

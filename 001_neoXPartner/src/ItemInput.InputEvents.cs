@@ -107,13 +107,13 @@ namespace neoXPartner
                     {
                         linkLen = 1;
                     }
-                    // Value is assigned before Minimum and Maximum are copied. The new value must
-                    // therefore already fit the spinner's old range, or the assignment throws.
-                    linkDataLenNumericUpDown.Value = linkLen;
+                    // Minimum and Maximum are copied before the value, so it always lies inside
+                    // them; a length above the new Maximum is held to it.
                     linkDataLenNumericUpDown.Minimum = dataLengthNumericUpDown.Minimum;
 
                     // A positive dataMax takes priority over the main spinner's upper limit.
                     linkDataLenNumericUpDown.Maximum = dataMax > 0 ?  dataMax : dataLengthNumericUpDown.Maximum;
+                    linkDataLenNumericUpDown.Value = Math.Min(linkLen, linkDataLenNumericUpDown.Maximum);
                 }
 
                 SetParentLenLabel();
