@@ -706,6 +706,37 @@ namespace neoXPartner.Tests
             });
         }
 
+        // A text's default value joined from two other texts: the second part selected and ↑ clicked moves it first in
+        // the list and in the join (the button was not wired and did nothing).
+        [Fact]
+        public void UpButtonMovesTheSelectedJoinedPartUp()
+        {
+            w.Fresh();
+            LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
+            LayoutItemBase[] parts = { Place(AddItemStatus.AddText, 160, 60).Single(), Place(AddItemStatus.AddText, 60, 140).Single() };
+            Select(text);
+            w.Run(() =>
+            {
+                w.Form.GetLayoutControl().ShowProperty(null);
+                ItemInput input = PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput");
+                PartnerWindow.Find<NumericUpDown>(input, "dataLengthNumericUpDown").Value = 100;
+                PartnerWindow.Find<CheckBox>(input, "inputDefaultCheckBox").Checked = true;
+                PartnerWindow.Find<RadioButton>(input, "input_defaultComRadioButton").Checked = true;
+                ListBox from = PartnerWindow.Find<ListBox>(input, "fromListBox");
+                foreach (LayoutItemBase part in parts)
+                {
+                    from.SelectedItem = from.Items.Cast<ItemKeyProperty>().Single(i => i.Key == part.itemBase.id);
+                    PartnerWindow.Click(input, "toButton");
+                }
+                DataGridView to = PartnerWindow.Find<DataGridView>(input, "toDataGridView");
+                to.ClearSelection();
+                to.Rows[1].Selected = true;
+                PartnerWindow.Click(input, "upButton");
+                Assert.Equal(parts[1].itemBase.caption, to.Rows[0].Cells[0].Value);
+                Assert.Equal(parts[1].itemBase.id, text.itemBase.comProperty.firstItemKey);
+            });
+        }
+
         // A text taken from a table, made a link, typed in again with a data length of 150 (its input allows up to
         // 2000 after the table), then taken from the table again with extra data linked from another item: the link
         // length takes the 150 (it was set before the link length's range, still 0 to 100 from the first link, and

@@ -243,6 +243,8 @@ namespace neoXPartner
             this.toDataGridView.RowStateChanged += new DataGridViewRowStateChangedEventHandler(this.toDataGridView_RowStateChanged);
             this.toButton.Click += new EventHandler(this.toButton_Click);
             this.backButton.Click += new EventHandler(this.backButton_Click);
+            this.upButton.Click += new EventHandler(this.upButton_Click);
+            this.downButton.Click += new EventHandler(this.downButton_Click);
             this.autoLenButton.Click += new EventHandler(this.autoLenButton_Click);
             this.fullComboBox.SelectedIndexChanged += new EventHandler(this.fullComboBox_SelectedIndexChanged);
             this.fullCharComboBox.SelectedIndexChanged += new EventHandler(this.fullCharComboBox_SelectedIndexChanged);
