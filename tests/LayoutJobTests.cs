@@ -675,24 +675,8 @@ namespace neoXPartner.Tests
         [Fact]
         public void PartTakenOutOfAJoinedDefaultLosesItsJoinSettings()
         {
-            w.Fresh();
-            LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
-            LayoutItemBase[] parts = { Place(AddItemStatus.AddText, 160, 60).Single(), Place(AddItemStatus.AddText, 60, 140).Single() };
-            Select(text);
-            w.Run(() =>
+            JoinedDefault((input, text, parts, to) =>
             {
-                w.Form.GetLayoutControl().ShowProperty(null);
-                ItemInput input = PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput");
-                PartnerWindow.Find<NumericUpDown>(input, "dataLengthNumericUpDown").Value = 100;
-                PartnerWindow.Find<CheckBox>(input, "inputDefaultCheckBox").Checked = true;
-                PartnerWindow.Find<RadioButton>(input, "input_defaultComRadioButton").Checked = true;
-                ListBox from = PartnerWindow.Find<ListBox>(input, "fromListBox");
-                foreach (LayoutItemBase part in parts)
-                {
-                    from.SelectedItem = from.Items.Cast<ItemKeyProperty>().Single(i => i.Key == part.itemBase.id);
-                    PartnerWindow.Click(input, "toButton");
-                }
-                DataGridView to = PartnerWindow.Find<DataGridView>(input, "toDataGridView");
                 to.ClearSelection();
                 to.Rows[0].Selected = true;
                 PartnerWindow.Find<ComboBox>(input, "fullComboBox").SelectedIndex = 1;
@@ -711,6 +695,20 @@ namespace neoXPartner.Tests
         [Fact]
         public void UpButtonMovesTheSelectedJoinedPartUp()
         {
+            JoinedDefault((input, text, parts, to) =>
+            {
+                to.ClearSelection();
+                to.Rows[1].Selected = true;
+                PartnerWindow.Click(input, "upButton");
+                Assert.Equal(parts[1].itemBase.caption, to.Rows[0].Cells[0].Value);
+                Assert.Equal(parts[1].itemBase.id, text.itemBase.comProperty.firstItemKey);
+            });
+        }
+
+        // A text whose default value is joined, in its property panel, from two other texts placed after it; then step
+        // with the panel, the text, the two parts and the list of joined parts.
+        void JoinedDefault(Action<ItemInput, LayoutItemBase, LayoutItemBase[], DataGridView> step)
+        {
             w.Fresh();
             LayoutItemBase text = Place(AddItemStatus.AddText, 60, 60).Single();
             LayoutItemBase[] parts = { Place(AddItemStatus.AddText, 160, 60).Single(), Place(AddItemStatus.AddText, 60, 140).Single() };
@@ -728,12 +726,7 @@ namespace neoXPartner.Tests
                     from.SelectedItem = from.Items.Cast<ItemKeyProperty>().Single(i => i.Key == part.itemBase.id);
                     PartnerWindow.Click(input, "toButton");
                 }
-                DataGridView to = PartnerWindow.Find<DataGridView>(input, "toDataGridView");
-                to.ClearSelection();
-                to.Rows[1].Selected = true;
-                PartnerWindow.Click(input, "upButton");
-                Assert.Equal(parts[1].itemBase.caption, to.Rows[0].Cells[0].Value);
-                Assert.Equal(parts[1].itemBase.id, text.itemBase.comProperty.firstItemKey);
+                step(input, text, parts, PartnerWindow.Find<DataGridView>(input, "toDataGridView"));
             });
         }
 
@@ -744,28 +737,8 @@ namespace neoXPartner.Tests
         [Fact]
         public void TableTextWithExtraLinkTakesItsDataLength()
         {
-            w.Fresh();
-            w.Modal(() => PartnerWindow.Click(w.Form.GetRibbon().data, "tableButton"),
-                f =>
-                {
-                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Click(f, "finishButton");
-                },
-                f => PartnerWindow.Click(f, "okButton"));
-            Place(AddItemStatus.AddText, 160, 60);
-            Select(Place(AddItemStatus.AddText, 60, 60).Single());
-            w.Run(() =>
+            TableLinkAndInputAgain((input, radio) =>
             {
-                w.Form.GetLayoutControl().ShowProperty(null);
-                ItemInput input = PartnerWindow.Field<ItemInput>(CreateItemPropertyControl.GetTextProperty(), "itemInput");
-                Func<string, RadioButton> radio = name => PartnerWindow.Find<RadioButton>(input, name);
-                radio("tableRadioButton").Checked = true;
-                radio("linkRadioButton").Checked = true;
-                radio("inputRadioButton").Checked = true;
-                PartnerWindow.Find<NumericUpDown>(input, "dataLengthNumericUpDown").Value = 150;
                 radio("tableRadioButton").Checked = true;
                 PartnerWindow.Find<CheckBox>(input, "tableExtendCheckBox").Checked = true;
                 radio("table_extendLinkRadioButton").Checked = true;
@@ -806,16 +779,7 @@ namespace neoXPartner.Tests
         void TableLinkAndInputAgain(Action<ItemInput, Func<string, RadioButton>> step)
         {
             w.Fresh();
-            w.Modal(() => PartnerWindow.Click(w.Form.GetRibbon().data, "tableButton"),
-                f =>
-                {
-                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Click(f, "finishButton");
-                },
-                f => PartnerWindow.Click(f, "okButton"));
+            w.CodeTable("産地");
             Place(AddItemStatus.AddText, 160, 60);
             Select(Place(AddItemStatus.AddText, 60, 60).Single());
             w.Run(() =>

@@ -306,6 +306,21 @@ namespace neoXPartner.Tests
             f.DialogResult = answer;
         }
 
+        // A code table named caption, made with the data tab's table button: the wizard, then its edit window's OK.
+        public void CodeTable(string caption)
+        {
+            Modal(() => Click(Form.GetRibbon().data, "tableButton"),
+                f =>
+                {
+                    Find<RadioButton>(f, "codeRadioButton").Checked = true;
+                    Click(f, "nextButton");
+                    Find<TextBox>(f, "captionTextBox").Text = caption;
+                    Click(f, "nextButton");
+                    Click(f, "finishButton");
+                },
+                f => Click(f, "okButton"));
+        }
+
         // A new file's data (the std label of the start, no file name) loaded in the window as the current data.
         public PartnerData Fresh()
         {

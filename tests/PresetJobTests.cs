@@ -357,16 +357,7 @@ namespace neoXPartner.Tests
             w.Fresh();
             var data = w.Form.GetRibbon().data;
             // New: a code table named through the wizard, then its edit window's OK.
-            w.Modal(() => PartnerWindow.Click(data, "tableButton"),
-                f =>
-                {
-                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Click(f, "finishButton");
-                },
-                f => PartnerWindow.Click(f, "okButton"));
+            w.CodeTable("産地");
 
             Table table = w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables.Single(t => t.header.caption == "産地"));
             Assert.True(table.IsCodeTable());
@@ -382,16 +373,7 @@ namespace neoXPartner.Tests
         public void TableEditClosedUnchangedIsDisposedOnTheUIThread()
         {
             w.Fresh();
-            w.Modal(() => PartnerWindow.Click(w.Form.GetRibbon().data, "tableButton"),
-                f =>
-                {
-                    PartnerWindow.Find<RadioButton>(f, "codeRadioButton").Checked = true;
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Find<TextBox>(f, "captionTextBox").Text = "産地";
-                    PartnerWindow.Click(f, "nextButton");
-                    PartnerWindow.Click(f, "finishButton");
-                },
-                f => PartnerWindow.Click(f, "okButton"));
+            w.CodeTable("産地");
             Table table = w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables.Single());
             int ui = w.Run(() => System.Threading.Thread.CurrentThread.ManagedThreadId), disposedOn = 0;
             w.Modal(() => w.Form.method.tableEdit.SetTable(table),
