@@ -424,5 +424,51 @@ namespace neoXPartner.Tests
             });
             Assert.Equal(new[] { "5", "9", "100" }, shown);
         }
+
+        // A custom layout's preset kept in the file (the template's data) after a row was inserted in front: each
+        // row reads back its own row extension (group id and extension data), not the one of the row before.
+        [Fact]
+        public void TemplateRowExtensionsStayOnTheirRowsAfterAnInsert()
+        {
+            EncodeTransfer et = PartnerInit.Start();
+            PartnerInit.NewLabel(out PartnerData pdata);
+            Preset pst = pdata.presetManager.presets.Single();
+            pst.AddRows(2, out _);
+            pst.InsertRows(0, 1, out _);
+            int n = pst.data.Rows.Count;
+            for (int i = 0; i < n; i++)
+            {
+                PresetRowExt ext = pst.rowExtsDic[pst.GetRowFlagFromRowIndex(i)];
+                ext.groupId = (short)(i + 1);
+                ext.extList.Add(new PresetRowExt.PresetExt { type = 1, length = 40, data = "row" + i });
+            }
+            PartnerBuffer buf = PartnerBuffer.MakeAPartnerBuffer();
+            pst.WriteTail(buf, et, true);
+            buf.Position = 0;
+            pst.ReadTail(buf, et);
+            Assert.Equal(Enumerable.Range(1, n), Enumerable.Range(0, n).Select(i => (int)pst.rowExtsDic[pst.GetRowFlagFromRowIndex(i)].groupId));
+            Assert.Equal("row0", pst.rowExtsDic[pst.GetRowFlagFromRowIndex(0)].GetData(1));
+        }
+
+        // A preset written out as a text file from the file menu: its blank rows after the last preset number are
+        // left out, a blank row between numbered rows stays.
+        [Fact]
+        public void TextExportEndsAtTheLastPresetNumber()
+        {
+            Rows("1", "", "3", "", "");
+            string file = Path.Combine(dir, "out.csv");
+            w.Modal(() => w.Form.method.fileEdit.OutportCSV(), f => PartnerWindow.ChooseFile(f, file));
+            string[] lines = File.ReadAllText(file).Split(new[] { "\r\n" }, StringSplitOptions.None);
+            Assert.Equal(new[] { "\"1\"", "\"\"", "\"3\"", "" }, lines.Select(l => l.Split(',')[0]));
+        }
+
+        // A key put into an empty sorted list is the list's one element.
+        [Fact]
+        public void KeyInsertedIntoAnEmptyListIsKept()
+        {
+            System.Collections.Generic.List<int> keys = new System.Collections.Generic.List<int>();
+            new Preset().Insert(keys, 5);
+            Assert.Equal(new[] { 5 }, keys);
+        }
     }
 }

@@ -1148,11 +1148,15 @@ namespace neoXPartner
                     pb2.WriteMemoryStream(mem);
                 }
 
-                pb2.WriteInt(this.rowExtsDic.Count);
-                this.rowExtsDic.ToList().ForEach(re => {
-                    pb2.WriteLong(re.Key);
-                    re.Value.UndoWrite(pb2, et);
-                });
+                // In row order: the rows' flags are not written, so ReadTailData gives the i-th extension to the
+                // i-th row. A row without an extension gets an empty one, so the rows after it keep theirs.
+                pb2.WriteInt(this.data.Rows.Count);
+                foreach (DataRow r in this.data.Rows)
+                {
+                    long f = (long)r["Preset_Row_Flag"];
+                    pb2.WriteLong(f);
+                    (this.rowExtsDic.ContainsKey(f) ? this.rowExtsDic[f] : new PresetRowExt()).UndoWrite(pb2, et);
+                }
 
                 writeTemp.WriteInt((int)pb2.Length);
                 writeTemp.WritePartnerBuffer(pb2);
@@ -1627,6 +1631,7 @@ namespace neoXPartner
         public void Insert(List<int> a, int key)
         {
             int begin = 0, end = a.Count - 1;
+            if (a.Count == 0) a.Add(key);
             while (begin <= end)
             {
                 int mid = (begin + end) / 2;
@@ -3255,7 +3260,7 @@ namespace neoXPartner
                     DataRow row = tmpDt.Rows[i];
 
                     // PresetNoがあったら
-                    if ((row[0] != null) && (row[0] != DBNull.Value) && (row[0].ToString().Trim() != ""))
+                    if ((row["PresetNo"] != null) && (row["PresetNo"] != DBNull.Value) && (row["PresetNo"].ToString().Trim() != ""))
                     {
                         // 現在位置の一つ前のインデックスが最終出力行番号と同じであったら、
                         // 間を飛ばさずに詰めて出力
