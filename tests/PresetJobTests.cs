@@ -450,6 +450,27 @@ namespace neoXPartner.Tests
             Assert.Equal("row0", pst.rowExtsDic[pst.GetRowFlagFromRowIndex(0)].GetData(1));
         }
 
+        // 一括入力 with its "no input where the preset number is empty" box cleared fills the selected rows
+        // without a preset number too.
+        [Fact]
+        public void InputDataFillsRowsWithoutAPresetNumberWhenAsked()
+        {
+            Rows("1", "", "3", "4");
+            string text = LayoutJobTests.Place(w, AddItemStatus.AddText, 60, 60).Single().itemBase.id;
+            w.Run(() =>
+            {
+                PartnerUltraGrid g = Grid.presetPartnerGrid.Grid;
+                Drag(g, g.GetCellDisplayRectangle(g.Columns[text].Index, 0, false), g.GetCellDisplayRectangle(g.Columns[text].Index, 2, false));
+            });
+            w.Modal(() => Menu(Grid, "inputDataToolStripMenuItem"), f =>
+            {
+                PartnerWindow.Find<TextBox>(f, "dataTextBox").Text = "ab";
+                PartnerWindow.Find<CheckBox>(f, "ignoreEmptyCheckBox").Checked = false;
+                PartnerWindow.Click(f, "okButton");
+            });
+            Assert.Equal(new[] { "ab", "ab", "ab", "" }, w.Run(() => CurrentPreset().data.Rows.Cast<DataRow>().Take(4).Select(r => r[text].ToString()).ToArray()));
+        }
+
         // A preset written out as a text file from the file menu: its blank rows after the last preset number are
         // left out, a blank row between numbered rows stays.
         [Fact]

@@ -940,7 +940,7 @@ namespace neoXPartner
 
         /// <summary>
         /// Fills the selected column on the selected rows with one value from InputDataForm. Rows
-        /// with an empty preset number are skipped.
+        /// with an empty preset number are skipped when the dialog asks so, except on custom layouts.
         /// </summary>
         void InputDataToPreset()
         {
@@ -973,8 +973,8 @@ namespace neoXPartner
                 pfrm.Cursor = Cursors.WaitCursor;
                 DateTime oldDt = PartnerTrace.PrintMessageLine("input data start...", TraceType.NormalCommand, true, false);
 
-                // Sets fm.IgnoreEmptyPresetNo to false for custom layouts. The loop below still
-                // skips rows with an empty PresetNo.
+                // Sets fm.IgnoreEmptyPresetNo to false for custom layouts, so the loop below fills
+                // their rows with an empty PresetNo too.
                 if (layout.IsCustomLayout())
                 {
                     fm.IgnoreEmptyPresetNo = false;
@@ -1002,7 +1002,7 @@ namespace neoXPartner
                     if (dr["PresetNo"] != null)
                     {
                         string ws_PresetNo = dr["PresetNo"].ToString();
-                        if (!string.IsNullOrEmpty(ws_PresetNo))
+                        if (!fm.IgnoreEmptyPresetNo || !string.IsNullOrEmpty(ws_PresetNo))
                         {
                             dr[itemBase.itemBase.id] = fm.Data;
                         }
