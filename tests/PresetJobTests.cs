@@ -491,5 +491,87 @@ namespace neoXPartner.Tests
             new Preset().Insert(keys, 5);
             Assert.Equal(new[] { 5 }, keys);
         }
+
+        // A multi table whose display field (the fourth), search field (the second) and key field (the third) are
+        // moved by a new column order: on save each number follows its column (they kept their old numbers).
+        [Fact]
+        public void DisplaySearchAndKeyFieldsFollowTheirColumnsOnSave()
+        {
+            byte[] numbers = w.Run(() =>
+            {
+                Table t = new Table();
+                t.header.type = NeoXTableType.Multi;
+                for (int i = 0; i < 4; i++) { t.NewField(); t.columnWidths.Add(60); }
+                t.header.displayFieldIndex = 4;
+                t.header.searchFieldIndex = 2;
+                t.header.keyFieldIndex = 3;
+                using (SetTableForm f = new SetTableForm(t, DataCenter.GetData().GetCurrentPartnerData().tableManager))
+                {
+                    PartnerWindow.Field<System.Collections.Generic.List<string>>(f, "columnOrder").AddRange(new[] { "Column4", "Column2", "Column3" });
+                    typeof(SetTableForm).GetMethod("SaveColumnOrder", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, null);
+                }
+                return new[] { t.header.displayFieldIndex, t.header.searchFieldIndex, t.header.keyFieldIndex };
+            });
+            Assert.Equal(new byte[] { 2, 3, 4 }, numbers);
+        }
+
+        // A multi table keyed on its third field, with its second field moved behind the third in the edit window:
+        // deleting the second field keeps the key on the third (the key number was compared with the deleted
+        // field's place on screen, so it stayed 3 and fell on the fourth).
+        [Fact]
+        public void FieldDeletedBeforeTheKeyAfterAMoveKeepsTheKey()
+        {
+            w.Fresh();
+            Table table = w.Run(() =>
+            {
+                Table t = new Table();
+                t.header.type = NeoXTableType.Multi;
+                for (int i = 0; i < 4; i++) { t.NewField(); t.columnWidths.Add(60); }
+                t.header.keyFieldIndex = 3;
+                t.InsertRow(0, 1);
+                DataCenter.GetData().GetCurrentPartnerData().tableManager.AddTable(t);
+                return t;
+            });
+            string key = null;
+            w.Modal(() => w.Form.method.tableEdit.SetTable(table), f =>
+            {
+                SetTableForm edit = (SetTableForm)f;
+                PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "tablePartnerGrid");
+                grid.SetColumnOrder(new[] { "Column3", "Column2", "Column4" });
+                f.GetType().GetMethod("tablePartnerGrid_ColumnsOrderChanged", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { grid, null });
+                grid.ClearSelected();
+                grid.SetCellState("Column2", 0, true);
+                f.GetType().GetMethod("deleteFieldToolStripMenuItem_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(f, new object[] { null, EventArgs.Empty });
+                key = edit.NewTable.table.Columns[edit.NewTable.header.keyFieldIndex - 1].ColumnName;
+                Dialogs.ClickLater(f, "cancelButton");
+            }, f => PartnerWindow.Answer(f, DialogResult.No));
+            Assert.Equal("Column3", key);
+        }
+
+        // A table's CSV export into a folder that cannot be written shows the error, and the edit window goes on
+        // with the table its grid shows (the output copy, with image numbers turned into captions, stayed as the
+        // edited table).
+        [Fact]
+        public void FailedCsvExportKeepsTheEditedTable()
+        {
+            w.Fresh();
+            w.CodeTable("産地");
+            Table table = w.Run(() => DataCenter.GetData().GetCurrentPartnerData().tableManager.tables.Single());
+            SetTableForm edit = null;
+            string said = null;
+            bool same = false;
+            w.Modal(() => w.Form.method.tableEdit.SetTable(table),
+                f => { edit = (SetTableForm)f; Dialogs.ClickLater(f, "outputCSVButton"); },
+                f => PartnerWindow.ChooseFile(f, "/proc/産地.csv"),
+                f =>
+                {
+                    said = Dialogs.MessageText(f);
+                    PartnerWindow.Answer(f, DialogResult.OK);
+                    same = ReferenceEquals(PartnerWindow.Find<PartnerGrid>(edit, "tablePartnerGrid").Table, edit.NewTable.table);
+                    Dialogs.ClickLater(edit, "cancelButton");
+                });
+            Assert.NotEmpty(said);
+            Assert.True(same);
+        }
     }
 }

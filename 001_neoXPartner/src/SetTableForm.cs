@@ -977,6 +977,9 @@ namespace neoXPartner
 			bool IsSetAreaIndex = false;
             bool isAreaColIndex = false;
             bool isCdAreaIndex = false;
+            // The display, search and key field numbers move the same way, from their numbers
+            // before the rebuild.
+            byte displayIndex = newTable.header.displayFieldIndex, searchIndex = newTable.header.searchFieldIndex, keyIndex = newTable.header.keyFieldIndex;
 			for (int i = 0; i < columnOrder.Count; ++i)
 			{
 				string col = columnOrder[i];
@@ -1010,6 +1013,9 @@ namespace neoXPartner
                             newTable.header.areaFieldIndex = ((byte)(i + 2));
                             isAreaColIndex = true;
                         }
+                        if (displayIndex == j + 1) newTable.header.displayFieldIndex = (byte)(i + 2);
+                        if (searchIndex == j + 1) newTable.header.searchFieldIndex = (byte)(i + 2);
+                        if (keyIndex == j + 1) newTable.header.keyFieldIndex = (byte)(i + 2);
                         break;
 					}
 				}
@@ -2445,7 +2451,7 @@ namespace neoXPartner
             ushort id;
             if (data.keepInputManager.CheckTableFieldUsedByInputFields((ushort)newTable.header.id, (byte)(sel + 1), out id))
             {
-                data.keepInputManager.ShowTableFieldUsedMessage(newTable.fields[sel].caption, id);
+                data.keepInputManager.ShowTableFieldUsedMessage(newTable.fields[sel_org].caption, id);
             }
             else
             {
@@ -2555,7 +2561,7 @@ namespace neoXPartner
                 {
                     newTable.header.searchFieldIndex = 0;
                 }
-                if (sel < NewTable.header.keyFieldIndex - 1)
+                if (sel_org < NewTable.header.keyFieldIndex - 1)
                 {
                     NewTable.header.keyFieldIndex--;
                 }
@@ -3833,10 +3839,16 @@ namespace neoXPartner
 					// then restored.
 					DataTable tempTable = newTable.table;
                     newTable.table = copyTable;
-					// csv にする
-					newTable.WriteCsvFile(dialog.FileName, headers, DataCenter.GetET(), columnHeaderCheckBox.Checked);
-					newTable.table = tempTable;
-					copyTable.Dispose();
+					try
+					{
+						// csv にする
+						newTable.WriteCsvFile(dialog.FileName, headers, DataCenter.GetET(), columnHeaderCheckBox.Checked);
+					}
+					finally
+					{
+						newTable.table = tempTable;
+						copyTable.Dispose();
+					}
 				}
 			}
 			catch (Exception ee)
