@@ -144,5 +144,28 @@ namespace neoXPartner.Tests
                 Assert.NotEmpty(l.GetChildLayout(StockParam.ChildLayoutStockType.Normal).items);
             });
         }
+
+        // The markdown wizard's barcode page on a barcode of the user's own, given a price length other than its
+        // price part's: the page's option takes the length the page shows (it kept the default length that the
+        // reset to the user-defined entry put in).
+        [Fact]
+        public void ChangedPriceLengthOfTheUsersBarcodeIsTheOptions()
+        {
+            int length = 0;
+            w.Run(() =>
+            {
+                Step5Option own = new Step5Option();
+                own.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.FixText, FixText = "290000", DataLen = 6 });
+                own.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.DiscountValue, DataLen = 5 });
+                own.Children.Add(new OutputBarcodeChild { ChildType = OutputBarcodeChildType.FixText, FixText = "1234", DataLen = 4 });
+                using (Step4 page = new Step4 { Option = new Step4Option { BarLength = 16, PriceLength = 5 }, Showop = own })
+                {
+                    page.InitEx();
+                    PartnerWindow.Find<NumericUpDown>(page, "priceLengthNumericUpDown").Value = 6;
+                    length = page.Option.PriceLength;
+                }
+            });
+            Assert.Equal(6, length);
+        }
     }
 }

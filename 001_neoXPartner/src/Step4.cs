@@ -683,6 +683,7 @@ namespace neoXPartner
                             priceLengthNumericUpDown.Value = op.PriceLength;
                             barcodeLegthNumericUpDown.Value = op.BarLength;
                             option.BarLength = op.BarLength;
+                            option.PriceLength = op.PriceLength;
                             outBarDiscOutBarcodeComponent.Init(option.BarLength);
                         }
                         // Only the first price child is compared.
