@@ -573,5 +573,78 @@ namespace neoXPartner.Tests
             Assert.NotEmpty(said);
             Assert.True(same);
         }
+
+        // The all-preset list's auto preset numbers chosen with no cell selected open no dialog and change no row
+        // (the empty selection was indexed, and the menu item threw).
+        [Fact]
+        public void AllPresetListAutoPresetNumbersWithNoCellSelectedChangeNothing()
+        {
+            Rows("10", "9");
+            w.Modal(() => Edit.ManagerPreset(false), f =>
+            {
+                try
+                {
+                    PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid").ClearSelected();
+                    Menu(f, "autoMakePresetNoPToolStripMenuItem");
+                }
+                finally { f.Close(); }
+            });
+            Assert.Equal(new[] { "10", "9" }, PresetNos(2));
+        }
+
+        // Undo and redo in the all-preset list with no active cell (none selected) undo and redo its sort (they read
+        // the active cell's row and threw).
+        [Fact]
+        public void AllPresetListUndoesAndRedoesWithNoActiveCell()
+        {
+            Rows("10", "9", "100");
+            string[] undone = null, redone = null;
+            w.Modal(() => Edit.ManagerPreset(false), f =>
+            {
+                try
+                {
+                    PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid");
+                    string[] Shown() => Enumerable.Range(0, 3).Select(i => grid.Grid.Rows[i].Cells["PresetNo"].Value.ToString()).ToArray();
+                    grid.ClearSelected();
+                    grid.SetCellState("PresetNo", 0, true);
+                    Menu(f, "ascNumberToolStripMenuItem");
+                    grid.ClearSelected();
+                    PartnerWindow.Click(f, "undoButton");
+                    undone = Shown();
+                    grid.ClearSelected();
+                    PartnerWindow.Click(f, "redoButton");
+                    redone = Shown();
+                }
+                finally { f.Close(); }
+            });
+            Assert.Equal(new[] { "10", "9", "100" }, undone);
+            Assert.Equal(new[] { "9", "10", "100" }, redone);
+        }
+
+        // The all-preset list's auto preset numbers on more selected rows than the preset number length has numbers
+        // for: the dialog offers them up to the largest number (it was given the row count as its end, and threw).
+        [Fact]
+        public void AllPresetListAutoPresetNumbersEndAtTheLargestPresetNumber()
+        {
+            Rows(Enumerable.Range(0, 10).Select(i => i.ToString()).ToArray());
+            w.Run(() => DataCenter.GetData().GetCurrentPartnerData().SetCurrentPresetNoLength(1));
+            decimal end = 0;
+            w.Modal(() => Edit.ManagerPreset(false),
+                f => f.BeginInvoke((MethodInvoker)(() =>
+                {
+                    try
+                    {
+                        PartnerGrid grid = PartnerWindow.Find<PartnerGrid>(f, "presetPartnerGrid");
+                        grid.ClearSelected();
+                        for (int i = 0; i < 10; i++) grid.SetCellState("PresetNo", i, true);
+                        // Caught, as one left to the message loop closes every window.
+                        Menu(f, "autoMakePresetNoPToolStripMenuItem");
+                    }
+                    catch (Exception) { }
+                    finally { f.Close(); }
+                })),
+                d => { end = PartnerWindow.Find<NumericUpDown>(d, "endIdNumericUpDown").Value; PartnerWindow.Click(d, "cancelButton"); });
+            Assert.Equal(9, end);
+        }
     }
 }

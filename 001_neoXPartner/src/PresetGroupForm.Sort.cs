@@ -363,8 +363,9 @@ namespace neoXPartner
                 }
             }
             // The rows are sorted so that lines[0] is the topmost selected row, which the dialog
-            // shows as its 1-based start line. If nothing is selected, lines[0] throws.
+            // shows as its 1-based start line. With nothing selected there is nothing to number.
             lines.Sort();
+            if (lines.Count <= 0) return;
 
 
             presetCount = presetPartnerGrid.GetRowsCount();
@@ -374,8 +375,9 @@ namespace neoXPartner
 
             frm.startLine = lines[0] + 1;
             frm.startId = 1;
-            // By default, preset numbers 1..N are proposed for the N distinct selected rows.
-            frm.endId = lines.Count;
+            // By default, preset numbers 1..N are proposed for the N distinct selected rows, up to
+            // the largest preset number.
+            frm.endId = Math.Min(lines.Count, DataCenter.GetData().GetCurrentPartnerData().GetCurrentPresetNoMax());
 
 
             if (frm.ShowDialog() == DialogResult.OK)
@@ -794,9 +796,9 @@ namespace neoXPartner
         {
             int vScrollPos;
             int hScrollPos;
-            // The current cell must exist here, or Row throws. The selection is saved by row flag,
-            // so it still lands on the same rows after undo reorders them.
-            int currentRow = presetPartnerGrid.GetCurrentCell().Row.Index;
+            // With no current cell no row is made active again (-1). The selection is saved by row
+            // flag, so it still lands on the same rows after undo reorders them.
+            int currentRow = presetPartnerGrid.GetCurrentCell()?.Row.Index ?? -1;
             presetPartnerGrid.GetScrollPosition(out hScrollPos, out vScrollPos);
 
             List<long> rowFlags;
@@ -834,7 +836,7 @@ namespace neoXPartner
         {
             int vScrollPos;
             int hScrollPos;
-            int currentRow = presetPartnerGrid.GetCurrentCell().Row.Index;
+            int currentRow = presetPartnerGrid.GetCurrentCell()?.Row.Index ?? -1;
             presetPartnerGrid.GetScrollPosition(out hScrollPos, out vScrollPos);
 
             List<long> rowFlags;
