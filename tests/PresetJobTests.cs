@@ -646,5 +646,40 @@ namespace neoXPartner.Tests
                 d => { end = PartnerWindow.Find<NumericUpDown>(d, "endIdNumericUpDown").Value; PartnerWindow.Click(d, "cancelButton"); });
             Assert.Equal(9, end);
         }
+
+        // A new Std data system over two Std layouts: each layout gets its own preset.
+        [Fact]
+        public void NewStdDataSystemGivesEachLayoutAPreset()
+        {
+            ChildLayout chl = PartnerInit.NewLabel(out PartnerData pdata);
+            pdata.layoutManager.NewLayout(chl.header.labelGid, DataSystemEnum.Std);
+            pdata.presetManager.presets.Clear();
+            pdata.presetManager.NewDataSystem(DataSystemEnum.Std);
+            Assert.Equal(pdata.layoutManager.layouts.Select(l => l.header.id), pdata.presetManager.presets.Select(p => p.layoutid));
+        }
+
+        // A new master data system over two master layouts, the first with no preset in the master data: the second
+        // still gets its preset.
+        [Fact]
+        public void NewDataSystemGivesTheNextMasterLayoutItsPreset()
+        {
+            ChildLayout chl = PartnerInit.NewLabel(out PartnerData pdata);
+            Layout second = pdata.layoutManager.NewLayout(chl.header.labelGid, DataSystemEnum.Std);
+            foreach (Layout l in pdata.layoutManager.layouts)
+            {
+                l.header.dataSystem = DataSystemEnum.Teltavik;
+                l.header.type = LayoutType.MasterLayout;
+            }
+            pdata.presetManager.presets.Clear();
+            MasterData master = new MasterData { masterSystem = DataSystemEnum.Teltavik };
+            master.presetManager.presets.Add(new Preset { layoutid = second.header.id, owner = master.presetManager });
+            w.Run(() =>
+            {
+                DataCenter.GetData().partnerDatas.Add(master);
+                try { pdata.presetManager.NewDataSystem(DataSystemEnum.Teltavik); }
+                finally { DataCenter.GetData().partnerDatas.Remove(master); }
+            });
+            Assert.Equal(new[] { second.header.id }, pdata.presetManager.presets.Select(p => p.layoutid));
+        }
     }
 }

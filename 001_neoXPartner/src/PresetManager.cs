@@ -83,7 +83,6 @@ namespace neoXPartner
                         preset.owner = data.presetManager;
                         preset.InitRowCount(200);
                         data.presetManager.presets.Add(preset);
-                        break;
                     }
                 }
             }
@@ -122,9 +121,6 @@ namespace neoXPartner
 
                                 data.presetManager.presets.Add(newPreset);
                             }
-                            // The break sits outside the null check, so the loop stops at the
-                            // first matching master layout even when it has no preset.
-                            break;
                         }
                     }
                 }
