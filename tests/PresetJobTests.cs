@@ -681,5 +681,18 @@ namespace neoXPartner.Tests
             });
             Assert.Equal(new[] { second.header.id }, pdata.presetManager.presets.Select(p => p.layoutid));
         }
+
+        // Two rows inserted at row 3 of an all-preset table of 10 rows: the index returned is 3, where they start.
+        [Fact]
+        public void RowsInsertedIntoTheAllPresetTableGiveTheirStartIndex()
+        {
+            ChildLayout chl = PartnerInit.NewLabel(out PartnerData pdata);
+            AllPresetDataTable all = new AllPresetDataTable();
+            all.data.Columns.Add("lytId", typeof(int));
+            all.data.Columns.Add("lytName");
+            for (int i = 0; i < 10; i++) all.data.Rows.Add(all.data.NewRow());
+            Assert.Equal(3, all.InsertRows(3, 2, out DataTable old, chl.owner));
+            Assert.Equal(12, all.data.Rows.Count);
+        }
     }
 }

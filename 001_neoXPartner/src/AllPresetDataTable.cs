@@ -878,9 +878,9 @@ namespace neoXPartner
                 { break; }
             }
 
-            // With 10 rows, pos 3 and 2 inserted rows, this gives 5, the index of the first moved
-            // row. When nothing follows, it gives the index of the last inserted row.
-            ret = rlst.Count > 0 ? pndt.Rows.Count : pndt.Rows.Count - 1;
+            // The inserted rows start at pos, so with 10 rows, pos 3 and 2 inserted rows this
+            // gives 3.
+            ret = pos;
 
             rlst.ForEach(r =>
             {
