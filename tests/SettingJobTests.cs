@@ -344,5 +344,26 @@ namespace neoXPartner.Tests
             MethodInfo compare = typeof(UpgradeCtrl).GetMethod("CompareVer", BindingFlags.Static | BindingFlags.NonPublic);
             Assert.Equal(expected, compare.Invoke(null, new object[] { version, "1.0.0" }));
         }
+
+        // The program settings as Write saves them (in the common config folder), with no settings file in the user's
+        // or the exe's config folder: Read reads them.
+        [Fact]
+        public void ProgramSettingsWrittenToTheCommonFolderAreRead()
+        {
+            bool warning = ProgramSetting.isItemOutLabelWarning;
+            string[] files = new[] { PartnerPath.GetUserProgramConfigPathS(), PartnerPath.GetExeConfigPath(), PartnerPath.GetCommonConfigPathS() }
+                .Select(p => p.Replace('\\', '/') + "/" + ProgramSetting.fileName_zip).ToArray();
+            using (ConfigFiles.At(files))
+                try
+                {
+                    foreach (string f in files.Take(2)) if (File.Exists(f)) File.Delete(f);
+                    ProgramSetting.isItemOutLabelWarning = !warning;
+                    ProgramSetting.Write();
+                    ProgramSetting.isItemOutLabelWarning = warning;
+                    ProgramSetting.Read();
+                    Assert.Equal(!warning, ProgramSetting.isItemOutLabelWarning);
+                }
+                finally { ProgramSetting.isItemOutLabelWarning = warning; }
+        }
     }
 }

@@ -98,7 +98,7 @@ namespace neoXPartner
         /// <summary>
         /// Looks first in the user config folder and then in the exe config folder. The file found
         /// is copied once to the common config folder, and from then on only that copy is read. If
-        /// neither file exists, the defaults stay.
+        /// none of the three files exists, the defaults stay.
         /// </summary>
         public static void Read()
         {
@@ -118,7 +118,7 @@ namespace neoXPartner
                     di.Create();
                 }
                 fileName = userConfigPath + @"\" + ProgramSetting.fileName_zip;
-                if (!File.Exists(fileName))
+                if (!File.Exists(fileName) && !File.Exists(string.Format("{0}\\ProgramSetting.config", PartnerPath.GetCommonConfigPathS())))
                 {
                     return;
                 }
