@@ -227,5 +227,31 @@ namespace neoXPartner.Tests
                 });
             Assert.Equal(40000, w.Run(() => (ushort)pdata.logManager.logs.Single().log.maxRowInOneFile));
         }
+
+        // A print log file name of the hour token made at 6 PM: the hour is 18, not 06 of the 12-hour clock (which
+        // 6 AM gives too).
+        [Fact]
+        public void LogFileNameHourIsOfTheDaysTwentyFourHours()
+        {
+            string tz = Environment.GetEnvironmentVariable("TZ");
+            int offset = (18 - DateTime.UtcNow.Hour + 24) % 24;
+            if (offset > 14) offset -= 24;
+            Environment.SetEnvironmentVariable("TZ", "Etc/GMT" + (offset > 0 ? "-" : "+") + Math.Abs(offset));
+            TimeZoneInfo.ClearCachedData();
+            try
+            {
+                PrinterLog pl = new PrinterLog();
+                pl.log.logFileNameFormat = "\\THH\0";
+                string before = DateTime.Now.ToString("HH");
+                string name = pl.MakeLogFileName();
+                Assert.Contains(name, new[] { before, DateTime.Now.ToString("HH") }.Select(h => h + "." + pl.log.logFileExtName));
+                Assert.Equal("18", before);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("TZ", tz);
+                TimeZoneInfo.ClearCachedData();
+            }
+        }
     }
 }

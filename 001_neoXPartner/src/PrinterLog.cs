@@ -550,9 +550,9 @@ namespace neoXPartner
                             {
                                 format = "";
                             }
-                            // The time runs become lowercase, so HH is a 12-hour clock and MM is
-                            // minutes.
-                            t = t.Replace("H", "h").Replace("M", "m").Replace("S", "s");
+                            // The hour runs become uppercase and the others lowercase, so HH is a
+                            // 24-hour clock and MM is minutes.
+                            t = t.Replace("h", "H").Replace("M", "m").Replace("S", "s");
                             if (t.Length > 0)
                             {
                                 completeName += DateTime.Now.ToString(t.Length == 1 ? "%" + t : t);
