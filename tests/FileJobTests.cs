@@ -764,5 +764,22 @@ namespace neoXPartner.Tests
                 Assert.Equal("もも", d.Rows[1][id].ToString());
             });
         }
+
+        // The CSV wizard opened while no layout has a preset to take the data: it opens with an empty layout list and
+        // closes with Cancel.
+        [Fact]
+        public void CsvWizardOpensWithNoLayoutToTakeTheData()
+        {
+            PartnerData pdata = w.Fresh();
+            int listed = -1;
+            w.Run(() => pdata.presetManager.presets.Clear());
+            w.Modal(() => PartnerWindow.Click(FileMenu("importControl"), "csvWizzardButton"),
+                f =>
+                {
+                    listed = PartnerWindow.Find<ListBox>(f, "layoutsListBox").Items.Count;
+                    PartnerWindow.Click(f, "cancelButton");
+                });
+            Assert.Equal(0, listed);
+        }
     }
 }

@@ -330,12 +330,13 @@ namespace neoXPartner
                     curLyt = 0;
             }
 
-            // Requires at least one listed layout. With none, curLyt is still -1 here.
-            layout = lytList[curLyt];
+            // With no listed layout, curLyt is still -1 here and layout stays null.
+            if (curLyt >= 0)
+                layout = lytList[curLyt];
 
             separatorComboBox.SelectedIndex = separatorComboBox.Items.Count - 1;
-            // This fires appendComboBox_SelectedIndexChanged, which reads layout.header, so layout
-            // must be assigned before this line.
+            // This fires appendComboBox_SelectedIndexChanged, which reads layout.header when there
+            // is a layout, so layout must be assigned before this line.
             appendComboBox.SelectedIndex = 0;
 
             layoutsListBox.SelectedIndex = curLyt;
@@ -1281,10 +1282,10 @@ namespace neoXPartner
         /// </summary>
         int GetPresetAppendPos()
         {
-            Preset preset = lytMng.owner.GetPreset(layout.header.id);
             int pos = -1;
 
             if (layout == null) return 1;
+            Preset preset = lytMng.owner.GetPreset(layout.header.id);
 
             for (int i = preset.data.Rows.Count - 1; i >= 0; i--)
             {
@@ -1311,9 +1312,9 @@ namespace neoXPartner
         /// </summary>
         private void CSVWizzardForm_FormClosed(object sender, FormClosedEventArgs e)
         {
-            Preset preset = LytMng.owner.GetPreset(layout.header.id);
             if (layout != null)
             {
+                Preset preset = LytMng.owner.GetPreset(layout.header.id);
                 preset.PresetNoList.Clear();
                 foreach (int id in presetIds)
                     preset.PresetNoList.Add(id);
@@ -1534,11 +1535,11 @@ namespace neoXPartner
         #region 現在の呼出し番号に追加するの変更に伴う処理
         private void appendComboBox_SelectedIndexChanged(object sender, EventArgs e)
         {
-            Preset preset = (lytMng.owner.GetPreset(layout.header.id));
-            // Runs before the null check on layout, so layout must already be set.
+            // Runs before the null check on layout; GetPresetAppendPos checks it itself.
             SetStartLineNumber();
 
             if (layout == null) return;
+            Preset preset = (lytMng.owner.GetPreset(layout.header.id));
             // Append mode restores the snapshot without duplicates, while replace mode starts from
             // an empty list. In both modes, numbers already typed into dt are then added so they
             // count as used.
