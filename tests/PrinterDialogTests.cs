@@ -84,5 +84,63 @@ namespace neoXPartner.Tests
                 Assert.Empty(group.Nodes);
             }
         }
+
+        // The check of a set, as send, save and the set switch run it: false with its message for a fault.
+        static bool Check(PrinterSettingForm form, List<PrinterSettingForm.ItemNode> set, out string message)
+        {
+            object[] args = { set, null, null };
+            bool ok = (bool)typeof(PrinterSettingForm).GetMethod("CheckOption", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(form, args);
+            message = (string)args[2];
+            return ok;
+        }
+
+        // A number option of groupId 0 (as every option has it), id A123.
+        const string Number = "{\"type\":\"" + PrinterSettingItem.typeText_NumberOption + "\",\"menuName\":\"N\",\"id\":\"A123\",\"value\":1,\"length\":1,\"min\":0,\"max\":9}";
+
+        // A group typed as its own owner group is reported by the check (it passed, and the tree's next rebuild
+        // recursed until the stack overflowed).
+        [Fact]
+        public void GroupTypedAsItsOwnOwnerGroupIsReported()
+        {
+            using (PrinterSettingForm form = Groups(out var nodes))
+            {
+                OwnerGroup(form, nodes["C"], 3);
+                Assert.False(Check(form, PartnerWindow.Field<List<PrinterSettingForm.ItemNode>>(form, "currentItems"), out string message));
+                Assert.Equal("GroupId is the ownerGroupId of C.", message);
+            }
+        }
+
+        // A new group (groupId 0) beside an option of the same data system and department passes the duplicate
+        // check (the option's groupId was compared as a group's).
+        [Fact]
+        public void NewGroupBesideAnOptionIsNoDuplicateGroupId()
+        {
+            PartnerInit.Start();
+            using (PrinterSettingForm form = new PrinterSettingForm { currentOption = "[" + Number + "]" })
+            {
+                form.Show();
+                typeof(PrinterSettingForm).GetMethod("groupToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, null });
+                Assert.True(Check(form, PartnerWindow.Field<List<PrinterSettingForm.ItemNode>>(form, "currentItems"), out string message), message);
+            }
+        }
+
+        // An option copied to the other set is added there beside that set's group of groupId 0 (it replaced the
+        // group).
+        [Fact]
+        public void OptionCopiedToTheOtherSetLeavesItsGroup()
+        {
+            PartnerInit.Start();
+            string group = "{\"type\":\"" + PrinterSettingItem.typeText_GroupOption + "\",\"menuName\":\"G\",\"groupId\":0}";
+            using (PrinterSettingForm form = new PrinterSettingForm { currentOption = "[" + Number + "]", factoryOption = "[" + group + "]" })
+            {
+                form.Show();
+                TreeView tree = PartnerWindow.Field<TreeView>(form, "optionTreeView");
+                tree.SelectedNode = tree.Nodes[0];
+                typeof(PrinterSettingForm).GetMethod("copyToToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(form, new object[] { null, null });
+                Assert.Equal(new[] { "G", "N" }, PartnerWindow.Field<List<PrinterSettingForm.ItemNode>>(form, "factoryItems").Select(i => i.item.option.menuName));
+            }
+        }
     }
 }

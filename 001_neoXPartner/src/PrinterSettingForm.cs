@@ -587,25 +587,36 @@ namespace neoXPartner
         }
 
         /// <summary>
+        /// The items AddItemToTree is placing, from the outermost call in.
+        /// </summary>
+        readonly List<ItemNode> itemsBeingPlaced = new List<ItemNode>();
+
+        /// <summary>
         /// Places an item under the group whose groupId equals its ownerGroupId, adding that group
         /// first. An ownerGroupId of 0 or less, or one with no matching group in items, puts the
         /// item at the top level. The guid serves as both the node key used by ContainsKey and the
-        /// node's Tag, so an item already under the same parent is not added twice.
+        /// node's Tag, so an item already under the same parent is not added twice. An item already
+        /// in the tree is not added again. An owner group that an outer call is placing (the item
+        /// itself, or a group whose owner chain leads back to it) is not taken: a group that owns
+        /// itself goes to the top level, and of groups that own each other the first one reached does,
+        /// holding the others. CheckOption reports both.
         /// </summary>
         void AddItemToTree(List<ItemNode> items, ItemNode item, ItemNode afterNode=null)
         {
+            if (FindNode(item.guid.guid) != null) return;
             if (item.item.option.ownerGroupId > 0)
             {
                 bool groupExists = false;
+                itemsBeingPlaced.Add(item);
                 foreach (var sectItem in items)
                 {
                     var grp = sectItem.item.option as neoX_GroupOption;
                     if (grp != null)
                     {
-                        if (sectItem.item.option.groupId == item.item.option.ownerGroupId)
+                        if (sectItem.item.option.groupId == item.item.option.ownerGroupId && !itemsBeingPlaced.Contains(sectItem))
                         {
                             // The owning group is added first so that its node exists. For a group
-                            // already in the tree, the ContainsKey checks make this call do
+                            // already in the tree, the check at the start makes this call do
                             // nothing.
                             AddItemToTree(items, sectItem);
                             var nd = FindNode(sectItem.guid.guid);
@@ -673,6 +684,7 @@ namespace neoXPartner
                         }
                     }
                 }
+                itemsBeingPlaced.Remove(item);
                 if (!groupExists)
                 {
                     if (!optionTreeView.Nodes.ContainsKey(item.guid.guid))
@@ -1228,8 +1240,9 @@ namespace neoXPartner
                 }
             }
             // Every pair is compared in both directions, and an item is skipped against itself by
-            // guid. For a group, a clash means the same systemId, departmentNo and groupId. For
-            // other items it means the same systemId, departmentNo and id, with menu items exempt.
+            // guid. For a group, a clash means another group with the same systemId, departmentNo and
+            // groupId. For other items it means the same systemId, departmentNo and id, with menu
+            // items exempt.
             // The work grows with the square of the list size.
             foreach (var item1 in list)
             {
@@ -1241,7 +1254,8 @@ namespace neoXPartner
                         {
                             if (item1.item.option.systemId == item2.item.option.systemId
                                 && item1.item.option.departmentNo == item2.item.option.departmentNo
-                                && item1.item.option.groupId == item2.item.option.groupId )
+                                && item1.item.option.groupId == item2.item.option.groupId
+                                && item2.item.IsGroupOption())
                             {
                                 // The group branch reports item2 and the other branch reports
                                 // item1.
@@ -1266,12 +1280,19 @@ namespace neoXPartner
                 }
             }
 
-            // Catches a group that holds, anywhere below it in the tree, a group whose groupId is
-            // its own ownerGroupId. Example: group A with groupId 1 and ownerGroupId 2 holds group
-            // B with groupId 2. B would then be both inside A and A's owner.
+            // Catches a group whose groupId is its own ownerGroupId, and a group that holds,
+            // anywhere below it in the tree, a group whose groupId is its own ownerGroupId. Example:
+            // group A with groupId 1 and ownerGroupId 2 holds group B with groupId 2. B would then be
+            // both inside A and A's owner.
             foreach (var item in list)
             {
                 if (!item.item.IsGroupOption()) continue;
+                if (item.item.option.ownerGroupId > 0 && item.item.option.groupId == item.item.option.ownerGroupId)
+                {
+                    errItem = item;
+                    errMsg = string.Format("GroupId is the ownerGroupId of {0}.", item.item.option.menuName);
+                    return false;
+                }
                 var nd = ItemNodeView.GetNode(item.guid.guid);
                 if (nd != null)
                 {
@@ -1759,7 +1780,7 @@ namespace neoXPartner
             bool found = false;
             foreach(var it in itemList)
             {
-                if((it.item.IsGroupOption() && it.item.option.groupId == newItem.item.option.groupId)
+                if((it.item.IsGroupOption() && newItem.item.IsGroupOption() && it.item.option.groupId == newItem.item.option.groupId)
                     || (!it.item.IsMenuOption() && !it.item.IsGroupOption() && it.item.option.id == newItem.item.option.id))
                 {
                     it.item = newItem.item.Copy();
