@@ -318,5 +318,52 @@ namespace neoXPartner.Tests
             Assert.Equal(CutMode.Cut_1, jobs[1].pages[0].cut1);
             Assert.Equal(CutMode.Cut_1, jobs[2].pages[0].cut2);
         }
+
+        // A LAN printer chosen with the keyboard in the printer list stays chosen through the list's refresh (every
+        // second), and OK takes it (the refresh selected the stored MAC's row again, and OK took that printer).
+        [Fact]
+        public void LanPrinterChosenWithTheKeyboardIsTheOneTaken()
+        {
+            const string stored = "00:11:22:33:44:55", other = "00:11:22:33:44:66";
+            // A second printer on the LAN, announcing itself from an address of its own.
+            bool announce = true;
+            Thread second = new Thread(() =>
+            {
+                using (var udp = new System.Net.Sockets.UdpClient(new System.Net.IPEndPoint(System.Net.IPAddress.Parse("127.0.0.2"), 0)))
+                {
+                    byte[] msg = System.Text.Encoding.UTF8.GetBytes("neo10,1.0.0,1,PID0002,SecondPrinter," + other + ",1,0");
+                    while (announce)
+                    {
+                        udp.Send(msg, msg.Length, new System.Net.IPEndPoint(System.Net.IPAddress.Loopback, 54321));
+                        Thread.Sleep(500);
+                    }
+                }
+            }) { IsBackground = true };
+            second.Start();
+            try
+            {
+                Assert.True(ServerTests.WaitFor(() => neoXServer.GetServer().GetPrinterList(true).Count(p => p.flag == 1 && p.type == neoXPrinterType.PRINTER) == 2, 15000), "no second printer");
+                using (SelectLanPrinter lp = new SelectLanPrinter { mac = stored })
+                {
+                    w.Modal(() => lp.ShowDialog(w.Form), f => new Thread(() =>
+                    {
+                        DataGridView grid = PartnerWindow.Find<DataGridView>(f, "printerdataGridView");
+                        ServerTests.WaitFor(() => w.Run(() => grid.RowCount) == 2, 5000);
+                        int row = w.Run(() => PartnerWindow.Field<List<midaTra.neoXPrinter>>(lp, "printList").FindIndex(p => p.mac == stored));
+                        System.Drawing.Point cell = w.Run(() => grid.PointToScreen(grid.GetCellDisplayRectangle(0, row, false).Location));
+                        // The stored printer's row clicked, then the other row reached with an arrow key.
+                        PartnerWindow.Xdo($"mousemove {cell.X + 5} {cell.Y + 5} click 1 sleep 0.5 key " + (row == 0 ? "Down" : "Up"));
+                        Thread.Sleep(2500);
+                        w.Run(() => PartnerWindow.Click(f, "okbutton"));
+                    }).Start());
+                    Assert.Equal(other, lp.mac);
+                }
+            }
+            finally
+            {
+                announce = false;
+                second.Join();
+            }
+        }
     }
 }

@@ -300,6 +300,19 @@ namespace neoXPartner {
 			this.mac = printer.mac;
 			macLabel.Text = "MACアドレス: " + this.mac;
 		}
+		void printerdataGridView_KeyUp(object sender, KeyEventArgs e)
+		{
+			// A row reached with the keys is taken as a click takes it, so the refresh keeps it
+			// selected.
+			lock ( this.lockDV ) {
+				if ( printerdataGridView.SelectedRows.Count == 0 || printerdataGridView.SelectedRows[0].Index >= this.printList.Count) {
+					return;
+				}
+				this.printer = this.printList[printerdataGridView.SelectedRows[0].Index];
+				this.mac = printer.mac;
+				macLabel.Text = "MACアドレス: " + this.mac;
+			}
+		}
 
 		/// <summary>
 		/// Clean up any resources being used.
@@ -352,6 +365,7 @@ namespace neoXPartner {
 			this.printerdataGridView.TabIndex = 0;
 			this.printerdataGridView.CellMouseDoubleClick += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.printerdataGridView_CellMouseDoubleClick);
 			this.printerdataGridView.CellMouseDown += new System.Windows.Forms.DataGridViewCellMouseEventHandler(this.printerdataGridView_CellMouseDown);
+			this.printerdataGridView.KeyUp += new System.Windows.Forms.KeyEventHandler(this.printerdataGridView_KeyUp);
 			// 
 			// Column2
 			// 
